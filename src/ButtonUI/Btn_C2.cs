@@ -1,0 +1,28 @@
+namespace ButtonUI
+{
+	/// <summary>
+	/// Button with a single image background.
+	/// </summary>
+	public class Btn_C2 : FairyGUI.GButton
+	{
+		public FairyGUI.GImage bg;
+		public const string URL = "ui://1urp4ybgpg43a58";
+
+		public Btn_C2()
+		{
+		}
+
+		public static Btn_C2 CreateInstance()
+		{
+			return (Btn_C2)FairyGUI.UIPackage.CreateObject("ButtonUI", "Btn_C2");
+		}
+
+		public override void ConstructFromXML(FairyGUI.Utils.XML xml)
+		{
+			base.ConstructFromXML(xml);
+
+			// Child 0 must be a GImage. A loader there would fail this cast.
+			bg = (FairyGUI.GImage)this.GetChildAt(0);
+		}
+	}
+}
