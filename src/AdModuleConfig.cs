@@ -5,6 +5,7 @@ using pb = global::Google.Protobuf;
 using pbc = global::Google.Protobuf.Collections;
 using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
+using LeaderBoard;
 #region Messages
 /// <summary>
 /// @brief AdModule配置

@@ -6,6 +6,7 @@ public enum AllianceJoinType
     /// Numeric values are likely exchanged with the server, so they should not be renumbered.
     /// </summary>
     Join = 0,
+    FreedomJoin = Join,
     AuditJoin = 1,
     ProhibitJoin = 2,
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using JsonType = System.Collections.Generic.Dictionary<string, object>;
-using IC = System.Int32;
 
 /// <summary>
 /// Keeps one ordered foreman instance id list per battle key. A 0 entry is an empty slot, so
@@ -47,8 +46,8 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
 
     Dictionary<string, object> _battleBeginUploadData = new Dictionary<string, object>();
     private List<Dictionary<string, object>> _currentForemanInstanceData = new List<Dictionary<string, object>>();
-    private List<IC> _battleBeginUploadDataIds = new List<IC>();
-    private List<IC> _battleBeginUploadIds = new List<IC>();
+    private List<int> _battleBeginUploadDataIds = new List<int>();
+    private List<int> _battleBeginUploadIds = new List<int>();
     private List<string> _uploadKeyList = new List<string>();
     
     protected override void OnInit()
@@ -91,7 +90,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
         //根据编号获得当前矿长列表列表数据
         foreach (var key in BattleKeyList)
         {
-            List<IC> ids = new List<IC>();
+            List<int> ids = new List<int>();
             // If the saved list is shorter than the team count, it is padded with whatever
             // intValue returns past the end. If it is longer, the extra ids are dropped.
             GetForemanInstanceIds(key, ids);
@@ -102,11 +101,11 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
 
     /// <summary>
     /// Replaces the stored entry with a List&lt;int&gt;, an empty one if nothing was saved. Later
-    /// listValue&lt;IC&gt; reads then see one type.
+    /// listValue&lt;int&gt; reads then see one type.
     /// </summary>
     private void UpdateUserData(string str)
     {
-        List<IC> teamIds = new List<IC>();
+        List<int> teamIds = new List<int>();
         var list = _userData.listValue(str, null);
         if (list != null)
         {
@@ -160,12 +159,12 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     }
 
     
-    public List<IC> GetBattleForemanIdsByBattleModeType(BattleModeType type)
+    public List<int> GetBattleForemanIdsByBattleModeType(BattleModeType type)
     {
         return GetBattleForemanIds(GetBattleKeyByModeType(type));
     }
 
-    public int GetForemanIndexByBattleMode(BattleModeType type, IC foremanId)
+    public int GetForemanIndexByBattleMode(BattleModeType type, int foremanId)
     {
         var ids = GetBattleForemanIdsByBattleModeType(type);
         // Returns -1 when the foreman is not in the team.
@@ -220,8 +219,8 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     public int getIdleForemanConfigId()
     {
         var firstConfig = DataHandler<ForemanDataHandler>.Instance.GetFirstConfigData();
-        IC configId = firstConfig.Id;
-        IC grade = firstConfig.DefaultGrade;
+        int configId = firstConfig.Id;
+        int grade = firstConfig.DefaultGrade;
         
         var ids = GetBattleForemanIds(BattleKeyPve);
         foreach (var id in ids)
@@ -237,14 +236,14 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
         return configId;
     }
     
-    private void GetForemanInstanceIds(string key, List<IC> list)
+    private void GetForemanInstanceIds(string key, List<int> list)
     {
         list.Clear();
-        var ids = _userData.listValue<IC>(key);
+        var ids = _userData.listValue<int>(key);
         int teamCount = GetTeamCount(key);
         for (int i = 0; i < teamCount; i++)
         {
-            IC instanceId = ids.intValue(i);
+            int instanceId = ids.intValue(i);
             list.Add(instanceId);
         }
     }
@@ -403,7 +402,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     /// team count otherwise. Only slots inside the limit that hold a known foreman are returned, in
     /// slot order.
     /// </summary>
-    public List<IC> GetInBattleTeams(BattleModeType type, IC stageId = 0, IC layerId = 0)
+    public List<int> GetInBattleTeams(BattleModeType type, int stageId = 0, int layerId = 0)
     {
         int battleTeamCount = 0;
         if (type == BattleModeType.PVE)
@@ -430,7 +429,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
         List<int> list = new List<int>();
         for (int i = 0; i < battleTeamCount; i++)
         {
-            IC instanceId = ids.objectValue(i);
+            int instanceId = ids.objectValue(i);
             ForemanData data = DataHandler<ForemanDataHandler>.Instance.GetCacheData(instanceId);
             if (data != null)
             {
@@ -445,7 +444,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     /// Putting a foreman already in the team onto another slot swaps the two slots. A new foreman
     /// appends when index is at or past the end, or else overwrites that slot.
     /// </summary>
-    private void AddForeman(string key, int foremanInstanceId, IC index, bool uploadWeb = true)
+    private void AddForeman(string key, int foremanInstanceId, int index, bool uploadWeb = true)
     {
         var ids = GetBattleForemanIds(key);
         var cacheIndex = ids.FindIndex(obj => obj == foremanInstanceId);
@@ -480,7 +479,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
         SaveForemans(key, ids, uploadWeb);
     }
 
-    public void AddForeman(BattleModeType type, int foremanInstanceId, IC index, bool uploadWeb = true)
+    public void AddForeman(BattleModeType type, int foremanInstanceId, int index, bool uploadWeb = true)
     {
         var key = GetBattleKeyByModeType(type);
         AddForeman(key, foremanInstanceId, index, uploadWeb);
@@ -490,7 +489,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     /// Clears the slot at index without checking that this foreman is the one there. Callers must
     /// pass its real index.
     /// </summary>
-    private void RemoveForeman(string key, int foremanInstanceId, IC index, bool uploadWeb = true)
+    private void RemoveForeman(string key, int foremanInstanceId, int index, bool uploadWeb = true)
     {
         var ids = GetBattleForemanIds(key);
         if (!ids.Contains(foremanInstanceId))
@@ -504,7 +503,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     }
     
     
-    public void RemoveForeman(BattleModeType type, int foremanInstanceId, IC index)
+    public void RemoveForeman(BattleModeType type, int foremanInstanceId, int index)
     {
         var key = GetBattleKeyByModeType(type);
         RemoveForeman(key, foremanInstanceId, index, true);
@@ -521,7 +520,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
         {
             var ids = GetBattleForemanIds(key);
             bool needUpdate = false;
-            for (IC index = 0; index < ids.Count; index++)
+            for (int index = 0; index < ids.Count; index++)
             {
                 var id = ids[index];
                 ForemanData data = DataHandler<ForemanDataHandler>.Instance.GetCacheData(id);
@@ -545,7 +544,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     }
     
     /** 保存当前矿长数据 */
-    public void SaveForemans(string key, List<IC> foremanInstanceIds, bool uploadWeb = true)
+    public void SaveForemans(string key, List<int> foremanInstanceIds, bool uploadWeb = true)
     {
         // Stores the same list instance that _battleForemanIds holds, so the saved data and the
         // cache stay shared.
@@ -560,11 +559,11 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     /// <summary>
     /// bc of 0 means use the configured team count. The check compares filled slots against it.
     /// </summary>
-    public bool CheckTeamCount(string key, IC bc = 0)
+    public bool CheckTeamCount(string key, int bc = 0)
     {
         var ids = GetBattleForemanIds(key);
         
-        IC count = 0;
+        int count = 0;
         if (bc == 0)
         {
             bc = GetTeamCount(key);
@@ -585,12 +584,12 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     /// Counts filled slots among the first battleTeamCount slots. For example, ids [5,0,7,9] with a
     /// count of 3 give 2. A count of 0 or less scans the whole list.
     /// </summary>
-    public IC GetTeamRealityCount(string key, IC battleTeamCount)
+    public int GetTeamRealityCount(string key, int battleTeamCount)
     {
         var ids = GetBattleForemanIds(key);
         
-        IC count = 0;
-        IC forCount = 1;
+        int count = 0;
+        int forCount = 1;
         foreach (var id in ids)
         {
             if (id != 0)
@@ -655,7 +654,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     /// Skips missing foremen and stops after teamCount valid ones. A teamCount of 0 or less never
     /// matches, so every valid one is taken.
     /// </summary>
-    public Dictionary<string, object> BattleBeginUploadData(BattleModeType type, IC teamCount)
+    public Dictionary<string, object> BattleBeginUploadData(BattleModeType type, int teamCount)
     {
         _battleBeginUploadData.Clear();
         _battleBeginUploadDataIds.Clear();
@@ -682,7 +681,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     }
 
     //获得战斗才需要的编号
-    public List<IC> BattleBeginUploadIds(BattleModeType type, IC teamCount)
+    public List<int> BattleBeginUploadIds(BattleModeType type, int teamCount)
     {
         _battleBeginUploadIds.Clear();
         var battleIds = GetBattleForemanIdsByBattleModeType(type);

@@ -100,7 +100,7 @@ public class BattleUpgradeWindow : PopupWindow<BattleUpgradeNode>
             bool isHaveEquipmentItem = false;
             bool isEatFoodOut = false;
             bool checkInBattleCanUpgradeId = DataHandler<ForemanDataHandler>.Instance.CheckInBattleCanUpgradeId(forData.Id);
-            DataHandler<BattlePrepareDataHandler>.Instance.CheckForemanHighEquipment(_battlePrepareIds, forData.Id, out isHaveEquipmentItem, out isEatFoodOut);
+            DataHandler<BattlePrepareDataHandler>.Instance.CheckForemanHighEquipment(_battlePrepareIds, forData.Id, ref isHaveEquipmentItem, ref isEatFoodOut);
             battlePrepareHeroCellNode.equipmentButton.redpoint.selectedPage = ((isHaveEquipmentItem || isEatFoodOut) ? "yes" : "no");
             battlePrepareHeroCellNode.upgradeButton.redpoint.selectedPage = (checkInBattleCanUpgradeId ? "yes" : "no");
             // Battle index is 1-based from the list position, so cell 0 shows 1; this relies on

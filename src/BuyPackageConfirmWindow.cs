@@ -9,7 +9,7 @@ public class BuyPackageConfirmWindow:PopupWindow<CowboyPackUI.BuyPackageConfirmN
 	private BaseUISource _uiSource;
 	private int _cowboyPackageId;
 	private bool _isOpenNow;
-	public BuyPackageConfirmWindow(int cowboyPackageId,bool isOpenNow):base(true)
+	public BuyPackageConfirmWindow(int cowboyPackageId,bool isOpenNow):base()
 	{
 		_uiSource = new BaseUISource(true, new string[] { "CowboyPackUI"});
 		this.AddUISource (_uiSource);

@@ -12,7 +12,7 @@ public class ChallengeWindow : PopupWindow<ChallengeUI.ChallengeNode>
 	List<ChallengeConfig> _challengeList;
 
 
-	public ChallengeWindow():base(true)
+	public ChallengeWindow():base()
 	{
 		_uiSource = new BaseUISource(true, new string[] { "ChallengeUI"});
 		this.AddUISource (_uiSource);

@@ -2,6 +2,7 @@ using DG.Tweening;
 using FairyGUI;
 using GameLib.NotificationCenter;
 using System.Collections.Generic;
+using com.google.protobuf.datum;
 
 /// <summary>
 /// Popup listing the player's cup rank defence logs; a log entry can start a revenge battle against

@@ -42,7 +42,7 @@ public class CollectMantoScrollStep : NPCGuideStep
             ObjectConfig inConfig = null;
             foreach (var trade in trades)
             {
-                if (trade.CanCompelte == false)
+                if (trade.CanCompelte != ServerErrorCode.NO_ERROR)
                 {
                     continue;
                 }

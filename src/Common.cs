@@ -7,6 +7,7 @@ public sealed class Common
 {
 	public const string KAppLanguage = "AppLanguage";
 	public const string HighlightLayer = "21";
+	public const int DaySeconds = 24 * 60 * 60;
 	/// <summary>
 	/// Exact model strings matched by CheckIsIPhone10; the same values as the IPhone constants
 	/// below, so keep both in sync.

@@ -2,6 +2,7 @@ using GameHTTP;
 using GameLib.NotificationCenter;
 using System.Collections.Generic;
 using UnityEngine;
+using com.google.protobuf.datum;
 
 internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
 {

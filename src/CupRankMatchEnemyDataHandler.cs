@@ -62,7 +62,7 @@ public sealed class CupRankMatchEnemyDataHandler : ConfigHandler<CupRankMatchEne
 
         // Works on a deep copy so getEnemyForemanList cannot change the cached config entry.
         var copyData = DictionaryConvert.deepCopy(battleEnemyData);
-        DataHandler<BattleDataHandler>.Instance.battleInput.getEnemyForemanList(copyData, out enemyTotalPower, out enemyTeamCombination);
+        DataHandler<BattleDataHandler>.Instance.battleInput.getEnemyForemanList(copyData, ref enemyTotalPower, ref enemyTeamCombination);
 
         return ObjectConvert.toPowerString(enemyTotalPower);
     }

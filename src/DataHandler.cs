@@ -335,7 +335,7 @@ public abstract class DataHandler<T> : IDataHandler where T : new()
 
         if (_dataSaveType == DataSaveType.Memory)
         {
-            return ConfigHandler<Core.ModuleManager>.Instance.GetValueByDeserialize(tableName);
+            return ConfigHandler<ModuleManager>.Instance.GetValueByDeserialize(tableName);
         }
 
         // A missing key, an empty string or unparseable JSON all return null, which makes
@@ -375,7 +375,7 @@ public abstract class DataHandler<T> : IDataHandler where T : new()
         }
         else if (_dataSaveType == DataSaveType.Memory)
         {
-            ConfigHandler<Core.ModuleManager>.Instance.SetValueBySerialize(tableName, userData);
+            ConfigHandler<ModuleManager>.Instance.SetValueBySerialize(tableName, userData);
         }
         else if (_dataSaveType == DataSaveType.PlayerPref)
         {

@@ -156,7 +156,7 @@ public class EducationController : MonoBehaviour
                 // The as-cast gives null for any other payload type, and the ErrorCode access
                 // would then throw.
                 var httpMessage = msg.UserInfo as HTTPMessage;
-                if (httpMessage.ErrorCode != ServerErrorCodes.ErrorCodeNone)
+                if (httpMessage.ErrorCode != ServerErrorCode.NO_ERROR)
                     return;
 
                 SimpleAlertWindow confirm = new SimpleAlertWindow(Common.LocalizedStringForKey("Add friend"), Common.LocalizedStringForKey("Sending successful"));
@@ -167,7 +167,7 @@ public class EducationController : MonoBehaviour
             msg =>
             {
                 var httpMessage = msg.UserInfo as HTTPMessage;
-                if (httpMessage.ErrorCode != ServerErrorCodes.ErrorCodeNone)
+                if (httpMessage.ErrorCode != ServerErrorCode.NO_ERROR)
                     return;
 
                 var request = msg.Source as HTTPRequest;

@@ -18,6 +18,8 @@ public class EmailDataHandler : DataHandler<EmailDataHandler>
     public const string WebSocketActionDelMail = "delMail";
     public const string WebSocketActionSendBetaReward = "sendBetaReward";
     public const string WebSocketActionCheckMailBox = "checkMailBox";
+    public const string MailReload = "MailReload";
+    public const string LocalEmailReload = "LocalEmailReload";
 
     public EmailDataHandler()
     {

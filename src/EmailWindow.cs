@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
+using DG.Tweening;
 using FairyGUI;
 using GameLib.NotificationCenter;
 using UnityEngine;

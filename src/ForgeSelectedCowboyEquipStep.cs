@@ -24,7 +24,7 @@ public class ForgeSelectedCowboyEquipStep : NPCGuideStep
 	{
 		base.StepProcess();
 
-		var battleUpgradeWindow = PopupManager.Instance.GetTopWindow() as EducationUI.BattleUpgradeWindow;
+		var battleUpgradeWindow = PopupManager.Instance.GetTopWindow() as BattleUpgradeWindow;
 		if (battleUpgradeWindow == null)
 		{
 			StepEnd();

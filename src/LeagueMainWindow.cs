@@ -83,7 +83,7 @@ public class LeagueMainWindow : PopupWindow<LeagueMainNode> {
             string enemyName = dict.stringValue("enemyName");
             // Ignores messages without a valid enemy id or name.
             if (enemyId != 0 && enemyName != null) {
-                var battleTeamChooseWindow = new EducationUI.BattleTeamChooseWindow(BattleModeType.League, enemyName, enemyId);
+                var battleTeamChooseWindow = new EducationUI.BattleTeamChooseWindow(BattleModeType.League, enemyName, enemyId, 0);
                 SingletonData<PopupManager>.Instance.ShowWindow(battleTeamChooseWindow);
             }
         });

@@ -205,7 +205,7 @@ public class LevelUpRewardWindow : PopupWindow<LevelUpRewardNode>
 		string[] res = e.Data.Name.Split ('.');
 		if (res[0] == "ani" && res[3] == "ui1") {
 			//氣のやつ
-			Spine.Unity.SkeletonAnimation sa = Spine.Unity.SkeletonAnimation_Init.getSkeletonAnimationGGraph ("eft_ui_239", effectUIOrder);
+			Spine.Unity.SkeletonAnimation sa = Spine.Unity.SkeletonAnimation_Init.getSkeletonAnimationGGraph ("eft_ui_239", 2f);
 			// Inserted at child index 1 and placed at saGraph's position, so the second effect
 			// lines up with the first.
 			this.AddChildAt (sa.graph, 1);

@@ -6,6 +6,8 @@ using UnityEngine;
 using CommonUI;
 using ButtonUI;
 using Spine.Unity;
+using VipPrivilageType = VipPrivilegeType;
+using LeaderBoard;
 
 /// <summary>
 /// Offers a free foreman upgrade or promotion by watching an ad, by VIP ad-skip, or by paying a

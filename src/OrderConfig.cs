@@ -7,6 +7,7 @@ using pb = global::Google.Protobuf;
 using pbc = global::Google.Protobuf.Collections;
 using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
+namespace ImperialDefault.Configs {
 #region Messages
 /// <summary>
 /// 订单
@@ -19,7 +20,7 @@ public sealed class OrderConfig : pb::IMessage<OrderConfig> {
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pbr::MessageDescriptor Descriptor {
-    get { return global::OrderConfigReflection.Descriptor.MessageTypes[1]; }
+    get { return global::ImperialDefault.Configs.OrderConfigReflection.Descriptor.MessageTypes[1]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -305,7 +306,7 @@ public sealed class RewardBoxSequenceConfig : pb::IMessage<RewardBoxSequenceConf
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
   public static pbr::MessageDescriptor Descriptor {
-    get { return global::OrderConfigReflection.Descriptor.MessageTypes[4]; }
+    get { return global::ImperialDefault.Configs.OrderConfigReflection.Descriptor.MessageTypes[4]; }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -367,13 +368,13 @@ public sealed class RewardBoxSequenceConfig : pb::IMessage<RewardBoxSequenceConf
 
   /// <summary>Field number for the "list" field.</summary>
   public const int ListFieldNumber = 5;
-  private static readonly pbc::MapField<int, global::RewardBoxRewardSequenceConfig>.Codec _map_list_codec
-      = new pbc::MapField<int, global::RewardBoxRewardSequenceConfig>.Codec(pb::FieldCodec.ForInt32(8), pb::FieldCodec.ForMessage(18, global::RewardBoxRewardSequenceConfig.Parser), 42);
-  private readonly pbc::MapField<int, global::RewardBoxRewardSequenceConfig> list_ = new pbc::MapField<int, global::RewardBoxRewardSequenceConfig>();
+  private static readonly pbc::MapField<int, global::ImperialDefault.Configs.RewardBoxRewardSequenceConfig>.Codec _map_list_codec
+      = new pbc::MapField<int, global::ImperialDefault.Configs.RewardBoxRewardSequenceConfig>.Codec(pb::FieldCodec.ForInt32(8), pb::FieldCodec.ForMessage(18, global::ImperialDefault.Configs.RewardBoxRewardSequenceConfig.Parser), 42);
+  private readonly pbc::MapField<int, global::ImperialDefault.Configs.RewardBoxRewardSequenceConfig> list_ = new pbc::MapField<int, global::ImperialDefault.Configs.RewardBoxRewardSequenceConfig>();
   /// <summary>
   /// 类型，类型对应的次序列表
   /// </summary>
-  public pbc::MapField<int, global::RewardBoxRewardSequenceConfig> List {
+  public pbc::MapField<int, global::ImperialDefault.Configs.RewardBoxRewardSequenceConfig> List {
     get { return list_; }
   }
 
@@ -591,5 +592,6 @@ public sealed class RewardBoxSequenceConfig : pb::IMessage<RewardBoxSequenceConf
 }
 
 #endregion
+}
 
 #endregion Designer generated code

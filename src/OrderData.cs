@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ImperialDefault.Configs;
 
 /// <summary>
 /// Holds one order, keyed by its ore id. Counts in Rewards and Request are per order; the Multiply
@@ -148,7 +149,7 @@ public class OrderData : IReloadData
             bool flag = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("ore", Id.ToString());
             if (!flag)
             {
-                UnlockSystemConfig unlockSystemConfig = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockConditionConfig("ore", OreId);
+                UnlockConditionConfig unlockSystemConfig = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockConditionConfig("ore", OreId);
                 return unlockSystemConfig.MantoId;
             }
 

@@ -5,6 +5,7 @@ using Google.Protobuf.Collections;
 using PurchaseSDK.Common;
 using GameHTTP;
 using GameLib.NotificationCenter;
+using ImperialDefault.Configs;
 
 public class OrderDataHandler : DataHandler<OrderDataHandler>
 {

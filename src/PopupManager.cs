@@ -9,7 +9,6 @@ using SimpleJSON;
 using System.Collections.Generic;
 using GameLib.LitJson;
 
-using Common = EducationUI.Common;
 using Battle;
 using GameHTTP;
 

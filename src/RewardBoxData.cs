@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GameLib;
 using GameLib.NotificationCenter;
+using ImperialDefault.Configs;
 
 /// <summary>
 /// 奖励盒数据

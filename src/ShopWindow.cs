@@ -170,7 +170,7 @@ public class ShopWindow : PopupWindow<ShopNode>
         if (checkCode == ServerErrorCode.Succeeded)
         {
             //购买
-            BuyPackageConfirmWindow win = new BuyPackageConfirmWindow(packageId);
+            BuyPackageConfirmWindow win = new BuyPackageConfirmWindow(packageId, false);
             SingletonData<PopupManager>.Instance.ShowWindow(win);
         }
         else

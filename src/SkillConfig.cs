@@ -5,6 +5,7 @@ using pb = global::Google.Protobuf;
 using pbc = global::Google.Protobuf.Collections;
 using pbr = global::Google.Protobuf.Reflection;
 using scg = global::System.Collections.Generic;
+using SK2Common;
 public sealed class SkillConfig : pb::IMessage<SkillConfig> {
   private static readonly pb::MessageParser<SkillConfig> _parser = new pb::MessageParser<SkillConfig>(() => new SkillConfig());
   private pb::UnknownFieldSet _unknownFields;

@@ -91,6 +91,7 @@ public class StorageType
 	public const string gold = "gold";
 	public const string ore = "ore";
 	public const string product = "product";
+	public const string FIRE = product;
 	public const string weapon = "weapon";
 	public const string armor = "armor";
 	public const string props = "props";

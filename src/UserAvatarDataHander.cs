@@ -446,7 +446,7 @@ public class UserAvatarDataHander : ConfigHandler<UserAvatarDataHander>
 
     public void RemoveUserAvatarTexture(string userId, string avatarId)
     {
-        string token = string.Format("{0}{1}{2}", userId, avatarId);
+        string token = string.Format("{0}{1}", userId, avatarId);
 
         List<UserAvatarData> datas = _userAvatarDatas.FindAll(x => x.Token == token);
 
@@ -461,7 +461,7 @@ public class UserAvatarDataHander : ConfigHandler<UserAvatarDataHander>
 
     public void RemovePlatformAvatarTexture(string platformKey, string platformId)
     {
-        string token = string.Format("{0}{1}{2}", platformKey, platformId);
+        string token = string.Format("{0}{1}", platformKey, platformId);
 
         List<UserAvatarData> datas = _userAvatarDatas.FindAll(x => x.Token == token);
 

@@ -282,7 +282,7 @@ public sealed class UserDataHandler: DataHandler<UserDataHandler> {
 		GameSDK.ChannelManager.Instance.TrackingRetentionEvent(_userId);
 		DataHandler<InviteFriendsDataHandler>.Instance.ExtractCode();
 		GlobalController.Instance.ConnectChat ();
-		DataHandler<TimeRewardDatahandler>.Instance.SetLoginTime ();
+		DataHandler<TimeRewardDataHandler>.Instance.SetLoginTime ();
     }
 
     /// <summary>

@@ -13,7 +13,7 @@ namespace Battle
 	public class BattleWindow : PopupWindow<BattleNode>
 	{
 		BaseUISource _uiSource;
-		public BattleWindow () : base(true)
+		public BattleWindow () : base()
 		{
 			string _tempName = "BattlePVPBgUI";
 			// Story battles load a chapter-specific background package, e.g. chapter 3 uses

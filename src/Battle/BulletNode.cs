@@ -126,7 +126,7 @@ namespace Battle
         /// </summary>
         public float PlayEffectAnimation()
         {
-            TrackEntry trackEntry = _effectSa.setAnimationForTrack(0, "ui1", false, 0);
+            Spine.TrackEntry trackEntry = _effectSa.setAnimationForTrack(0, "ui1", false, 0);
 
             return trackEntry.Animation.Duration;
         }

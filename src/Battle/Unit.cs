@@ -204,9 +204,9 @@ namespace Battle
             _otherInfo.Remove(key);
         }
 
-        public void triggerSkillInterval(string t, string tag, bool needReset, Dictionary<string, object> parameters, bool needRemove = false)
+        public void triggerSkillInterval(string t, string tag, bool needReset = false, Dictionary<string, object> param = null, bool needRemove = false)
         {
-            skillManager.triggerSkillInterval(t, tag, needReset, parameters, 0, needRemove);
+            skillManager.triggerSkillInterval(t, tag, needReset, param, 0, needRemove);
         }
 
         public void removeSkillByTag(string tag)

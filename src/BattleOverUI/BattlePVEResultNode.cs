@@ -4,6 +4,7 @@ using FairyGUI;
 using GameLib.NotificationCenter;
 using Spine.Unity;
 using UnityEngine;
+using ResultAniStatus = ResultAnimeStatus;
 
 namespace BattleOverUI
 {

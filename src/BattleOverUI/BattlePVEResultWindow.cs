@@ -7,6 +7,7 @@ using UnityEngine;
 using CommonUI;
 using Crosstales.RTVoice;
 using PVEUI;
+using ResultAniStatus = ResultAnimeStatus;
 
 namespace BattleOverUI
 {

@@ -76,7 +76,7 @@ namespace BattleOverUI
         /// <param name="index">0:食物,1:升级,2:背包</param>
         public void reload(int index)
         {
-            PveChapterData _currentChapterData = DataHandler<PveDataHandler>.Instance.getCurrentChapterData();
+            PveConfig _currentChapterData = DataHandler<PveDataHandler>.Instance.getCurrentChapterData();
             int _tmpChapterId = (int)_currentChapterData.ChapterId;
             // In chapter 1 the food button loops its scale animation (-1 repeats, no delay) to
             // draw attention to it.

@@ -56,7 +56,7 @@ namespace ButtonUI
 			NotificationCenter.Default.Register("SpeedGoldLineAdResult", this, delegate(NotificationMessage msg) {
 				WebSocketMessage message = msg.UserInfo as WebSocketMessage;
 								
-				if(message.ErrorCode == WebSocketErrorCode.Success)
+				if(message.ErrorCode == ServerErrorCode.NO_ERROR)
 				{
 					reloadAdBtn();
 					

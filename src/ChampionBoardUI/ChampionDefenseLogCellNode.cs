@@ -4,6 +4,7 @@ using FairyGUI.Utils;
 using UnityEngine;
 using System.Collections.Generic;
 using CommonUI;
+using com.google.protobuf.datum;
 
 
 namespace ChampionBoardUI

@@ -62,7 +62,7 @@ namespace CommonUI
             nameLabel.text = Common.LocalizedStringForKey(dataForman.Config.GetObjectData.Title, true);
 
             ForemanAvatarNode node = foremanIcon;
-            StarNode star = node.starNode;
+            StarGradeNode star = node.starNode;
             star.list.numItems = dataForman.Grade;
             node.avatarIcon.url = dataForman.Config.FullHeadUrl;
             node.levelNode.title = ObjectConvert.toString(dataForman.Level, null);

@@ -80,7 +80,7 @@ namespace CowboyPackUI
             // One star per grade of the piece that the siphon reward gives.
             grid.list.numItems = pieceConfig.Grade;
             rewardIcon.icon = o.FullUrl;
-            _eftSa = Init.getSkeletonAnimationGGraph("eft_ui_276", 2, eftGraph);
+            _eftSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_276", 2, eftGraph);
             Reload();
 
             rewardIcon.onClick.Add(GetRewardEvent);

@@ -45,7 +45,7 @@ namespace CowboyPackUI
         void awake()
         {
             skillsList.itemRenderer = levelItemRenderer;
-            _skillSa = Init.getSkeletonAnimationGGraph("eft_ui_270", 2, saGraph);
+            _skillSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_270", 2, saGraph);
         }
 
         void onDestroy()

@@ -28,7 +28,7 @@ namespace EducationUI
             {
                 this.hadSkill.selectedPage = "YES";
                 // When HadSkill is true, this assumes the config has a skill config.
-                SkillConfig skillConfig = data.Config.SkillConfig;
+                EquipmentSkillEduConfig skillConfig = data.Config.SkillConfig;
                 this.skillIcon.url = skillConfig.ShowIconUrl;
                 this.skillDescLabel.text = skillConfig.GetShowDescLevelStr(data.SkillLevel);
             }

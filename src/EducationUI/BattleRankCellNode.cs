@@ -10,6 +10,7 @@ using Spine.Unity;
 using CommonUI;
 using PVEUI;
 using UnityEngine;
+using com.google.protobuf.datum;
 
 
 namespace EducationUI

@@ -116,7 +116,7 @@ namespace EducationUI
                 return;
 
             var result      = ServerErrorCode.Success;
-            var objectCount = 0;
+            long objectCount = 0;
 
             var costId = _decorationData.CostId;
             if(costId == 0)

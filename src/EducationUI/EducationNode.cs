@@ -123,7 +123,7 @@ public partial class EducationNode
             // Retry.
             if (_timeRewardData == null)
             {
-                _timeRewardData = DataHandler<TimeRewardDatahandler>.Instance.DoPlayReward();
+                _timeRewardData = DataHandler<TimeRewardDataHandler>.Instance.DoPlayReward();
             }
             if (_timeRewardData != null) 
             {
@@ -164,7 +164,7 @@ public partial class EducationNode
             {
                 // The handler's delay is cleared before going back to CheckStart, so the next
                 // check waits its 1 second default.
-                DataHandler<TimeRewardDatahandler>.Instance.TimeRewardDelay = 0;
+                DataHandler<TimeRewardDataHandler>.Instance.TimeRewardDelay = 0;
                 timeRewardStatus = TimeRewardStatus.CheckStart;
             }
         }
@@ -186,7 +186,7 @@ public partial class EducationNode
             _timeRewardCurrentDelay = 0;
             // A delay of 0 becomes 1 second, so the check never runs on the same frame it was
             // entered.
-            _timeRewardDelay = DataHandler<TimeRewardDatahandler>.Instance.TimeRewardDelay == 0 ? 1 : DataHandler<TimeRewardDatahandler>.Instance.TimeRewardDelay;
+            _timeRewardDelay = DataHandler<TimeRewardDataHandler>.Instance.TimeRewardDelay == 0 ? 1 : DataHandler<TimeRewardDataHandler>.Instance.TimeRewardDelay;
         }
         else if (_timeRewardStatus == TimeRewardStatus.Start)
         {
@@ -212,7 +212,7 @@ public partial class EducationNode
             }
             else
             {
-                _timeRewardDelay = DataHandler<TimeRewardDatahandler>.Instance.TimeRewardDelay;
+                _timeRewardDelay = DataHandler<TimeRewardDataHandler>.Instance.TimeRewardDelay;
             }
         }
         else if (_timeRewardStatus == TimeRewardStatus.Retry)
@@ -253,11 +253,11 @@ public partial class EducationNode
         // Clicks do nothing when no reward is loaded.
         if (_timeRewardData != null)
         {
-            DataHandler<TimeRewardDatahandler>.Instance.WebRewardGetReward(_timeRewardData.RewardId);
+            DataHandler<TimeRewardDataHandler>.Instance.WebRewardGetReward(_timeRewardData.RewardId);
             timeRewardStatus = TimeRewardStatus.Click;
             // The reward's Time is saved as the next delay. Standby and CheckStart read it from
             // the handler.
-            DataHandler<TimeRewardDatahandler>.Instance.TimeRewardDelay = _timeRewardData.Time;
+            DataHandler<TimeRewardDataHandler>.Instance.TimeRewardDelay = _timeRewardData.Time;
         }
     }
 

@@ -293,7 +293,7 @@ namespace EducationUI
 
         private void goToDepotWindow()
         {
-            StorageWindow storageWindow = new StorageWindow(ePage.equipmentPage);
+            StorageWindow storageWindow = new StorageWindow(StorageId.product);
             PopupManager.Instance.ShowWindow(storageWindow);
         }
 

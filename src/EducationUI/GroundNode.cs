@@ -638,7 +638,7 @@ namespace EducationUI
             {
                 // Unless the mates node is on the Manage tab, it always goes back to the holiday
                 // view.
-                if (matesGroundNode.allianceBtn.selected || edu.matesNode.Tab != MatesNode.MatesTab.Manage)
+                if (matesGroundNode.allianceBtn.selected || edu.matesNode.Tab != MatesNodeTab.Manage)
                 {
                     edu.HolidayButtonEvent();
                 }

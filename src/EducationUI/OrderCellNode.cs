@@ -397,7 +397,7 @@ namespace EducationUI
                 educationNode.TradeRewardAnimation(startPos2, xy2, objectConfig2,10);
             }else if(originalObjectKey=="food1")
             {
-                GButton bagNode=educationNode.entryComboxBox.entryListNode.getBtn(PageIndex.Bag) as GButton;
+                GButton bagNode=educationNode.entryComboxBox.entryListNode.getBtn(UnlockSystemDataHandler.Bag) as GButton;
                 // If there is no bag entry button, no food flight is played; the exp flight above
                 // has already started.
                 if(ObjectConvert.isNull(bagNode))return;

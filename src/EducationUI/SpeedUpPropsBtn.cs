@@ -41,7 +41,7 @@ namespace EducationUI
             NotificationCenter.Default.Register("SpeedUpPropsUseResult", this, (NotificationMessage msg) =>
             {
                 WebSocketMessage message = msg.UserInfo as WebSocketMessage;
-                if (message.ErrorCode != WebApiRequestErrorCodes.Success)
+                if (message.ErrorCode != ServerErrorCode.NO_ERROR)
                 {
                     return;
                 }

@@ -410,9 +410,9 @@ namespace EducationUI { public class TradeCellNode : GComponent {
 			}
 			if (!_isSection) {
 				// trade can complete or not.
-				this.confirmButton.status.selectedPage = _tradeData.CanCompelte == IsComplete.no ? "enough" : "lack";
+				this.confirmButton.status.selectedPage = _tradeData.CanCompelte == ServerErrorCode.NO_ERROR ? "enough" : "lack";
 			} else {
-				this.confirmButton.status.selectedPage = _orderSectionData.CanCompelte == IsComplete.no ? "enough" : "lack";
+				this.confirmButton.status.selectedPage = _orderSectionData.CanCompelte == ServerErrorCode.NO_ERROR ? "enough" : "lack";
 			}
 		}
 

@@ -312,7 +312,7 @@ namespace EducationUI
                     continue;
                 }
 
-                if (tradeCellNode.TradeData.CanCompelte == CanCompelte.On)
+                if (tradeCellNode.TradeData.CanCompelte == ServerErrorCode.NO_ERROR)
                 {
                     tradeCell = tradeCellNode;
                     list.ScrollToView(itemIndex);
@@ -369,7 +369,7 @@ namespace EducationUI
                     continue;
                 }
 
-                if (ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(orderCellNode.OrderData.Request) == OreCheck.Success)
+                if (ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(orderCellNode.OrderData.Request) == ServerErrorCode.NO_ERROR)
                 {
                     orderCell = orderCellNode;
                     list.ScrollToView(itemIndex);

@@ -86,7 +86,7 @@ namespace EducationUI
             {
                 GameHTTP.WebSocketMessage serverListObj = msg.UserInfo as GameHTTP.WebSocketMessage;
 
-                if (serverListObj.ErrorCode != GameHTTP.WebSocketMessageError.NoneError)
+                if (serverListObj.ErrorCode != ServerErrorCode.NO_ERROR)
                 {
                     return;
                 }

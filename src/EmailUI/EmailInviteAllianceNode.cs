@@ -58,7 +58,7 @@ namespace EmailUI
 		/// </summary>
 		void acceptBtnEvent()
 		{
-			DataHandler<AllianceDataHandler>.Instance.JoinAlliance(_allianceId);
+			DataHandler<AllianceDataHandler>.Instance.JoinAlliance(_allianceId, string.Empty);
 			EducationUI.EducationNode.educationNode.GotoAllianceEvent();
 			DataHandler<EmailDataHandler>.Instance.webDelMail(_mailId);
 			_parent.CloseBtnEvent();

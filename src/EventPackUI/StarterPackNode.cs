@@ -97,7 +97,7 @@ namespace EventPackUI
         {
             // The list is cleared before the backing data so the renderer never reads indices that
             // no longer exist.
-            rewardList.numItems = 0;
+            this.rewardList.numItems = 0;
             _rewardList.Clear();
             
             _data = DataHandler<GiftPackDataHandler>.Instance.GetCacheData(11001);

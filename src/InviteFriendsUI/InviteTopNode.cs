@@ -98,7 +98,7 @@ namespace InviteFriendsUI
 
         private void itemRenderer(int index, object obj)
         {
-            CommonRewardNode node = obj as CommonRewardNode;
+            CommonUI.CommonRewardNode node = obj as CommonUI.CommonRewardNode;
             node.bgStatus.selectedPage = "Bg1";
             ObjectKeyCount okc = this._rewards[index];
             node.reload(okc, true);

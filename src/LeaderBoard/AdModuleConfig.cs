@@ -42,7 +42,7 @@ namespace LeaderBoard {
     public static pbr::MessageDescriptor Descriptor {
       // Index 5 is this message's position in the file descriptor. Reordering messages in the
       // schema shifts it, and the index must follow.
-      get { return global::LeaderBoard.AdModuleConfigReflection.Descriptor.MessageTypes[5]; }
+      get { return global::AdModuleConfigReflection.Descriptor.MessageTypes[5]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -300,7 +300,7 @@ namespace LeaderBoard {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public static pbr::MessageDescriptor Descriptor {
       // Index 6 in the same descriptor; it must stay in step with the schema order.
-      get { return global::LeaderBoard.AdModuleConfigReflection.Descriptor.MessageTypes[6]; }
+      get { return global::AdModuleConfigReflection.Descriptor.MessageTypes[6]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

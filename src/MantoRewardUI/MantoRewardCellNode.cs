@@ -123,7 +123,7 @@ public class MantoRewardCellNode : GComponent
             // The collect animation starts at the top centre of the reward list, converted into
             // root coordinates.
             var startPosition = LocalToRoot(new Vector2(this.list.x + this.list.width / 2, this.list.y), this.root);
-            GlobalController.Instance.CollectObjectsAnimation(_rewardList, startPosition);
+            GlobalController.Instance.CollectObjectsAnimation(_rewardList, startPosition, this.size);
         }
     }
 

@@ -154,9 +154,9 @@ namespace SetDecorationUI
             {
                 ProductLineConfig productLineConfig = DataHandler<ProductLineDataHandler>.Instance.GetConfigData(_mantoData.oreLine);
                 ObjectConfig objectConfig = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(productLineConfig.ObjectKey);
-                OreConfig oreData = DataHandler<OreDataHandler>.Instance.GetConfigData(objectConfig.Fid);
-                this.icon = oreData.DropUrl;
-                this.oreNode.oreIcon.url = oreData.DropUrl;
+                OreConfig oreConfig = DataHandler<OreDataHandler>.Instance.GetConfigData(objectConfig.Fid);
+                this.icon = oreConfig.DropUrl;
+                this.oreNode.oreIcon.url = oreConfig.DropUrl;
             }
 
             ForemanData foremanData = DataHandler<ForemanDataHandler>.Instance.GetForemanByMantoId(_mantoData.id);

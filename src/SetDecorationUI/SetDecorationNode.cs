@@ -179,7 +179,7 @@ namespace SetDecorationUI
                 this.selectedNode.decorationAniGraph.visible = true;
 
                 string aniName = string.Format("eft_dec_{0}", _decorationConfig.Id);
-                this.selectedNode._decorationSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph(aniName, 2, selectedNode.decorationAniGraph);
+                this.selectedNode._decorationSa = Spine.Unity.SkeletonAnimation_Init.getSkeletonAnimationGGraph(aniName, 2, selectedNode.decorationAniGraph);
                 this.selectedNode._decorationSa.setAnimationForTrack(0, "dec1", true, 0);
             }
             else

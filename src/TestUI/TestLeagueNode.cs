@@ -103,7 +103,7 @@ namespace TestUI
 			}
 			else if (response.ErrorCode != ServerErrorCode.REQUEST_CLEAN_ONRELOAD)
 			{
-				request.ShowErrorWindow(response.ErrorCode);
+				request.ShowErrorWindow(response.ErrorCode, request.PopupType);
 			}
 		}
         

@@ -5,8 +5,6 @@ using Google.Protobuf.Reflection;
 using Google.Protobuf.Collections;
 using Object = System.Object;
 
-namespace CysaTor.ConfigSchema
-{
     /// <summary>
     /// Record for one grade: its upgrade cost configs, keyed by an int. It is a proto3 message, so
     /// a zero Grade counts as unset and is never written to the stream.
@@ -864,4 +862,3 @@ namespace CysaTor.ConfigSchema
             }
         }
     }
-}

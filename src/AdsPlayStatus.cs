@@ -1,0 +1,10 @@
+/// <summary>
+/// How the last shown ad ended.
+/// </summary>
+public enum AdsPlayStatus
+{
+    Show,
+    Rewarded,
+    Rejected,
+    ClosedEarly,
+}

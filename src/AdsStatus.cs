@@ -1,0 +1,10 @@
+/// <summary>
+/// Load state of an ad unit.
+/// </summary>
+public enum AdsStatus
+{
+    Init,
+    Request,
+    Success,
+    Failed,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of equipment offered for sale.
+/// </summary>
+public enum SellObjectType
+{
+    weapon,
+    armor,
+}

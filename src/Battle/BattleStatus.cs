@@ -1,0 +1,11 @@
+/// <summary>
+/// Phase of a battle.
+/// </summary>
+public enum BattleStatus
+{
+    Prepare,
+    Start,
+    Progress,
+    Stop,
+    Over,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Phase of a blood bar animation.
+/// </summary>
+public enum BloodBarAnimationStatus
+{
+    None,
+    Run,
+    Done,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of a damage object.
+/// </summary>
+public enum DamageType
+{
+    None,
+}

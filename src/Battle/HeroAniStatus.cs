@@ -1,0 +1,11 @@
+/// <summary>
+/// Death animation of a hero.
+/// </summary>
+public enum HeroAniStatus
+{
+    None,
+    DeathPrepare,
+    Death,
+    KoPrepare,
+    Ko,
+}

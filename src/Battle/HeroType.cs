@@ -1,0 +1,11 @@
+namespace Battle
+{
+    /// <summary>
+    /// Side of a hero.
+    /// </summary>
+    public enum HeroType
+    {
+        Self,
+        Enemy,
+    }
+}

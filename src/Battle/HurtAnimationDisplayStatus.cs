@@ -1,0 +1,9 @@
+/// <summary>
+/// Hurt animation mixing of a hero.
+/// </summary>
+public enum HurtAnimationDisplayStatus
+{
+    Stay,
+    Mix,
+    MixOver,
+}

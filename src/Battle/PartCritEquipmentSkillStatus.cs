@@ -1,0 +1,10 @@
+/// <summary>
+/// Phase of the part-crit equipment skill.
+/// </summary>
+public enum PartCritEquipmentSkillStatus
+{
+    None,
+    Prepare,
+    Stay,
+    Over,
+}

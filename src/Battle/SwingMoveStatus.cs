@@ -1,0 +1,8 @@
+/// <summary>
+/// Movement of a swing bar.
+/// </summary>
+public enum SwingMoveStatus
+{
+    Stop,
+    Move,
+}

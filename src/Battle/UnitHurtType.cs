@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a hurt animation plays.
+/// </summary>
+public enum UnitHurtType
+{
+    Inner,
+    Outer,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Result animation of a raid battle.
+/// </summary>
+public enum RaidBattleAniStatus
+{
+    Win,
+    Lose,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Result animation of a trial battle.
+/// </summary>
+public enum TrialBattleAniStatus
+{
+    Win,
+    Lose,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Requests in flight, one bit each; the handler adds, removes and tests them as flags.
+/// </summary>
+[System.Flags]
+public enum ChallengeWebStatus
+{
+    None = 0,
+    GetReward = 1 << 0,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Move phase of the housekeeper.
+/// </summary>
+public enum HousekeeperMoveStatus
+{
+    Enter,
+    Stay,
+    Over,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Interaction of an education animation state.
+/// </summary>
+public enum InteractStatus
+{
+    SayHello,
+    Over,
+}

@@ -1,0 +1,12 @@
+namespace EducationUI
+{
+    /// <summary>
+    /// Tab of the battle prepare node.
+    /// </summary>
+    public enum BattlePrepareNodeTab
+    {
+        BattleEntrance,
+        Hero,
+        HeroTab,
+    }
+}

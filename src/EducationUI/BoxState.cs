@@ -1,0 +1,10 @@
+/// <summary>
+/// State of the entry combo box.
+/// </summary>
+public enum BoxState
+{
+    hidden,
+    playShow,
+    show,
+    playHide,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Animation of a miner.
+/// </summary>
+public enum MinerStatus
+{
+    None,
+    Appearance,
+    Idel,
+    Mining,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Tab of the weapon node.
+/// </summary>
+public enum WeaponNodeTab
+{
+    WesternShop,
+    Decoration,
+}

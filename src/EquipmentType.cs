@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of equipment.
+/// </summary>
+public enum EquipmentType
+{
+    None,
+    Weapon,
+    Armor,
+}

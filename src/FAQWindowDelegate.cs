@@ -1,0 +1,4 @@
+/// <summary>
+/// Called once when the FAQ window closes.
+/// </summary>
+public delegate void FAQWindowDelegate();

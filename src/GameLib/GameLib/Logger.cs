@@ -1,0 +1,9 @@
+namespace GameLib
+{
+    /// <summary>
+    /// The maker's logger; only imported under this name so far.
+    /// </summary>
+    public static class Logger
+    {
+    }
+}

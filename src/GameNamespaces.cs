@@ -1,0 +1,25 @@
+// The game's own namespaces that `using` lines import and from which nothing is used yet.
+namespace BaseViewUI {}
+namespace Battle.Model {}
+namespace Data.CommonData {}
+namespace Education {}
+namespace EducationCmd {}
+namespace EquipmentForger {}
+namespace EquipmentSystem {}
+namespace GameProtocol {}
+namespace GameUI {}
+namespace HeroUI {}
+namespace Kingdom {}
+namespace Message.Common.Protocol {}
+namespace ModelDataUI {}
+namespace Proto {}
+namespace Protocol {}
+namespace Protocol.Client {}
+namespace Protocol.Room {}
+namespace Shop {}
+namespace Stores {}
+namespace TransitionUI {}
+namespace UI {}
+namespace UI.Components {}
+namespace UnityEdition {}
+namespace User {}

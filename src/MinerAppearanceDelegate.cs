@@ -1,0 +1,4 @@
+/// <summary>
+/// Plays a miner's appearance for the foreman just assigned.
+/// </summary>
+public delegate void MinerAppearanceDelegate(ForemanData foremanData);

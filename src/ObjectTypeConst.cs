@@ -1,0 +1,7 @@
+/// <summary>
+/// Resource ids by name, the ids ResourceData uses.
+/// </summary>
+public enum ObjectTypeConst
+{
+	Gold = ResourceData.ResourceGold,
+}

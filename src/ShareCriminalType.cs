@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of criminal share.
+/// </summary>
+public enum ShareCriminalType
+{
+    None,
+}

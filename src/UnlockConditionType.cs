@@ -1,0 +1,9 @@
+/// <summary>
+/// Kind of unlock condition.
+/// </summary>
+public enum UnlockConditionType
+{
+    Level,
+    LevelAndExp,
+    MantoId,
+}

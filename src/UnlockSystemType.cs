@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of unlock system entry.
+/// </summary>
+public enum UnlockSystemType
+{
+    System,
+    Parent,
+}

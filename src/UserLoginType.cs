@@ -1,0 +1,8 @@
+/// <summary>
+/// How the user logs in.
+/// </summary>
+public enum UserLoginType
+{
+    Normal,
+    Custom,
+}

@@ -1,0 +1,40 @@
+// Stand-in for Best HTTP (namespace BestHTTP): only HTTPManager's logger, whose level the game sets.
+// The game sends its requests through its own GameHTTP layer.
+namespace BestHTTP.Logger
+{
+    public enum Loglevels : byte { All, Information, Warning, Error, Exception, None }
+
+    public interface ILogger
+    {
+        Loglevels Level { get; set; }
+    }
+
+    public class DefaultLogger : ILogger
+    {
+        public Loglevels Level { get; set; }
+    }
+}
+
+namespace BestHTTP
+{
+    public static class HTTPManager
+    {
+        static global::BestHTTP.Logger.ILogger logger = new global::BestHTTP.Logger.DefaultLogger { Level = global::BestHTTP.Logger.Loglevels.Error };
+
+        public static global::BestHTTP.Logger.ILogger Logger
+        {
+            get { return logger; }
+            set { logger = value; }
+        }
+    }
+}
+
+namespace BestHTTP.JSON
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace BestHTTP.SocketIO
+{
+    internal static class NamespaceMarker { }
+}

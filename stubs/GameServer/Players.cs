@@ -1,0 +1,92 @@
+// The game server's stand-in: the players' records, kept in memory while the server runs. A
+// record is what login hands back as "userData": {"userId": id, "user": {...}, <module>: {...}}.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServerStandIn
+{
+    internal sealed class Players
+    {
+        private readonly Dictionary<int, JsonObject> _records = new Dictionary<int, JsonObject>();
+        private readonly Dictionary<string, int> _tokens = new Dictionary<string, int>();
+        private readonly Dictionary<int, JsonObject> _alliances = new Dictionary<int, JsonObject>();
+        private int _lastUserId = 100000;
+        private int _lastAllianceId;
+
+        public IEnumerable<JsonObject> Records
+        {
+            get { return _records.Values; }
+        }
+
+        public IEnumerable<JsonObject> Alliances
+        {
+            get { return _alliances.Values; }
+        }
+
+        /// <summary>A new alliance: its settings as given, the founder its one member.</summary>
+        public JsonObject AddAlliance(JsonObject settings, int founder)
+        {
+            _lastAllianceId++;
+            settings["allianceId"] = _lastAllianceId;
+            settings["allUserId"] = new JsonArray(founder);
+            _alliances[_lastAllianceId] = settings;
+            return settings;
+        }
+
+        public JsonObject Alliance(int allianceId)
+        {
+            JsonObject alliance;
+            _alliances.TryGetValue(allianceId, out alliance);
+            return alliance;
+        }
+
+        public int Add(JsonObject user)
+        {
+            _lastUserId++;
+            user["userId"] = _lastUserId;
+            _records[_lastUserId] = new JsonObject
+            {
+                ["userId"] = _lastUserId,
+                ["user"] = user,
+            };
+            return _lastUserId;
+        }
+
+        public JsonObject Record(int userId)
+        {
+            JsonObject record;
+            _records.TryGetValue(userId, out record);
+            return record;
+        }
+
+        /// <summary>The player whose user entry holds value under key (a platform id), or 0.</summary>
+        public int FindByUserField(string key, string value)
+        {
+            foreach (KeyValuePair<int, JsonObject> pair in _records)
+            {
+                JsonNode field = pair.Value["user"][key];
+                if (field != null && Actions.Text(field) == value)
+                {
+                    return pair.Key;
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>A new token for the player; the player's older tokens stay good.</summary>
+        public string NewToken(int userId)
+        {
+            string token = Guid.NewGuid().ToString("N");
+            _tokens[token] = userId;
+            return token;
+        }
+
+        public int UserOfToken(string token)
+        {
+            int userId;
+            _tokens.TryGetValue(token ?? string.Empty, out userId);
+            return userId;
+        }
+    }
+}

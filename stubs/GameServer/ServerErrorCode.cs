@@ -1,0 +1,10 @@
+// The game server's stand-in: the result codes it answers, numbered as the client's
+// ServerErrorCode (src/GameHTTP/ServerErrorCode.cs) numbers them.
+namespace GameServerStandIn
+{
+    internal enum ServerErrorCode
+    {
+        NO_ERROR = 0,
+        NOT_FOUND_USER = 3,
+    }
+}
