@@ -19,9 +19,9 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineHost.RegisterScene((int)SceneName.LoadingScene, SceneName.LoadingScene.ToString(), typeof(LoadingController));
-        EngineHost.RegisterScene((int)SceneName.EducationScene, SceneName.EducationScene.ToString(), typeof(EducationController));
+        EngineHost.RegisterScene((int)SceneName.EducationScene, SceneName.EducationScene.ToString(), typeof(FairyGUI.UIPanel), typeof(EducationController));
         EngineHost.RegisterScene((int)SceneName.TransitionScene, SceneName.TransitionScene.ToString(), typeof(TransitionController));
-        EngineHost.RegisterScene((int)SceneName.BattleScene, SceneName.BattleScene.ToString(), typeof(BattleControllor));
+        EngineHost.RegisterScene((int)SceneName.BattleScene, SceneName.BattleScene.ToString(), typeof(FairyGUI.UIPanel), typeof(BattleControllor));
 
         CommonConfig.InitServerUrl();
         StartServerIfNoneListens(new Uri(CommonConfig.ServerUrl));

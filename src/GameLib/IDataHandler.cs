@@ -1,13 +1,10 @@
 /// <summary>
-/// What ModuleManager keeps of each data module's handler: reloading, the server's cache, redis
+/// What ModuleManager keeps of each data module's handler: a config handler (module.json may name it
+/// among the handlers whose configs load at start) with reloading, the server's cache, redis
 /// and sync data, dropping the local store and the language change.
 /// </summary>
-public interface IDataHandler
+public interface IDataHandler : IConfigHandler
 {
-    bool configLoaded { get; }
-
-    void LoadConfig();
-
     void ReloadUserData();
 
     void SetCacheData(object userData);
@@ -17,6 +14,4 @@ public interface IDataHandler
     void SetSyncData(object userData);
 
     void DropDB();
-
-    void ChangeLanguage();
 }

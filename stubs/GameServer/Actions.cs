@@ -227,6 +227,10 @@ namespace GameServerStandIn
                     }
                     return list;
                 }
+                case "GiftPack.checkCanBuyPack":
+                    // The stand-in keeps no pack limits: the pack the request names may be bought by
+                    // the player whose record it holds.
+                    return new JsonObject { ["canBuy"] = Number(p["giftPackId"]) != 0 };
                 case "Mail.checkMailBox":
                     // The reply is the mail box itself, mails by id; the stand-in keeps no mail.
                     return new JsonObject();
