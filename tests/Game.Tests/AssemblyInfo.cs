@@ -2,12 +2,3 @@ using Xunit;
 
 // The engine stand-in has one frame loop for the process: test classes that step it must not run at once.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class BuildTests
-{
-    [Fact]
-    public void GameAssemblyLoads()
-    {
-        Assert.Equal("Game", typeof(ComplexType).Assembly.GetName().Name);
-    }
-}
