@@ -29,7 +29,7 @@ public class SpeedUpPropsData : IObjectCount, IReloadData, IObject
     /// </summary>
     private ObjectConfig _objectData;
 
-    public long count { get; private set;}
+    public long count { get { return TotalCount; } }
 
     /// <summary>
     /// 数据
@@ -182,7 +182,7 @@ public class SpeedUpPropsData : IObjectCount, IReloadData, IObject
     /// <param name="cost">需求值</param>
     /// <returns>缺少的数量</returns>
     public long GetLackCount(long cost) {
-        // The lack is taken from the lowercase count, not from Count, which ReloadData sets.
+        // The lack is taken from count, the usable total with what recovery adds.
         return Mathl.Max(0, cost - count);
     }
     #endregion

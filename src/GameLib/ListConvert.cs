@@ -48,31 +48,31 @@ public static class ListConvert
         return ObjectConvert.toInt(list[index], defaultValue);
     }
 
-    public static float floatValue<T>(this IList<T> list, int index, float defaultValue = 0f)
+    public static float floatValue<T>(this IList<T> list, int index)
     {
         if (list == null || index < 0 || index >= list.Count)
         {
-            return defaultValue;
+            return 0f;
         }
-        return ObjectConvert.toFloat(list[index], defaultValue);
+        return ObjectConvert.toFloat(list[index]);
     }
 
-    public static string stringValue<T>(this IList<T> list, int index, string defaultValue = null)
+    public static string stringValue<T>(this IList<T> list, int index)
     {
         if (list == null || index < 0 || index >= list.Count)
         {
-            return defaultValue;
+            return null;
         }
-        return ObjectConvert.toString(list[index], defaultValue);
+        return ObjectConvert.toString(list[index]);
     }
 
-    public static Dictionary<string, object> dictionaryValue<T>(this IList<T> list, int index, Dictionary<string, object> defaultValue = null)
+    public static Dictionary<string, object> dictionaryValue<T>(this IList<T> list, int index)
     {
         if (list == null || index < 0 || index >= list.Count)
         {
-            return defaultValue;
+            return null;
         }
-        return ObjectConvert.toDictionary(list[index], defaultValue);
+        return ObjectConvert.toDictionary(list[index]);
     }
 
     public static List<T> copy<T>(this List<T> list)

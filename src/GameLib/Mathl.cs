@@ -3,19 +3,9 @@
 /// </summary>
 public static class Mathl
 {
-    public static int Max(int a, int b)
-    {
-        return a > b ? a : b;
-    }
-
     public static long Max(long a, long b)
     {
         return a > b ? a : b;
-    }
-
-    public static int Min(int a, int b)
-    {
-        return a < b ? a : b;
     }
 
     public static long Min(long a, long b)

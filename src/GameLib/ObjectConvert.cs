@@ -78,9 +78,9 @@ public static class ObjectConvert
         return defaultValue;
     }
 
-    public static bool ToBool(this object obj, bool defaultValue = false)
+    public static bool ToBool(this object obj)
     {
-        return toBool(obj, defaultValue);
+        return toBool(obj);
     }
 
     /// <summary>
@@ -107,9 +107,9 @@ public static class ObjectConvert
         }
     }
 
-    public static int ToInt(this object obj, int defaultValue = 0)
+    public static int ToInt(this object obj)
     {
-        return toInt(obj, defaultValue);
+        return toInt(obj);
     }
 
     public static long toLong(this object obj, long defaultValue = 0)
@@ -210,9 +210,9 @@ public static class ObjectConvert
         return defaultValue;
     }
 
-    public static Dictionary<string, object> ToDictionary(this object obj, Dictionary<string, object> defaultValue = null)
+    public static Dictionary<string, object> ToDictionary(this object obj)
     {
-        return toDictionary(obj, defaultValue);
+        return toDictionary(obj);
     }
 
     /// <summary>
@@ -243,9 +243,9 @@ public static class ObjectConvert
         return defaultValue;
     }
 
-    public static List<object> ToList(this object obj, List<object> defaultValue = null)
+    public static List<object> ToList(this object obj)
     {
-        return toList(obj, defaultValue);
+        return toList(obj);
     }
 
     /// <summary>

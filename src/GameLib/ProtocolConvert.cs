@@ -9,11 +9,6 @@ public static class ProtocolConvert
         return (byte)value;
     }
 
-    public static byte toProByte(this byte value)
-    {
-        return value;
-    }
-
     public static short toProShort(this int value)
     {
         return (short)value;

@@ -91,9 +91,9 @@ public static class StringConvert
         return char.ToUpperInvariant(text[0]) + text.Substring(1);
     }
 
-    public static string LocalizedStringForKey(this string key, bool toUpper = true)
+    public static string LocalizedStringForKey(this string key)
     {
-        return Common.LocalizedStringForKey(key, toUpper);
+        return Common.LocalizedStringForKey(key);
     }
 
     public static string LocalizedString(this string key)

@@ -4,11 +4,8 @@ namespace AssetBundles
 {
     public static class AssetBundleManager
     {
-        public static bool manifestInitialized { get; private set; }
-
         public static void InitializeNativeManifest()
         {
-            manifestInitialized = true;
         }
     }
 }

@@ -2,7 +2,7 @@
 // The game sends its requests through its own GameHTTP layer.
 namespace BestHTTP.Logger
 {
-    public enum Loglevels : byte { All, Information, Warning, Error, Exception, None }
+    public enum Loglevels : byte { All, Error, None }
 
     public interface ILogger
     {
@@ -19,12 +19,11 @@ namespace BestHTTP
 {
     public static class HTTPManager
     {
-        static global::BestHTTP.Logger.ILogger logger = new global::BestHTTP.Logger.DefaultLogger { Level = global::BestHTTP.Logger.Loglevels.Error };
+        static readonly global::BestHTTP.Logger.ILogger logger = new global::BestHTTP.Logger.DefaultLogger { Level = global::BestHTTP.Logger.Loglevels.Error };
 
         public static global::BestHTTP.Logger.ILogger Logger
         {
             get { return logger; }
-            set { logger = value; }
         }
     }
 }

@@ -3,7 +3,7 @@
 using System;
 using UnityEngine;
 
-public enum LogSeverity { LogDebug, LogWarning, LogAssert, LogError, LogException, LogInfo, Log }
+public enum LogSeverity { LogError, LogInfo }
 
 public static class BuglyAgent
 {
@@ -34,7 +34,7 @@ public static class BuglyAgent
     public static void PrintLog(LogSeverity level, string format, params object[] args)
     {
         string message = args == null || args.Length == 0 ? format : string.Format(format, args);
-        if (level == LogSeverity.LogError || level == LogSeverity.LogException) Debug.LogWarning("Bugly: " + message);
+        if (level == LogSeverity.LogError) Debug.LogWarning("Bugly: " + message);
         else if (debugMode) Debug.Log("Bugly: " + message);
     }
 

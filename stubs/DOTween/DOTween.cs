@@ -12,13 +12,13 @@ namespace DG.Tweening
     /// <summary>A custom ease: the eased fraction at this time of the duration.</summary>
     public delegate float EaseFunction(float time, float duration, float overshootOrAmplitude, float period);
 
-    public enum Ease { Linear, OutQuad, InSine, OutSine, InOutSine, InQuad, OutCubic, OutQuart, InExpo }
+    public enum Ease { Linear, OutQuad, OutSine, InOutSine, InQuad, OutCubic, OutQuart, InExpo }
 
     public enum LoopType { Restart }
 
     public enum UpdateType { Normal }
 
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { Verbose, ErrorsOnly }
 
     public interface IDOTweenInit
     {
@@ -32,13 +32,8 @@ namespace DG.Tweening
             public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) { return this; }
         }
 
-        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
-        public static bool useSafeMode = true;
-
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
-            if (useSafeMode != null) DOTween.useSafeMode = useSafeMode.Value;
-            if (logBehaviour != null) DOTween.logBehaviour = logBehaviour.Value;
             TweenManager.Hook();
             return new Initializer();
         }

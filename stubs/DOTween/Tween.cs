@@ -1,5 +1,5 @@
 // Stand-in for DOTween (Demigiant): Tween, Tweener, Sequence and DG.Tweening.Core.TweenerCore. A tween plays from the
-// frame after it is made, waits its delay, moves its value through the setter on every frame of the
+// frame after it is made, moves its value through the setter on every frame of the
 // engine stand-in's loop, calls OnUpdate each frame and OnComplete when all its loops are done.
 using System;
 using System.Collections.Generic;
@@ -13,8 +13,6 @@ namespace DG.Tweening
         internal object id;
         internal TweenCallback onComplete;
         internal TweenCallback onUpdate;
-        internal float delay;
-        internal float delayElapsed;
         internal int loops = 1;
         internal Ease easeType = Ease.OutQuad;
         internal Func<float, float> customEase;
@@ -82,12 +80,6 @@ namespace DG.Tweening
         internal void Update(float deltaTime)
         {
             if (!active || !playing || sequenced) return;
-            if (delayElapsed < delay)
-            {
-                delayElapsed += deltaTime;
-                if (delayElapsed < delay) return;
-                deltaTime = delayElapsed - delay;
-            }
             bool done = Goto(position + deltaTime);
             if (onUpdate != null) onUpdate();
             if (done)
@@ -115,7 +107,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
                 case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1f);
                 case Ease.InQuad: return t * t;
@@ -154,8 +145,6 @@ namespace DG.Tweening
             TweenManager.Remove(t);
             t.sequenced = true;
             if (t.loops < 0) t.loops = 1;
-            atPosition += t.delay;
-            t.delay = 0f;
             items.Add(new Item { time = atPosition, tween = t });
             lastInsertTime = atPosition;
             duration = Math.Max(duration, atPosition + t.FullDuration());
@@ -294,7 +283,7 @@ namespace DG.Tweening.Core
         {
             if (!started)
             {
-                // The start value is read when the tween starts, after its delay, as DOTween does.
+                // The start value is read when the tween starts, as DOTween does.
                 startValue = getter();
                 started = true;
             }

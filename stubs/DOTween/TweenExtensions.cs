@@ -36,12 +36,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            t.delay = delay;
-            return t;
-        }
-
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween
         {
             t.isIndependentUpdate = isIndependentUpdate;
@@ -69,12 +63,6 @@ namespace DG.Tweening
         public static Sequence Join(this Sequence s, Tween t)
         {
             s.Join(t);
-            return s;
-        }
-
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            s.Insert(atPosition, t);
             return s;
         }
 

@@ -12,7 +12,7 @@ namespace Facebook.Unity
     public delegate void HideUnityDelegate(bool isUnityShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET, DELETE }
 
     public interface IResult
     {
@@ -24,7 +24,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IShareResult : IResult
@@ -48,7 +47,6 @@ namespace Facebook.Unity
         public IDictionary<string, object> ResultDictionary { get; set; }
         public string RawResult { get; set; }
         public bool Cancelled { get; set; }
-        public AccessToken AccessToken { get; set; }
         public string PostId { get; set; }
         public string RequestID { get; set; }
         public IEnumerable<string> To { get; set; }
@@ -67,8 +65,6 @@ namespace Facebook.Unity
         public static AccessToken CurrentAccessToken { get; private set; }
 
         public IEnumerable<string> Permissions { get; private set; }
-        public string UserId { get; private set; }
-        public string TokenString { get; private set; }
     }
 
     public static class FB
@@ -116,7 +112,7 @@ namespace Facebook.Unity
         }
 
         /// <summary>Every Graph API query needs a signed-in person's token, and nobody signs in here.</summary>
-        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null)
         {
             Result result = new Result(new Dictionary<string, object>());
             result.Error = "No access token: nobody is logged in";

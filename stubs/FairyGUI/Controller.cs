@@ -81,12 +81,6 @@ namespace FairyGUI
             }
         }
 
-        internal IList<string> pageNames { get { return _pageNames; } }
-
-        internal string GetPageId(int index) { return _pageIds[index]; }
-
-        internal int GetPageIndexById(string pageId) { return _pageIds.IndexOf(pageId); }
-
         /// <summary>Buttons whose related page is this controller's follow its selection.</summary>
         void Apply()
         {

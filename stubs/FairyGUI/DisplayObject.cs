@@ -156,11 +156,8 @@ namespace FairyGUI
 
     public class NAudioClip
     {
-        internal AudioClip nativeClip;
-
         public NAudioClip(AudioClip audioClip)
         {
-            nativeClip = audioClip;
         }
     }
 

@@ -149,20 +149,17 @@ namespace FairyGUI
         }
     }
 
-    /// <summary>A slider: value out of max, changed by the user (onChanged).</summary>
+    /// <summary>A slider: a value changed by the user (onChanged).</summary>
     public class GSlider : GComponent
     {
-        double _max = 100;
         double _value = 50;
         EventListener _onChanged;
 
         public EventListener onChanged { get { return _onChanged ?? (_onChanged = new EventListener(this, "onChanged")); } }
 
-        public double max { get { return _max; } set { _max = value; } }
-
         public double value { get { return _value; } set { _value = value; } }
 
-        /// <summary>&lt;Slider value="" max=""/&gt; in the parent's display-list element.</summary>
+        /// <summary>&lt;Slider value=""/&gt; in the parent's display-list element.</summary>
         internal override void Setup_AfterAdd(XML xml)
         {
             base.Setup_AfterAdd(xml);
@@ -170,7 +167,6 @@ namespace FairyGUI
             if (ext == null)
                 return;
             _value = ext.GetAttributeInt("value", 0);
-            _max = ext.GetAttributeInt("max", 100);
         }
     }
 }

@@ -245,7 +245,6 @@ namespace FairyGUI
             float[] f = xml.GetAttributeFloats("size");
             if (f != null && f.Length >= 2)
             {
-                sourceWidth = f[0];
                 _sourceHeight = f[1];
                 SetSize(f[0], f[1]);
             }

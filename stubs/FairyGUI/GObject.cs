@@ -26,7 +26,7 @@ namespace FairyGUI
         float _pivotX, _pivotY, _scaleX = 1, _scaleY = 1, _rotation, _alpha = 1;
         bool _pivotAsAnchor, _visible = true, _touchable = true, _grayed, _disposed;
         int _sortingOrder;
-        internal float sourceWidth, _sourceHeight;
+        internal float _sourceHeight;
 
         readonly DisplayObject _displayObject;
         EventListener _onClick, _onTouchBegin, _onTouchEnd, _onAddedToStage, _onRemovedFromStage, _onDragMove, _onGearStop;

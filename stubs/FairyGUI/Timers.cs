@@ -34,7 +34,6 @@ namespace FairyGUI
         }
 
         readonly Dictionary<TimerCallback, Anymous_T> _items = new Dictionary<TimerCallback, Anymous_T>();
-        readonly List<Anymous_T> _toAdd = new List<Anymous_T>();
 
         public void Add(float interval, int repeat, TimerCallback callback)
         {

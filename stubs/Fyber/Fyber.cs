@@ -10,16 +10,11 @@ namespace FyberPlugin
 {
     public enum AdFormat { REWARDED_VIDEO }
 
-    public enum AdStatus { OK, Error }
+    public enum AdStatus { OK }
 
     public class RequestError
     {
         public string Description { get; private set; }
-
-        public RequestError(string description)
-        {
-            Description = description;
-        }
     }
 
     public class AdResult
@@ -91,22 +86,15 @@ namespace FyberPlugin
 
     public class Fyber
     {
-        readonly string appId;
-        string securityToken;
-
-        Fyber(string appId)
-        {
-            this.appId = appId;
-        }
+        Fyber() { }
 
         public static Fyber With(string appId)
         {
-            return new Fyber(appId);
+            return new Fyber();
         }
 
         public Fyber WithSecurityToken(string token)
         {
-            securityToken = token;
             return this;
         }
 
@@ -118,8 +106,6 @@ namespace FyberPlugin
 
     public class RewardedVideoRequester
     {
-        bool notifyUserOnCompletion = true;
-
         public static RewardedVideoRequester Create()
         {
             return new RewardedVideoRequester();
@@ -127,7 +113,6 @@ namespace FyberPlugin
 
         public RewardedVideoRequester NotifyUserOnCompletion(bool notify)
         {
-            notifyUserOnCompletion = notify;
             return this;
         }
 

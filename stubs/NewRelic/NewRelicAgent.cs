@@ -23,7 +23,7 @@ public class Timer
 
 public static class NewRelicAgent
 {
-    public enum NetworkFailureCode { Unknown = -1, Cancelled = -999, BadURL = -1000, TimedOut = -1001, CannotConnectToHost = -1004 }
+    public enum NetworkFailureCode { TimedOut = -1001 }
 
     public static void NoticeNetworkRequest(string url, string httpMethod, Timer timer, Dictionary<string, object> requestHeaders, int httpStatusCode, int bytesSent, int bytesReceived, byte[] responseBody, Dictionary<string, object> responseHeaders)
     {

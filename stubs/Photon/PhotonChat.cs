@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon
 {
-    public enum DebugLevel : byte { OFF = 0, ERROR = 1, WARNING = 2, INFO = 3, ALL = 5 }
+    public enum DebugLevel : byte { ERROR = 1, WARNING = 2 }
 }
 
 namespace ExitGames.Client.Photon.Chat
@@ -23,8 +23,6 @@ namespace ExitGames.Client.Photon.Chat
 
     public static class ChatUserStatus
     {
-        public const int Offline = 0;
-        public const int Invisible = 1;
         public const int Online = 2;
     }
 
@@ -44,8 +42,6 @@ namespace ExitGames.Client.Photon.Chat
     public class AuthenticationValues
     {
         public string UserId { get; set; }
-
-        public AuthenticationValues() { }
 
         public AuthenticationValues(string userId)
         {
@@ -71,14 +67,8 @@ namespace ExitGames.Client.Photon.Chat
 
     public class ChatChannel
     {
-        public readonly string Name;
         public readonly List<string> Senders = new List<string>();
         public readonly List<object> Messages = new List<object>();
-
-        public ChatChannel(string name)
-        {
-            Name = name;
-        }
 
         internal void Add(string sender, object message)
         {
@@ -92,13 +82,8 @@ namespace ExitGames.Client.Photon.Chat
         /// <summary>The channels of this process: their history and who subscribed.</summary>
         class SharedChannel
         {
-            public readonly ChatChannel history;
+            public readonly ChatChannel history = new ChatChannel();
             public readonly List<ChatClient> subscribers = new List<ChatClient>();
-
-            public SharedChannel(string name)
-            {
-                history = new ChatChannel(name);
-            }
         }
 
         static readonly Dictionary<string, SharedChannel> shared = new Dictionary<string, SharedChannel>();
@@ -177,11 +162,11 @@ namespace ExitGames.Client.Photon.Chat
                 SharedChannel sc;
                 if (!shared.TryGetValue(name, out sc))
                 {
-                    sc = new SharedChannel(name);
+                    sc = new SharedChannel();
                     shared[name] = sc;
                 }
                 if (!sc.subscribers.Contains(this)) sc.subscribers.Add(this);
-                ChatChannel channel = new ChatChannel(name);
+                ChatChannel channel = new ChatChannel();
                 int count = sc.history.Messages.Count;
                 int from = messagesFromHistory < 0 ? 0 : Math.Max(0, count - messagesFromHistory);
                 for (int m = from; m < count; m++) channel.Add(sc.history.Senders[m], sc.history.Messages[m]);

@@ -1,8 +1,7 @@
 // Stand-in for Unity IAP (namespace UnityEngine.Purchasing). No store is reached and nothing is ever
 // paid: the store initialises with the products the game configures, every purchase fails with
-// PaymentDeclined, and restoring finds nothing. Only a test may mark a purchase paid, through
-// PurchasingTestHook. Answers arrive on the next frame of the engine stand-in's loop, as a store's
-// answers come later.
+// PaymentDeclined, and restoring finds nothing. Answers arrive on the next frame of the engine
+// stand-in's loop, as a store's answers come later.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,11 +10,11 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
 
-    public enum AppStore { NotSpecified, GooglePlay, AmazonAppStore, UDP, MacAppStore, AppleAppStore, WinRT, fake }
+    public enum AppStore { NotSpecified, GooglePlay }
 
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum PurchaseFailureReason { PurchasingUnavailable, UserCancelled, PaymentDeclined }
 
     public enum PurchaseProcessingResult { Complete, Pending }
 
@@ -83,7 +82,6 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase { get; private set; }
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 
         internal Product(ProductDefinition definition)
         {
@@ -104,11 +102,6 @@ namespace UnityEngine.Purchasing
 
         public Product[] all { get { return products.ToArray(); } }
 
-        public Product WithID(string id)
-        {
-            return products.Find(p => p.definition.id == id);
-        }
-
         public Product WithStoreSpecificID(string id)
         {
             return products.Find(p => p.definition.storeSpecificId == id);
@@ -118,11 +111,6 @@ namespace UnityEngine.Purchasing
     public class PurchaseEventArgs
     {
         public Product purchasedProduct { get; private set; }
-
-        internal PurchaseEventArgs(Product product)
-        {
-            purchasedProduct = product;
-        }
     }
 
     public interface IStoreListener
@@ -213,20 +201,6 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>
-    /// For tests only: marks the next purchase of a product as paid. Neither the game, the host nor
-    /// any setting calls it.
-    /// </summary>
-    public static class PurchasingTestHook
-    {
-        internal static readonly HashSet<string> paid = new HashSet<string>();
-
-        public static void MarkNextPurchasePaid(string storeSpecificId)
-        {
-            paid.Add(storeSpecificId);
-        }
-    }
-
     /// <summary>The store: knows the configured products and never takes a payment.</summary>
     class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
     {
@@ -261,19 +235,7 @@ namespace UnityEngine.Purchasing
 
         public void InitiatePurchase(Product product)
         {
-            Later(() =>
-            {
-                if (PurchasingTestHook.paid.Remove(product.definition.storeSpecificId))
-                {
-                    product.transactionID = Guid.NewGuid().ToString("N");
-                    product.receipt = "{\"Store\":\"fake\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"\"}";
-                    listener.ProcessPurchase(new PurchaseEventArgs(product));
-                }
-                else
-                {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                }
-            });
+            Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
         }
 
         public void ConfirmPendingPurchase(Product product)

@@ -19,7 +19,7 @@ namespace UnityEngine.Purchasing.Security
         string transactionID { get; }
     }
 
-    public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
+    public enum GooglePurchaseState { Purchased }
 
     public class GooglePlayReceipt : IPurchaseReceipt
     {
@@ -83,7 +83,7 @@ namespace UnityEngine.Purchasing.Security
 
 namespace UnityEngine.Purchasing
 {
-    public enum Result { True, False, Unsupported }
+    public enum Result { True, False }
 
     /// <summary>What a subscription receipt says; with no paid receipt, nothing is subscribed.</summary>
     public class SubscriptionInfo

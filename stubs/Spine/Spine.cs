@@ -25,31 +25,19 @@ namespace Spine
     public class EventData
     {
         public string Name { get; private set; }
-
-        public EventData(string name)
-        {
-            Name = name;
-        }
     }
 
     public class Event
     {
         public EventData Data { get; private set; }
-
-        public Event(EventData data)
-        {
-            Data = data;
-        }
     }
 
     public class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
         public bool Loop;
         public float Delay;
         public float TrackTime;
-        public float TimeScale = 1f;
         public float Alpha = 1f;
         public float AnimationEnd;
 
@@ -64,11 +52,6 @@ namespace Spine
         {
             if (Complete != null) Complete(this);
         }
-
-        internal void OnEvent(Event e)
-        {
-            if (Event != null) Event(this, e);
-        }
     }
 
     public class AnimationState
@@ -79,13 +62,11 @@ namespace Spine
         public event TrackEntryDelegate Complete;
         public event TrackEntryEventDelegate Event;
 
-        public float TimeScale = 1f;
-
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
         static TrackEntry NewEntry(int trackIndex, string animationName, bool loop)
         {
-            return new TrackEntry { Animation = new Animation(animationName, Animation.DefaultDuration), AnimationEnd = Animation.DefaultDuration, TrackIndex = trackIndex, Loop = loop };
+            return new TrackEntry { Animation = new Animation(animationName, Animation.DefaultDuration), AnimationEnd = Animation.DefaultDuration, Loop = loop };
         }
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
@@ -131,12 +112,11 @@ namespace Spine
 
         public void Update(float delta)
         {
-            delta *= TimeScale;
             foreach (int trackIndex in new List<int>(tracks.Keys))
             {
                 TrackEntry entry;
                 if (!tracks.TryGetValue(trackIndex, out entry)) continue;
-                float d = delta * entry.TimeScale;
+                float d = delta;
                 if (entry.Delay > 0f)
                 {
                     entry.Delay -= d;
@@ -165,35 +145,22 @@ namespace Spine
 
     public class Bone
     {
-        public string Name { get; private set; }
         public float Rotation;
         public float ScaleX = 1f;
         public float ScaleY = 1f;
         public float WorldX;
         public float WorldY;
-
-        public Bone(string name)
-        {
-            Name = name;
-        }
     }
 
     public class Slot
     {
-        public string Name { get; private set; }
         public float A = 1f;
-
-        public Slot(string name)
-        {
-            Name = name;
-        }
     }
 
     /// <summary>Bones and slots are made on first look-up, at the setup pose, since no skeleton data lists them.</summary>
     public class Skeleton
     {
         public float A = 1f;
-        public string Skin { get; private set; }
 
         readonly Dictionary<string, Bone> bones = new Dictionary<string, Bone>();
         readonly Dictionary<string, Slot> slots = new Dictionary<string, Slot>();
@@ -203,7 +170,7 @@ namespace Spine
             Bone bone;
             if (!bones.TryGetValue(boneName, out bone))
             {
-                bone = new Bone(boneName);
+                bone = new Bone();
                 bones[boneName] = bone;
             }
             return bone;
@@ -214,15 +181,15 @@ namespace Spine
             Slot slot;
             if (!slots.TryGetValue(slotName, out slot))
             {
-                slot = new Slot(slotName);
+                slot = new Slot();
                 slots[slotName] = slot;
             }
             return slot;
         }
 
+        /// <summary>No skeleton data holds skins, so there is none to put on.</summary>
         public void SetSkin(string skinName)
         {
-            Skin = skinName;
         }
 
         public void SetToSetupPose()

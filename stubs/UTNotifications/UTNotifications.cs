@@ -1,6 +1,6 @@
 // Stand-in for UTNotifications (push and local notifications for Unity). The device shows nothing:
-// scheduled local notifications are kept in a list, and no push registration id arrives, as no push
-// service is reached.
+// the ids of scheduled local notifications are kept in a list, and no push registration id arrives,
+// as no push service is reached.
 using System;
 using System.Collections.Generic;
 
@@ -8,33 +8,7 @@ namespace UTNotifications
 {
     public class ReceivedNotification
     {
-        public readonly string title;
-        public readonly string text;
         public readonly int id;
-
-        public ReceivedNotification(string title, string text, int id)
-        {
-            this.title = title;
-            this.text = text;
-            this.id = id;
-        }
-    }
-
-    /// <summary>A local notification waiting for its time.</summary>
-    public class ScheduledNotification
-    {
-        public readonly DateTime triggerTime;
-        public readonly string title;
-        public readonly string text;
-        public readonly int id;
-
-        public ScheduledNotification(DateTime triggerTime, string title, string text, int id)
-        {
-            this.triggerTime = triggerTime;
-            this.title = title;
-            this.text = text;
-            this.id = id;
-        }
     }
 
     public class Manager
@@ -49,8 +23,7 @@ namespace UTNotifications
         public event OnNotificationClickedHandler OnNotificationClicked;
         public event OnNotificationsReceivedHandler OnNotificationsReceived;
 
-        public readonly List<ScheduledNotification> scheduled = new List<ScheduledNotification>();
-        public int Badge { get; private set; }
+        readonly List<int> scheduled = new List<int>();
 
         bool initialized;
         bool enabled = true;
@@ -86,9 +59,9 @@ namespace UTNotifications
             if (!enabled) scheduled.Clear();
         }
 
+        /// <summary>There is no app icon to put a badge on.</summary>
         public void SetBadge(int bandgeNumber)
         {
-            Badge = bandgeNumber;
         }
 
         /// <summary>A notification with the id of a waiting one takes its place.</summary>
@@ -96,12 +69,12 @@ namespace UTNotifications
         {
             if (!NotificationsEnabled()) return;
             CancelNotification(id);
-            scheduled.Add(new ScheduledNotification(DateTime.Now.AddSeconds(triggerInSeconds), title, text, id));
+            scheduled.Add(id);
         }
 
         public void CancelNotification(int id)
         {
-            scheduled.RemoveAll(n => n.id == id);
+            scheduled.Remove(id);
         }
 
         public void CancelAllNotifications()

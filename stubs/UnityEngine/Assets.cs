@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: textures, sprites, clips, materials and shaders. Nothing is drawn or
+// Stands in for the Unity engine: textures and clips. Nothing is drawn or
 // played here, so they are blank objects that keep their sizes (a Texture2D keeps its pixels).
 using System;
 using System.IO;
@@ -122,19 +122,10 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Sprite : Object {
-	}
-
 	/// <summary>A sound; nothing is played here, so a clip is empty (length 0 seconds).</summary>
 	public class AudioClip : Object {
 		public float length {
 			get { return 0f; }
 		}
-	}
-
-	public class Shader : Object {
-	}
-
-	public class Material : Object {
 	}
 }

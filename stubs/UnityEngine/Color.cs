@@ -10,9 +10,6 @@ namespace UnityEngine {
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-		public static bool operator ==(Color a, Color b) { return a.Equals(b); }
-		public static bool operator !=(Color a, Color b) { return !a.Equals(b); }
-
 		public bool Equals(Color o) { return r.Equals(o.r) && g.Equals(o.g) && b.Equals(o.b) && a.Equals(o.a); }
 		public override bool Equals(object other) { return other is Color && Equals((Color)other); }
 		public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
@@ -24,8 +21,6 @@ namespace UnityEngine {
 		public byte g;
 		public byte b;
 		public byte a;
-
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public bool Equals(Color32 o) { return r == o.r && g == o.g && b == o.b && a == o.a; }
 		public override bool Equals(object other) { return other is Color32 && Equals((Color32)other); }
@@ -50,9 +45,6 @@ namespace UnityEngine {
 		public Vector2 size {
 			get { return new Vector2(width, height); }
 		}
-
-		public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
-		public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
 
 		public bool Equals(Rect o) { return x.Equals(o.x) && y.Equals(o.y) && width.Equals(o.width) && height.Equals(o.height); }
 		public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }

@@ -11,15 +11,8 @@ namespace UnityEngine {
 		internal static bool inStep;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		internal static readonly List<Object> pendingDestroys = new List<Object>();
 		private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
-
-		internal class InvokeEntry {
-			public MonoBehaviour owner;
-			public string method;
-			public float due;
-		}
 
 		/// <summary>The method of that name and number of parameters on the behaviour's class or a base.</summary>
 		internal static MethodInfo FindMethod(Type type, string name, int paramCount) {
@@ -119,19 +112,6 @@ namespace UnityEngine {
 			coroutines.RemoveAll(c => c.finished);
 		}
 
-		internal static void RunInvokes() {
-			foreach (InvokeEntry entry in invokes.ToArray()) {
-				if (!invokes.Contains(entry) || Time.time < entry.due) {
-					continue;
-				}
-				MonoBehaviour mb = entry.owner;
-				invokes.Remove(entry);
-				if (!mb.destroyed && !mb.gameObject.destroyed) {
-					Call(mb, entry.method);
-				}
-			}
-		}
-
 		internal static void Destroy(Object obj) {
 			if ((object)obj == null || obj.destroyed) {
 				return;
@@ -192,8 +172,7 @@ namespace UnityEngine {
 			objects.Remove(go);
 		}
 
-		/// <summary>OnDisable if it had been enabled, OnDestroy if it had woken; its coroutines and
-		/// Invokes end.</summary>
+		/// <summary>OnDisable if it had been enabled, OnDestroy if it had woken; its coroutines end.</summary>
 		private static void DestroyComponent(Component c) {
 			if (c.destroyed) {
 				return;
@@ -208,7 +187,6 @@ namespace UnityEngine {
 					Call(mb, "OnDestroy");
 				}
 				StopCoroutines(mb, null);
-				invokes.RemoveAll(e => e.owner == (object)mb);
 			}
 			c.destroyed = true;
 			c.gameObject.components.Remove(c);
@@ -239,24 +217,6 @@ namespace UnityEngine {
 				mb.onEnableCalled = false;
 				Call(mb, "OnDisable");
 			}
-		}
-
-		internal static void DestroyAll() {
-			bool was = inStep;
-			inStep = false;
-			foreach (GameObject go in objects.ToArray()) {
-				if (go.transform.parent == null) {
-					DestroyGameObject(go);
-				}
-			}
-			foreach (GameObject go in objects.ToArray()) {
-				DestroyGameObject(go);
-			}
-			objects.Clear();
-			coroutines.Clear();
-			invokes.Clear();
-			pendingDestroys.Clear();
-			inStep = was;
 		}
 	}
 }

@@ -1,5 +1,5 @@
-// Stands in for the Unity engine: MonoBehaviour, the base of the game's scripts, with coroutines and
-// Invoke run by the frame loop (EngineHost.Step).
+// Stands in for the Unity engine: MonoBehaviour, the base of the game's scripts, with coroutines run by
+// the frame loop (EngineHost.Step).
 using System;
 using System.Collections;
 
@@ -35,11 +35,6 @@ namespace UnityEngine {
 
 		public void StopAllCoroutines() {
 			Engine.StopCoroutines(this, null);
-		}
-
-		/// <summary>Calls the method of that name once the time has passed.</summary>
-		public void Invoke(string methodName, float time) {
-			Engine.invokes.Add(new Engine.InvokeEntry { owner = this, method = methodName, due = Time.time + time });
 		}
 	}
 }

@@ -83,10 +83,6 @@ namespace UnityEngine {
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object obj) {
-			return obj != null;
-		}
-
 		public override bool Equals(object other) {
 			Object o = other as Object;
 			if (o == null && other != null) {

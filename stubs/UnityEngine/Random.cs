@@ -1,16 +1,5 @@
-// Stands in for the Unity engine: Random.
+// Stands in for the Unity engine: Random, which two scripts name in a using alias; nothing is called on it.
 namespace UnityEngine {
 	public static class Random {
-		private static readonly System.Random rng = new System.Random();
-
-		/// <summary>min inclusive, max exclusive.</summary>
-		public static int Range(int min, int max) {
-			return max > min ? rng.Next(min, max) : min;
-		}
-
-		/// <summary>min and max inclusive.</summary>
-		public static float Range(float min, float max) {
-			return min + (float)rng.NextDouble() * (max - min);
-		}
 	}
 }

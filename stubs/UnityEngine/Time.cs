@@ -15,14 +15,5 @@ namespace UnityEngine {
 			deltaTime = frameTime * timeScale;
 			time += deltaTime;
 		}
-
-		internal static void ResetClock() {
-			time = 0f;
-			deltaTime = 0f;
-			unscaledDeltaTime = 0f;
-			realtimeSinceStartup = 0f;
-			frameCount = 0;
-			timeScale = 1f;
-		}
 	}
 }

@@ -1,13 +1,11 @@
 // Stands in for the Unity engine: Transform, the place of a GameObject in the object tree (its parent,
-// children, and local position, rotation and scale).
+// children, and local scale).
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Transform : Component {
 		internal readonly List<Transform> children = new List<Transform>();
 		internal Transform parent;
-		private Vector3 _localPosition = Vector3.zero;
-		private Quaternion _localRotation = Quaternion.identity;
 		private Vector3 _localScale = Vector3.one;
 
 		internal Transform() {
@@ -22,10 +20,9 @@ namespace UnityEngine {
 			get { return parent == null ? this : parent.root; }
 		}
 
-		/// <summary>A point of this object's space in world space: scaled, rotated, moved, then the
-		/// parent's turn.</summary>
+		/// <summary>A point of this object's space in world space: scaled, then the parent's turn.</summary>
 		public Vector3 TransformPoint(Vector3 p) {
-			Vector3 local = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
+			Vector3 local = Vector3.Scale(_localScale, p);
 			return parent == null ? local : parent.TransformPoint(local);
 		}
 
@@ -46,8 +43,6 @@ namespace UnityEngine {
 		}
 
 		internal void CopyFrom(Transform other) {
-			_localPosition = other._localPosition;
-			_localRotation = other._localRotation;
 			_localScale = other._localScale;
 		}
 	}

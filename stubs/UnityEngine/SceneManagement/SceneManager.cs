@@ -7,22 +7,16 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement {
 	public enum LoadSceneMode {
-		Single = 0,
-		Additive = 1
+		Single = 0
 	}
 
 	public struct Scene {
 		internal int handle;
-		internal string sceneName;
 		internal int index;
 
 		/// <summary>-1 before any scene is loaded.</summary>
 		public int buildIndex {
 			get { return handle == 0 ? -1 : index; }
-		}
-
-		public string name {
-			get { return sceneName; }
 		}
 	}
 
@@ -97,7 +91,7 @@ namespace UnityEngine.SceneManagement {
 			if (old.handle != 0) {
 				Raise(() => sceneUnloaded?.Invoke(old));
 			}
-			Scene scene = new Scene { handle = ++nextHandle, sceneName = reg.name, index = buildIndex };
+			Scene scene = new Scene { handle = ++nextHandle, index = buildIndex };
 			active = scene;
 			// As in the player, every component is on the object before the first Awake runs.
 			GameObject sceneObject = new GameObject(reg.name);
@@ -117,11 +111,6 @@ namespace UnityEngine.SceneManagement {
 			} catch (Exception e) {
 				Debug.LogException(e);
 			}
-		}
-
-		internal static void ResetState() {
-			pending.Clear();
-			active = default(Scene);
 		}
 	}
 }
