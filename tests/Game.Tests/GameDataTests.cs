@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using Battle;
+using Google.Protobuf;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The rules of the game's data classes and managers that the jobs rest on: the mailbox reading
-/// the server's mail, data classes merging partial updates, the storage and gift pack handlers'
-/// lookups, the "something new to view" tree the message handler saves, the membership levels, the friend slot's reload time, the battle's
+/// the server's mail, data classes merging partial updates, the storage, gift pack and speed-up
+/// props handlers' lookups, the "something new to view" tree the message handler saves, the membership levels, the friend slot's reload time, the battle's
 /// skill manager and delay timer, and the avatar and platform friend records.
 /// </summary>
 [Collection("EngineHost")]
@@ -161,6 +162,50 @@ public class GameDataTests
         finally
         {
             File.Delete(path);
+        }
+    }
+
+    [Fact]
+    public void SpeedUpPropsFromTheServerAreEnoughForTheirCountAndLackTheRest()
+    {
+        var props = new SpeedUpPropsConfigRoot();
+        props.Config.Add(2, new SpeedUpPropsConfig { Id = 2 });
+        var objects = new ObjectConfigRoot();
+        objects.Config.Add(new ObjectConfig { Key = "speedUpProps2", Type = ObjectDataHandler.ObjectTypeSpeedUpProps, Fid = 2 });
+        var files = new Dictionary<string, byte[]> { { "speedUpProps.bytes", props.ToByteArray() }, { "object.bytes", objects.ToByteArray() } };
+        var before = new Dictionary<string, byte[]>();
+        try
+        {
+            foreach (KeyValuePair<string, byte[]> file in files)
+            {
+                string path = Path.Combine(Application.persistentDataPath, file.Key);
+                before[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
+                File.WriteAllBytes(path, file.Value);
+            }
+            // The handler is internal: found by its name, as the module manager finds it.
+            typeof(SpeedUpPropsData).Assembly.GetType("SpeedUpPropsDataHandler").getStaticProperty<IConfigHandler>("Instance").LoadConfig();
+            ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
+
+            var data = new SpeedUpPropsData();
+            data.ReloadData(JsonParse.DeserializeObject<Dictionary<string, object>>("{\"id\": 2, \"count\": 3}"));
+
+            IObjectCount owned = data;
+            Assert.True(owned.CheckEnough(3));
+            Assert.Equal(2, owned.GetLackCount(5));
+        }
+        finally
+        {
+            foreach (KeyValuePair<string, byte[]> file in before)
+            {
+                if (file.Value == null)
+                {
+                    File.Delete(file.Key);
+                }
+                else
+                {
+                    File.WriteAllBytes(file.Key, file.Value);
+                }
+            }
         }
     }
 
