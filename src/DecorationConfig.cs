@@ -41,7 +41,7 @@ public class DecorationConfig
 		get
 		{
 			ObjectKeyCount cost = CostId == 0 ? null : CostConfig;
-			return cost != null && cost.Key == "resourceDollar";
+			return cost != null && cost.Key == ShopProductType.dollar;
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Facebook.Unity;
 using UnityEngine;
@@ -30,38 +31,17 @@ public static class FBGraph
 
     public static void GetFriends()
     {
-        FB.API(FriendsQuery, HttpMethod.GET, (IGraphResult result) =>
-        {
-            List<object> datas = GetDataList(result);
-            if (datas != null)
-            {
-                DataHandler<FacebookManager>.Instance.SetFriends(datas);
-            }
-        });
+        GetList(FriendsQuery, datas => DataHandler<FacebookManager>.Instance.SetFriends(datas));
     }
 
     public static void GetInvitableFriends()
     {
-        FB.API(InvitableFriendsQuery, HttpMethod.GET, (IGraphResult result) =>
-        {
-            List<object> datas = GetDataList(result);
-            if (datas != null)
-            {
-                DataHandler<FacebookManager>.Instance.SetInvitableFriends(datas);
-            }
-        });
+        GetList(InvitableFriendsQuery, datas => DataHandler<FacebookManager>.Instance.SetInvitableFriends(datas));
     }
 
     public static void GetAppRequests()
     {
-        FB.API(AppRequestsQuery, HttpMethod.GET, (IGraphResult result) =>
-        {
-            List<object> datas = GetDataList(result);
-            if (datas != null)
-            {
-                DataHandler<FacebookManager>.Instance.SetAppRequests(datas);
-            }
-        });
+        GetList(AppRequestsQuery, datas => DataHandler<FacebookManager>.Instance.SetAppRequests(datas));
     }
 
     /// <summary>
@@ -81,16 +61,20 @@ public static class FBGraph
     }
 
     /// <summary>
-    /// The "data" list of a graph answer; null when the query failed.
+    /// Queries a list and hands its "data" list (empty when it has none) to set; a failed query
+    /// is logged and sets nothing.
     /// </summary>
-    private static List<object> GetDataList(IGraphResult result)
+    private static void GetList(string query, Action<List<object>> set)
     {
-        if (!string.IsNullOrEmpty(result.Error))
+        FB.API(query, HttpMethod.GET, (IGraphResult result) =>
         {
-            Debug.LogWarning("FBGraph " + result.Error);
-            return null;
-        }
-        List<object> datas = DictionaryConvert.listValue(ObjectConvert.toDictionary(result.ResultDictionary), "data");
-        return datas ?? new List<object>();
+            if (!string.IsNullOrEmpty(result.Error))
+            {
+                Debug.LogWarning("FBGraph " + result.Error);
+                return;
+            }
+            List<object> datas = DictionaryConvert.listValue(ObjectConvert.toDictionary(result.ResultDictionary), "data");
+            set(datas ?? new List<object>());
+        });
     }
 }

@@ -314,7 +314,7 @@ public sealed class GiftPackDataHandler : DataHandler<GiftPackDataHandler>
 			return;
 		}
 		Dictionary<string, object> data = ObjectConvert.toDictionary(response.Data);
-		Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue(data, "changeObject");
+		Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue(data, ServerKey.ChangeObject);
 		ConfigHandler<ModuleManager>.Instance.SetObjects(changeObject);
 
 		int giftPackId = request.Params.intValue("giftPackId");

@@ -14,8 +14,6 @@ public class StatisticDataHandler : DataHandler<StatisticDataHandler>
 	public const string EventNameTutorialComplete = "tutorial_complete";
 	public const string EventNameSpendVirtualCurrency = "spend_virtual_currency";
 
-	public const string CurrencyKeyDollar = "resourceDollar";
-
 	public const string ParamNameMethod = "method";
 	public const string ParamNameItemName = "item_name";
 	public const string ParamNameVirtualCurrencyName = "virtual_currency_name";
@@ -88,7 +86,7 @@ public class StatisticDataHandler : DataHandler<StatisticDataHandler>
 	/// </summary>
 	public void LogSpendVirtualCurrencyEvent(string itemName, string currencyKey, long count)
 	{
-		if (currencyKey != CurrencyKeyDollar || count <= 0)
+		if (currencyKey != ShopProductType.dollar || count <= 0)
 		{
 			return;
 		}

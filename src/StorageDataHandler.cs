@@ -255,11 +255,11 @@ public sealed class StorageDataHandler : DataHandler<StorageDataHandler>
 		if (response.ErrorCode == ServerErrorCode.NO_ERROR)
 		{
 			Dictionary<string, object> data = ObjectConvert.toDictionary(response.Data);
-			Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue(data, "changeObject");
+			Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue(data, ServerKey.ChangeObject);
 			ConfigHandler<ModuleManager>.Instance.SetObjects(changeObject);
 			long dollars = ObjectConvert.toLong(request.userData, 0L);
 			int storageId = request.Params.intValue("id");
-			DataHandler<StatisticDataHandler>.Instance.LogSpendVirtualCurrencyEvent(StatisticDefine.ParamValueItemNameStorage + storageId, StatisticDataHandler.CurrencyKeyDollar, dollars);
+			DataHandler<StatisticDataHandler>.Instance.LogSpendVirtualCurrencyEvent(StatisticDefine.ParamValueItemNameStorage + storageId, ShopProductType.dollar, dollars);
 		}
 		NotificationCenter.Default.Post(UpgradeResultNotification, request, response);
 	}
@@ -293,7 +293,7 @@ public sealed class StorageDataHandler : DataHandler<StorageDataHandler>
 		long dollars = GetDollarNeed(storageId);
 		if (dollars > 0)
 		{
-			return objectDataHandler.CheckEnough(new ObjectKeyCount(StatisticDataHandler.CurrencyKeyDollar, dollars));
+			return objectDataHandler.CheckEnough(new ObjectKeyCount(ShopProductType.dollar, dollars));
 		}
 		return ServerErrorCode.NO_ERROR;
 	}

@@ -87,7 +87,7 @@ public class TimeRewardDataHandler : DataHandler<TimeRewardDataHandler>
 			return;
 		}
 		Dictionary<string, object> data = ObjectConvert.toDictionary(response.Data);
-		Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue(data, "changeObject");
+		Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue(data, ServerKey.ChangeObject);
 		ConfigHandler<ModuleManager>.Instance.SetObjects(changeObject);
 		int rewardId = request.Params.intValue("rewardId");
 		NotificationCenter.Default.Post(GetRewardNotification, request, rewardId);

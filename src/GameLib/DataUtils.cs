@@ -128,16 +128,7 @@ public sealed class DataUtils : SingletonData<DataUtils>
     /// </summary>
     public Dictionary<string, UnitAnimeObject> getUnitAnimes(string name)
     {
-        var animes = new Dictionary<string, UnitAnimeObject>();
-        Dictionary<string, object> table = getDictionaryData(name);
-        if (table != null)
-        {
-            foreach (var pair in table)
-            {
-                animes[pair.Key] = new UnitAnimeObject(pair.Value.toDictionary());
-            }
-        }
-        return animes;
+        return ToObjects(getDictionaryData(name), entry => new UnitAnimeObject(entry));
     }
 
     /// <summary>
@@ -145,16 +136,7 @@ public sealed class DataUtils : SingletonData<DataUtils>
     /// </summary>
     public Dictionary<string, UnitSpliceObject> getAnimeSpliceKeys(string name)
     {
-        var spliceKeys = new Dictionary<string, UnitSpliceObject>();
-        Dictionary<string, object> keys = getDictionaryData(name).dictionaryValue(SpliceKeysKey);
-        if (keys != null)
-        {
-            foreach (var pair in keys)
-            {
-                spliceKeys[pair.Key] = new UnitSpliceObject(pair.Value.toDictionary());
-            }
-        }
-        return spliceKeys;
+        return ToObjects(getDictionaryData(name).dictionaryValue(SpliceKeysKey), entry => new UnitSpliceObject(entry));
     }
 
     /// <summary>
@@ -178,15 +160,22 @@ public sealed class DataUtils : SingletonData<DataUtils>
 
     private Dictionary<string, SkillConfigObject> ReadSkillConfig(string name)
     {
-        var skills = new Dictionary<string, SkillConfigObject>();
-        Dictionary<string, object> table = getDictionaryData(name);
+        return ToObjects(getDictionaryData(name), entry => new SkillConfigObject(entry));
+    }
+
+    /// <summary>
+    /// Each entry of the table made into an object, by key; empty when there is no table.
+    /// </summary>
+    private static Dictionary<string, T> ToObjects<T>(Dictionary<string, object> table, Func<Dictionary<string, object>, T> create)
+    {
+        var objects = new Dictionary<string, T>();
         if (table != null)
         {
             foreach (var pair in table)
             {
-                skills[pair.Key] = new SkillConfigObject(pair.Value.toDictionary());
+                objects[pair.Key] = create(pair.Value.toDictionary());
             }
         }
-        return skills;
+        return objects;
     }
 }

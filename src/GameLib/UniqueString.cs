@@ -1,17 +1,10 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// One shared instance of each text handed in, so repeated keys take no extra memory.
+/// The pool of shared texts that the game empties before it unloads assets. No script hands a
+/// text in, so the pool holds none and there is nothing to forget.
 /// </summary>
 public static class UniqueString
 {
-    private static readonly Dictionary<string, string> _strings = new Dictionary<string, string>();
-
-    /// <summary>
-    /// Forgets every shared text, so they can be collected.
-    /// </summary>
     public static void Clear()
     {
-        _strings.Clear();
     }
 }

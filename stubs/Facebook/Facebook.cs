@@ -70,23 +70,6 @@ namespace Facebook.Unity
     public static class FB
     {
         static int requestCounter;
-        static readonly List<Action> pending = new List<Action>();
-        static bool hooked;
-
-        static void Later(Action action)
-        {
-            if (!hooked)
-            {
-                hooked = true;
-                EngineHost.onFrame += () =>
-                {
-                    Action[] due = pending.ToArray();
-                    pending.Clear();
-                    foreach (Action a in due) a();
-                };
-            }
-            pending.Add(action);
-        }
 
         public static bool IsInitialized { get; private set; }
 
@@ -95,7 +78,7 @@ namespace Facebook.Unity
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
-            Later(() =>
+            EngineHost.Later(() =>
             {
                 IsInitialized = true;
                 if (onInitComplete != null) onInitComplete();
@@ -108,7 +91,7 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            if (callback != null) Later(() => callback(new Result(new Dictionary<string, object> { { "cancelled", true } })));
+            if (callback != null) EngineHost.Later(() => callback(new Result(new Dictionary<string, object> { { "cancelled", true } })));
         }
 
         /// <summary>Every Graph API query needs a signed-in person's token, and nobody signs in here.</summary>
@@ -116,12 +99,12 @@ namespace Facebook.Unity
         {
             Result result = new Result(new Dictionary<string, object>());
             result.Error = "No access token: nobody is logged in";
-            if (callback != null) Later(() => callback(result));
+            if (callback != null) EngineHost.Later(() => callback(result));
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
-            if (callback != null) Later(() => callback(new Result(new Dictionary<string, object> { { "posted", true } })));
+            if (callback != null) EngineHost.Later(() => callback(new Result(new Dictionary<string, object> { { "posted", true } })));
         }
 
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
@@ -132,7 +115,7 @@ namespace Facebook.Unity
             Result result = new Result(new Dictionary<string, object> { { "request", requestId }, { "to", string.Join(",", toList) } });
             result.RequestID = requestId;
             result.To = toList;
-            if (callback != null) Later(() => callback(result));
+            if (callback != null) EngineHost.Later(() => callback(result));
         }
     }
 }

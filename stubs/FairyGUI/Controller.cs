@@ -30,11 +30,7 @@ namespace FairyGUI
             {
                 if (_selectedIndex == value)
                     return;
-                if (value > _pageIds.Count - 1)
-                    throw new IndexOutOfRangeException("" + value);
-                _previousIndex = _selectedIndex;
-                _selectedIndex = value;
-                Apply();
+                SetSelectedIndex(value);
                 if (_onChanged != null)
                     _onChanged.Call();
             }

@@ -3,7 +3,6 @@
 // (status OK, CLOSE_FINISHED). As with the SDK, the callbacks come later: on the engine stand-in's
 // next frames.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace FyberPlugin
@@ -43,35 +42,16 @@ namespace FyberPlugin
         /// <summary>Shows nothing and reports the video started, then watched.</summary>
         public void Start()
         {
-            FyberCallback.Later(() =>
+            EngineHost.Later(() =>
             {
                 FyberCallback.RaiseAdStarted(this);
-                FyberCallback.Later(() => FyberCallback.RaiseAdFinished(new AdResult(AdFormat, AdStatus.OK, "CLOSE_FINISHED")));
+                EngineHost.Later(() => FyberCallback.RaiseAdFinished(new AdResult(AdFormat, AdStatus.OK, "CLOSE_FINISHED")));
             });
         }
     }
 
     public static class FyberCallback
     {
-        static readonly List<Action> pending = new List<Action>();
-        static bool hooked;
-
-        /// <summary>Runs the action on the next frame.</summary>
-        internal static void Later(Action action)
-        {
-            if (!hooked)
-            {
-                hooked = true;
-                EngineHost.onFrame += () =>
-                {
-                    Action[] due = pending.ToArray();
-                    pending.Clear();
-                    foreach (Action a in due) a();
-                };
-            }
-            pending.Add(action);
-        }
-
         public static event Action<string> NativeError;
         public static event Action<Ad> AdAvailable;
         public static event Action<AdFormat> AdNotAvailable;
@@ -118,7 +98,7 @@ namespace FyberPlugin
 
         public void Request()
         {
-            FyberCallback.Later(() => FyberCallback.RaiseAdAvailable(new Ad(AdFormat.REWARDED_VIDEO)));
+            EngineHost.Later(() => FyberCallback.RaiseAdAvailable(new Ad(AdFormat.REWARDED_VIDEO)));
         }
     }
 }

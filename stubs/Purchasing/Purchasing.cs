@@ -193,7 +193,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             StandInStore store = new StandInStore(listener, builder.products);
-            StandInStore.Later(() =>
+            EngineHost.Later(() =>
             {
                 if (builder.products.Count == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
                 else listener.OnInitialized(store, store);
@@ -204,9 +204,6 @@ namespace UnityEngine.Purchasing
     /// <summary>The store: knows the configured products and never takes a payment.</summary>
     class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions, IGooglePlayStoreExtensions
     {
-        static readonly List<Action> pending = new List<Action>();
-        static bool hooked;
-
         readonly IStoreListener listener;
         readonly ProductCollection collection;
 
@@ -216,26 +213,11 @@ namespace UnityEngine.Purchasing
             collection = new ProductCollection(definitions.ConvertAll(d => new Product(d)));
         }
 
-        internal static void Later(Action action)
-        {
-            if (!hooked)
-            {
-                hooked = true;
-                EngineHost.onFrame += () =>
-                {
-                    Action[] due = pending.ToArray();
-                    pending.Clear();
-                    foreach (Action a in due) a();
-                };
-            }
-            pending.Add(action);
-        }
-
         public ProductCollection products { get { return collection; } }
 
         public void InitiatePurchase(Product product)
         {
-            Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
+            EngineHost.Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined));
         }
 
         public void ConfirmPendingPurchase(Product product)
@@ -253,7 +235,7 @@ namespace UnityEngine.Purchasing
         public void RestoreTransactions(Action<bool> callback)
         {
             // Nothing was ever bought, so the restore ends at once with nothing to hand back.
-            Later(() => callback(true));
+            EngineHost.Later(() => callback(true));
         }
 
         public void RegisterPurchaseDeferredListener(Action<Product> callback) { }

@@ -46,6 +46,23 @@ namespace UnityEngine {
 			Engine.FlushDestroys();
 		}
 
+		static readonly List<Action> later = new List<Action>();
+		static bool laterHooked;
+
+		/// <summary>Runs the action in the next frame's onFrame: the SDK stand-ins' callbacks,
+		/// which come later, as the SDKs' own do.</summary>
+		internal static void Later(Action action) {
+			if (!laterHooked) {
+				laterHooked = true;
+				onFrame += () => {
+					Action[] due = later.ToArray();
+					later.Clear();
+					foreach (Action a in due) a();
+				};
+			}
+			later.Add(action);
+		}
+
 		public static void RaiseApplicationQuit() {
 			Engine.Broadcast("OnApplicationQuit");
 			PlayerPrefs.SaveIfLoaded();
