@@ -6,24 +6,10 @@
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 src=$(cd "$here/../src" && pwd)
-version=3.36.2
 scratch=$(mktemp -d)
 trap 'rm -rf "$scratch"' EXIT
-
-cat > "$scratch/ProtoTools.csproj" <<EOF
-<Project Sdk="Microsoft.NET.Sdk">
-  <PropertyGroup><TargetFramework>net10.0</TargetFramework></PropertyGroup>
-  <ItemGroup><PackageReference Include="Google.Protobuf.Tools" Version="$version" /></ItemGroup>
-</Project>
-EOF
-dotnet restore "$scratch/ProtoTools.csproj" --packages "$scratch/packages" -v q >/dev/null
-tools="$scratch/packages/google.protobuf.tools/$version/tools"
-case "$(uname -m)" in
-  x86_64) protoc="$tools/linux_x64/protoc" ;;
-  aarch64|arm64) protoc="$tools/linux_aarch64/protoc" ;;
-  *) echo "no protoc for $(uname -m)" >&2; exit 1 ;;
-esac
-chmod +x "$protoc"
+protoc=$("$here/protoc.sh" "$scratch")
+tools=$(dirname "$(dirname "$protoc")")
 
 mkdir "$scratch/out"
 (cd "$here" && "$protoc" -I. -I"$tools" --csharp_out="$scratch/out" --csharp_opt=file_extension=.g.cs ./*.proto)
