@@ -1,12 +1,12 @@
 /// <summary>
-/// State of a fuse slot; Lock and Locked are one state under two names.
+/// State of a fuse slot; Lock, Locked and Waiting are one state under three names.
 /// </summary>
 public enum FuseSlotStatus
 {
     Lock,
     Locked = Lock,
+    Waiting = Lock,
     Empty,
-    Waiting,
     Fusing,
     Complete,
 }
