@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Slot settings. UserUnlockLevel is never set here, so it stays 0.
+/// Slot settings. UserUnlockLevel is the level of the slot's "fuseSlot" unlock rule.
 /// </summary>
 public class FuseSlotConfig
 {
@@ -14,7 +14,7 @@ public class FuseSlotConfig
 
 	public int ComplexLevel { get; private set; }
 
-	public int UserUnlockLevel { get; private set; }
+	public int UserUnlockLevel { get { return DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel("fuseSlot", Id); } }
 
 	public int UnlockCostId { get; private set; }
 
