@@ -35,6 +35,7 @@ internal sealed class EquipmentGrowthDataHandler : ConfigHandler<EquipmentGrowth
 		base.OnLoadConfig(textAsset);
         
         ConfigRoot = EquipmentGrowthConfigRoot.Parser.ParseFrom(textAsset.bytes);
+        MaxGrade = ConfigRoot.Config.GradeConfig.Count;
 	}
 
 	#endregion
