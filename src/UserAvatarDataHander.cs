@@ -159,6 +159,9 @@ public class UserAvatarDataHander : ConfigHandler<UserAvatarDataHander>
         base.OnLoadConfig(textAsset);
 
         _configRoot = UserAvatarConfigRoot.Parser.ParseFrom(textAsset.bytes);
+        _headList.Clear();
+        _avatarFrameList.Clear();
+        _nationalFlagList.Clear();
         _headList.AddRange(_configRoot.HeadList);
         _avatarFrameList.AddRange(_configRoot.AvatarFrameList);
         _nationalFlagList.AddRange(_configRoot.NationalFlag);
