@@ -23,6 +23,12 @@ public class ViewsTests
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
+        // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
+        // game has loaded both before it shows one.
+        AdModuleDataHandler ads = DataHandler<AdModuleDataHandler>.Instance;
+        ads.loadAsync = false;
+        ads.LoadConfig();
+        ads.LoadUserData();
         string[] packages = { "CommonUI", "ButtonUI", package };
         foreach (string p in packages)
             CacheManager.AddPackage(p);
