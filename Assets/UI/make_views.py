@@ -32,42 +32,35 @@ ELEMENT = {'GImage': 'image', 'GObject': 'image', 'GTextField': 'text', 'GRichTe
 EXTENSION = {'GButton': 'Button', 'GLabel': 'Label', 'GProgressBar': 'ProgressBar', 'GSlider': 'Slider',
              'GComboBox': 'ComboBox'}
 # Items made up within a package for children of plain FairyGUI component types: type -> (id, name).
-GENERIC = {'GButton': ('genbtn', 'GenericButton'), 'GLabel': ('genlbl', 'GenericLabel'),
+GENERIC = {'GButton': ('genbtn', 'GenericButton'), 'GCheckButton': ('genchk', 'GenericCheckButton'), 'GLabel': ('genlbl', 'GenericLabel'),
            'GProgressBar': ('genbar', 'GenericProgressBar'), 'GSlider': ('gensld', 'GenericSlider'),
            'GComboBox': ('gencmb', 'GenericComboBox'), 'GComponent': ('gencom', 'GenericComponent')}
 TRANSITION_FRAMES = 6  # at 24 frames a second: a quarter of a second on the frame loop
 
 
+TOKEN = re.compile(r'//[^\n]*|/\*.*?\*/|@"(?:[^"]|"")*"|\$?"(?:\\.|[^"\\\n])*"|\'(?:\\.|[^\'\\\n])*\'', re.S)
+
+
 def mask(s):
     """(code, text): s with comments blanked; in code string contents are blanked too (same length)."""
-    code, text, i, n = list(s), list(s), 0, len(s)
-    while i < n:
-        if s.startswith('//', i) or s.startswith('/*', i):
-            j = s.find('\n', i) if s[i + 1] == '/' else s.find('*/', i + 2) + 2
-            j = n if j < 2 or j < i else j
-            for k in range(i, j):
-                if s[k] != '\n':
-                    code[k] = text[k] = ' '
-            i = j
-        elif s[i] in '"\'':
-            verbatim, j = s[i - 1:i] == '@', i + 1
-            while j < n and (s[j] != s[i] or verbatim and s[j + 1:j + 2] == '"'):
-                j += 2 if s[j] == '\\' and not verbatim or verbatim and s[j] == '"' else 1
-            for k in range(i + 1, min(j, n)):
-                code[k] = ' '
-            i = j + 1
-        else:
-            i += 1
-    return ''.join(code), ''.join(text)
+    code, text = [], []
+    last = 0
+    for m in TOKEN.finditer(s):
+        t = m.group(0)
+        blank = re.sub(r'[^\n]', ' ', t)
+        code += [s[last:m.start()], blank if t[0] == '/' else t[0] + blank[1:-1] + t[-1]]
+        text += [s[last:m.start()], blank if t[0] == '/' else t]
+        last = m.end()
+    return ''.join(code + [s[last:]]), ''.join(text + [s[last:]])
 
 
 def close_brace(code, i):
     """Index after the brace that closes the one at i."""
     depth = 0
-    for j in range(i, len(code)):
-        depth += {'{': 1, '}': -1}.get(code[j], 0)
+    for m in re.compile(r'[{}]').finditer(code, i):
+        depth += 1 if m.group(0) == '{' else -1
         if depth == 0:
-            return j + 1
+            return m.end()
     return len(code)
 
 
@@ -79,6 +72,15 @@ class Source:
         self.namespaces = [(m.start(), m.group(1)) for m in re.finditer(r'\bnamespace\s+([\w.]+)', self.code)]
         self.usings = re.findall(r'^\s*using\s+([\w.]+)\s*;', self.code, re.M)
         self.classes = []
+
+    def declarations(self):
+        """Variables, parameters and fields declared in the file: name -> [match of type, name, what follows]."""
+        if not hasattr(self, '_declarations'):
+            self._declarations = collections.defaultdict(list)
+            for m in re.finditer(r'\b([\w.]+(?:<[\w.]+>)?)\s+(\w+)\s*(=|;|,|\)|\bin\b)', self.code):
+                if m.group(1) not in ('return', 'new', 'else', 'in', 'out', 'ref', 'as', 'is', 'case'):
+                    self._declarations[m.group(2)].append(m)
+        return self._declarations
 
     def where(self, pos):
         return '%s:%d' % (self.path, bisect.bisect(self.lines, pos) + 1)
@@ -196,13 +198,11 @@ for c in classes.values():
 
 def resolve_ident(src, pos, name):
     """The class of a variable, parameter or field named name, as seen at pos of src."""
-    decl = None
-    for m in re.finditer(r'\b([\w.]+(?:<[\w.]+>)?)\s+' + name + r'\s*(=|;|,|\)|\bin\b)', src.code[:pos]):
-        if m.group(1) not in ('return', 'new', 'else', 'in', 'out', 'ref', 'as', 'is', 'case'):
-            decl = m
+    decl = [d for d in src.declarations().get(name, []) if d.end() <= pos]
+    decl = decl and decl[-1]
     if decl:
         t = decl.group(1)
-        if t == 'var' and decl.group(2) == '=':
+        if t == 'var' and decl.group(3) == '=':
             init = src.code[decl.end():decl.end() + 200]
             v = re.match(r'\s*(?:\(\s*([\w.]+)\s*\)|new\s+([\w.]+)|([\w.]+)\.CreateInstance\(|[^;]*?\bas\s+([\w.]+))', init)
             if not v:
@@ -238,24 +238,32 @@ def owner_of(src, start, idents):
 # Uses of a member of a node class: (member name) -> [(owner class or False, kind, value, src, pos)].
 uses = collections.defaultdict(list)
 USE = re.compile(r'((?:\b\w+\s*\.\s*)*)(\w+)\s*\.\s*(selectedPage|selectedIndex|SetSelectedPage|SetSelectedIndex|'
-                 r'itemRenderer|AddItemFromPool|SetHook)\b')
+                 r'itemRenderer|AddItemFromPool|SetHook|selected)\b')
 
 
 def argument(src, i):
     """The text of the argument list opening at code[i] ('('), without the parentheses."""
-    return src.text[i + 1:close_brace(src.code.replace('(', '{').replace(')', '}'), i) - 1] if src.code[i:i + 1] == '(' else ''
+    depth = 0
+    for m in re.compile(r'[()]').finditer(src.code, i):
+        depth += 1 if m.group(0) == '(' else -1
+        if depth == 0:
+            return src.text[i + 1:m.start()] if src.code[i:i + 1] == '(' else ''
+    return ''
 
 
 for src in sources:
     for m in USE.finditer(src.code):
         owner = owner_of(src, m.start(), re.split(r'\s*\.\s*', m.group(1).strip()))
         kind, after = m.group(3), m.end() + len(src.code[m.end():]) - len(src.code[m.end():].lstrip())
+        if kind == 'selected':  # a button whose selection the code sets or reads is a check button
+            uses[m.group(2)].append((owner, kind, '', src, m.start()))
+            continue
         op = re.match(r'(==|!=|=(?!=))', src.code[after:after + 2])
         if kind in ('SetSelectedPage', 'SetSelectedIndex', 'SetHook', 'AddItemFromPool'):
             value = argument(src, after)
         elif op:
             end = src.code.find(';', after) if op.group(1) == '=' else after + 2 + len(
-                re.match(r'\s*("[^"]*"|[\w.()]*)', src.text[after + 2:]).group(0))
+                re.match(r'\s*("[^"]*"|[\w.]*)', src.text[after + 2:]).group(0))
             value = src.text[after + len(op.group(1)):end].strip()
         elif kind == 'selectedPage' and re.search(r'switch\s*\(\s*$', src.code[:m.start()]):
             body = src.code.find('{', after)
@@ -270,12 +278,15 @@ for src in sources:
         uses[m.group(2)].append((owner, kind, value, src, m.start()))
     # Casts of a member (`x.icon as T`, `(T)x.icon`): a child that the binding takes as a plain type is
     # made from the item of the node class the code casts it to.
-    for m in re.finditer(r'((?:\b\w+\s*\.\s*)*)(\w+)\s+as\s+([\w.]+)|'
-                         r'\(\s*([\w.]+)\s*\)\s*((?:\b\w+\s*\.\s*)*)(\w+)\b(?!\s*[.(\[])', src.code):
-        chain_, member, t = (m.group(1), m.group(2), m.group(3)) if m.group(2) else (m.group(5), m.group(6), m.group(4))
-        start = m.start() if m.group(2) else m.start(5)
-        if member != 'this':
-            uses[member].append((owner_of(src, start, re.split(r'\s*\.\s*', chain_.strip())), 'cast', t, src, start))
+    for m in re.finditer(r'\bas\s+([\w.]+)|\(\s*([\w.]+)\s*\)\s*(?=[\w(])', src.code):
+        if m.group(1):
+            e = re.search(r'((?:\b\w+\s*\.\s*)*)(\w+)\s+$', src.code[max(0, m.start() - 300):m.start()])
+            t, start = m.group(1), e and m.start() - len(e.group(0))
+        else:
+            e = re.match(r'((?:\b\w+\s*\.\s*)*)(\w+)\b(?!\s*[.(\[])', src.code[m.end():m.end() + 300])
+            t, start = m.group(2), m.end()
+        if e and e.group(2) != 'this':
+            uses[e.group(2)].append((owner_of(src, start, re.split(r'\s*\.\s*', e.group(1).strip())), 'cast', t, src, start))
 
 
 def renderer_item(src, pos, value):
@@ -306,8 +317,16 @@ def member_uses(c, member, kinds):
     return sorted(found, key=lambda u: (u[3] not in c.sources, u[3].path, u[4]))
 
 
-def values(expr, src, kind, local=True):
+# Node classes whose selection the code sets or reads (`btn.selected = true`): their views are check buttons.
+checked = {u[0] if m == 'this' else resolve(field_type(u[0], m), u[0].ns, u[0].usings)
+           for m in uses for u in uses[m] if u[1] == 'selected' and u[0] is not False}
+
+
+def values(expr, src, pos, kind, local=True):
     """The page names (or, for selectedIndex, the indices) that an expression can give."""
+    cond = re.match(r'[^?]*\?(.*):(.*)$', expr.strip().rstrip(')').lstrip('('))
+    if cond:
+        return values(cond.group(1), src, pos, kind, local) + values(cond.group(2), src, pos, kind, local)
     lits = re.findall(r'"([^"{]*)"', expr)
     ident = re.fullmatch(r'\(?\s*(?:\(int\)\s*)?([\w.]+)\s*\)?', expr.strip())
     if lits or not ident:
@@ -318,6 +337,10 @@ def values(expr, src, kind, local=True):
         return [key[-1]]
     if len(key) == 2 and key[1] in enums.get(key[0], {}):
         return [str(enums[key[0]][key[1]])] if kind == 'selectedIndex' else [key[1]]
+    owner = len(key) > 1 and owner_of(src, pos, key[:-1])
+    e = enums.get(re.sub(r'.*\.', '', field_type(owner, key[-1]) or '')) if owner else None
+    if e:  # a field of an enum type
+        return [str(v) for v in e.values()] if kind == 'selectedIndex' else list(e)
     if const or len(key) > 1 and len(consts.get(key[-1], ())) == 1:
         return [(const.group(1) if const else next(iter(consts[key[-1]]))).strip('"')]
     if len(key) == 1 and local:  # a variable of an enum type, or the values assigned to it or compared with it
@@ -326,7 +349,7 @@ def values(expr, src, kind, local=True):
             e = enums[decl.group(1)]
             return [str(v) for v in e.values()] if kind == 'selectedIndex' else list(e)
         found = [v for rhs in re.findall(r'\b%s\s*(?:==|=(?!=))\s*([^;)&|]*)' % key[0], src.text)
-                 for v in values(rhs, src, kind, False)]
+                 for v in values(rhs, src, pos, kind, False)]
         if found or len(consts.get(key[0], ())) != 1:
             return found
         return [next(iter(consts[key[0]])).strip('"')]
@@ -337,7 +360,7 @@ def pages(c, name, todos):
     """The page names of c's controller name and the number of pages the code's indices need."""
     names, count = [], 0
     for owner, kind, value, src, pos in member_uses(c, name, ('selectedPage', 'selectedIndex')):
-        found = values(value, src, kind)
+        found = values(value, src, pos, kind)
         if not found:
             todos.append('%s %s %s (%s)' % (name, kind, value, src.where(pos)))
         for v in found:
@@ -380,6 +403,8 @@ class Package:
         attrs = 'id="n%d" name=%s xy="0,%d" size="100,40"' % (index, quoteattr(name), index * 40)
         t = re.sub(r'^FairyGUI\.', '', tname or 'GImage')
         k = resolve(tname, c.ns, c.usings)
+        if t == 'GButton' and member_uses(c, name, ('selected',)):
+            tname = t = 'GCheckButton'
         if t in GENERIC or t == 'GObject':
             for owner, kind, value, src, pos in member_uses(c, name, ('cast',)):
                 cast = resolve_at(value, src, pos)
@@ -463,7 +488,7 @@ class Package:
             out.append('    <item time="0" type="Alpha" tween="true" duration="%d" value="1" endValue="1"/>' % TRANSITION_FRAMES)
             out.append('  </transition>')
         if ext:
-            out.append('  <%s/>' % ext)
+            out.append('  <%s%s/>' % (ext, ' mode="Check"' if ext == 'Button' and (c in checked or c.name == 'GenericCheckButton') else ''))
         out.append('</component>')
         return '\n'.join(out) + '\n'
 
@@ -495,7 +520,7 @@ class Package:
             path = os.path.join(self.dir, gname + '.xml')
             if not os.path.exists(path):
                 generic = Cls(gname, self.name)
-                generic.base = t
+                generic.base = t.replace('Check', '')
                 open(path, 'w', encoding='utf-8').write(self.component(generic))
         images, patterns = self.images()
         items += [('image', 'img%d' % i, n + '.png') for i, n in enumerate(images)]
