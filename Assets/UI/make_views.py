@@ -238,7 +238,7 @@ def owner_of(src, start, idents):
 # Uses of a member of a node class: (member name) -> [(owner class or False, kind, value, src, pos)].
 uses = collections.defaultdict(list)
 USE = re.compile(r'((?:\b\w+\s*\.\s*)*)(\w+)\s*\.\s*(selectedPage|selectedIndex|SetSelectedPage|SetSelectedIndex|'
-                 r'itemRenderer|AddItemFromPool|SetHook|selected)\b')
+                 r'itemRenderer|AddItemFromPool|SetHook|selected|GetChild|GetController|GetTransition)\b')
 
 
 def argument(src, i):
@@ -255,8 +255,8 @@ for src in sources:
     for m in USE.finditer(src.code):
         owner = owner_of(src, m.start(), re.split(r'\s*\.\s*', m.group(1).strip()))
         kind, after = m.group(3), m.end() + len(src.code[m.end():]) - len(src.code[m.end():].lstrip())
-        if kind == 'selected':  # a button whose selection the code sets or reads is a check button
-            uses[m.group(2)].append((owner, kind, '', src, m.start()))
+        if kind == 'selected' or kind.startswith('Get'):  # a selection that the code sets or reads; a lookup by name
+            uses[m.group(2)].append((owner, kind, re.sub(r'^\s*"(\w+)"\s*$|.*', r'\1', argument(src, after)), src, m.start()))
             continue
         op = re.match(r'(==|!=|=(?!=))', src.code[after:after + 2])
         if kind in ('SetSelectedPage', 'SetSelectedIndex', 'SetHook', 'AddItemFromPool'):
@@ -276,6 +276,8 @@ for src in sources:
             value = (cast and cast.group(1)) or value.replace('.URL', '')
         kind = kind.replace('SetSelected', 'selected')
         uses[m.group(2)].append((owner, kind, value, src, m.start()))
+    for m in re.finditer(r'(?<![.\w])(Get(?:Child|Controller|Transition))\s*\(\s*"(\w+)"\s*\)', src.code):
+        uses['this'].append((src.enclosing(m.start()) or False, m.group(1), src.text[m.start(2):m.end(2)], src, m.start()))
     # Casts of a member (`x.icon as T`, `(T)x.icon`): a child that the binding takes as a plain type is
     # made from the item of the node class the code casts it to.
     for m in re.finditer(r'\bas\s+([\w.]+)|\(\s*([\w.]+)\s*\)\s*(?=[\w(])', src.code):
@@ -318,8 +320,18 @@ def member_uses(c, member, kinds):
 
 
 # Node classes whose selection the code sets or reads (`btn.selected = true`): their views are check buttons.
-checked = {u[0] if m == 'this' else resolve(field_type(u[0], m), u[0].ns, u[0].usings)
-           for m in uses for u in uses[m] if u[1] == 'selected' and u[0] is not False}
+def subject(member, use):
+    """The class of the object that a use of kind selected or Get… is made on."""
+    return use[0] if member == 'this' else resolve(field_type(use[0], member), use[0].ns, use[0].usings)
+
+
+checked = {subject(m, u) for m in uses for u in uses[m] if u[1] == 'selected' and u[0] is not False}
+# Children, controllers and transitions that the code looks up by name: class -> [(kind, name)].
+named = collections.defaultdict(list)
+for m in uses:
+    for u in uses[m]:
+        if u[1].startswith('Get') and u[0] is not False and u[2]:
+            named[subject(m, u)].append((u[1][3:], u[2]))
 
 
 def values(expr, src, pos, kind, local=True):
@@ -446,6 +458,10 @@ class Package:
         for k in reversed(chain(c)):
             for attr in ('children', 'controllers', 'transitions'):
                 bound.setdefault(attr, {}).update(getattr(k, attr))
+        for kind, name in [x for k in chain(c) for x in named.get(k, [])]:  # looked up by name: put after the rest
+            d = bound[{'Child': 'children', 'Controller': 'controllers', 'Transition': 'transitions'}[kind]]
+            if name not in [v[0] if kind == 'Child' else v for v in d.values()]:
+                d[max(d, default=-1) + 1] = (name, {'icon': 'GLoader', 'title': 'GTextField'}.get(name)) if kind == 'Child' else name
         ext = EXTENSION.get(base)
         windowed = any(re.match(r'PopupWindow<\s*(?:\w+\.)?%s\s*>' % c.name, k.base or '') for k in classes.values())
         size = '750,1334' if windowed else '100,40' if c.name.startswith('Generic') else '300,200'

@@ -20,6 +20,8 @@ public class ViewsTests
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
+    [InlineData("LoadingUI")]
+    [InlineData("NetworkLoadingUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
