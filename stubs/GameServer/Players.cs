@@ -1,7 +1,9 @@
 // The game server's stand-in: the players' records, kept in memory while the server runs. A
 // record is what login hands back as "userData": {"userId": id, "user": {...}, <module>: {...}}.
+// A new player's modules start as userDefaults.json gives them (its counts are made up).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -11,6 +13,7 @@ namespace GameServerStandIn
         private readonly Dictionary<int, JsonObject> _records = new Dictionary<int, JsonObject>();
         private readonly Dictionary<string, int> _tokens = new Dictionary<string, int>();
         private readonly Dictionary<int, JsonObject> _alliances = new Dictionary<int, JsonObject>();
+        private static readonly JsonObject UserDefaults = ReadUserDefaults();
         private int _lastUserId = 100000;
         private int _lastAllianceId;
 
@@ -45,12 +48,19 @@ namespace GameServerStandIn
         {
             _lastUserId++;
             user["userId"] = _lastUserId;
-            _records[_lastUserId] = new JsonObject
-            {
-                ["userId"] = _lastUserId,
-                ["user"] = user,
-            };
+            JsonObject record = (JsonObject)UserDefaults.DeepClone();
+            record["userId"] = _lastUserId;
+            record["user"] = user;
+            _records[_lastUserId] = record;
             return _lastUserId;
+        }
+
+        private static JsonObject ReadUserDefaults()
+        {
+            using (Stream stream = typeof(Players).Assembly.GetManifestResourceStream("userDefaults.json"))
+            {
+                return (JsonObject)JsonNode.Parse(stream);
+            }
         }
 
         public JsonObject Record(int userId)

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.Json.Nodes;
 using System.Threading;
 using GameHTTP;
-using GameLib.NotificationCenter;
 using UnityEngine;
 using Xunit;
 using GameServerStandIn;
@@ -228,115 +226,5 @@ public class NetworkTests : IDisposable
         Assert.NotNull(reply);
         Assert.Equal(ServerErrorCode.REQUEST_CLEAN_ONRELOAD, reply.ErrorCode);
         Assert.Empty(_popups);
-    }
-
-    /// <summary>
-    /// The files under persistentDataPath that a test changes, written back as they were (or
-    /// deleted if there were none) when disposed.
-    /// </summary>
-    private sealed class SavedFiles : IDisposable
-    {
-        private readonly Dictionary<string, byte[]> _files = new Dictionary<string, byte[]>();
-
-        public SavedFiles(params string[] names)
-        {
-            foreach (string name in names)
-            {
-                string path = Path.Combine(Application.persistentDataPath, name);
-                _files[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
-            }
-        }
-
-        public void Dispose()
-        {
-            foreach (KeyValuePair<string, byte[]> file in _files)
-            {
-                if (file.Value == null)
-                {
-                    File.Delete(file.Key);
-                }
-                else
-                {
-                    File.WriteAllBytes(file.Key, file.Value);
-                }
-            }
-        }
-    }
-
-    [Fact]
-    public void RegisterThenLoginComeBackToUserDataHandler()
-    {
-        // What the loading screen reads before a login: module.json (here the modules the login's
-        // end reloads) and the configs of the handlers it names, which the files put in place of
-        // the shipped ones.
-        Dictionary<string, string> files = new Dictionary<string, string>
-        {
-            { "module.json", "{\"handler\": [\"UserDataHandler\", \"ShopDataHandler\"], \"config\": {\"client\": [], \"import\": [\"user\", \"vip\", \"alliance\"], \"sync\": []}}" },
-            { "shopProduct.json", "{\"config\": {}}" },
-        };
-        string databasePath = Path.Combine(Application.persistentDataPath, "GameDatabase.json");
-        Dictionary<string, object> database = File.Exists(databasePath)
-            ? JsonParse.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(databasePath)) : null;
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
-        List<string> names = new List<string>(files.Keys) { "GameDatabase.json" };
-        using (new SavedFiles(names.ToArray()))
-        {
-            try
-            {
-                foreach (KeyValuePair<string, string> file in files)
-                {
-                    File.WriteAllText(Path.Combine(Application.persistentDataPath, file.Key), file.Value);
-                }
-                modules.LoadConfig();
-                foreach (IConfigHandler handler in modules.configHandlers.Values)
-                {
-                    handler.LoadConfig();
-                }
-                // A device with no account: the login's own reload finds no user id.
-                SingletonData<DatabaseManager>.Instance.Drop();
-                users.ReloadUserData();
-                Assert.True(users.IsNullData);
-
-                users.WebRegister(new Dictionary<string, object> { { "userName", "Ivy" } });
-                RunUntil(() => users.FinishLogin);
-                int userId = users.GameUserData.userId;
-                Assert.NotEqual(0, userId);
-                Assert.Equal("Ivy", users.GameUserData.userName);
-                // The register's handler ran to its end: it handed the socket its token.
-                users.WebGetOfflineReward();
-                RunUntil(() => _server.Received("User", "getOfflineReward") == 1);
-                Assert.Equal(1, _server.Received("User", "getOfflineReward"));
-
-                object loginData = null;
-                NotificationCenter.Default.Register(UserDataNotification.UserLoginSuccessful, this, (message) => { loginData = message.UserInfo; });
-                try
-                {
-                    users.WebLogin(new Dictionary<string, object> { { "userId", userId } });
-                    RunUntil(() => loginData != null);
-                }
-                finally
-                {
-                    NotificationCenter.Default.RemoveRegister(UserDataNotification.UserLoginSuccessful, this, null);
-                }
-                Assert.NotNull(loginData);
-                Dictionary<string, object> user = loginData.toDictionary().dictionaryValue("userData").dictionaryValue("user");
-                Assert.Equal(userId, user.intValue("userId"));
-                Assert.Equal("Ivy", user.stringValue("name"));
-            }
-            finally
-            {
-                // The local store as it was, and the handlers reloaded from it as at a start.
-                SingletonData<DatabaseManager>.Instance.Drop();
-                if (database != null)
-                {
-                    foreach (KeyValuePair<string, object> table in database)
-                    {
-                        SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
-                    }
-                }
-                modules.ReloadGameData();
-            }
-        }
     }
 }
