@@ -1,9 +1,11 @@
 // The game server's stand-in: the players' records, kept in memory while the server runs. A
 // record is what login hands back as "userData": {"userId": id, "user": {...}, <module>: {...}}.
-// A new player's modules start as userDefaults.json gives them (its counts are made up).
+// A new player's modules start as userDefaults.json gives them: a module named with a config file
+// takes that file's "initData" (the game's own tables, which a server shares with its client).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -48,11 +50,32 @@ namespace GameServerStandIn
         {
             _lastUserId++;
             user["userId"] = _lastUserId;
-            JsonObject record = (JsonObject)UserDefaults.DeepClone();
+            JsonObject record = new JsonObject();
+            foreach (KeyValuePair<string, JsonNode> module in UserDefaults)
+            {
+                string file = module.Value.GetValueKind() == JsonValueKind.String ? module.Value.GetValue<string>() : null;
+                record[module.Key] = file == null ? module.Value.DeepClone() : JsonNode.Parse(File.ReadAllText(Path.Combine(StreamingAssets, file)))["initData"].DeepClone();
+            }
             record["userId"] = _lastUserId;
             record["user"] = user;
             _records[_lastUserId] = record;
             return _lastUserId;
+        }
+
+        /// <summary>The game's Assets/StreamingAssets, looked for upwards from here and from the program.</summary>
+        private static readonly string StreamingAssets = FindStreamingAssets(Directory.GetCurrentDirectory()) ?? FindStreamingAssets(AppContext.BaseDirectory);
+
+        private static string FindStreamingAssets(string start)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+            {
+                string candidate = Path.Combine(dir.FullName, "Assets", "StreamingAssets");
+                if (Directory.Exists(candidate))
+                {
+                    return candidate;
+                }
+            }
+            return null;
         }
 
         private static JsonObject ReadUserDefaults()
