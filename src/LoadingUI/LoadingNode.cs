@@ -214,6 +214,7 @@ namespace LoadingUI
 		/// </summary>
 		private void LoginEnd()
 		{
+			UnityEngine.Debug.Log("LoadingNode " + App.UserLoginEnd);
 			progressBar.value = progressBar.max;
 			ShowTips("Loading");
 			GlobalController.Instance.LoadNewScene(SceneName.EducationScene);

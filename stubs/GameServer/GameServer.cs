@@ -2,7 +2,7 @@
 // program takes the client's web socket at /ws on a loopback address and answers each request
 // with ret 0 and the data that the client's handler of that action reads, made from the
 // request's own params and a small in-memory player record per user id (Players, Actions). It
-// computes no game rules.
+// computes no game rules. Each answer is logged to the console (mod.act and its ret).
 //
 // Frames (see src/GameHTTP/WebSocketManager.cs): a request {"key": md5key, "params": {...}} gets
 // {"key", "ret", "errMsg", "mod", "act", "data", "restoreTime"}; a request sent again with the
@@ -297,6 +297,7 @@ namespace GameServerStandIn
                 };
                 reply = message.ToJsonString();
                 _replies[key] = reply;
+                Console.WriteLine("game server stand-in: " + name + " answered " + ret);
                 return reply;
             }
         }
