@@ -1,7 +1,11 @@
 // The game server's stand-in: the players' records, kept in memory while the server runs. A
 // record is what login hands back as "userData": {"userId": id, "user": {...}, <module>: {...}}.
+// A new player's modules start as userDefaults.json gives them: a module named with a config file
+// takes that file's "initData" (the game's own tables, which a server shares with its client).
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -11,6 +15,7 @@ namespace GameServerStandIn
         private readonly Dictionary<int, JsonObject> _records = new Dictionary<int, JsonObject>();
         private readonly Dictionary<string, int> _tokens = new Dictionary<string, int>();
         private readonly Dictionary<int, JsonObject> _alliances = new Dictionary<int, JsonObject>();
+        private static readonly JsonObject UserDefaults = ReadUserDefaults();
         private int _lastUserId = 100000;
         private int _lastAllianceId;
 
@@ -45,12 +50,40 @@ namespace GameServerStandIn
         {
             _lastUserId++;
             user["userId"] = _lastUserId;
-            _records[_lastUserId] = new JsonObject
+            JsonObject record = new JsonObject();
+            foreach (KeyValuePair<string, JsonNode> module in UserDefaults)
             {
-                ["userId"] = _lastUserId,
-                ["user"] = user,
-            };
+                string file = module.Value.GetValueKind() == JsonValueKind.String ? module.Value.GetValue<string>() : null;
+                record[module.Key] = file == null ? module.Value.DeepClone() : JsonNode.Parse(File.ReadAllText(Path.Combine(StreamingAssets, file)))["initData"].DeepClone();
+            }
+            record["userId"] = _lastUserId;
+            record["user"] = user;
+            _records[_lastUserId] = record;
             return _lastUserId;
+        }
+
+        /// <summary>The game's Assets/StreamingAssets, looked for upwards from here and from the program.</summary>
+        private static readonly string StreamingAssets = FindStreamingAssets(Directory.GetCurrentDirectory()) ?? FindStreamingAssets(AppContext.BaseDirectory);
+
+        private static string FindStreamingAssets(string start)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+            {
+                string candidate = Path.Combine(dir.FullName, "Assets", "StreamingAssets");
+                if (Directory.Exists(candidate))
+                {
+                    return candidate;
+                }
+            }
+            return null;
+        }
+
+        private static JsonObject ReadUserDefaults()
+        {
+            using (Stream stream = typeof(Players).Assembly.GetManifestResourceStream("userDefaults.json"))
+            {
+                return (JsonObject)JsonNode.Parse(stream);
+            }
         }
 
         public JsonObject Record(int userId)
