@@ -15,13 +15,25 @@ public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
     // the object that a locus flies.
-    static readonly string[] SetByCode = { "MainNode", "obj" };
+    static readonly string[] SetByCode = { "MainNode", "obj", "window", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("MantoInfoUI")]
+    [InlineData("MantoRewardUI")]
+    [InlineData("UnlockMantoUI")]
+    [InlineData("SpinRewardUI")]
+    [InlineData("ForemanUI")]
+    [InlineData("GetForemanUI")]
+    [InlineData("OrderChestUI")]
+    [InlineData("TrainOrdersUI")]
+    [InlineData("StorageUI")]
+    [InlineData("BackpackUI")]
+    [InlineData("SpeedUpPropsUI")]
+    [InlineData("SpeedUpPropsUseUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
@@ -31,6 +43,14 @@ public class ViewsTests
         ads.loadAsync = false;
         ads.LoadConfig();
         ads.LoadUserData();
+        // The spin wheel shows its rewards' objects, from the pool of the player's level, when it is built.
+        DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { ["level"] = 1 });
+        ConfigHandler<RewardDataHandler>.Instance.loadAsync = false;
+        ConfigHandler<RewardDataHandler>.Instance.LoadConfig();
+        ConfigHandler<ObjectDataHandler>.Instance.loadAsync = false;
+        ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
+        // The train orders read whether the player's alliance may start a trade.
+        typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
         string[] packages = { "CommonUI", "ButtonUI", package };
         foreach (string p in packages)
             CacheManager.AddPackage(p);
