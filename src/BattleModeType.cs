@@ -12,6 +12,7 @@ public enum BattleModeType
     Raid1,
     Raid2,
     Raid3,
-    RankingMatch,
-    Test,
+    // The battle list's header entry: the unlock list puts it first, as None.
+    RankingMatch = None,
+    Test = Raid3 + 1,
 }

@@ -255,6 +255,8 @@ namespace GameServerStandIn
                 ["redisData"] = new JsonObject(),
                 ["server"] = new JsonObject { ["status"] = 0 },
                 ["offline"] = new JsonObject(),
+                // The player's league: none decided yet, so the client starts at its first.
+                ["league"] = new JsonObject(),
                 ["socketToken"] = players.NewToken(userId),
             };
         }
