@@ -509,8 +509,9 @@ class Package:
             ids = set(re.findall(r'\bid="([^"]+)"', xml))
             for kind, iid, name in items:
                 if name not in re.findall(r'\bname="([^"]+)"', xml):
-                    while iid in ids:
-                        iid += 'x'
+                    n = 0
+                    while iid in ids:  # a new image takes the next free img<n>
+                        iid, n = ('img%d' % n if kind == 'image' else iid + 'x'), n + 1
                     ids.add(iid)
                     new.append('    <%s id="%s" name=%s path="/" exported="true"/>\n' % (kind, iid, quoteattr(name)))
             if new:
