@@ -129,7 +129,7 @@ for src in sources:
             c.fields.setdefault(f.group(2), f.group(1))
         url = re.search(r'const\s+string\s+URL\s*=\s*"ui://(\w+)"', src.text[start:end])
         c.url = c.url or (url and url.group(1))
-        cx = re.search(r'override\s+void\s+ConstructFromXML\s*\([^)]*\)\s*\{', body)
+        cx = re.search(r'override\s+(?:public\s+)?void\s+ConstructFromXML\s*\([^)]*\)\s*\{', body)
         for st in body[cx.end():closing(body, cx.end() - 1)].split(';') if cx else []:
             st = re.sub(r'\b(this|base)\.', '', re.sub(r'\s+', '', st))
             b, k = BINDING.match(st), re.match(r'(\w+)=Get(Controller|Transition)At\((\w+)\)$', st)
