@@ -264,8 +264,9 @@ for src in sources:
         else:
             e = re.match(CHAIN + r'(\w+)\b(?!\s*[.(\[])', src.code[m.end():m.end() + 300])
             t, start = m.group(2), m.end()
-        if e and e.group(2) != 'this':
-            uses[e.group(2)].append((owner_of(src, start, e.group(1)), 'cast', t, src, start))
+        owner = e and e.group(2) != 'this' and owner_of(src, start, e.group(1))
+        if owner and (e.group(1) or field_type(owner, e.group(2))):  # not a local variable
+            uses[e.group(2)].append((owner, 'cast', t, src, start))
 
 
 def subject(member, use):
