@@ -568,6 +568,7 @@ public sealed class MantoDataHandler : DataHandler<MantoDataHandler>
 			return;
 
 		WebSocketRequest request = WebSocketRequest.CreateRequest(WebSocketModuleManto, WebSocketActionCollect, WebCollectHandler);
+		request.SetParams("mantos", _collectMantos);
 		request.IndicatorType = ActivityIndicatorType.None;
 		request.PopupType = ErrorPopupType.None;
 		request.RetryCount = 1;
