@@ -805,7 +805,11 @@ namespace EducationUI
             NotificationCenter.Default.Post("GuideStepInTouchSpeedupButtonNotification", null);
         }
 
+        /// <summary>A tap on collect: a collect pass of this mine by hand (see OnCollectEvent).</summary>
         public void MantoCollectBtnEvent(EventContext context) {
+            if (_mantoData != null) {
+                _mantoData.Collect(false);
+            }
         }
 
         void goToDepotWindow(string page) {
