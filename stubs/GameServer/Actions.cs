@@ -10,7 +10,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
-    internal static class Actions
+    internal static partial class Actions
     {
         /// <summary>Params every request carries; they are not the player's values.</summary>
         private static readonly HashSet<string> CommonParams = new HashSet<string>
@@ -69,6 +69,7 @@ namespace GameServerStandIn
                 return null;
             }
 
+            if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
             switch (name)
             {
                 case "User.rename":

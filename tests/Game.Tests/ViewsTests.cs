@@ -14,14 +14,20 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies.
-    static readonly string[] SetByCode = { "MainNode", "obj" };
+    // the object that a locus flies, the promote node that its parts report to, the home node.
+    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("CowboyPackUI")]
+    [InlineData("CowboyPieceUI")]
+    [InlineData("EquipmentForgeUI")]
+    [InlineData("ChallengeUI")]
+    [InlineData("LevelUpUI")]
+    [InlineData("GetForemanUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
