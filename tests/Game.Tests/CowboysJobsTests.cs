@@ -65,12 +65,34 @@ public class CowboysJobsTests : IDisposable
         Assert.True(users.FinishLogin);
     }
 
+    private void Tap(string path)
+    {
+        _out.WriteLine("tap " + path + ": " + HostView.Tap(path));
+        Run(2);
+    }
+
+    private static string Top()
+    {
+        return "#" + (GRoot.inst.numChildren - 1);
+    }
+
+    private void Dump(string what)
+    {
+        _out.WriteLine("==== " + what + " (" + GRoot.inst.numChildren + ")");
+        _out.WriteLine(HostView.Dump());
+    }
+
     [Fact]
     public void Explore()
     {
         Login();
         new CowboyWindow().Show();
         Run(60);
-        _out.WriteLine(HostView.Dump());
+        Tap(Top() + "/#0/cowboyListNode/pieceList/#0");
+        Run(30);
+        Dump("piece window");
+        Tap(Top() + "/#0/mainNode/hireBtn");
+        Run(100);
+        Dump("composed");
     }
 }

@@ -14,8 +14,8 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the promote node that its parts report to, the home node.
-    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode" };
+    // the object that a locus flies, the promote node that its parts report to, the home node, the window and the forge node.
+    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode" };
 
     [Theory]
     [InlineData("CommonUI")]
@@ -37,6 +37,15 @@ public class ViewsTests
         ads.loadAsync = false;
         ads.LoadConfig();
         ads.LoadUserData();
+        // The cowboy list shows the player's pieces, cowboys and packs when it is built: the
+        // configs and those modules of a new player are loaded (no cowboys yet).
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+            handler.LoadConfig();
+        modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
+        foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+            ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
         string[] packages = { "CommonUI", "ButtonUI", package };
         foreach (string p in packages)
             CacheManager.AddPackage(p);
