@@ -76,11 +76,11 @@ namespace GameServerStandIn
                         Put(record, change, "food", food.Key, new JsonObject { ["id"] = Number(food.Key), ["count"] = Number(held["count"]) - Number(food.Value) });
                         exp += (long)Number(Json("food.json")["config"][food.Key]?["exp"]) * Number(food.Value);
                     }
-                    exp += Consume(record, change, "foreman", p["consumeForeman"], (g, l) => Number(Level("foreman", "provideExpConfig", g, l)?["exp"]));
+                    exp += Consume(record, change, "foreman", p["consumeForeman"], (g, l) => Number(Level("foreman", "growthConfig.provideExpConfig", g, l)?["exp"]));
                     int grade = Number(foreman["grade"]);
                     JsonObject gradeRow = Row("foreman", "growthConfig.gradeConfig", grade.ToString());
                     int maxLevel = Number(Row(gradeRow, "tiers", Number(foreman["tier"]).ToString())?["maxLevel"]);
-                    Put(record, change, "foreman", id, Grow(foreman, exp, maxLevel, level => Number(Level("foreman", "upgradeExpConfig", grade, level)?["exp"])));
+                    Put(record, change, "foreman", id, Grow(foreman, exp, maxLevel, level => Number(Level("foreman", "growthConfig.upgradeExpConfig", grade, level)?["exp"])));
                     return true;
                 }
                 case "Foreman.upgradeStar":

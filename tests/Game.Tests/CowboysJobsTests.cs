@@ -86,13 +86,16 @@ public class CowboysJobsTests : IDisposable
     public void Explore()
     {
         Login();
-        new CowboyWindow().Show();
+        new OpenPackageWindow(2, 0).Show();
         Run(60);
-        Tap(Top() + "/#0/cowboyListNode/pieceList/#0");
-        Run(30);
-        Dump("piece window");
-        Tap(Top() + "/#0/mainNode/hireBtn");
+        ForemanData foreman = DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData();
+        _out.WriteLine("foreman " + foreman.Id + " level " + foreman.Level + " exp " + foreman.Exp);
+        new CowboyPromoteWindow(foreman, null, false).Show();
+        Run(60);
+        Dump("promote");
+        Tap(Top() + "/#0/promoteBtn");
         Run(100);
-        Dump("composed");
+        Dump("promoted");
+        _out.WriteLine("foreman " + foreman.Id + " level " + foreman.Level + " exp " + foreman.Exp);
     }
 }
