@@ -1,8 +1,9 @@
 /// <summary>
-/// Phase of a battle.
+/// Phase of a battle; None until the battle node first sets Prepare.
 /// </summary>
 public enum BattleStatus
 {
+    None,
     Prepare,
     Start,
     Progress,

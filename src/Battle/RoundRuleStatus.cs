@@ -1,8 +1,9 @@
 /// <summary>
-/// Phase of a round rule.
+/// Phase of a round rule; None until the rule first sets Prepare.
 /// </summary>
 public enum RoundRuleStatus
 {
+    None,
     Prepare,
     PrepareOver,
     Start,
