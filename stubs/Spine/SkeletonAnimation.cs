@@ -129,7 +129,12 @@ namespace Spine.Unity
 
     public static class SkeletonAnimation_Init
     {
-        /// <summary>Makes the skeleton named skeletonName inside the given graph, or inside a new one.</summary>
+        static readonly Dictionary<string, SkeletonData> loaded = new Dictionary<string, SkeletonData>();
+
+        /// <summary>
+        /// Makes the skeleton named skeletonName inside the given graph, or inside a new one. Its data
+        /// is the JSON export Resources/Spine/&lt;skeletonName&gt;, where there is one.
+        /// </summary>
         public static SkeletonAnimation getSkeletonAnimationGGraph(string skeletonName, float scale = 1f, GGraph graph = null)
         {
             GameObject go = new GameObject(skeletonName);
@@ -137,6 +142,14 @@ namespace Spine.Unity
             UnityEngine.Object.DontDestroyOnLoad(go);
             SkeletonAnimation sa = go.AddComponent<SkeletonAnimation>();
             sa.graph = graph != null ? graph : new GGraph();
+            SkeletonData data;
+            if (!loaded.TryGetValue(skeletonName, out data))
+            {
+                TextAsset json = Resources.Load<TextAsset>("Spine/" + skeletonName);
+                data = json == null ? null : SkeletonData.FromJson(json.text);
+                loaded[skeletonName] = data;
+            }
+            sa.state.skeletonData = data;
             sa.StartPlaying();
             return sa;
         }

@@ -1,9 +1,12 @@
 // Stand-in for the Spine runtime (Esoteric Software), namespace Spine: AnimationState with its tracks,
-// TrackEntry, Animation, Event, Skeleton, Bone and Slot. No skeleton data is read and nothing is
-// drawn: every named animation lasts Animation.DefaultDuration, plays on its track on the frame loop
-// and fires Complete at the end of each loop. No Event fires, as no animation carries event keys.
+// TrackEntry, Animation, Event, SkeletonData, Skeleton, Bone and Slot. Nothing is drawn: a named
+// animation plays on its track on the frame loop, fires the events its skeleton data keys on it as
+// its time passes them and Complete at the end of each loop. A skeleton's data, where there is any,
+// is Spine's JSON export (SkeletonData.FromJson); an animation that no data holds lasts
+// Animation.DefaultDuration and carries no event keys.
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 
 namespace Spine
 {
@@ -14,6 +17,8 @@ namespace Spine
 
         public string Name { get; private set; }
         public float Duration { get; private set; }
+        /// <summary>The event keys, by time.</summary>
+        internal readonly List<Event> events = new List<Event>();
 
         public Animation(string name, float duration)
         {
@@ -25,11 +30,101 @@ namespace Spine
     public class EventData
     {
         public string Name { get; private set; }
+
+        public EventData(string name)
+        {
+            Name = name;
+        }
     }
 
     public class Event
     {
         public EventData Data { get; private set; }
+        public float Time { get; private set; }
+        public int Int;
+        public float Float;
+        public string String;
+
+        public Event(float time, EventData data)
+        {
+            Time = time;
+            Data = data;
+        }
+
+        public override string ToString()
+        {
+            return Data.Name;
+        }
+    }
+
+    /// <summary>
+    /// A skeleton's animations as Spine's JSON export gives them: "animations" by name, each a set of
+    /// timelines whose keys carry a "time" (an animation lasts until its last key) and an "events"
+    /// timeline of {"time", "name", "int", "float", "string"}.
+    /// </summary>
+    public class SkeletonData
+    {
+        readonly Dictionary<string, Animation> animations = new Dictionary<string, Animation>();
+
+        public Animation FindAnimation(string animationName)
+        {
+            Animation animation;
+            animations.TryGetValue(animationName, out animation);
+            return animation;
+        }
+
+        public static SkeletonData FromJson(string json)
+        {
+            SkeletonData data = new SkeletonData();
+            using (JsonDocument document = JsonDocument.Parse(json))
+            {
+                JsonElement list;
+                if (!document.RootElement.TryGetProperty("animations", out list))
+                {
+                    return data;
+                }
+                foreach (JsonProperty a in list.EnumerateObject())
+                {
+                    Animation animation = new Animation(a.Name, LastKeyTime(a.Value));
+                    JsonElement keys;
+                    if (a.Value.TryGetProperty("events", out keys))
+                    {
+                        foreach (JsonElement key in keys.EnumerateArray())
+                        {
+                            JsonElement v;
+                            Event e = new Event(key.TryGetProperty("time", out v) ? v.GetSingle() : 0f, new EventData(key.GetProperty("name").GetString()));
+                            if (key.TryGetProperty("int", out v)) e.Int = v.GetInt32();
+                            if (key.TryGetProperty("float", out v)) e.Float = v.GetSingle();
+                            if (key.TryGetProperty("string", out v)) e.String = v.GetString();
+                            animation.events.Add(e);
+                        }
+                        animation.events.Sort((x, y) => x.Time.CompareTo(y.Time));
+                    }
+                    data.animations[a.Name] = animation;
+                }
+            }
+            return data;
+        }
+
+        static float LastKeyTime(JsonElement e)
+        {
+            float last = 0f;
+            if (e.ValueKind == JsonValueKind.Object)
+            {
+                foreach (JsonProperty p in e.EnumerateObject())
+                {
+                    last = Math.Max(last, p.Name == "time" && p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetSingle() : LastKeyTime(p.Value));
+                }
+            }
+            else if (e.ValueKind == JsonValueKind.Array)
+            {
+                foreach (JsonElement item in e.EnumerateArray())
+                {
+                    last = Math.Max(last, LastKeyTime(item));
+                }
+            }
+            return last;
+        }
     }
 
     public class TrackEntry
@@ -52,6 +147,11 @@ namespace Spine
         {
             if (Complete != null) Complete(this);
         }
+
+        internal void OnEvent(Spine.Event e)
+        {
+            if (Event != null) Event(this, e);
+        }
     }
 
     public class AnimationState
@@ -64,9 +164,36 @@ namespace Spine
 
         readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
-        static TrackEntry NewEntry(int trackIndex, string animationName, bool loop)
+        /// <summary>The skeleton's data, or null when it has none.</summary>
+        internal SkeletonData skeletonData;
+
+        TrackEntry NewEntry(int trackIndex, string animationName, bool loop)
         {
-            return new TrackEntry { Animation = new Animation(animationName, Animation.DefaultDuration), AnimationEnd = Animation.DefaultDuration, Loop = loop };
+            Animation animation = skeletonData == null ? null : skeletonData.FindAnimation(animationName);
+            if (animation == null) animation = new Animation(animationName, Animation.DefaultDuration);
+            return new TrackEntry { Animation = animation, AnimationEnd = animation.Duration, Loop = loop };
+        }
+
+        /// <summary>The event keys that the entry's time passes from from to to: [from, to), loops unrolled.</summary>
+        bool FireEvents(int trackIndex, TrackEntry entry, float from, float to)
+        {
+            List<Spine.Event> events = entry.Animation.events;
+            float duration = entry.Animation.Duration;
+            if (events.Count == 0) return true;
+            int lastLoop = duration > 0f ? (int)(to / duration) : 0;
+            if (!entry.Loop) lastLoop = 0;
+            for (int loop = duration > 0f ? (int)(from / duration) : 0; loop <= lastLoop; loop++)
+            {
+                foreach (Spine.Event e in events)
+                {
+                    float t = loop * duration + e.Time;
+                    if (t < from || t >= to) continue;
+                    entry.OnEvent(e);
+                    if (Event != null) Event(entry, e);
+                    if (GetCurrent(trackIndex) != entry) return false;
+                }
+            }
+            return true;
         }
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
@@ -125,6 +252,7 @@ namespace Spine
                     entry.Delay = 0f;
                 }
                 entry.TrackTime += d;
+                if (!FireEvents(trackIndex, entry, entry.TrackTime - d, entry.TrackTime)) continue;
                 float duration = entry.Animation.Duration;
                 while (duration > 0f && entry.TrackTime >= duration * (entry.completedLoops + 1) && (entry.Loop || entry.completedLoops == 0))
                 {
