@@ -14,14 +14,26 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the promote node that its parts report to, the home node, the window and the forge node.
-    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode" };
+    // the object that a locus flies, the promote node that its parts report to, the home node,
+    // the window and the forge node, the train orders window.
+    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("MantoInfoUI")]
+    [InlineData("MantoRewardUI")]
+    [InlineData("UnlockMantoUI")]
+    [InlineData("SpinRewardUI")]
+    [InlineData("ForemanUI")]
+    [InlineData("OrderChestUI")]
+    [InlineData("TrainOrdersUI")]
+    [InlineData("StorageUI")]
+    [InlineData("BackpackUI")]
+    [InlineData("SpeedUpPropsUI")]
+    [InlineData("SpeedUpPropsUseUI")]
     [InlineData("CowboyPackUI")]
     [InlineData("CowboyPieceUI")]
     [InlineData("EquipmentForgeUI")]
@@ -37,6 +49,14 @@ public class ViewsTests
         ads.loadAsync = false;
         ads.LoadConfig();
         ads.LoadUserData();
+        // The spin wheel shows its rewards' objects, from the pool of the player's level, when it is built.
+        DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { ["level"] = 1 });
+        ConfigHandler<RewardDataHandler>.Instance.loadAsync = false;
+        ConfigHandler<RewardDataHandler>.Instance.LoadConfig();
+        ConfigHandler<ObjectDataHandler>.Instance.loadAsync = false;
+        ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
+        // The train orders read whether the player's alliance may start a trade.
+        typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
         // The cowboy list shows the player's pieces, cowboys and packs when it is built: the
         // configs and those modules of a new player are loaded (no cowboys yet).
         ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
