@@ -1,54 +1,35 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using FairyGUI;
+using GameHTTP;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
-using GameHTTP;
-using Xunit.Abstractions;
 
+/// <summary>
+/// The cowboys' jobs as a new player plays them against the game server's stand-in: card packs
+/// opened and bought, pieces exchanged, a cowboy upgraded, weapons and armor put on and taken off,
+/// the team, the forge, a challenge claimed and the level it raises. Each test registers a guest,
+/// loads the configs as the loading screen does and the packages as the home scene does, then
+/// opens the window the game opens and taps what a player taps.
+/// </summary>
 [Collection("EngineHost")]
 public class CowboysJobsTests : IDisposable
 {
     private readonly GameServer _server;
-    private readonly ITestOutputHelper _out;
 
-    public CowboysJobsTests(ITestOutputHelper output)
+    public CowboysJobsTests()
     {
-        _out = output;
         _server = GameServer.Start("http://127.0.0.1:0");
-        CommonConfig.ServerUrl = _server.SocketUrl;
-    }
-
-    public void Dispose()
-    {
-        _server.Dispose();
-    }
-
-    private static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
-    }
-
-    private static void RunUntil(Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
-    }
-
-    private void Login()
-    {
         SingletonData<SettingManager>.Instance.Awake();
         CommonConfig.ServerUrl = _server.SocketUrl;
         SingletonData<SettingManager>.Instance.AddCommonPackage();
+        foreach (string package in new[] { "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI" })
+        {
+            CacheManager.AddPackage(package);
+        }
         ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
         modules.LoadConfig();
         foreach (IConfigHandler handler in modules.configHandlers.Values)
@@ -57,45 +38,311 @@ public class CowboysJobsTests : IDisposable
         }
         WebSocketManager manager = SingletonData<WebSocketManager>.Instance;
         manager.Clean();
-        manager.GetUserIdEvent += () => DataHandler<UserDataHandler>.Instance.GameUserData.userId;
+        manager.GetUserIdEvent += UserId;
         SingletonData<DatabaseManager>.Instance.Drop();
-        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
-        users.Register(null, true);
-        RunUntil(() => users.FinishLogin);
-        Assert.True(users.FinishLogin);
+        bool loggedIn = false;
+        GameLib.NotificationCenter.NotificationCenter.Default.Register(App.UserLoginEnd, this, (message) => { loggedIn = true; });
+        DataHandler<UserDataHandler>.Instance.Register(null, true);
+        Run(() => loggedIn);
+        GameLib.NotificationCenter.NotificationCenter.Default.RemoveRegister(App.UserLoginEnd, this, null);
+        Assert.True(loggedIn);
     }
 
-    private void Tap(string path)
+    public void Dispose()
     {
-        _out.WriteLine("tap " + path + ": " + HostView.Tap(path));
-        Run(2);
+        foreach (GObject child in GRoot.inst.GetChildren())
+        {
+            if (child is Window window)
+            {
+                GRoot.inst.HideWindowImmediately(window, true);
+            }
+        }
+        WebSocketManager manager = SingletonData<WebSocketManager>.Instance;
+        manager.GetUserIdEvent -= UserId;
+        manager.Clean();
+        _server.Dispose();
     }
 
-    private static string Top()
+    private static int UserId()
     {
-        return "#" + (GRoot.inst.numChildren - 1);
+        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
     }
 
-    private void Dump(string what)
+    private static void Run(Func<bool> done, int frames = 600)
     {
-        _out.WriteLine("==== " + what + " (" + GRoot.inst.numChildren + ")");
-        _out.WriteLine(HostView.Dump());
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    private static void Run(int frames)
+    {
+        Run(() => false, frames);
+    }
+
+    /// <summary>The top window of type T, waited for.</summary>
+    private static T Shown<T>() where T : Window
+    {
+        Run(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        T window = GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
+        Assert.True(window != null, typeof(T).Name + " is not shown");
+        return window;
+    }
+
+    /// <summary>Taps a child of the window by its path of names, as the host's tap does.</summary>
+    private static void Tap(Window window, string path)
+    {
+        Assert.True(HostView.Tap("#" + GRoot.inst.GetChildIndex(window) + "/" + path), path);
+        Run(30);
+    }
+
+    /// <summary>A call on one of the game's internal handlers: Handler("WeaponDataHandler", "GetCacheData", 1).</summary>
+    private static object Handler(string type, string method, params object[] args)
+    {
+        object handler = typeof(SettingManager).Assembly.GetType(type).getStaticProperty<object>("Instance");
+        return handler.GetType().GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(handler, args);
+    }
+
+    private static ForemanData[] Cowboys()
+    {
+        return DataHandler<ForemanDataHandler>.Instance.GetHighStarSortForemans();
+    }
+
+    private int Answered(string mod, string act)
+    {
+        return _server.Received(mod, act);
+    }
+
+    /// <summary>A cowboy for the jobs that need one: the new player's pack opened.</summary>
+    private ForemanData Hire()
+    {
+        new OpenPackageWindow(2).Show();
+        Run(() => Cowboys().Length > 0);
+        GRoot.inst.HideWindowImmediately(Shown<OpenPackageWindow>(), true);
+        return Cowboys()[0];
     }
 
     [Fact]
-    public void Explore()
+    public void CowboyWindowOpensTheHeldPackThenBuysAndOpensAnotherAndTheCowboysJoinTheList()
     {
-        Login();
-        new OpenPackageWindow(2, 0).Show();
-        Run(60);
-        ForemanData foreman = DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData();
-        _out.WriteLine("foreman " + foreman.Id + " level " + foreman.Level + " exp " + foreman.Exp);
-        new CowboyPromoteWindow(foreman, null, false).Show();
-        Run(60);
-        Dump("promote");
-        Tap(Top() + "/#0/promoteBtn");
-        Run(100);
-        Dump("promoted");
-        _out.WriteLine("foreman " + foreman.Id + " level " + foreman.Level + " exp " + foreman.Exp);
+        new CowboyWindow().Show();
+        CowboyWindow cowboys = Shown<CowboyWindow>();
+        CowboyPackUI.CowboyPackageBtn junior = (CowboyPackUI.CowboyPackageBtn)cowboys.mainNode.cowboyPackageList.GetChildAt(1);
+        Assert.Equal("open", junior.status.selectedPage);
+        Assert.Equal(0, cowboys.mainNode.cowboyListNode.hiredList.numItems);
+
+        // The held junior pack opens: the server's plain draw is the pack's lowest grade (2), and
+        // the window shows that cowboy.
+        Tap(cowboys, "#0/cowboyPackageList/#1");
+        OpenPackageWindow opened = Shown<OpenPackageWindow>();
+        Run(() => Cowboys().Length == 1);
+        Assert.Equal(9, Cowboys()[0].ConfigId);
+        Assert.Equal("Cody Cormorant", opened.mainNode.cowboyNameLabel.text);
+        Assert.True(opened.mainNode.openPackageBtn.touchable);
+        GRoot.inst.HideWindowImmediately(opened, true);
+        Assert.Equal("buy", junior.status.selectedPage);
+        Assert.Equal(1, cowboys.mainNode.cowboyListNode.hiredList.numItems);
+
+        // The senior pack is bought (its first price, 50 dollars, is what the player has) and
+        // opened at once: a grade 1 cowboy.
+        Tap(cowboys, "#0/cowboyPackageList/#0");
+        BuyPackageConfirmWindow confirm = Shown<BuyPackageConfirmWindow>();
+        Assert.Equal("50", confirm.mainNode.buyBtn.costCount.text);
+        Tap(confirm, "#0/buyBtn");
+        Run(() => Cowboys().Length == 2);
+        Assert.Equal(1, Answered("CowboyPackage", "buyCowboyPackage"));
+        Assert.Equal(1, DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData().ConfigId);
+        Shown<OpenPackageWindow>();
+        Assert.Equal(2, cowboys.mainNode.cowboyListNode.hiredList.numItems);
+    }
+
+    [Fact]
+    public void APackIsOpenedOnlyWhileHeldAndBoughtOnlyWithItsPrice()
+    {
+        // No senior pack is held: the client refuses to open one and sends nothing.
+        Assert.Equal(ServerErrorCode.COWBOY_PACKAGE_NOT_ENOUGH, Handler("CowboyPackageDataHandler", "WebUse", 1));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Handler("CowboyPackageDataHandler", "CheckBuy", 1));
+
+        // The junior pack costs 300 dollars and the player has 50: its button, once the held one
+        // is opened, shows the price in red and a tap asks for dollars instead of buying.
+        Hire();
+        new CowboyWindow().Show();
+        CowboyWindow cowboys = Shown<CowboyWindow>();
+        CowboyPackUI.CowboyPackageBtn junior = (CowboyPackUI.CowboyPackageBtn)cowboys.mainNode.cowboyPackageList.GetChildAt(1);
+        Assert.Equal("buy", junior.status.selectedPage);
+        Assert.StartsWith("[color=#FF0000]300", junior.resourceCountLabel.text);
+        Tap(cowboys, "#0/cowboyPackageList/#1");
+        Assert.Equal(ServerErrorCode.DOLLAR_NOT_ENOUGH, Handler("CowboyPackageDataHandler", "CheckBuy", 2));
+        Assert.Empty(GRoot.inst.GetChildren().OfType<BuyPackageConfirmWindow>());
+        Assert.Equal(0, Answered("CowboyPackage", "buyCowboyPackage"));
+    }
+
+    [Fact]
+    public void PiecesMakeTheirCowboyOnlyWhenEnoughAreHeld()
+    {
+        new CowboyWindow().Show();
+        CowboyWindow cowboys = Shown<CowboyWindow>();
+
+        // 12 of the 10 pieces of cowboy 1: the exchange makes him and shows him.
+        Tap(cowboys, "#0/cowboyListNode/pieceList/#0");
+        CowboyPieceWindow pieces = Shown<CowboyPieceWindow>();
+        Assert.Equal("12/10", pieces.mainNode.mainNode.iconNode.progressLabel.text);
+        Tap(pieces, "#0/mainNode/hireBtn");
+        GetForemanWindow hired = Shown<GetForemanWindow>();
+        Assert.Single(Cowboys());
+        Assert.Equal(1, Cowboys()[0].ConfigId);
+        GRoot.inst.HideWindowImmediately(hired, true);
+        GRoot.inst.HideWindowImmediately(pieces, true);
+
+        // 5 of the 20 pieces of cowboy 9: the client refuses and sends nothing.
+        Tap(cowboys, "#0/cowboyListNode/pieceList/#1");
+        pieces = Shown<CowboyPieceWindow>();
+        Assert.Equal("5/20", pieces.mainNode.mainNode.iconNode.progressLabel.text);
+        Tap(pieces, "#0/mainNode/hireBtn");
+        Assert.Equal(1, Answered("CowboyPiece", "compose"));
+        Assert.Single(Cowboys());
+        Assert.Equal(ServerErrorCode.COWBOY_PIECE_NOT_ENOUGH, Handler("CowboyPieceDataHandler", "WebCompose", 9));
+    }
+
+    [Fact]
+    public void PromoteWindowFeedsTheChosenFoodWithItsCostShownAndTheCowboyLevelsUp()
+    {
+        ForemanData cowboy = Hire();
+        new CowboyPromoteWindow(cowboy, null, false).Show();
+        CowboyPromoteWindow promote = Shown<CowboyPromoteWindow>();
+        Run(() => promote.mainNode.upgradeLevelNode.foodList.numChildren > 0);
+
+        // The window chooses the beans that reach the next level (3 of 10, 100 exp each against
+        // the 200 that grade 2's first level needs) and shows their gold.
+        CowboyPackUI.HiredNode beans = (CowboyPackUI.HiredNode)promote.mainNode.upgradeLevelNode.foodList.GetChildAt(0);
+        Assert.Equal("checked", beans.checkedStatus.selectedPage);
+        Assert.Equal(3, promote.mainNode.upgradeLevelNode.selectedFoodDic["1"]);
+        Assert.NotEqual("0", promote.mainNode.promoteBtn.dollarCount.text);
+        Tap(promote, "#0/promoteBtn");
+        Run(() => cowboy.Level == 2);
+        Assert.Equal(2, cowboy.Level);
+        Assert.Equal(100, cowboy.Exp);
+        Assert.Equal(7, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
+
+        // Nothing chosen: the window says so and sends nothing.
+        Tap(promote, "#0/upgradeLevelNode/foodList/#0");
+        Assert.Empty(promote.mainNode.upgradeLevelNode.selectedFoodDic);
+        Tap(promote, "#0/promoteBtn");
+        Assert.Equal("cowboyNoChecked", Shown<CommonUI.SimpleAlertWindow>().mainNode.contentNode.contentLabel.text);
+        Assert.Equal(1, Answered("Foreman", "upgradeForeman"));
+    }
+
+    [Fact]
+    public void EquipWindowPutsAWeaponAndArmorOnTheCowboyAndTakesThemOff()
+    {
+        ForemanData cowboy = Hire();
+        new EducationUI.BattlePrepareEquipWindow(cowboy, null).Show();
+        EducationUI.BattlePrepareEquipWindow equip = Shown<EducationUI.BattlePrepareEquipWindow>();
+        Assert.Equal("weapon", equip.mainNode.tabNode.status.selectedPage);
+        Assert.Equal(3, equip.mainNode.list.numItems);
+
+        Tap(equip, "#0/list/#0/statusButton");
+        Run(() => cowboy.WeaponInstanceId != 0);
+        WeaponData weapon = (WeaponData)Handler("WeaponDataHandler", "GetCacheData", cowboy.WeaponInstanceId);
+        Assert.Equal(cowboy.Id, weapon.ForemanInstanceId);
+
+        Tap(equip, "#0/tabNode/armorTap");
+        Assert.Equal("armor", equip.mainNode.tabNode.status.selectedPage);
+        Tap(equip, "#0/list/#0/statusButton");
+        Run(() => cowboy.ArmorInstanceId != 0);
+        Assert.NotEqual(0, cowboy.ArmorInstanceId);
+
+        // The worn armor's button takes it off again.
+        Tap(equip, "#0/list/#0/statusButton");
+        Run(() => cowboy.ArmorInstanceId == 0);
+        Assert.Equal(0, cowboy.ArmorInstanceId);
+        Assert.Equal(weapon.Id, cowboy.WeaponInstanceId);
+        Assert.Equal(1, Answered("Foreman", "removeArmor"));
+    }
+
+    [Fact]
+    public void TeamWindowTakesACowboyOutOfTheTeamAndPutsHimBack()
+    {
+        Hire();
+        new EducationUI.BattleTeamChooseWindow(BattleModeType.CupRank, "Rival", 0, 0).Show();
+        EducationUI.BattleTeamChooseWindow team = Shown<EducationUI.BattleTeamChooseWindow>();
+        BattlePrepareDataHandler prepare = DataHandler<BattlePrepareDataHandler>.Instance;
+        int cowboy = Cowboys()[0].Id;
+        Assert.Equal(cowboy, prepare.GetBattleForemanIdsByBattleModeType(BattleModeType.CupRank)[0]);
+
+        Tap(team, "#0/cowboyList/#0");
+        Assert.DoesNotContain(cowboy, prepare.GetBattleForemanIdsByBattleModeType(BattleModeType.CupRank));
+        Tap(team, "#0/cowboyList/#0");
+        Assert.Equal(cowboy, prepare.GetBattleForemanIdsByBattleModeType(BattleModeType.CupRank)[0]);
+        Assert.True(Answered("BattlePrepare", "uploadBattleTeam") >= 2);
+    }
+
+    [Fact]
+    public void ForgeFeedsAWeaponWithAnotherAndRefusesWithoutAChoiceOrBelowTheTopLevel()
+    {
+        ForemanData cowboy = Hire();
+        new EducationUI.BattlePrepareEquipWindow(cowboy, null).Show();
+        EducationUI.BattlePrepareEquipWindow equip = Shown<EducationUI.BattlePrepareEquipWindow>();
+        Tap(equip, "#0/list/#0/forgeButton");
+        ForgeWindow forge = Shown<ForgeWindow>();
+        WeaponData weapon = (WeaponData)Handler("WeaponDataHandler", "GetCacheData", 1);
+        Assert.Equal("upgrade", forge.mainNode.tipsNode.status.selectedPage);
+
+        // No material chosen: the forge says so.
+        Tap(forge, "#0/promoteBtn");
+        Assert.Equal("There is no option to consume materials", Shown<CommonUI.SimpleAlertWindow>().mainNode.contentNode.contentLabel.text);
+        GRoot.inst.HideWindowImmediately(Shown<CommonUI.SimpleAlertWindow>(), true);
+
+        // Another weapon chosen: its 30 exp go to this one and it is gone.
+        Tap(forge, "#0/tipsNode/upgradeNode/upgradeList/#0");
+        int consumed = forge.mainNode.tipsNode.upgradeNode.consumeDataEquips[0].Id;
+        Tap(forge, "#0/promoteBtn");
+        Run(() => weapon.Exp == 30);
+        Assert.Equal(30, weapon.Exp);
+        Assert.Null(Handler("WeaponDataHandler", "GetCacheData", consumed));
+
+        // A star needs the top level first: the promote tab offers only the gray button.
+        Tap(forge, "#0/tabNode/promoteTap");
+        Assert.False(forge.mainNode.promoteBtn.visible);
+        Tap(forge, "#0/grayBtn");
+        Assert.Equal(0, Answered("Weapon", "upgradeGrade"));
+    }
+
+    [Fact]
+    public void AFinishedChallengeIsClaimedAndItsExpRaisesThePlayersLevel()
+    {
+        // A cell built and thrown away before stops listening for claims when it is disposed.
+        UIPackage.AddPackage("ChallengeUI");
+        UIPackage.CreateObject("ChallengeUI", "ChallengeCellNode").Dispose();
+        Hire();
+        new ChallengeWindow().Show();
+        ChallengeWindow challenges = Shown<ChallengeWindow>();
+        ChallengeUI.ChallengeCellNode cell = (ChallengeUI.ChallengeCellNode)challenges.mainNode.list.GetChildAt(0);
+        Assert.Equal("claimable", cell.status.selectedPage);
+        Assert.Equal("1/1", cell.countLabel.text);
+
+        Tap(challenges, "#0/list/#0/claimBtn");
+        Run(() => cell.titleLabel.text == "POSSE");
+        Assert.Equal("1/3", cell.countLabel.text);
+        Assert.Equal("none", cell.status.selectedPage);
+        // The reward: 150 exp passes level 1's 100, and 5 beans.
+        Assert.Equal(2, DataHandler<UserDataHandler>.Instance.GameUserData.userLevel);
+        Assert.Equal(50, ((ResourceData)Handler("ResourceDataHandler", "GetCacheData", (int)ResourceType.Exp)).ShowCount);
+        Assert.Equal(15, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
+        Assert.Equal(1, Answered("Challenge", "getReward"));
+    }
+
+    [Fact]
+    public void AnUnfinishedChallengeOffersNoClaim()
+    {
+        new ChallengeWindow().Show();
+        ChallengeWindow challenges = Shown<ChallengeWindow>();
+        foreach (ChallengeUI.ChallengeCellNode cell in challenges.mainNode.list.GetChildren().Cast<ChallengeUI.ChallengeCellNode>())
+        {
+            Assert.Equal("none", cell.status.selectedPage);
+        }
+        Assert.False(DataHandler<ChallengeDataHandler>.Instance.CheckHasReward());
     }
 }
