@@ -273,7 +273,52 @@ namespace GameServerStandIn
             {
                 user["level"] = level;
                 change["user"] = new JsonObject { ["level"] = level };
+                Unlock(record, change, level);
                 Progress(record, change);
+            }
+        }
+
+        /// <summary>
+        /// The systems (and a system's numbered children) that unlockSystem.json opens at a level
+        /// the player has reached, put in the record's unlockSystem and the answer.
+        /// </summary>
+        private static void Unlock(JsonObject record, JsonObject change, int level)
+        {
+            JsonObject config = Json("unlockSystem.json");
+            Func<JsonNode, bool> reached = entry =>
+            {
+                JsonObject condition = config["unlock"][Text(entry["unlockId"])] as JsonObject;
+                return condition != null && condition.Count == 2 && condition["level"] != null && Number(condition["level"]) <= level;
+            };
+            JsonObject unlocked = Module(record, "unlockSystem");
+            JsonObject opened = new JsonObject();
+            foreach (KeyValuePair<string, JsonNode> system in (JsonObject)config["config"])
+            {
+                if (system.Value["unlockId"] != null)
+                {
+                    if (reached(system.Value) && !(unlocked[system.Key] is JsonValue))
+                    {
+                        opened[system.Key] = true;
+                    }
+                    continue;
+                }
+                JsonObject children = new JsonObject();
+                foreach (KeyValuePair<string, JsonNode> child in (JsonObject)system.Value)
+                {
+                    if (child.Value is JsonObject && reached(child.Value) && (unlocked[system.Key] as JsonObject)?[child.Key] == null)
+                    {
+                        children[child.Key] = true;
+                    }
+                }
+                if (children.Count > 0)
+                {
+                    opened[system.Key] = children;
+                }
+            }
+            if (opened.Count > 0)
+            {
+                Merge(unlocked, opened);
+                change["unlockSystem"] = opened;
             }
         }
 

@@ -329,6 +329,9 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal("none", cell.status.selectedPage);
         // The reward: 150 exp passes level 1's 100, and 5 beans.
         Assert.Equal(2, DataHandler<UserDataHandler>.Instance.GameUserData.userLevel);
+        // What level 2 opens: the cowboys' entry.
+        Assert.True(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("cowboy"));
+        Assert.False(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("challenge"));
         Assert.Equal(50, ((ResourceData)Handler("ResourceDataHandler", "GetCacheData", (int)ResourceType.Exp)).ShowCount);
         Assert.Equal(15, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
         Assert.Equal(1, Answered("Challenge", "getReward"));
