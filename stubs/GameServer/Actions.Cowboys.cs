@@ -416,15 +416,15 @@ namespace GameServerStandIn
 
         // ---- the game's tables ----
 
-        private static readonly Dictionary<string, JsonObject> Tables = new Dictionary<string, JsonObject>();
+        private static readonly Dictionary<string, JsonObject> TableCache = new Dictionary<string, JsonObject>();
 
         private static JsonObject Json(string file)
         {
-            lock (Tables)
+            lock (TableCache)
             {
-                if (!Tables.TryGetValue(file, out JsonObject table))
+                if (!TableCache.TryGetValue(file, out JsonObject table))
                 {
-                    Tables[file] = table = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)));
+                    TableCache[file] = table = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)));
                 }
                 return table;
             }
@@ -433,14 +433,14 @@ namespace GameServerStandIn
         /// <summary>A protobuf config's readable source name.txtpb with its parts name.*.txtpb.</summary>
         private static JsonObject Table(string name)
         {
-            lock (Tables)
+            lock (TableCache)
             {
-                if (!Tables.TryGetValue(name, out JsonObject table))
+                if (!TableCache.TryGetValue(name, out JsonObject table))
                 {
                     string text = string.Concat(Directory.GetFiles(Players.StreamingAssets, name + ".*txtpb").OrderBy(f => f.Length)
                         .Where(f => Regex.IsMatch(Path.GetFileName(f), "^" + name + @"(\.\w+)?\.txtpb$")).Select(f => File.ReadAllText(f) + "\n"));
                     int at = 0;
-                    Tables[name] = table = TextMessage(Regex.Matches(Regex.Replace(text, "#[^\n]*", string.Empty), "\"(?:\\\\.|[^\"\\\\])*\"|[{}:]|[^\\s{}:\"]+")
+                    TableCache[name] = table = TextMessage(Regex.Matches(Regex.Replace(text, "#[^\n]*", string.Empty), "\"(?:\\\\.|[^\"\\\\])*\"|[{}:]|[^\\s{}:\"]+")
                         .Select(m => m.Value).ToList(), ref at);
                 }
                 return table;
