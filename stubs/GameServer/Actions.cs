@@ -69,6 +69,7 @@ namespace GameServerStandIn
                 return null;
             }
 
+            if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
             if (Mines(record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {

@@ -14,8 +14,9 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies.
-    static readonly string[] SetByCode = { "MainNode", "obj", "window", "_trainOrdersWindow" };
+    // the object that a locus flies, the promote node that its parts report to, the home node,
+    // the window and the forge node, the train orders window.
+    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
@@ -27,13 +28,18 @@ public class ViewsTests
     [InlineData("UnlockMantoUI")]
     [InlineData("SpinRewardUI")]
     [InlineData("ForemanUI")]
-    [InlineData("GetForemanUI")]
     [InlineData("OrderChestUI")]
     [InlineData("TrainOrdersUI")]
     [InlineData("StorageUI")]
     [InlineData("BackpackUI")]
     [InlineData("SpeedUpPropsUI")]
     [InlineData("SpeedUpPropsUseUI")]
+    [InlineData("CowboyPackUI")]
+    [InlineData("CowboyPieceUI")]
+    [InlineData("EquipmentForgeUI")]
+    [InlineData("ChallengeUI")]
+    [InlineData("LevelUpUI")]
+    [InlineData("GetForemanUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
@@ -51,6 +57,15 @@ public class ViewsTests
         ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
         // The train orders read whether the player's alliance may start a trade.
         typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
+        // The cowboy list shows the player's pieces, cowboys and packs when it is built: the
+        // configs and those modules of a new player are loaded (no cowboys yet).
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+            handler.LoadConfig();
+        modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
+        foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+            ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
         string[] packages = { "CommonUI", "ButtonUI", package };
         foreach (string p in packages)
             CacheManager.AddPackage(p);
