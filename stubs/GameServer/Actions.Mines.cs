@@ -1,41 +1,40 @@
 // The game server's stand-in, the mines' side: mines, foremen, orders and trade, fuse slots, train
 // orders, storage, sales and speed-up props. As in Actions.cs, what a request states is applied to
 // the player's record and answered in "changeObject" by module: the mine unlocked, activated or
-// sped up, the counts that the client collected, the goods and counts handed in or sold, the slot,
-// foreman or prop chosen. The game's own tables (Assets/StreamingAssets), which a server shares
-// with its client, give what follows from them: an unlock's time, a mine's product lines, a fuse's
-// time, a prop's effect time, an object's module, and the fixed rewards that a table names (an
-// order's, a sale's price, a mine's activation reward). No cost is taken and nothing is drawn at
-// random: those are the real server's rules.
+// sped up, the counts that the client collected, the goods handed in, donated or sold, the slot,
+// foreman or prop chosen. The game's own tables (Assets/StreamingAssets, read by the helpers of
+// Actions.Cowboys.cs), which a server shares with its client, give what follows from them: an
+// unlock's time, a mine's product lines, the goods an order or a trade or a fuse takes, a fuse's
+// time, a skill's or a prop's effect time, and the fixed rewards that a table names (a mine's
+// activation reward, an order's, a trade's, an order chest's, a fused good, a sale's price). No
+// cost is taken (the gold, dollars or tickets that an unlock, upgrade or speed-up costs), and
+// nothing is drawn at random: a new trade is the next of its pool, a train's orders are its
+// pools'. A train runs for a day, a made-up length that no table gives.
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
+using System.Text.Json;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 
 namespace GameServerStandIn
 {
     internal static partial class Actions
     {
-        /// <summary>Types of object whose count a module keeps under main[fid].count.</summary>
-        private static readonly HashSet<string> CountedTypes = new HashSet<string>
-        {
-            "resource", "ore", "material", "complex", "food", "speedUpProps",
-        };
+        private const int TrainSeconds = 86400;
 
         /// <summary>Answers the mines' side's actions; false for any other.</summary>
-        private static bool Mines(JsonObject record, string name, JsonObject p, out JsonNode reply)
+        private static bool Mines(Players players, int userId, JsonObject record, string name, JsonObject p, out JsonNode reply)
         {
             Changes c = new Changes(record);
             int now = Now;
+            reply = null;
             switch (name)
             {
                 case "Manto.unlockManto":
                 {
-                    int id = Number(p["mantoId"]);
-                    JsonObject config = Tables.Json("manto.json")["config"][id.ToString()] as JsonObject;
-                    int time = config == null ? 0 : Number(config["unlock"]["costTime"]);
-                    c.Set("manto", id, new JsonObject { ["status"] = 3, ["unlockTime"] = now + time });
+                    string id = Text(p["mantoId"]);
+                    int time = Number(Json("manto.json")["config"][id]?["unlock"]?["costTime"]);
+                    Put(record, c.Change, "manto", id, new JsonObject { ["status"] = 3, ["unlockTime"] = now + time });
                     break;
                 }
                 case "Manto.speedUpMantoUnlockByType":
@@ -43,27 +42,26 @@ namespace GameServerStandIn
                     // off is the real server's rule.
                     if (Text(p["speedUpType"]) == "isUsingDollar")
                     {
-                        c.Set("manto", Number(p["mantoId"]), new JsonObject { ["unlockTime"] = now });
+                        Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["unlockTime"] = now });
                     }
                     break;
                 case "Manto.activateManto":
                 {
                     int id = Number(p["mantoId"]);
-                    JsonObject config = (JsonObject)Tables.Json("manto.json")["config"][id.ToString()];
-                    c.Set("manto", id, new JsonObject { ["status"] = 5 });
+                    JsonObject config = (JsonObject)Json("manto.json")["config"][id.ToString()];
+                    Put(record, c.Change, "manto", id.ToString(), new JsonObject { ["status"] = 5 });
                     foreach (string line in new[] { "goldLine", "oreLine" })
                     {
-                        int configId = Number(config[line]);
-                        if (configId != 0)
+                        if (Number(config[line]) != 0)
                         {
-                            c.AddLine(configId, id, now);
+                            c.AddLine(Number(config[line]), id, now);
                         }
                     }
                     // The next mine is now seen, locked, until the player unlocks it.
-                    JsonObject next = c.Entry("manto", id + 1);
-                    if (Tables.Json("manto.json")["config"][(id + 1).ToString()] != null && Number(next["status"]) == 0)
+                    string next = (id + 1).ToString();
+                    if (Json("manto.json")["config"][next] != null && Number(Entry(record, "manto", next)["status"]) == 0)
                     {
-                        c.Set("manto", id + 1, new JsonObject { ["status"] = 2 });
+                        Put(record, c.Change, "manto", next, new JsonObject { ["id"] = id + 1, ["status"] = 2 });
                     }
                     c.Reward(Number(config["activateRewardId"]), 1);
                     break;
@@ -75,18 +73,18 @@ namespace GameServerStandIn
                     {
                         foreach (JsonNode item in List(manto["lines"]))
                         {
-                            int instanceId = Number(item["instanceId"]);
-                            JsonObject line = c.Entry("productLine", instanceId);
-                            JsonObject config = Tables.Json("productLine.json")["config"][Number(line["configId"]).ToString()] as JsonObject;
+                            string instanceId = Text(item["instanceId"]);
+                            JsonObject line = Entry(record, "productLine", instanceId);
+                            JsonNode config = Json("productLine.json")["config"][Text(line["configId"]) ?? "0"];
                             if (config == null)
                             {
                                 continue;
                             }
-                            c.Add(Text(config["key"]), Number(item["count"]));
+                            c.Give(Text(config["key"]), Long(item["count"]));
                             int settle = Number(line["settleTime"]);
                             int unit = Math.Max(1, Number(line["unitTime"]));
                             int end = Number(line["effectTime"]) > 0 ? Math.Min(now, Number(line["effectTime"])) : now;
-                            c.Set("productLine", instanceId, new JsonObject
+                            Put(record, c.Change, "productLine", instanceId, new JsonObject
                             {
                                 ["settleTime"] = settle + Math.Max(0, end - settle) / unit * unit,
                                 ["current"] = 0,
@@ -94,14 +92,224 @@ namespace GameServerStandIn
                         }
                     }
                     break;
+
+                case "Foreman.assignForeman":
+                {
+                    string mantoId = Text(p["mantoId"]);
+                    foreach (KeyValuePair<string, JsonNode> other in Main(record, "foreman").ToList())
+                    {
+                        if (Text(other.Value["mantoId"]) == mantoId && other.Key != Text(p["foremanId"]))
+                        {
+                            Put(record, c.Change, "foreman", other.Key, new JsonObject { ["mantoId"] = 0 });
+                        }
+                    }
+                    Put(record, c.Change, "foreman", Text(p["foremanId"]), new JsonObject { ["mantoId"] = Number(mantoId) });
+                    break;
+                }
+                case "Foreman.removeForeman":
+                    Put(record, c.Change, "foreman", Text(p["foremanId"]), new JsonObject { ["mantoId"] = 0 });
+                    break;
+                case "Foreman.triggerSkill":
+                    // The skill works and then cools down for the times that the ability's growth
+                    // table gives for the cowboy's grade, tier and level.
+                    foreach (int id in List(p["foremanId"]).Select(n => Number(n)))
+                    {
+                        JsonObject foreman = Entry(record, "foreman", id.ToString());
+                        JsonObject level = Row(Row(Row(Table("ability"), "abilityGrowthConfig", Text(foreman["grade"])), "tiers",
+                            Number(foreman["tier"]).ToString()), "levels", Math.Max(1, Number(foreman["level"])).ToString());
+                        Put(record, c.Change, "foreman", id.ToString(), new JsonObject
+                        {
+                            ["effectTime"] = now + Number(level?["effectTime"]),
+                            ["cooldown"] = now + Number(level?["cooldown"]),
+                        });
+                    }
+                    break;
+                case "Foreman.speedUpSkillCooldown":
+                    Put(record, c.Change, "foreman", Text(p["foremanId"]), new JsonObject { ["cooldown"] = now });
+                    break;
+
+                case "Order.complete":
+                {
+                    // The order's count (its sequence's) times the count completed is handed in;
+                    // its reward and points are as many times the unit's, as the order shows them.
+                    string oreId = Text(p["oreId"]);
+                    JsonObject order = Row(Table("order"), "config", oreId);
+                    int sequenceId = Number(Entry(record, "order", oreId)["sequenceId"]);
+                    List<JsonNode> sequence = All(order, "sequence").ToList();
+                    int valid = sequenceId == 0 ? Number(order["start"])
+                        : sequence.Any(s => Number(s["key"]) == sequenceId) ? sequenceId : Number(order["loopStart"]);
+                    long count = Long(sequence.FirstOrDefault(s => Number(s["key"]) == valid)?["value"]);
+                    long times = Math.Max(1, Long(p["completeCount"]));
+                    int nextId = valid + 1 > Number(order["loopEnd"]) ? Number(order["loopStart"]) : valid + 1;
+                    Put(record, c.Change, "order", oreId, new JsonObject { ["id"] = Number(oreId), ["sequenceId"] = nextId });
+                    c.Give("ore" + oreId, -count * times);
+                    JsonObject unit = Row(Table("order"), "unitTradeRewardId", oreId);
+                    c.Reward(Number(unit?["rewardId"]), count * times);
+                    reply = c.OrderPoints(Long(unit?["rewardPoints"]) * count * times);
+                    break;
+                }
+                case "Trade.refreshTrade":
+                    // Every trade gets its pool's first trade for the player's level; an exchange
+                    // is open once the exchange system is.
+                    foreach (JsonNode trade in All(Table("trade"), "config").Select(t => t["value"]))
+                    {
+                        c.NewTrade(Text(trade["id"]), Text(trade["type"]), 0);
+                    }
+                    c.Top("trade", "exchangeGroup", new JsonObject { ["refreshTime"] = now, ["nextRefreshTime"] = 0 });
+                    break;
+                case "Trade.completeTrade":
+                {
+                    string tradeId = Text(p["tradeId"]);
+                    JsonObject held = Entry(record, "trade", tradeId);
+                    string type = Text(Row(Table("trade"), "config", tradeId)["type"]);
+                    JsonObject pool = c.TradePool(type, Number(held["createLevel"]), Text(held["configId"]));
+                    long times = Number(held["superTradeEndTime"]) > now ? Math.Max(1, Number(held["superTradeMultiple"])) : 1;
+                    foreach (JsonNode wanted in All(pool, "list"))
+                    {
+                        c.Give(Text(wanted["key"]), -Long(wanted["count"]));
+                    }
+                    foreach (JsonNode reward in All(pool, "rewards"))
+                    {
+                        c.Give(Text(reward["key"]), Long(reward["count"]) * times);
+                    }
+                    c.Reward(Number(pool?["rewardId"]), times);
+                    c.NewTrade(tradeId, type, Number(held["configId"]));
+                    break;
+                }
+
+                case "Composite.executeComposite":
+                {
+                    // The first empty open slot takes the fuse; its goods go in.
+                    string complexId = Text(p["complexId"]);
+                    JsonObject config = (JsonObject)Json("complex.json")["config"][complexId];
+                    string slot = c.EmptySlot();
+                    Put(record, c.Change, "fuseSlot", slot, new JsonObject
+                    {
+                        ["id"] = Number(slot), ["complexId"] = Number(complexId), ["completeTime"] = now + Number(config["fuseTime"]),
+                    });
+                    foreach (JsonNode good in All(Row(Table("cost"), "config", Text(config["costId"])), "list"))
+                    {
+                        c.Give(Text(good["key"]), -Long(good["count"]));
+                    }
+                    break;
+                }
+                case "Composite.collectComplex":
+                {
+                    string slot = Text(p["fuseSlotId"]);
+                    string complexId = Text(Entry(record, "fuseSlot", slot)["complexId"]);
+                    JsonNode config = Json("complex.json")["config"][complexId ?? "0"];
+                    if (config != null)
+                    {
+                        c.Reward(Number(config["rewardId"]), 1);
+                    }
+                    Put(record, c.Change, "fuseSlot", slot, new JsonObject { ["complexId"] = 0, ["completeTime"] = 0 });
+                    break;
+                }
+                case "Composite.unlockSlot":
+                    c.Unlocked("fuseSlot", Text(p["fuseSlotId"]));
+                    break;
+                case "Composite.speedComposite":
+                    Put(record, c.Change, "fuseSlot", Text(p["fuseSlotId"]), new JsonObject { ["completeTime"] = now });
+                    break;
+
+                case "Alliance.startTrade":
+                {
+                    // The train's orders are its pools', each with no donation yet.
+                    JsonObject alliance = players.Alliance(Number(p["allianceId"]));
+                    if (alliance == null)
+                    {
+                        return false;
+                    }
+                    JsonObject orders = new JsonObject();
+                    foreach (JsonNode pool in All(Table("allianceTrade"), "pools").Select(t => t["value"]))
+                    {
+                        orders[Text(pool["id"])] = new JsonObject { ["configId"] = Number(pool["id"]), ["donate"] = new JsonObject(), ["claim"] = new JsonArray() };
+                    }
+                    JsonObject trade = c.Child(c.Child(alliance, "activity"), "trade");
+                    trade["last"] = trade["current"]?.DeepClone();
+                    trade["current"] = new JsonObject { ["order"] = orders, ["deadline"] = now + TrainSeconds, ["cooldown"] = 0 };
+                    reply = new JsonObject { ["activity"] = new JsonObject { ["trade"] = trade.DeepClone() }, ["changeObject"] = c.Change };
+                    return true;
+                }
+                case "Alliance.donateTrade":
+                {
+                    JsonObject order = c.TrainOrder(players, p);
+                    long donated = Long(p["donateCount"]);
+                    if (order == null || donated <= 0)
+                    {
+                        reply = new JsonObject { ["changeObject"] = c.Change, ["donateCount"] = 0 };
+                        return true;
+                    }
+                    JsonObject donate = c.Child(order, "donate");
+                    donate[userId.ToString()] = Long(donate[userId.ToString()]) + donated;
+                    JsonObject pool = Row(Table("allianceTrade"), "pools", Text(p["tradeConfigId"]));
+                    c.Give(Text(All(pool, "list").First()["key"]), -donated);
+                    reply = new JsonObject { ["changeObject"] = c.Change, ["donateCount"] = donated };
+                    return true;
+                }
+                case "Alliance.claimTradeReward":
+                {
+                    // Every donor's reward; the extra one by rank is the real server's rule.
+                    JsonObject order = c.TrainOrder(players, p);
+                    JsonArray claim = order == null ? new JsonArray() : order["claim"] as JsonArray ?? new JsonArray();
+                    JsonArray rewards = new JsonArray();
+                    if (order != null && !claim.Any(u => Number(u) == userId))
+                    {
+                        claim.Add(userId);
+                        order["claim"] = claim;
+                        int rewardId = Number(Row(Table("allianceTrade"), "pools", Text(p["tradeConfigId"]))?["baseRewardId"]);
+                        foreach (JsonNode item in All(Row(Table("reward"), "config", rewardId.ToString()), "list"))
+                        {
+                            rewards.Add(new JsonObject { ["key"] = Text(item["key"]), ["count"] = Long(item["count"]) });
+                        }
+                        c.Reward(rewardId, 1);
+                    }
+                    reply = new JsonObject { ["changeObject"] = c.Change, ["claim"] = claim.DeepClone(), ["rewardList"] = rewards };
+                    return true;
+                }
+
+                case "Storage.upgradeStorage":
+                {
+                    string id = Text(p["id"]);
+                    Put(record, c.Change, "storage", id, new JsonObject { ["id"] = Number(id), ["level"] = Math.Max(1, Number(Entry(record, "storage", id)["level"])) + 1 });
+                    break;
+                }
+
+                case "Sell.sellProduct":
+                {
+                    // The goods go; their price is the first item of the object's reward, a unit each.
+                    string key = Text(p["productKey"]);
+                    long count = Long(p["productCount"]);
+                    c.Give(key, -count);
+                    c.Price(Row(Table("object"), "config", key), count);
+                    break;
+                }
+                case "Sell.sellWeapon":
+                case "Sell.sellArmor":
+                {
+                    string module = name == "Sell.sellWeapon" ? "weapon" : "armor";
+                    string id = Text(p[module + "InstanceId"]);
+                    JsonObject item = Entry(record, module, id);
+                    Main(record, module).Remove(id);
+                    c.Price(Row(Table("object"), "config", module + Text(item["configId"])), 1);
+                    break;
+                }
+
+                case "SpeedUpProps.use":
+                    c.UseProp(Text(p["speedUpPropsId"]), now);
+                    break;
+
                 default:
-                    reply = null;
                     return false;
             }
-            reply = c.Reply();
+            if (reply == null)
+            {
+                reply = new JsonObject { ["changeObject"] = c.Change };
+            }
             return true;
         }
 
+        /// <summary>Now, in Unix seconds, as the client's clock counts.</summary>
         private static int Now
         {
             get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -110,209 +318,246 @@ namespace GameServerStandIn
         /// <summary>A param that is a list, sent as a list or as its JSON text.</summary>
         private static IEnumerable<JsonNode> List(JsonNode node)
         {
-            if (node != null && node.GetValueKind() == System.Text.Json.JsonValueKind.String)
+            if (node != null && node.GetValueKind() == JsonValueKind.String)
             {
                 node = JsonNode.Parse(node.GetValue<string>());
             }
             return node as JsonArray ?? new JsonArray();
         }
 
-        /// <summary>
-        /// The changes of one request: each is written into the player's record and into the
-        /// answer's changeObject, by module, as the handlers read them (module.main[id] entries and
-        /// module-level fields).
-        /// </summary>
+        private static long Long(JsonNode node)
+        {
+            string text = Text(node);
+            long value;
+            double number;
+            return long.TryParse(text, out value) ? value
+                : double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number) ? (long)number : 0;
+        }
+
+        /// <summary>The changes of one request, written into the record and the answer's changeObject (Put).</summary>
         private sealed class Changes
         {
-            private readonly JsonObject _record;
-            private readonly JsonObject _change = new JsonObject();
+            public readonly JsonObject Record;
+            public readonly JsonObject Change = new JsonObject();
 
             public Changes(JsonObject record)
             {
-                _record = record;
+                Record = record;
             }
 
-            public JsonObject Module(string module)
+            public JsonObject Child(JsonObject parent, string key)
             {
-                JsonObject stored = _record[module] as JsonObject;
-                if (stored == null)
+                if (!(parent[key] is JsonObject child))
                 {
-                    stored = new JsonObject();
-                    _record[module] = stored;
+                    parent[key] = child = new JsonObject();
                 }
-                return stored;
-            }
-
-            /// <summary>The stored entry main[id] of a module (made, with its id, if there is none).</summary>
-            public JsonObject Entry(string module, int id)
-            {
-                JsonObject main = Module(module)["main"] as JsonObject;
-                if (main == null)
-                {
-                    main = new JsonObject();
-                    Module(module)["main"] = main;
-                }
-                JsonObject entry = main[id.ToString()] as JsonObject;
-                if (entry == null)
-                {
-                    entry = new JsonObject { ["id"] = id };
-                    main[id.ToString()] = entry;
-                }
-                return entry;
-            }
-
-            /// <summary>Fields of main[id]; the answer carries the whole entry.</summary>
-            public void Set(string module, int id, JsonObject fields)
-            {
-                JsonObject entry = Entry(module, id);
-                foreach (KeyValuePair<string, JsonNode> pair in fields)
-                {
-                    entry[pair.Key] = pair.Value == null ? null : pair.Value.DeepClone();
-                }
-                JsonObject changed = _change[module] as JsonObject ?? new JsonObject();
-                JsonObject main = changed["main"] as JsonObject ?? new JsonObject();
-                main[id.ToString()] = entry.DeepClone();
-                changed["main"] = main;
-                _change[module] = changed;
+                return child;
             }
 
             /// <summary>A module-level field (next to main).</summary>
             public void Top(string module, string key, JsonNode value)
             {
-                Module(module)[key] = value == null ? null : value.DeepClone();
-                JsonObject changed = _change[module] as JsonObject ?? new JsonObject();
-                changed[key] = value == null ? null : value.DeepClone();
-                _change[module] = changed;
+                Module(Record, module)[key] = value?.DeepClone();
+                JsonObject changed = Child(Change, module);
+                Child(changed, "main");
+                changed[key] = value?.DeepClone();
             }
 
-            /// <summary>Adds count (less than 0 takes) to the object of key, in the module of its type.</summary>
-            public void Add(string key, long count)
+            /// <summary>Adds count (less than 0 takes) of the object of key, in the module that keeps its type.</summary>
+            public void Give(string key, long count)
             {
-                string type;
-                int fid;
-                if (key == null || !Tables.Object(key, out type, out fid) || !CountedTypes.Contains(type))
+                JsonObject config = key == null ? null : Row(Table("object"), "config", key);
+                string type = Text(config?["type"]);
+                string fid = Text(config?["fid"]);
+                if (type == "resource" && fid == "3")
+                {
+                    AddExp(Record, Change, (int)count);
+                }
+                else if (type == "foreman")
+                {
+                    for (long i = 0; i < count; i++)
+                    {
+                        AddForeman(Record, Change, Number(fid));
+                    }
+                }
+                else if (type == "resource" || type == "ore" || type == "material" || type == "complex" || type == "food"
+                    || type == "speedUpProps" || type == "cowboyPiece" || type == "cowboyPackage")
+                {
+                    long have = Long(Entry(Record, type, fid)["count"]);
+                    Put(Record, Change, type, fid, new JsonObject { ["id"] = Number(fid), ["count"] = Math.Max(0, have + count) });
+                }
+                else
                 {
                     Console.WriteLine("game server stand-in: no count kept for " + key);
-                    return;
                 }
-                JsonObject entry = Entry(type, fid);
-                long have;
-                long.TryParse(Actions.Text(entry["count"]), out have);
-                Set(type, fid, new JsonObject { ["count"] = Math.Max(0, have + count) });
             }
 
-            /// <summary>The objects of a reward of the tables, times a count.</summary>
+            /// <summary>The items of a reward of the tables, times a count.</summary>
             public void Reward(int rewardId, long times)
             {
-                foreach (KeyValuePair<string, long> item in Tables.Reward(rewardId))
+                foreach (JsonNode item in All(Row(Table("reward"), "config", rewardId.ToString()), "list"))
                 {
-                    Add(item.Key, item.Value * times);
+                    Give(Text(item["key"]), Long(item["count"]) * times);
                 }
+            }
+
+            /// <summary>A sale's price: the first item of the object's reward, per unit sold.</summary>
+            public void Price(JsonObject objectConfig, long count)
+            {
+                JsonNode first = All(Row(Table("reward"), "config", Text(objectConfig?["rewardId"]) ?? "0"), "list").FirstOrDefault();
+                if (first != null)
+                {
+                    Give(Text(first["key"]), Long(first["count"]) * count);
+                }
+            }
+
+            /// <summary>A system's numbered child opened (unlockSystem.json's form).</summary>
+            public void Unlocked(string system, string child)
+            {
+                Child(Module(Record, "unlockSystem"), system)[child] = true;
+                Child(Child(Change, "unlockSystem"), system)[child] = true;
             }
 
             /// <summary>A new product line of a mine, producing from now.</summary>
             public void AddLine(int configId, int mantoId, int now)
             {
-                JsonObject config = (JsonObject)Tables.Json("productLine.json")["config"][configId.ToString()];
-                int id = Number(Module("productLine")["maxId"]) + 1;
+                JsonObject config = (JsonObject)Json("productLine.json")["config"][configId.ToString()];
+                int id = Number(Module(Record, "productLine")["maxId"]) + 1;
                 Top("productLine", "maxId", id);
-                Set("productLine", id, new JsonObject
+                Put(Record, Change, "productLine", id.ToString(), new JsonObject
                 {
-                    ["configId"] = configId,
-                    ["mantoId"] = mantoId,
-                    ["type"] = 0,
-                    ["unitTime"] = Number(config["time"]),
-                    ["activated"] = true,
-                    ["settleTime"] = now,
-                    ["current"] = 0,
-                    ["effectTime"] = 0,
-                    ["speed"] = 1,
+                    ["id"] = id, ["configId"] = configId, ["mantoId"] = mantoId, ["type"] = 0,
+                    ["unitTime"] = Number(config["time"]), ["activated"] = true, ["settleTime"] = now,
+                    ["current"] = 0, ["effectTime"] = 0, ["speed"] = 1,
                 });
             }
 
-            public JsonObject Reply()
+            /// <summary>
+            /// Order points into the order chest; each chest whose points are met is opened (its
+            /// reward given, its id answered in boxRewardId) and the next one comes up.
+            /// </summary>
+            public JsonObject OrderPoints(long points)
             {
-                return new JsonObject { ["changeObject"] = _change };
-            }
-        }
-
-        /// <summary>The game's own tables, read from Assets/StreamingAssets once.</summary>
-        private static class Tables
-        {
-            private static readonly Dictionary<string, JsonObject> Files = new Dictionary<string, JsonObject>();
-            private static Dictionary<string, KeyValuePair<string, int>> _objects;
-            private static Dictionary<int, List<KeyValuePair<string, long>>> _rewards;
-
-            public static JsonObject Json(string file)
-            {
-                lock (Files)
+                JsonObject box = Child(Module(Record, "order"), "rewardBox");
+                JsonObject sequence = Table("order")["rewardBox"]?["sequence"] as JsonObject;
+                long total = Long(box["pointsCount"]) + points;
+                int sequenceId = box["sequence"] == null ? Number(sequence?["start"]) : Number(box["sequence"]["sequenceId"]);
+                int index = box["sequence"] == null ? 0 : Number(box["sequence"]["sequenceIndex"]);
+                JsonArray opened = new JsonArray();
+                for (JsonObject chest = Chest(sequence, ref sequenceId, ref index); chest != null && Number(chest["costPoints"]) > 0
+                    && total >= Number(chest["costPoints"]); chest = Chest(sequence, ref sequenceId, ref index))
                 {
-                    JsonObject json;
-                    if (!Files.TryGetValue(file, out json))
+                    total -= Number(chest["costPoints"]);
+                    Reward(Number(chest["rewardId"]), 1);
+                    opened.Add(Number(chest["rewardId"]));
+                    index++;
+                }
+                JsonObject changed = new JsonObject
+                {
+                    ["pointsCount"] = total,
+                    ["sequence"] = new JsonObject { ["sequenceId"] = sequenceId, ["sequenceIndex"] = index },
+                };
+                Top("order", "rewardBox", changed);
+                return new JsonObject { ["changeObject"] = Change, ["boxRewardId"] = opened };
+            }
+
+            /// <summary>The chest at a place of the chests' sequence, as the client walks it (OrderConfig).</summary>
+            private static JsonObject Chest(JsonObject sequence, ref int sequenceId, ref int index)
+            {
+                if (sequence == null)
+                {
+                    return null;
+                }
+                int start = Number(sequence["start"]), end = Number(sequence["end"]);
+                int loopStart = Number(sequence["loopStart"]), loopEnd = Number(sequence["loopEnd"]);
+                for (int guard = 0; guard < 100; guard++)
+                {
+                    int id = sequenceId;
+                    JsonNode items = Row(sequence, "list", id.ToString());
+                    List<JsonNode> list = All(items, "list").ToList();
+                    if (index < list.Count)
                     {
-                        json = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)));
-                        Files[file] = json;
+                        return (JsonObject)list[index];
                     }
-                    return json;
+                    index = 0;
+                    sequenceId = start <= id && id < end ? id + 1 : id >= loopStart && id < loopEnd ? id + 1 : loopStart;
                 }
+                return null;
             }
 
-            /// <summary>The text-form sources of a shared table: the main file and its parts.</summary>
-            private static string Source(string table)
+            /// <summary>The pool entry of a trade: orderPools for a trade, exchangePools for an exchange.</summary>
+            public JsonObject TradePool(string type, int level, string configId)
             {
-                string text = string.Empty;
-                foreach (string path in Directory.GetFiles(Players.StreamingAssets, table + ".*txtpb"))
-                {
-                    text += File.ReadAllText(path) + "\n";
-                }
-                return text;
+                JsonObject pools = Row(Table("trade"), type == "exchange" ? "exchangePools" : "orderPools", Math.Max(1, level).ToString());
+                return Row(pools, "config", configId ?? "0");
             }
 
-            public static bool Object(string key, out string type, out int fid)
+            /// <summary>A trade's next one: its pool's entry after the one it had, for the player's level.</summary>
+            public void NewTrade(string tradeId, string type, int after)
             {
-                lock (Files)
+                int level = Math.Max(1, Number(Record["user"]["level"]));
+                JsonObject pools = Row(Table("trade"), type == "exchange" ? "exchangePools" : "orderPools", level.ToString());
+                List<int> ids = All(pools, "config").Select(e => Number(e["key"])).OrderBy(i => i).ToList();
+                if (ids.Count == 0)
                 {
-                    if (_objects == null)
+                    return;
+                }
+                int next = ids.FirstOrDefault(i => i > after);
+                JsonObject unlocked = Module(Record, "unlockSystem");
+                Put(Record, Change, "trade", tradeId, new JsonObject
+                {
+                    ["id"] = Number(tradeId), ["configId"] = next != 0 ? next : ids[0], ["createLevel"] = level,
+                    ["unlocked"] = type != "exchange" || unlocked["exchangeTrade"] is JsonValue,
+                    ["superTradeMultiple"] = 0, ["superTradeEndTime"] = 0,
+                });
+            }
+
+            /// <summary>The first open fuse slot with nothing in it.</summary>
+            public string EmptySlot()
+            {
+                JsonObject open = Module(Record, "unlockSystem")["fuseSlot"] as JsonObject ?? new JsonObject();
+                foreach (KeyValuePair<string, JsonNode> slot in (JsonObject)Json("fuseSlot.json")["config"])
+                {
+                    if (open[slot.Key] != null && Number(Entry(Record, "fuseSlot", slot.Key)["complexId"]) == 0)
                     {
-                        _objects = new Dictionary<string, KeyValuePair<string, int>>();
-                        foreach (Match m in Regex.Matches(Source("object"), @"config \{ key: ""(\w+)"" type: ""(\w+)"" fid: (\d+)"))
-                        {
-                            _objects[m.Groups[1].Value] = new KeyValuePair<string, int>(m.Groups[2].Value, int.Parse(m.Groups[3].Value));
-                        }
+                        return slot.Key;
                     }
-                    KeyValuePair<string, int> found;
-                    bool known = _objects.TryGetValue(key, out found);
-                    type = found.Key;
-                    fid = found.Value;
-                    return known;
                 }
+                return "1";
             }
 
-            public static List<KeyValuePair<string, long>> Reward(int rewardId)
+            /// <summary>The player's alliance's current train order that the request names.</summary>
+            public JsonObject TrainOrder(Players players, JsonObject p)
             {
-                lock (Files)
+                JsonObject alliance = players.Alliance(Number(p["allianceId"]));
+                return alliance?["activity"]?["trade"]?["current"]?["order"]?[Text(p["tradeConfigId"])] as JsonObject;
+            }
+
+            /// <summary>
+            /// A prop used: one fewer (a recovering prop that has recovered holds its full count
+            /// besides), and its effect for the time that its growth gives at the last active mine.
+            /// </summary>
+            public void UseProp(string id, int now)
+            {
+                JsonObject config = Row(Table("speedUpProps"), "config", id);
+                JsonObject held = Entry(Record, "speedUpProps", id);
+                bool recovers = config?["canRecover"]?.GetValue<bool>() == true;
+                int recoverTime = Number(held["recoverTime"]);
+                long count = Long(held["count"]) + (recovers && recoverTime > 0 && recoverTime <= now ? Long(config["recoverMaxCount"]) : 0);
+                int lastMine = Main(Record, "manto").Where(m => Number(m.Value["status"]) == 5).Select(m => int.Parse(m.Key)).DefaultIfEmpty(0).Max();
+                JsonNode growth = Row(config, "propsGrowth", lastMine.ToString());
+                int effect = id == "6" || growth == null ? Number(config?["defaultEffectTime"]) : Number(growth["effectTimeGrowth"]);
+                int end = Number(held["endTime"]);
+                JsonObject fields = new JsonObject
                 {
-                    if (_rewards == null)
-                    {
-                        _rewards = new Dictionary<int, List<KeyValuePair<string, long>>>();
-                        foreach (string row in Regex.Split(Source("reward"), @"(?=config \{ key: \d+ value)"))
-                        {
-                            Match id = Regex.Match(row, @"^config \{ key: (\d+) value");
-                            if (!id.Success)
-                            {
-                                continue;
-                            }
-                            List<KeyValuePair<string, long>> list = new List<KeyValuePair<string, long>>();
-                            foreach (Match m in Regex.Matches(row, @"list \{ key: ""(\w+)"" count: (\d+)"))
-                            {
-                                list.Add(new KeyValuePair<string, long>(m.Groups[1].Value, long.Parse(m.Groups[2].Value)));
-                            }
-                            _rewards[int.Parse(id.Groups[1].Value)] = list;
-                        }
-                    }
-                    List<KeyValuePair<string, long>> found;
-                    return _rewards.TryGetValue(rewardId, out found) ? found : new List<KeyValuePair<string, long>>();
+                    ["id"] = Number(id), ["count"] = Math.Max(0, count - 1),
+                    ["startTime"] = end > now ? Number(held["startTime"]) : now, ["endTime"] = Math.Max(end, now) + effect,
+                };
+                if (recovers)
+                {
+                    fields["recoverTime"] = now + Number(config["recoverIntervalTime"]);
                 }
+                Put(Record, Change, "speedUpProps", id, fields);
             }
         }
     }

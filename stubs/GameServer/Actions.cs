@@ -70,7 +70,7 @@ namespace GameServerStandIn
             }
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
-            if (Mines(record, name, p, out JsonNode mines)) return mines;
+            if (Mines(players, userId, record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {
                 case "User.rename":
