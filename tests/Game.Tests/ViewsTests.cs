@@ -13,16 +13,28 @@ using Xunit;
 [Collection("EngineHost")]
 public class ViewsTests
 {
-    // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies.
-    static readonly string[] SetByCode = { "MainNode", "obj" };
+    // Fields that a node's own code or its parent's sets after it is built: the equip window that
+    // an icon opens, the object that a locus flies, a home node's container, bars and bubbles.
+    static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
+        "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
+    [InlineData("EducationUI")]
+    [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
+    {
+        // The home's nodes read the player's data when they are built, as after the login.
+        if (package.StartsWith("Education"))
+            HomeTests.WithNewPlayer(() => BuildEveryNode(package, "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI"));
+        else
+            BuildEveryNode(package);
+    }
+
+    static void BuildEveryNode(string package, params string[] alsoAdded)
     {
         SingletonData<SettingManager>.Instance.Awake();
         // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
@@ -31,13 +43,15 @@ public class ViewsTests
         ads.loadAsync = false;
         ads.LoadConfig();
         ads.LoadUserData();
-        string[] packages = { "CommonUI", "ButtonUI", package };
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
         try
         {
             var nodes = typeof(SettingManager).Assembly.GetTypes()
                 .Where(t => t.Namespace == package && t.GetField("URL") != null && typeof(GComponent).IsAssignableFrom(t))
+                // The home's own node last: disposing one clears the home that the other nodes read.
+                .OrderBy(t => t.Name == "EducationNode" || t.Name == "EducationMainNode")
                 .ToArray();
             Assert.NotEmpty(nodes);
             foreach (var type in nodes)

@@ -1,0 +1,206 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using EducationUI;
+using FairyGUI;
+using GameHTTP;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The home job as a new player meets it from the start the host makes: the loading scene, the
+/// guest button, then the home scene with its status bar, tabs and ground, the first guide tapped
+/// through to its end and saved with Guide.update, and taps on the tabs.
+/// </summary>
+[Collection("EngineHost")]
+public class HomeTests : IDisposable
+{
+    private readonly GameServer _server;
+    private readonly string _databasePath = Path.Combine(Application.persistentDataPath, "GameDatabase.json");
+    private readonly byte[] _database;
+    // The modules' data kept in memory, as it was.
+    private readonly FieldInfo _memory = typeof(ModuleManager).GetField("_userData", BindingFlags.Instance | BindingFlags.NonPublic);
+    private readonly Dictionary<string, object> _memoryBefore;
+    private readonly string _serverSetting = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+    // The start hooks the game's handlers to the web socket manager's events for good; they are put
+    // back as they were, for the tests that hook their own.
+    private readonly FieldInfo[] _socketEvents = typeof(WebSocketManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+        .Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)).ToArray();
+    private readonly object[] _socketHandlers;
+
+    public HomeTests()
+    {
+        _database = File.Exists(_databasePath) ? File.ReadAllBytes(_databasePath) : null;
+        _memoryBefore = new Dictionary<string, object>((Dictionary<string, object>)_memory.GetValue(ConfigHandler<ModuleManager>.Instance));
+        _socketHandlers = _socketEvents.Select(f => f.GetValue(SingletonData<WebSocketManager>.Instance)).ToArray();
+        _server = GameServer.Start("http://127.0.0.1:0");
+        // The setting that the start reads the server's address from.
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", _server.SocketUrl);
+        CommonConfig.InitServerUrl();
+        // The scenes as the host registers them.
+        EngineHost.RegisterScene((int)SceneName.LoadingScene, SceneName.LoadingScene.ToString(), typeof(LoadingController));
+        EngineHost.RegisterScene((int)SceneName.EducationScene, SceneName.EducationScene.ToString(), typeof(UIPanel), typeof(EducationController));
+        EngineHost.RegisterScene((int)SceneName.TransitionScene, SceneName.TransitionScene.ToString(), typeof(TransitionController));
+    }
+
+    public void Dispose()
+    {
+        // Leaves the home and its windows, and puts the local store back as it was.
+        foreach (GObject window in GRoot.inst.GetChildren())
+        {
+            if (window is Window)
+            {
+                GRoot.inst.HideWindowImmediately((Window)window, false);
+            }
+        }
+        UnityEngine.SceneManagement.SceneManager.LoadScene((int)SceneName.TransitionScene);
+        Run(() => false, 5);
+        SingletonData<WebSocketManager>.Instance.Clean();
+        for (int i = 0; i < _socketEvents.Length; i++)
+        {
+            _socketEvents[i].SetValue(SingletonData<WebSocketManager>.Instance, _socketHandlers[i]);
+        }
+        _server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", _serverSetting);
+        CommonConfig.InitServerUrl();
+        _memory.SetValue(ConfigHandler<ModuleManager>.Instance, _memoryBefore);
+        SingletonData<DatabaseManager>.Instance.Drop();
+        if (_database != null)
+        {
+            File.WriteAllBytes(_databasePath, _database);
+            foreach (KeyValuePair<string, object> table in JsonParse.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(_databasePath)))
+            {
+                SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
+            }
+        }
+        // As the game's restart does: the player is read again from the store, so a reopened socket
+        // does not log the player in.
+        DataHandler<UserDataHandler>.Instance.ReloadUserData();
+    }
+
+    private static void Run(Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    /// <summary>The first visible object named name under c, depth first.</summary>
+    private static GObject Find(GComponent c, string name)
+    {
+        foreach (GObject child in c.GetChildren())
+        {
+            if (!child.visible)
+            {
+                continue;
+            }
+            if (child.name == name)
+            {
+                return child;
+            }
+            GObject found = child is GComponent com ? Find(com, name) : null;
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>A tap as the host's tap command makes it, by the object's path from GRoot.</summary>
+    private static void Tap(GObject obj)
+    {
+        List<string> path = new List<string>();
+        for (GObject o = obj; o.parent != null; o = o.parent)
+        {
+            int index = o.parent.GetChildIndex(o);
+            path.Insert(0, string.IsNullOrEmpty(o.name) || Array.FindAll(o.parent.GetChildren(), x => x.name == o.name).Length > 1
+                ? "#" + index : o.name);
+        }
+        Assert.True(HostView.Tap(string.Join("/", path)), string.Join("/", path) + " cannot be tapped");
+        Run(() => false, 60);
+    }
+
+    /// <summary>
+    /// The start, as the host makes it, on a device with no account: the loading scene, the login
+    /// screen's guest button, then the home scene, where the new player's first guide begins: its
+    /// greeting goes on with taps on the guide layer, then its hand points at the mine tab, whose
+    /// tap ends the guide; the steps done are saved with Guide.update.
+    /// </summary>
+    private EducationNode StartAsNewPlayer()
+    {
+        SingletonData<DatabaseManager>.Instance.Drop();
+        UnityEngine.SceneManagement.SceneManager.LoadScene((int)SceneName.LoadingScene);
+        GObject guest = null;
+        Run(() => (guest = Find(GRoot.inst, "guestButton")) != null);
+        Assert.NotNull(guest);
+        Tap(guest);
+        Run(() => EducationNode.educationNode != null && Find(GRoot.inst, "leftupNpcText") != null);
+        Assert.Equal(1, _server.Received("User", "register"));
+        EducationNode home = EducationNode.educationNode;
+        Assert.DoesNotContain(GRoot.inst.GetChildren(), c => c is LoadingWindow);
+
+        GuideUI.GuideNodeLayer guide = GlobalController.Instance.GuideLayer;
+        Run(() => false, 100);
+        Assert.Equal("Howdy, partner! Welcome to the Wild West.", guide.npcDialogBoxNode.dialogNode.leftupNpcText.text);
+        for (int i = 0; i < 3; i++)
+        {
+            Tap(guide.touchGuideNode);
+        }
+        Assert.True(guide.guideGesture.gesturesNode.visible);
+        Assert.Equal(0, _server.Received("Guide", "update"));
+        Tap(home.mantoTabBtn);
+        Run(() => _server.Received("Guide", "update") == 1, 300);
+        Assert.Equal(1, _server.Received("Guide", "update"));
+        Assert.False(GlobalController.Instance.HadGuideLayer());
+        return home;
+    }
+
+    /// <summary>For the views test of the home's packages, whose nodes read the player's data and the home when built.</summary>
+    internal static void WithNewPlayer(Action body)
+    {
+        using (HomeTests home = new HomeTests())
+        {
+            home.StartAsNewPlayer();
+            body();
+        }
+    }
+
+    [Fact]
+    public void NewPlayerReachesTheHomeTapsThroughTheFirstGuideAndTheTabsTakeTaps()
+    {
+        // The home, the loading window closed, and the first guide tapped through to its end.
+        EducationNode home = StartAsNewPlayer();
+
+        // The status bar with the new player's level and currencies from the login data (resource.json
+        // gives a new player 1000 gold and 50 cash).
+        Assert.EndsWith(".1", home.statusNode.userAvatar.lvLabel.text);
+        Assert.Equal("1K", home.statusNode.GoldNode.count.text);
+        Assert.Equal("50", home.statusNode.DollarNode.count.text);
+
+        // The tabs: the mine tab is open on its ground; the others are locked for a new player.
+        Assert.Equal(new[] { "Manto", "Trade", "Battle", "Weapon", "Mates" },
+            new[] { home.bottomNode.mantoLabel.text, home.bottomNode.tradeLabel.text, home.bottomNode.battleLabel.text, home.bottomNode.weaponLabel.text, home.bottomNode.matesLabe.text });
+        string screen = HostView.Dump();
+        Assert.Contains("mainNode  EducationNode:GComponent [page=manto]", screen);
+        Assert.Contains("mantoGroundNode  MantoGroundNode", screen);
+        Assert.DoesNotContain("tradeGroundNode", screen);
+        Assert.False(home.tradeTabBtn.visible);
+        Assert.True(home.bottomNode.tradeTabLockedBtn.visible);
+
+        // The mine tab's tap that ended the guide kept the mine tab open.
+        Assert.Equal("manto", home.page.selectedPage);
+
+        // A locked tab opens the window that names it.
+        Tap(home.bottomNode.tradeTabLockedBtn);
+        TabLockedWindow locked = Array.Find(GRoot.inst.GetChildren(), c => c is TabLockedWindow) as TabLockedWindow;
+        Assert.NotNull(locked);
+        Assert.Equal("tradeTab", locked.mainNode.status.selectedPage);
+    }
+}
