@@ -197,10 +197,23 @@ public class HomeTests : IDisposable
         // The mine tab's tap that ended the guide kept the mine tab open.
         Assert.Equal("manto", home.page.selectedPage);
 
-        // A locked tab opens the window that names it.
+        // A tab whose unlock has shown its button (UnlockTabBtn, as the unlock animation ends) takes
+        // taps: its page opens on its ground, and the mine tab's tap goes back.
+        home.UnlockTabBtn("weaponTab");
+        Tap(home.weaponTabBtn);
+        Assert.Equal("weapon", home.page.selectedPage);
+        screen = HostView.Dump();
+        Assert.Contains("groundNode  GroundNode:GComponent [status=weapon]", screen);
+        Assert.Contains("weaponGroundNode  WeaponGroundNode", screen);
+        Assert.DoesNotContain("mantoGroundNode", screen);
+        Tap(home.mantoTabBtn);
+        Assert.Equal("manto", home.page.selectedPage);
+
+        // A locked tab opens the window that names it and what unlocks it.
         Tap(home.bottomNode.tradeTabLockedBtn);
         TabLockedWindow locked = Array.Find(GRoot.inst.GetChildren(), c => c is TabLockedWindow) as TabLockedWindow;
         Assert.NotNull(locked);
         Assert.Equal("tradeTab", locked.mainNode.status.selectedPage);
+        Assert.Equal("Unlocks with mine 2.", locked.mainNode.unlockInfo.text);
     }
 }
