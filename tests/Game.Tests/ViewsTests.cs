@@ -14,23 +14,42 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies.
-    static readonly string[] SetByCode = { "MainNode", "obj" };
+    // the object that a locus flies, the window that holds a pack or CD key cell, the VIP page's
+    // icon that its privilege pages share (by class and field).
+    static readonly string[] SetByCode = { "MainNode", "obj", "window", "windowNode", "VIPPrivilegeNode.vipNode" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("ShopUI")]
+    [InlineData("BoostUI")]
+    [InlineData("VIPUI")]
+    [InlineData("EventPackUI")]
+    [InlineData("FreeRewardsUI")]
+    [InlineData("SpinRewardUI")]
+    [InlineData("DailyUI")]
+    [InlineData("DailyQuestsUI")]
+    [InlineData("OfflineRewardUI")]
+    [InlineData("TimeRewardUI")]
+    [InlineData("NextDayRewardTipsUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
-        // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
-        // game has loaded both before it shows one.
-        AdModuleDataHandler ads = DataHandler<AdModuleDataHandler>.Instance;
-        ads.loadAsync = false;
-        ads.LoadConfig();
-        ads.LoadUserData();
+        // Nodes read configs and the player's data when they are built (MantoAdButton the ad
+        // module, the VIP page the membership levels, the spin wheel its rewards); the game has
+        // loaded every config that module.json names and the player's data before it shows one.
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+            handler.LoadConfig();
+        DataHandler<AdModuleDataHandler>.Instance.LoadUserData();
+        DataHandler<VipDataHandler>.Instance.LoadUserData();
+        DataHandler<GiftPackDataHandler>.Instance.LoadUserData();
+        // The spin wheel's rewards are those of the player's level: a player at level 1 here.
+        DataHandler<UserDataHandler>.Instance.LoadUserData();
+        DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { { "level", 1 } });
         string[] packages = { "CommonUI", "ButtonUI", package };
         foreach (string p in packages)
             CacheManager.AddPackage(p);
@@ -46,7 +65,7 @@ public class ViewsTests
                 Assert.True(obj != null && obj.GetType() == type, type.Name + " is not built from its view");
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if (!SetByCode.Contains(f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
+                    if (!SetByCode.Contains(f.Name) && !SetByCode.Contains(type.Name + "." + f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
                         Assert.True(f.GetValue(obj) != null, type.Name + "." + f.Name + " is not bound");
                 }
                 obj.Dispose();
