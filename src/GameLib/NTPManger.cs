@@ -18,14 +18,15 @@ public sealed class NTPManger : SingletonData<NTPManger>
     }
 
     /// <summary>
-    /// The Unix time of today's 00:00 UTC, when the daily counters reset.
+    /// The Unix time of the next 00:00 UTC, when the daily counters reset (the countdowns to the
+    /// reset count down to it).
     /// </summary>
     public int ZeroTimeStamp
     {
         get
         {
             int now = time;
-            return now - now % SecondsPerDay;
+            return now - now % SecondsPerDay + SecondsPerDay;
         }
     }
 }

@@ -10,7 +10,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
-    internal static class Actions
+    internal static partial class Actions
     {
         /// <summary>Params every request carries; they are not the player's values.</summary>
         private static readonly HashSet<string> CommonParams = new HashSet<string>
@@ -68,6 +68,7 @@ namespace GameServerStandIn
                 ret = ServerErrorCode.NOT_FOUND_USER;
                 return null;
             }
+            JsonNode shop = Shop(players, userId, name, p, out ret); if (shop != null || ret != ServerErrorCode.NO_ERROR) return shop;
 
             switch (name)
             {

@@ -285,6 +285,7 @@ namespace GameServerStandIn
 
                 ServerErrorCode ret;
                 JsonNode data = Actions.Handle(_players, session.UserId, mod, act, parameters, out ret);
+                Actions.AfterAnswer(_players, session.UserId, name, ret, data);
                 JsonObject message = new JsonObject
                 {
                     ["key"] = key,

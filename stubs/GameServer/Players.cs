@@ -63,7 +63,7 @@ namespace GameServerStandIn
         }
 
         /// <summary>The game's Assets/StreamingAssets, looked for upwards from here and from the program.</summary>
-        private static readonly string StreamingAssets = FindStreamingAssets(Directory.GetCurrentDirectory()) ?? FindStreamingAssets(AppContext.BaseDirectory);
+        internal static readonly string StreamingAssets = FindStreamingAssets(Directory.GetCurrentDirectory()) ?? FindStreamingAssets(AppContext.BaseDirectory);
 
         private static string FindStreamingAssets(string start)
         {

@@ -6,5 +6,12 @@ namespace GameServerStandIn
     {
         NO_ERROR = 0,
         NOT_FOUND_USER = 3,
+        GOLD_NOT_ENOUGH = 6,
+        DOLLAR_NOT_ENOUGH = 7,
+        OBJECT_NOT_ENOUGH = 10,
+        ILLEGAL_CD_KEY = 22,
+        PRODUCT_NOT_SELL = 50,
+        SPIN_MANTO_REWARD_REACH_LIMIT = 55,
+        WATCH_AD_REWARDS_COUNT_REACH_LIMIT = 56,
     }
 }
