@@ -100,14 +100,14 @@ namespace GameLib.NotificationCenter
 
         /// <summary>
         /// Removes the owner's listeners under the name whose delegate equals callback (the same
-        /// method on the same target).
+        /// method on the same target); a null callback, as the callers pass it, removes them all.
         /// </summary>
         public void RemoveRegister(string name, object owner, NotificationDelegate callback)
         {
             List<Listener> list;
             if (name != null && _listeners.TryGetValue(name, out list))
             {
-                list.RemoveAll(l => Equals(l.Owner, owner) && Equals(l.Callback, callback));
+                list.RemoveAll(l => Equals(l.Owner, owner) && (callback == null || Equals(l.Callback, callback)));
             }
         }
 

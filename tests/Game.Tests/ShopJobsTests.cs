@@ -1,0 +1,309 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using FairyGUI;
+using GameHTTP;
+using GameLib.NotificationCenter;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shop area's jobs as a player meets them: a guest registered with the game server's
+/// stand-in, then the shop, the free ad rewards, the daily check-in, the daily quests and the
+/// timed reward through their windows and handlers, and the rules they rest on (a purchase the
+/// player cannot pay, a second check-in the same day, an empty CD key, the daily limits). In the
+/// engine's collection, because the frame loop and GRoot are shared.
+/// </summary>
+[Collection("EngineHost")]
+public class ShopJobsTests : IDisposable
+{
+    private readonly GameServer _server;
+    private readonly WebSocketManager _manager;
+    private readonly string _databasePath = Path.Combine(Application.persistentDataPath, "GameDatabase.json");
+    private readonly string _database;
+
+    public ShopJobsTests()
+    {
+        _database = File.Exists(_databasePath) ? File.ReadAllText(_databasePath) : null;
+        // The binders, as the loading scene runs them (it also reads the server's address, which
+        // is then pointed at this test's own server).
+        SingletonData<SettingManager>.Instance.Awake();
+        SingletonData<SettingManager>.Instance.AddCommonPackage();
+        _server = GameServer.Start("http://127.0.0.1:0");
+        CommonConfig.ServerUrl = _server.SocketUrl;
+        _manager = SingletonData<WebSocketManager>.Instance;
+        _manager.Clean();
+        _manager.GetUserIdEvent += UserId;
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+        {
+            handler.LoadConfig();
+        }
+        // A new player, as the loading screen's guest button makes one.
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        SingletonData<DatabaseManager>.Instance.Drop();
+        users.LoginStart();
+        users.Register(null, true);
+        RunUntil(() => users.FinishLogin);
+        Assert.True(users.FinishLogin);
+    }
+
+    public void Dispose()
+    {
+        SingletonData<PopupManager>.Instance.HideAllWindow();
+        Run(10);
+        _manager.GetUserIdEvent -= UserId;
+        _manager.Clean();
+        _server.Dispose();
+        // The local store as it was, and the handlers reloaded from it as at a start (no player
+        // logged in).
+        SingletonData<DatabaseManager>.Instance.Drop();
+        if (_database != null)
+        {
+            foreach (KeyValuePair<string, object> table in JsonParse.DeserializeObject<Dictionary<string, object>>(_database))
+            {
+                SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
+            }
+        }
+        ConfigHandler<ModuleManager>.Instance.ReloadGameData();
+    }
+
+    private static int UserId()
+    {
+        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
+    }
+
+    private static void RunUntil(Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    private static void Run(int frames)
+    {
+        RunUntil(() => false, frames);
+    }
+
+    private static long Resource(int id)
+    {
+        return DataHandler<ResourceDataHandler>.Instance.GetCacheData(id).Count;
+    }
+
+    private static T Show<T>(T window) where T : Window
+    {
+        SingletonData<PopupManager>.Instance.ShowWindow(window);
+        Run(30);
+        return window;
+    }
+
+    /// <summary>A tap on the object as the host makes it: refused while it or a parent is hidden or untouchable.</summary>
+    private static bool Tap(GObject obj)
+    {
+        string path = string.Empty;
+        for (GObject o = obj; o.parent != null; o = o.parent)
+        {
+            path = "/#" + o.parent.GetChildIndex(o) + path;
+        }
+        bool tapped = HostView.Tap(path);
+        Run(2);
+        return tapped;
+    }
+
+    /// <summary>Frames pass until the server answered the action count times in all.</summary>
+    private int Answered(string mod, string act, int count)
+    {
+        RunUntil(() => _server.Received(mod, act) >= count);
+        Run(20);
+        return _server.Received(mod, act);
+    }
+
+    private static string Screen()
+    {
+        return HostView.Dump();
+    }
+
+    [Fact]
+    public void ShopSellsTicketsForBucksThenShowsTheLackOfBucksAndSendsNothing()
+    {
+        ShopWindow shop = Show(new ShopWindow());
+        GList tickets = shop.mainNode.shopListNode.shopList.ticketList;
+        Assert.Equal(3, tickets.numItems);
+        long dollars = Resource(2);
+        long ticketCount = Resource(4);
+
+        // The first ticket pack costs the new player's 50 bucks.
+        ShopUI.BuyProductsBtn first = (ShopUI.BuyProductsBtn)tickets.GetChildAt(0);
+        Assert.Equal("enough", first.status.selectedPage);
+        Assert.True(Tap(first));
+        Assert.Equal(1, Answered("Shop", "buyProduct", 1));
+        Assert.Equal(dollars - 50, Resource(2));
+        Assert.Equal(ticketCount + 5, Resource(4));
+        Assert.Contains(Common.LocalizedStringForKey("BUY SUCCESS!"), Screen());
+
+        // The next costs 120: the button shows the lack, a tap asks for bucks and sends nothing.
+        ShopUI.BuyProductsBtn second = (ShopUI.BuyProductsBtn)tickets.GetChildAt(1);
+        Assert.Equal("lack", second.status.selectedPage);
+        Assert.True(Tap(second));
+        Run(20);
+        Assert.Equal(1, _server.Received("Shop", "buyProduct"));
+        Assert.NotNull(SingletonData<PopupManager>.Instance.GetWindow("ShortResourceAlertNode"));
+        Assert.Equal(ticketCount + 5, Resource(4));
+    }
+
+    [Fact]
+    public void CdKeyWindowRefusesAnEmptyKeyAndSendsAGivenOne()
+    {
+        CdKeyEnterWindow window = Show(new CdKeyEnterWindow());
+        long dollars = Resource(2);
+
+        window.mainNode.inputLabel.text = string.Empty;
+        Assert.True(Tap(window.mainNode.getVipBtn));
+        Run(20);
+        Assert.Equal(0, _server.Received("CdKey", "exchange"));
+        Assert.Contains(Common.LocalizedStringForKey("ServerErrorKey22"), Screen());
+
+        window.mainNode.inputLabel.text = "WEST-0042";
+        Assert.True(Tap(window.mainNode.getVipBtn));
+        Assert.Equal(1, Answered("CdKey", "exchange", 1));
+        Assert.Equal(string.Empty, window.mainNode.inputLabel.text);
+        Assert.Equal(Common.LocalizedStringForKey("SUCCESS!"), ((CommonUI.ConfirmAniNode)window.mainNode.confirmAniNode).tipsLabel.text);
+        // The stand-in issues no keys, so a key gives nothing.
+        Assert.Equal(dollars, Resource(2));
+    }
+
+    [Fact]
+    public void FreeRewardsGiveAPrizeForEachWatchedAdThenTheBigPrizeAndCoolDown()
+    {
+        FreeRewardsWindow window = Show(new FreeRewardsWindow());
+        AdModuleDataHandler ads = DataHandler<AdModuleDataHandler>.Instance;
+        Assert.Equal("getable", window.mainNode.status.selectedPage);
+        Assert.EndsWith("(0/5)", window.mainNode.bigTipsLabel.text);
+        long gold = Resource(1);
+        long dollars = Resource(2);
+
+        // The ad stand-in reports the ad watched; the first prize is 1000 gold.
+        Assert.True(Tap(window.mainNode.adBtn));
+        Assert.Equal(1, Answered("AdModule", "tradeAdRewards", 1));
+        Assert.Equal(1, ads.TradeAdRewardsWatchCount);
+        Assert.Equal(gold + 1000, Resource(1));
+        Assert.EndsWith("(1/5)", window.mainNode.bigTipsLabel.text);
+
+        for (int watched = 2; watched <= 5; watched++)
+        {
+            Assert.True(Tap(window.mainNode.adBtn));
+            Assert.Equal(watched, Answered("AdModule", "tradeAdRewards", watched));
+        }
+        // Five ads: the big prize (30 bucks), and the window counts down to the daily reset.
+        Assert.Equal(5, ads.TradeAdRewardsWatchCount);
+        Assert.Equal(dollars + 30, Resource(2));
+        Assert.Equal("cooldown", window.mainNode.status.selectedPage);
+        Assert.Equal(ServerErrorCode.WATCH_AD_REWARDS_COUNT_REACH_LIMIT, ads.WebGetTradeAdRewards());
+        Run(20);
+        Assert.Equal(5, _server.Received("AdModule", "tradeAdRewards"));
+    }
+
+    [Fact]
+    public void CheckInGivesTodaysRewardOnceAndTheWindowRefusesASecondClaim()
+    {
+        CheckInRewardDataHandler checkIn = DataHandler<CheckInRewardDataHandler>.Instance;
+        DailyRwardsWindow window = Show(new DailyRwardsWindow());
+        GButton grab = window.mainNode.mainNode.grabButton;
+        GList days = window.mainNode.mainNode.list;
+        Assert.Equal(7, days.numItems);
+        Assert.Equal("notCheckedIn", ((DailyUI.DailyRewardCellNode)days.GetChildAt(0)).status.selectedPage);
+        Assert.False(grab.grayed);
+        SingletonData<PopupManager>.Instance.HideAllWindow();
+        Run(10);
+
+        // The claim the grab button sends (its animation runs on the home screen).
+        long gold = Resource(1);
+        Assert.Equal(ServerErrorCode.NO_ERROR, checkIn.webCheckIn());
+        Assert.Equal(1, Answered("CheckInReward", "checkIn", 1));
+        Assert.True(checkIn.getCheckInRewardData().CheckIn);
+        Assert.Equal(1, checkIn.getCheckInRewardData().SequenceIndex);
+        Assert.Equal(gold + 1000, Resource(1));
+
+        // Day 1 is marked, and the grab button can no longer be tapped today.
+        window = Show(new DailyRwardsWindow());
+        days = window.mainNode.mainNode.list;
+        Assert.Equal("checkedIn", ((DailyUI.DailyRewardCellNode)days.GetChildAt(0)).status.selectedPage);
+        Assert.Equal("none", ((DailyUI.DailyRewardCellNode)days.GetChildAt(1)).status.selectedPage);
+        Assert.True(window.mainNode.mainNode.grabButton.grayed);
+        Assert.False(Tap(window.mainNode.mainNode.grabButton));
+        Run(20);
+        Assert.Equal(1, _server.Received("CheckInReward", "checkIn"));
+        Assert.Equal(gold + 1000, Resource(1));
+    }
+
+    [Fact]
+    public void DailyQuestCountsAShopPurchaseAndItsRewardIsClaimedOnce()
+    {
+        ShopWindow shop = Show(new ShopWindow());
+        Assert.True(Tap(shop.mainNode.shopListNode.shopList.ticketList.GetChildAt(0)));
+        Answered("Shop", "buyProduct", 1);
+        SingletonData<PopupManager>.Instance.HideAllWindow();
+        Run(10);
+
+        DailyQuestsWindow window = Show(new DailyQuestsWindow());
+        DailyQuestsUI.QuestsCellNode shopQuest = (DailyQuestsUI.QuestsCellNode)window.mainNode.questsList.GetChildAt(0);
+        Assert.Equal("1/1", shopQuest.progressLabel.text);
+        Assert.Equal("complete", shopQuest.staticStatus.selectedPage);
+        Assert.Equal("0/6", window.mainNode.topCellNode.progressLabel.text);
+        long gold = Resource(1);
+
+        Assert.True(Tap(shopQuest.claimBtn));
+        Assert.Equal(1, Answered("DailyQuests", "getReward", 1));
+        Assert.Equal(gold + 2000, Resource(1));
+        DailyQuestsData claimed = DataHandler<DailyQuestsDataHandler>.Instance.GetDailyQuestsDataList().Find(q => q.Id == (int)DailyQuestsType.Shop);
+        Assert.True(claimed.Claim);
+        Assert.Equal(1, DataHandler<DailyQuestsDataHandler>.Instance.GetCompleteAllDailyQuestsData().Count);
+
+        // A claimed quest's button does nothing more.
+        DailyQuestsUI.QuestsCellNode row = null;
+        for (int i = 0; i < window.mainNode.questsList.numChildren; i++)
+        {
+            DailyQuestsUI.QuestsCellNode cell = (DailyQuestsUI.QuestsCellNode)window.mainNode.questsList.GetChildAt(i);
+            if (cell.progressLabel.text == "1/1" && cell.staticStatus.selectedPage == "claim")
+            {
+                row = cell;
+            }
+        }
+        Assert.NotNull(row);
+        Tap(row.claimBtn);
+        Run(20);
+        Assert.Equal(1, _server.Received("DailyQuests", "getReward"));
+        Assert.Equal(gold + 2000, Resource(1));
+    }
+
+    [Fact]
+    public void TimedRewardGivesItsSpeedUpPropsOnlyForATimedRewardId()
+    {
+        TimeRewardDataHandler timeRewards = DataHandler<TimeRewardDataHandler>.Instance;
+        SpeedUpPropsData props = DataHandler<SpeedUpPropsDataHandler>.Instance.GetCacheData(2);
+        long count = props.Count;
+        int claimed = 0;
+        NotificationCenter.Default.Register(TimeRewardDataHandler.GetRewardNotification, this, msg => claimed = ObjectConvert.toInt(msg.UserInfo, 0));
+        try
+        {
+            timeRewards.WebRewardGetReward(5001);
+            Answered("TimeReward", "getReward", 1);
+            Assert.Equal(5001, claimed);
+            Assert.Equal(count + 1, props.Count);
+
+            // A reward id that is no timed reward gives nothing.
+            timeRewards.WebRewardGetReward(2006);
+            Answered("TimeReward", "getReward", 2);
+            Assert.Equal(count + 1, props.Count);
+        }
+        finally
+        {
+            NotificationCenter.Default.RemoveRegister(TimeRewardDataHandler.GetRewardNotification, this, null);
+        }
+    }
+}
