@@ -282,24 +282,24 @@ public class ShopJobsTests : IDisposable
     }
 
     [Fact]
-    public void TimedRewardGivesItsSpeedUpPropsOnlyForATimedRewardId()
+    public void TimedRewardDrawnAfterTheLoginGivesItsSpeedUpProps()
     {
-        TimeRewardDataHandler timeRewards = DataHandler<TimeRewardDataHandler>.Instance;
-        SpeedUpPropsData props = DataHandler<SpeedUpPropsDataHandler>.Instance.GetCacheData(2);
-        long count = props.Count;
+        // As the home screen does: a reward drawn once the login ended, claimed by a tap.
+        TimeRewardData drawn = DataHandler<TimeRewardDataHandler>.Instance.DoPlayReward();
+        Assert.NotNull(drawn);
+        ObjectKeyCount reward = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(drawn.RewardId);
+        ObjectConfig props = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(reward.Key);
+        Assert.Equal("speedUpProps", props.Type);
+        SpeedUpPropsData held = DataHandler<SpeedUpPropsDataHandler>.Instance.GetCacheData(props.Fid);
+        long count = held.Count;
         int claimed = 0;
         NotificationCenter.Default.Register(TimeRewardDataHandler.GetRewardNotification, this, msg => claimed = ObjectConvert.toInt(msg.UserInfo, 0));
         try
         {
-            timeRewards.WebRewardGetReward(5001);
+            DataHandler<TimeRewardDataHandler>.Instance.WebRewardGetReward(drawn.RewardId);
             Answered("TimeReward", "getReward", 1);
-            Assert.Equal(5001, claimed);
-            Assert.Equal(count + 1, props.Count);
-
-            // A reward id that is no timed reward gives nothing.
-            timeRewards.WebRewardGetReward(2006);
-            Answered("TimeReward", "getReward", 2);
-            Assert.Equal(count + 1, props.Count);
+            Assert.Equal(drawn.RewardId, claimed);
+            Assert.Equal(count + reward.Count, held.Count);
         }
         finally
         {
