@@ -332,8 +332,9 @@ namespace GameServerStandIn
             List<KeyValuePair<string, long>> cost = ShopTables.Rows("cost", costId);
             foreach (KeyValuePair<string, long> item in cost)
             {
-                JsonObject entry = CountEntry(record, item.Key, out int id, out string module);
-                if (entry == null || Count(entry) < item.Value)
+                ShopTables.Objects().TryGetValue(item.Key, out KeyValuePair<string, int> obj);
+                JsonObject entry = obj.Key == null ? null : record[obj.Key]?["main"]?[obj.Value.ToString()] as JsonObject;
+                if (entry == null || !ShopTables.Counted.Contains(obj.Key) || Count(entry) < item.Value)
                 {
                     ret = item.Key == "resourceGold" ? ServerErrorCode.GOLD_NOT_ENOUGH
                         : item.Key == "resourceDollar" ? ServerErrorCode.DOLLAR_NOT_ENOUGH : ServerErrorCode.OBJECT_NOT_ENOUGH;
