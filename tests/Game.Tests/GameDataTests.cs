@@ -102,6 +102,8 @@ public class GameDataTests
             StorageDataHandler handler = StorageDataHandler.Instance;
             handler.loadAsync = false;
             handler.LoadConfig();
+            // A player with no storage yet, whatever an earlier test left.
+            handler.CleanUserData();
             handler.LoadUserData();
             handler.SetCacheData(JsonParse.DeserializeObject<Dictionary<string, object>>(
                 "{\"main\": {\"2\": {\"id\": 2, \"level\": 1}}}"));
