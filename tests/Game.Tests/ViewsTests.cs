@@ -13,14 +13,20 @@ using Xunit;
 [Collection("EngineHost")]
 public class ViewsTests
 {
-    // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the promote node that its parts report to, the home node,
-    // the window and the forge node, the train orders window.
-    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow" };
+    // Fields that a node's own code or its parent's sets after it is built: the equip window that
+    // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
+    // window that holds a pack or CD key cell, the VIP page's icon that its privilege pages share
+    // (by class and field), the promote node that its parts report to, the home node, the forge
+    // node, the train orders window.
+    static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
+        "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
+        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
+    [InlineData("EducationUI")]
+    [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
     [InlineData("MantoInfoUI")]
@@ -40,39 +46,60 @@ public class ViewsTests
     [InlineData("ChallengeUI")]
     [InlineData("LevelUpUI")]
     [InlineData("GetForemanUI")]
+    [InlineData("ShopUI")]
+    [InlineData("BoostUI")]
+    [InlineData("VIPUI")]
+    [InlineData("EventPackUI")]
+    [InlineData("FreeRewardsUI")]
+    [InlineData("DailyUI")]
+    [InlineData("DailyQuestsUI")]
+    [InlineData("OfflineRewardUI")]
+    [InlineData("TimeRewardUI")]
+    [InlineData("NextDayRewardTipsUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
+        // The home's nodes read the player's data when they are built, as after the login.
+        if (package.StartsWith("Education"))
+            HomeTests.WithNewPlayer(() => BuildEveryNode(package, "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI"));
+        else
+            BuildEveryNode(package);
+    }
+
+    static void BuildEveryNode(string package, params string[] alsoAdded)
+    {
         SingletonData<SettingManager>.Instance.Awake();
-        // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
-        // game has loaded both before it shows one.
-        AdModuleDataHandler ads = DataHandler<AdModuleDataHandler>.Instance;
-        ads.loadAsync = false;
-        ads.LoadConfig();
-        ads.LoadUserData();
-        // The spin wheel shows its rewards' objects, from the pool of the player's level, when it is built.
-        DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { ["level"] = 1 });
-        ConfigHandler<RewardDataHandler>.Instance.loadAsync = false;
-        ConfigHandler<RewardDataHandler>.Instance.LoadConfig();
-        ConfigHandler<ObjectDataHandler>.Instance.loadAsync = false;
-        ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
-        // The train orders read whether the player's alliance may start a trade.
-        typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
-        // The cowboy list shows the player's pieces, cowboys and packs when it is built: the
-        // configs and those modules of a new player are loaded (no cowboys yet).
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        modules.LoadConfig();
-        foreach (IConfigHandler handler in modules.configHandlers.Values)
-            handler.LoadConfig();
-        modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
-        foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
-            ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
-        string[] packages = { "CommonUI", "ButtonUI", package };
+        if (alsoAdded.Length == 0)
+        {
+            // Nodes read configs and the player's data when they are built (MantoAdButton the ad
+            // module, the VIP page the membership levels, the spin wheel its rewards); the game has
+            // loaded every config that module.json names and the player's data before it shows one.
+            ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+            modules.LoadConfig();
+            foreach (IConfigHandler handler in modules.configHandlers.Values)
+                handler.LoadConfig();
+            DataHandler<AdModuleDataHandler>.Instance.LoadUserData();
+            DataHandler<VipDataHandler>.Instance.LoadUserData();
+            DataHandler<GiftPackDataHandler>.Instance.LoadUserData();
+            // The spin wheel's rewards are those of the player's level: a player at level 1 here.
+            DataHandler<UserDataHandler>.Instance.LoadUserData();
+            DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { { "level", 1 } });
+            // The train orders read whether the player's alliance may start a trade.
+            typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
+            // The cowboy list shows the player's pieces, cowboys and packs when it is built: those
+            // modules of a new player are loaded (no cowboys yet).
+            modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
+            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+                ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
+        }
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
         try
         {
             var nodes = typeof(SettingManager).Assembly.GetTypes()
                 .Where(t => t.Namespace == package && t.GetField("URL") != null && typeof(GComponent).IsAssignableFrom(t))
+                // The home's own node last: disposing one clears the home that the other nodes read.
+                .OrderBy(t => t.Name == "EducationNode" || t.Name == "EducationMainNode")
                 .ToArray();
             Assert.NotEmpty(nodes);
             foreach (var type in nodes)
@@ -81,7 +108,7 @@ public class ViewsTests
                 Assert.True(obj != null && obj.GetType() == type, type.Name + " is not built from its view");
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if (!SetByCode.Contains(f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
+                    if (!SetByCode.Contains(f.Name) && !SetByCode.Contains(type.Name + "." + f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
                         Assert.True(f.GetValue(obj) != null, type.Name + "." + f.Name + " is not bound");
                 }
                 obj.Dispose();

@@ -100,8 +100,7 @@ namespace GameLib.NotificationCenter
 
         /// <summary>
         /// Removes the owner's listeners under the name whose delegate equals callback (the same
-        /// method on the same target); a null callback, as the nodes pass when they are disposed,
-        /// removes all of them.
+        /// method on the same target); a null callback, as the callers pass, removes them all.
         /// </summary>
         public void RemoveRegister(string name, object owner, NotificationDelegate callback)
         {
