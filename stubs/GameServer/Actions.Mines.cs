@@ -64,6 +64,7 @@ namespace GameServerStandIn
                         Put(record, c.Change, "manto", next, new JsonObject { ["id"] = id + 1, ["status"] = 2 });
                     }
                     c.Reward(Number(config["activateRewardId"]), 1);
+                    c.OpenByMine(id);
                     break;
                 }
                 case "Manto.collect":
@@ -416,6 +417,32 @@ namespace GameServerStandIn
             {
                 Child(Module(Record, "unlockSystem"), system)[child] = true;
                 Child(Child(Change, "unlockSystem"), system)[child] = true;
+            }
+
+            /// <summary>
+            /// The systems (and numbered children) whose unlock condition (unlockSystem.json) is this
+            /// mine, opened with it: its ore, a tab.
+            /// </summary>
+            public void OpenByMine(int mantoId)
+            {
+                JsonObject config = Json("unlockSystem.json");
+                Func<JsonNode, bool> opens = entry => entry is JsonObject && entry["unlockId"] != null
+                    && Number(config["unlock"][Text(entry["unlockId"])]?["mantoId"]) == mantoId;
+                foreach (KeyValuePair<string, JsonNode> system in (JsonObject)config["config"])
+                {
+                    if (opens(system.Value))
+                    {
+                        Module(Record, "unlockSystem")[system.Key] = true;
+                        Child(Change, "unlockSystem")[system.Key] = true;
+                    }
+                    else if (system.Value is JsonObject children && system.Value["unlockId"] == null)
+                    {
+                        foreach (KeyValuePair<string, JsonNode> child in children.Where(ch => opens(ch.Value)).ToList())
+                        {
+                            Unlocked(system.Key, child.Key);
+                        }
+                    }
+                }
             }
 
             /// <summary>A new product line of a mine, producing from now.</summary>
