@@ -104,6 +104,7 @@ namespace EducationUI
             // End(true).
             humanData = null;
             FairyGUI.Timers.inst.Remove(UpdateAnimation);
+            FairyGUI.Timers.inst.Remove(ReloadSkillButton);
             _dateTimeFormatter.Dispose();
             _dateTimeFormatter = null;
             GameLib.NotificationCenter.NotificationCenter.Default.RemoveRegister("ResourceDataReload", this);
@@ -123,6 +124,7 @@ namespace EducationUI
             // The skill button is hidden when auto line is supported.
             _skillBtn.visible = !CommonConfig.supportAutoLine;
             _skillBtn.status.onChanged.Add(skillBtnStatusChanged);
+            FairyGUI.Timers.inst.Add(1f, 0, ReloadSkillButton);
             eduUpNode.upgradeBtn.onClick.Add(upgradeBtnEvent);
             // The progress bar width is read once here, at construction.
             _barWidth = _skillBtn.progressBar.width;
@@ -264,8 +266,37 @@ namespace EducationUI
                 skillState.foremanData = _foremanData;
                 humanData.Begin(initState);
             }
+            ReloadSkillButton();
             reloadUpgradeBtn();
             reloadSpeedUpAni();
+        }
+
+        /// <summary>
+        /// The skill button as the foreman's times stand, each second: "working" while the skill
+        /// works, "cooldown" while it cools down with the time left and the cost of skipping it
+        /// (a tap there arms the skip, "confirm", which is kept), else "available".
+        /// </summary>
+        private void ReloadSkillButton(object param = null)
+        {
+            if (_foremanData == null || this.displayObject == null || this.displayObject.isDisposed)
+                return;
+            int now = NTPManger.Instance.time;
+            if (_foremanData.EffectTime > now)
+            {
+                _skillBtn.status.selectedPage = "working";
+                _skillBtn.workTimeLabel.text = _dateTimeFormatter.GetFormatString(_foremanData.EffectTime - now);
+            }
+            else if (_foremanData.Cooldown > now)
+            {
+                if (_skillBtn.status.selectedPage != "confirm")
+                    _skillBtn.status.selectedPage = "cooldown";
+                _skillBtn.leftTimeLabel.text = _dateTimeFormatter.GetFormatString(_foremanData.CooldownRemainingTime);
+                _skillBtn.costLabel.text = ObjectConvert.toString(_foremanData.CooldownCostCount);
+            }
+            else
+            {
+                _skillBtn.status.selectedPage = "available";
+            }
         }
 
         private void reloadUpgradeBtn()
