@@ -158,7 +158,8 @@ namespace LoadingUI
 
 		/// <summary>
 		/// The common packages and the network loading overlay are set up before the login, since
-		/// the login's error popups and waiting overlay use them.
+		/// the login's error popups and waiting overlay use them; so is the layer of the objects that
+		/// fly to the counters, which the home's collects and rewards use.
 		/// </summary>
 		private void ConfigLoadEnd()
 		{
@@ -167,6 +168,7 @@ namespace LoadingUI
 
 			SingletonData<SettingManager>.Instance.AddCommonPackage();
 			GlobalController.Instance.CreatNetworkLoadingNode();
+			GlobalController.Instance.CreatLocusAnimationNode();
 
 			DataHandler<UserDataHandler>.Instance.LoginStart();
 		}

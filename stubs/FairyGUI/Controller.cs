@@ -1,5 +1,6 @@
 // Stands in for FairyGUI's runtime: Controller, the named pages of a component; switching a page
-// updates the buttons related to it and raises onChanged.
+// updates the buttons related to it, the XY gears on it and its change-page actions, and raises
+// onChanged.
 using System;
 using System.Collections.Generic;
 using FairyGUI.Utils;
@@ -77,7 +78,10 @@ namespace FairyGUI
             }
         }
 
-        /// <summary>Buttons whose related page is this controller's follow its selection.</summary>
+        /// <summary>
+        /// Buttons whose related page is this controller's follow its selection, the children's XY
+        /// gears on it move them, and its change-page actions switch a child's controller.
+        /// </summary>
         void Apply()
         {
             if (parent == null)
@@ -87,8 +91,29 @@ namespace FairyGUI
                 GButton b = c as GButton;
                 if (b != null && b.relatedController == this)
                     b.HandleControllerChanged(this);
+                if (c._gearXY != null && c._gearXYController == this)
+                    c.ApplyGearXY();
+            }
+            string from = _previousIndex == -1 ? null : _pageIds[_previousIndex];
+            foreach (XML action in _actions)
+            {
+                string[] fromPages = action.GetAttributeArray("fromPage");
+                string[] toPages = action.GetAttributeArray("toPage");
+                if ((fromPages != null && fromPages.Length > 0 && Array.IndexOf(fromPages, from) < 0)
+                    || (toPages != null && toPages.Length > 0 && Array.IndexOf(toPages, selectedPageId) < 0))
+                    continue;
+                GComponent target = parent.GetChildById(action.GetAttribute("objectId")) as GComponent;
+                Controller cc = target == null ? null : target.GetController(action.GetAttribute("controller"));
+                if (cc != null && cc != this)
+                {
+                    string page = action.GetAttribute("targetPage");
+                    cc.selectedPageId = page == "~" ? selectedPageId : page;
+                }
             }
         }
+
+        /// <summary>&lt;action type="change_page" fromPage toPage objectId controller targetPage/&gt; ("~": this page).</summary>
+        readonly List<XML> _actions = new List<XML>();
 
         /// <summary>&lt;controller name="c1" pages="0,up,1,down" selected="0"/&gt;: pages are id,name pairs.</summary>
         internal void Setup(XML xml)
@@ -102,6 +127,11 @@ namespace FairyGUI
                     _pageIds.Add(arr[i]);
                     _pageNames.Add(arr[i + 1]);
                 }
+            }
+            foreach (XML action in xml.Elements("action"))
+            {
+                if (action.GetAttribute("type") == "change_page")
+                    _actions.Add(action);
             }
             int sel = xml.GetAttributeInt("selected", 0);
             _selectedIndex = _pageIds.Count == 0 ? -1 : Math.Min(Math.Max(sel, 0), _pageIds.Count - 1);

@@ -20,6 +20,8 @@ namespace FairyGUI
         internal GGroup _group;
         internal Controller _gearDisplayController;
         internal string[] _gearDisplayPages;
+        internal XML _gearXY;
+        internal Controller _gearXYController;
         internal bool _onStage;
 
         float _x, _y, _width, _height;
@@ -50,7 +52,7 @@ namespace FairyGUI
         public EventListener onRemovedFromStage { get { return _onRemovedFromStage ?? (_onRemovedFromStage = new EventListener(this, "onRemovedFromStage")); } }
         public EventListener onDragMove { get { return _onDragMove ?? (_onDragMove = new EventListener(this, "onDragMove")); } }
 
-        /// <summary>Raised when a gear's tween ends; the views' gears switch at once here, so it is not raised.</summary>
+        /// <summary>Raised when a gear's tween ends (a tweened XY gear, its duration after its page changes).</summary>
         public EventListener OnGearStop { get { return _onGearStop ?? (_onGearStop = new EventListener(this, "OnGearStop")); } }
 
         public GComponent parent { get { return _parent; } }
@@ -328,6 +330,32 @@ namespace FairyGUI
                 _gearDisplayController = _parent.GetController(gear.GetAttribute("controller"));
                 _gearDisplayPages = gear.GetAttributeArray("pages") ?? new string[0];
             }
+            gear = xml.GetNode("gearXY");
+            if (gear != null && _parent != null)
+            {
+                _gearXY = gear;
+                _gearXYController = _parent.GetController(gear.GetAttribute("controller"));
+            }
+        }
+
+        /// <summary>
+        /// &lt;gearXY controller pages="p|…" values="x,y|…" default="x,y" tween duration/&gt;: the
+        /// position of the controller's page (or the default); a tweened one stops, and raises
+        /// OnGearStop, when its duration (0.3 s unless given) has passed on the frame loop.
+        /// </summary>
+        internal void ApplyGearXY()
+        {
+            string[] pages = _gearXY.GetAttributeArray("pages") ?? new string[0];
+            string[] values = (_gearXY.GetAttribute("values") ?? string.Empty).Split('|');
+            int i = Array.IndexOf(pages, _gearXYController.selectedPageId);
+            string value = i >= 0 && i < values.Length ? values[i] : _gearXY.GetAttribute("default");
+            if (value != null)
+            {
+                string[] v = value.Split(',');
+                SetXY(float.Parse(v[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(v[1], System.Globalization.CultureInfo.InvariantCulture));
+            }
+            if (_gearXY.GetAttributeBool("tween", false))
+                Timers.inst.Add(_gearXY.GetAttributeFloat("duration", 0.3f), 1, delegate { OnGearStop.Call(); });
         }
     }
 }
