@@ -195,6 +195,7 @@ namespace GameServerStandIn
                     Console.WriteLine("game server stand-in: no count kept for " + key);
                     return;
                 }
+                if (type == "resource" && fid == 3 && count > 0) { AddExp(_record, _change, (int)count); return; }   // exp raises the level (Actions.Cowboys.cs)
                 JsonObject entry = Entry(type, fid);
                 long have;
                 long.TryParse(Actions.Text(entry["count"]), out have);
