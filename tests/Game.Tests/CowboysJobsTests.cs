@@ -242,6 +242,9 @@ public class CowboysJobsTests : IDisposable
         EducationUI.BattlePrepareEquipWindow equip = Shown<EducationUI.BattlePrepareEquipWindow>();
         Assert.Equal("weapon", equip.mainNode.tabNode.status.selectedPage);
         Assert.Equal(3, equip.mainNode.list.numItems);
+        // The cowboy's skill node shows his battle skill.
+        Assert.Equal("YES", equip.mainNode.heroNode.skillNode.hadSkill.selectedPage);
+        Assert.Equal("Dive Strike", equip.mainNode.heroNode.skillNode.skillName.text);
 
         Tap(equip, "#0/list/#0/statusButton");
         Run(() => cowboy.WeaponInstanceId != 0);
@@ -329,9 +332,9 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal("none", cell.status.selectedPage);
         // The reward: 150 exp passes level 1's 100, and 5 beans.
         Assert.Equal(2, DataHandler<UserDataHandler>.Instance.GameUserData.userLevel);
-        // What level 2 opens: the cowboys' entry.
-        Assert.True(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("cowboy"));
-        Assert.False(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("challenge"));
+        // What level 2 opens: the bag's entry, not yet the battle tab.
+        Assert.True(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("bag"));
+        Assert.False(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("battleTab"));
         Assert.Equal(50, ((ResourceData)Handler("ResourceDataHandler", "GetCacheData", (int)ResourceType.Exp)).ShowCount);
         Assert.Equal(15, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
         Assert.Equal(1, Answered("Challenge", "getReward"));
