@@ -13,14 +13,19 @@ using Xunit;
 [Collection("EngineHost")]
 public class ViewsTests
 {
-    // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the promote node that its parts report to, the home node,
-    // the window and the forge node, the train orders window.
-    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow" };
+    // Fields that a node's own code or its parent's sets after it is built: the equip window that
+    // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
+    // promote node that its parts report to, the home node, the window, the forge node, the train
+    // orders window.
+    static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
+        "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
+        "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
+    [InlineData("EducationUI")]
+    [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
     [InlineData("MantoInfoUI")]
@@ -42,6 +47,15 @@ public class ViewsTests
     [InlineData("GetForemanUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
+        // The home's nodes read the player's data when they are built, as after the login.
+        if (package.StartsWith("Education"))
+            HomeTests.WithNewPlayer(() => BuildEveryNode(package, "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI"));
+        else
+            BuildEveryNode(package);
+    }
+
+    static void BuildEveryNode(string package, params string[] alsoAdded)
+    {
         SingletonData<SettingManager>.Instance.Awake();
         // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
         // game has loaded both before it shows one.
@@ -57,22 +71,27 @@ public class ViewsTests
         ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
         // The train orders read whether the player's alliance may start a trade.
         typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
-        // The cowboy list shows the player's pieces, cowboys and packs when it is built: the
-        // configs and those modules of a new player are loaded (no cowboys yet).
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        modules.LoadConfig();
-        foreach (IConfigHandler handler in modules.configHandlers.Values)
-            handler.LoadConfig();
-        modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
-        foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
-            ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
-        string[] packages = { "CommonUI", "ButtonUI", package };
+        // The cowboy list shows the player's pieces, cowboys and packs when it is built: without a
+        // login, the configs and those modules of a new player are loaded (no cowboys yet).
+        if (alsoAdded.Length == 0)
+        {
+            ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+            modules.LoadConfig();
+            foreach (IConfigHandler handler in modules.configHandlers.Values)
+                handler.LoadConfig();
+            modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
+            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+                ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
+        }
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
         try
         {
             var nodes = typeof(SettingManager).Assembly.GetTypes()
                 .Where(t => t.Namespace == package && t.GetField("URL") != null && typeof(GComponent).IsAssignableFrom(t))
+                // The home's own node last: disposing one clears the home that the other nodes read.
+                .OrderBy(t => t.Name == "EducationNode" || t.Name == "EducationMainNode")
                 .ToArray();
             Assert.NotEmpty(nodes);
             foreach (var type in nodes)
