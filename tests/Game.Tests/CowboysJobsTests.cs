@@ -154,8 +154,17 @@ public class CowboysJobsTests : IDisposable
         Run(() => Cowboys().Length == 2);
         Assert.Equal(1, Answered("CowboyPackage", "buyCowboyPackage"));
         Assert.Equal(1, DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData().ConfigId);
-        Shown<OpenPackageWindow>();
+        GRoot.inst.HideWindowImmediately(Shown<OpenPackageWindow>(), true);
         Assert.Equal(2, cowboys.mainNode.cowboyListNode.hiredList.numItems);
+
+        // The preview of a hired cowboy shows his level; of one still to find, his first level.
+        Tap(cowboys, "#0/cowboyListNode/hiredList/#0/cowboyNode");
+        CowboyPreviewWindow preview = Shown<CowboyPreviewWindow>();
+        Assert.Equal(Common.LocalizedStringForKey(Cowboys()[0].GetObjectData.Title), preview.mainNode.cowboyNameLabel.text);
+        Assert.Equal("1", preview.mainNode.levelNode.text);
+        GRoot.inst.HideWindowImmediately(preview, true);
+        Tap(cowboys, "#0/cowboyListNode/moreList/#0/cowboyNode");
+        Assert.Equal("1", Shown<CowboyPreviewWindow>().mainNode.levelNode.text);
     }
 
     [Fact]
@@ -215,11 +224,12 @@ public class CowboysJobsTests : IDisposable
         Run(() => promote.mainNode.upgradeLevelNode.foodList.numChildren > 0);
 
         // The window chooses the beans that reach the next level (3 of 10, 100 exp each against
-        // the 200 that grade 2's first level needs) and shows their gold.
+        // the 200 that grade 2's first level needs) and shows their gold: 10 a bean and 100 for
+        // the level.
         CowboyPackUI.HiredNode beans = (CowboyPackUI.HiredNode)promote.mainNode.upgradeLevelNode.foodList.GetChildAt(0);
         Assert.Equal("checked", beans.checkedStatus.selectedPage);
         Assert.Equal(3, promote.mainNode.upgradeLevelNode.selectedFoodDic["1"]);
-        Assert.NotEqual("0", promote.mainNode.promoteBtn.dollarCount.text);
+        Assert.Equal("130", promote.mainNode.promoteBtn.dollarCount.text);
         Tap(promote, "#0/promoteBtn");
         Run(() => cowboy.Level == 2);
         Assert.Equal(2, cowboy.Level);
