@@ -68,6 +68,7 @@ namespace GameServerStandIn
                 ret = ServerErrorCode.NOT_FOUND_USER;
                 return null;
             }
+            JsonNode shop = Shop(players, userId, name, p, out ret); if (shop != null || ret != ServerErrorCode.NO_ERROR) return shop;
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
             if (Mines(record, name, p, out JsonNode mines)) return mines;

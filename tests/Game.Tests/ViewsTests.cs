@@ -15,11 +15,12 @@ public class ViewsTests
 {
     // Fields that a node's own code or its parent's sets after it is built: the equip window that
     // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
-    // promote node that its parts report to, the home node, the window, the forge node, the train
-    // orders window.
+    // promote node that its parts report to, the home node, the forge node, the train orders
+    // window, the window that holds a pack or CD key cell, the VIP page's icon that its privilege
+    // pages share (by class and field).
     static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
         "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
-        "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow" };
+        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
@@ -28,10 +29,20 @@ public class ViewsTests
     [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("ShopUI")]
+    [InlineData("BoostUI")]
+    [InlineData("VIPUI")]
+    [InlineData("EventPackUI")]
+    [InlineData("FreeRewardsUI")]
+    [InlineData("SpinRewardUI")]
+    [InlineData("DailyUI")]
+    [InlineData("DailyQuestsUI")]
+    [InlineData("OfflineRewardUI")]
+    [InlineData("TimeRewardUI")]
+    [InlineData("NextDayRewardTipsUI")]
     [InlineData("MantoInfoUI")]
     [InlineData("MantoRewardUI")]
     [InlineData("UnlockMantoUI")]
-    [InlineData("SpinRewardUI")]
     [InlineData("ForemanUI")]
     [InlineData("OrderChestUI")]
     [InlineData("TrainOrdersUI")]
@@ -57,28 +68,23 @@ public class ViewsTests
     static void BuildEveryNode(string package, params string[] alsoAdded)
     {
         SingletonData<SettingManager>.Instance.Awake();
-        // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
-        // game has loaded both before it shows one.
-        AdModuleDataHandler ads = DataHandler<AdModuleDataHandler>.Instance;
-        ads.loadAsync = false;
-        ads.LoadConfig();
-        ads.LoadUserData();
-        // The spin wheel shows its rewards' objects, from the pool of the player's level, when it is built.
-        DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { ["level"] = 1 });
-        ConfigHandler<RewardDataHandler>.Instance.loadAsync = false;
-        ConfigHandler<RewardDataHandler>.Instance.LoadConfig();
-        ConfigHandler<ObjectDataHandler>.Instance.loadAsync = false;
-        ConfigHandler<ObjectDataHandler>.Instance.LoadConfig();
-        // The train orders read whether the player's alliance may start a trade.
-        typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
-        // The cowboy list shows the player's pieces, cowboys and packs when it is built: without a
-        // login, the configs and those modules of a new player are loaded (no cowboys yet).
         if (alsoAdded.Length == 0)
         {
+            // Nodes read configs and the player's data when they are built (MantoAdButton the ad
+            // module, the VIP page the membership levels, the spin wheel its rewards, the train
+            // orders the alliance, the cowboy list the pieces, cowboys and packs); the game has
+            // loaded every config that module.json names and the player's data before it shows one.
             ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
             modules.LoadConfig();
             foreach (IConfigHandler handler in modules.configHandlers.Values)
                 handler.LoadConfig();
+            DataHandler<AdModuleDataHandler>.Instance.LoadUserData();
+            DataHandler<VipDataHandler>.Instance.LoadUserData();
+            DataHandler<GiftPackDataHandler>.Instance.LoadUserData();
+            // The spin wheel's rewards are those of the player's level: a player at level 1 here.
+            DataHandler<UserDataHandler>.Instance.LoadUserData();
+            DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { { "level", 1 } });
+            typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
             modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
             foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
                 ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
@@ -100,7 +106,7 @@ public class ViewsTests
                 Assert.True(obj != null && obj.GetType() == type, type.Name + " is not built from its view");
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if (!SetByCode.Contains(f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
+                    if (!SetByCode.Contains(f.Name) && !SetByCode.Contains(type.Name + "." + f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
                         Assert.True(f.GetValue(obj) != null, type.Name + "." + f.Name + " is not bound");
                 }
                 obj.Dispose();
