@@ -27,7 +27,7 @@ namespace GameServerStandIn
         private static bool Mines(JsonObject record, string name, JsonObject p, out JsonNode reply)
         {
             Changes c = new Changes(record);
-            int now = Now;
+            int now = Now();
             switch (name)
             {
                 case "Manto.unlockManto":
@@ -100,11 +100,6 @@ namespace GameServerStandIn
             }
             reply = c.Reply();
             return true;
-        }
-
-        private static int Now
-        {
-            get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
         }
 
         /// <summary>A param that is a list, sent as a list or as its JSON text.</summary>
