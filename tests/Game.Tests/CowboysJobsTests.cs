@@ -362,3 +362,62 @@ public class CowboysJobsTests : IDisposable
         Assert.False(DataHandler<ChallengeDataHandler>.Instance.CheckHasReward());
     }
 }
+
+/// <summary>
+/// The level up as the home shows it: a new player (HomeTests' start) hires a cowboy from the entry
+/// box, claims the finished challenge from it, and once the windows are closed the status bar plays
+/// the exp animation up to level 2 and the entry box shows what the level opens.
+/// </summary>
+[Collection("EngineHost")]
+public class CowboysLevelUpTests
+{
+    private static void Run(Func<bool> done, int frames = 600)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    private static void Tap(string path)
+    {
+        Assert.True(HostView.Tap(path), path);
+        Run(() => false, 60);
+    }
+
+    private static string Top<T>() where T : Window
+    {
+        Run(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        return "#" + GRoot.inst.GetChildIndex(GRoot.inst.GetChildren().OfType<T>().Last());
+    }
+
+    [Fact]
+    public void ExpOfAClaimedChallengeRaisesTheLevelOnTheHomeAndTheEntryBoxShowsWhatItOpens()
+    {
+        HomeTests.WithNewPlayer(() =>
+        {
+            EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            Assert.EndsWith(".1", home.statusNode.userAvatar.lvLabel.text);
+            Assert.Equal(2, home.entryComboxBox.entryListNode.list.numItems);
+
+            Tap("#0/mainNode/entryComboxBox/controlBtn");
+            Tap("#0/mainNode/entryComboxBox/entryListNode/list/#0");
+            Tap(Top<CowboyWindow>() + "/#0/cowboyPackageList/#1");
+            Run(() => DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData() != null);
+            Tap(Top<OpenPackageWindow>() + "/#0/closeButton");
+            Tap(Top<CowboyWindow>() + "/#0/closeButton");
+            Tap("#0/mainNode/entryComboxBox/entryListNode/list/#1");
+            Tap(Top<ChallengeWindow>() + "/#0/list/#0/claimBtn");
+            Run(() => DataHandler<UserDataHandler>.Instance.GameUserData.userLevel == 2);
+            // The status bar waits for the windows to close.
+            Assert.EndsWith(".1", home.statusNode.userAvatar.lvLabel.text);
+            Tap(Top<ChallengeWindow>() + "/#0/closeButton");
+            Run(() => home.statusNode.userAvatar.lvLabel.text.EndsWith(".2"));
+            Assert.EndsWith(".2", home.statusNode.userAvatar.lvLabel.text);
+            // Level 2 opens the bag, between the cowboys and the challenges.
+            Assert.Equal(3, home.entryComboxBox.entryListNode.list.numItems);
+            Assert.Contains(home.entryComboxBox.entryListNode.btnList, b => b.systemName == "bag");
+        });
+    }
+}
