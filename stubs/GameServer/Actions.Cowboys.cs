@@ -69,13 +69,7 @@ namespace GameServerStandIn
                 {
                     string id = Text(p["foremanInstanceId"]);
                     JsonObject foreman = Entry(record, "foreman", id);
-                    long exp = 0;
-                    foreach (KeyValuePair<string, JsonNode> food in Parsed(p["consumeFoodId"]) as JsonObject ?? new JsonObject())
-                    {
-                        JsonObject held = Entry(record, "food", food.Key);
-                        Put(record, change, "food", food.Key, new JsonObject { ["id"] = Number(food.Key), ["count"] = Number(held["count"]) - Number(food.Value) });
-                        exp += (long)Number(Json("food.json")["config"][food.Key]?["exp"]) * Number(food.Value);
-                    }
+                    long exp = Feed(record, change, p["consumeFoodId"]);
                     exp += Consume(record, change, "foreman", p["consumeForeman"], (g, l) => Number(Level("foreman", "growthConfig.provideExpConfig", g, l)?["exp"]));
                     int grade = Number(foreman["grade"]);
                     JsonObject gradeRow = Row("foreman", "growthConfig.gradeConfig", grade.ToString());
@@ -86,10 +80,7 @@ namespace GameServerStandIn
                 case "Foreman.upgradeStar":
                 {
                     string id = Text(p["foremanInstanceId"]);
-                    foreach (KeyValuePair<string, JsonNode> food in Parsed(p["consumeFoodId"]) as JsonObject ?? new JsonObject())
-                    {
-                        Put(record, change, "food", food.Key, new JsonObject { ["id"] = Number(food.Key), ["count"] = Number(Entry(record, "food", food.Key)["count"]) - Number(food.Value) });
-                    }
+                    Feed(record, change, p["consumeFoodId"]);
                     // As the promote window shows it: the next grade from its first level.
                     Put(record, change, "foreman", id, new JsonObject { ["grade"] = Number(Entry(record, "foreman", id)["grade"]) + 1, ["level"] = 1, ["tier"] = 0, ["exp"] = 0 });
                     Consume(record, change, "foreman", p["consumeForeman"], (g, l) => 0);
@@ -177,6 +168,22 @@ namespace GameServerStandIn
         }
 
         /// <summary>
+        /// Takes the food that a request feeds ({"foodId": count}, as JSON text) out of the record;
+        /// answers the exp that food.json gives it.
+        /// </summary>
+        private static long Feed(JsonObject record, JsonObject change, JsonNode foods)
+        {
+            long exp = 0;
+            foreach (KeyValuePair<string, JsonNode> food in Parsed(foods) as JsonObject ?? new JsonObject())
+            {
+                int count = Number(food.Value);
+                Put(record, change, "food", food.Key, new JsonObject { ["id"] = Number(food.Key), ["count"] = Number(Entry(record, "food", food.Key)["count"]) - count });
+                exp += (long)Number(Json("food.json")["config"][food.Key]?["exp"]) * count;
+            }
+            return exp;
+        }
+
+        /// <summary>
         /// Takes the consumed instances (a JSON list of ids) out of the record, as the client takes
         /// them out of its own; answers the exp they give by their grade and level.
         /// </summary>
@@ -258,6 +265,11 @@ namespace GameServerStandIn
             }
         }
 
+        /// <summary>
+        /// Exp given to the player: each level's needExp (user.json) that it reaches raises the
+        /// level and the rest stays as the new level's exp; a raised level opens its systems and
+        /// counts for the level challenges.
+        /// </summary>
         private static void AddExp(JsonObject record, JsonObject change, int count)
         {
             JsonObject levels = Json("user.json")["config"]["levels"] as JsonObject;
