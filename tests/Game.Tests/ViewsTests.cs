@@ -14,8 +14,9 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the promote node that its parts report to, the home node, the window and the forge node.
-    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode" };
+    // the object that a locus flies, the promote node that its parts report to, the home node, the window and the forge node,
+    // the raid stage window that a stage cell reports to, the battle node that a hero node plays in.
+    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode", "raidStageWindow", "battleNode" };
 
     [Theory]
     [InlineData("CommonUI")]
@@ -28,6 +29,13 @@ public class ViewsTests
     [InlineData("ChallengeUI")]
     [InlineData("LevelUpUI")]
     [InlineData("GetForemanUI")]
+    [InlineData("Battle")]
+    [InlineData("BattleOverUI")]
+    [InlineData("PVEUI")]
+    [InlineData("TrialUI")]
+    [InlineData("RaidUI")]
+    [InlineData("ChampionBoardUI")]
+    [InlineData("LeagueUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
@@ -44,8 +52,12 @@ public class ViewsTests
         foreach (IConfigHandler handler in modules.configHandlers.Values)
             handler.LoadConfig();
         modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
-        foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+        // The battle side shows the player's stage (a new player's first), vip level and league.
+        modules.SetValueBySerialize("pve", new System.Collections.Generic.Dictionary<string, object> { { "chapterId", 1 }, { "stageId", 1 } });
+        foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler", "VipDataHandler", "PveDataHandler", "BattlePrepareDataHandler" })
             ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
+        object league = modules.configHandlers["LeagueDataHandler"];
+        league.GetType().GetMethod("HandlerLoginLeague").Invoke(league, new object[] { new System.Collections.Generic.Dictionary<string, object> { { "league", new System.Collections.Generic.Dictionary<string, object>() } } });
         string[] packages = { "CommonUI", "ButtonUI", package };
         foreach (string p in packages)
             CacheManager.AddPackage(p);
