@@ -395,7 +395,7 @@ namespace GameServerStandIn
                     string text = string.Concat(Directory.GetFiles(Players.StreamingAssets, name + ".*txtpb").OrderBy(f => f.Length)
                         .Where(f => Regex.IsMatch(Path.GetFileName(f), "^" + name + @"(\.\w+)?\.txtpb$")).Select(f => File.ReadAllText(f) + "\n"));
                     int at = 0;
-                    Tables[name] = table = TextMessage(Regex.Matches(Regex.Replace(text, "#[^\n]*", string.Empty), "\"(?:\\\\.|[^\"\\\\])*\"|[{}:]|[^\\s{}:\"]+")
+                    Tables[name] = table = TextMessage(Regex.Matches(Regex.Replace(text, "#[^\n]*", string.Empty), "\"(?:\\\\.|[^\"\\\\])*\"|[{}:\\[\\],]|[^\\s{}:\\[\\],\"]+")
                         .Select(m => m.Value).ToList(), ref at);
                 }
                 return table;
@@ -420,12 +420,23 @@ namespace GameServerStandIn
                     value = TextMessage(tokens, ref at);
                     at++;
                 }
+                else if (tokens[at] == "[")
+                {
+                    // A repeated scalar field's short form: [a, b, ...].
+                    JsonArray values = new JsonArray();
+                    for (at++; tokens[at] != "]"; at++)
+                    {
+                        if (tokens[at] != ",")
+                        {
+                            values.Add(Scalar(tokens[at]));
+                        }
+                    }
+                    at++;
+                    value = values;
+                }
                 else
                 {
-                    string token = tokens[at++];
-                    value = token.StartsWith("\"") ? JsonValue.Create(Regex.Unescape(token.Substring(1, token.Length - 2)))
-                        : double.TryParse(token, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double number) ? JsonValue.Create(number)
-                        : JsonValue.Create(token == "true");
+                    value = Scalar(tokens[at++]);
                 }
                 JsonNode before = message[field];
                 if (before == null)
@@ -443,6 +454,13 @@ namespace GameServerStandIn
                 }
             }
             return message;
+        }
+
+        private static JsonNode Scalar(string token)
+        {
+            return token.StartsWith("\"") ? JsonValue.Create(Regex.Unescape(token.Substring(1, token.Length - 2)))
+                : double.TryParse(token, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double number) ? JsonValue.Create(number)
+                : JsonValue.Create(token == "true");
         }
 
         /// <summary>A field's values, whether it was given once or more.</summary>

@@ -70,6 +70,7 @@ namespace GameServerStandIn
             }
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
+            if (Battles(players, record, userId, name, p, out JsonNode battles)) return battles;
             switch (name)
             {
                 case "User.rename":

@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using FairyGUI;
+using GameHTTP;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle jobs: a guest logged in against the game server's stand-in, with cowboys, starts each
+/// mode's fight from its window and team choose window as the game joins them; a battle plays out
+/// on the frame loop (the player taps the shoot button), the mode's result window shows, and what
+/// the stand-in answered opens the next stage.
+/// </summary>
+[Collection("EngineHost")]
+public class BattlesJobsTests : IDisposable
+{
+    private readonly GameServer _server;
+    private readonly WebSocketManager _manager;
+
+    public BattlesJobsTests()
+    {
+        _server = GameServer.Start("http://127.0.0.1:0");
+        _manager = SingletonData<WebSocketManager>.Instance;
+        SingletonData<SettingManager>.Instance.Awake();
+        CommonConfig.ServerUrl = _server.SocketUrl;
+        _manager.Clean();
+        _manager.GetUserIdEvent += UserId;
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+        {
+            handler.LoadConfig();
+        }
+        foreach (string p in new[] { "CommonUI", "ButtonUI", "EducationUI" })
+        {
+            CacheManager.AddPackage(p);
+        }
+    }
+
+    public void Dispose()
+    {
+        foreach (GObject child in GRoot.inst.GetChildren())
+        {
+            (child as Window)?.Dispose();
+        }
+        foreach (string p in new[] { "CommonUI", "ButtonUI", "EducationUI" })
+        {
+            CacheManager.RemovePackage(p);
+        }
+        _manager.GetUserIdEvent -= UserId;
+        _manager.Clean();
+        _server.Dispose();
+    }
+
+    private static int UserId()
+    {
+        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
+    }
+
+    private static void Run(int frames, Func<bool> done = null)
+    {
+        for (int i = 0; i < frames && (done == null || !done()); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>A new guest registers, as the loading screen's guest button does.</summary>
+    private static void Register()
+    {
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        SingletonData<DatabaseManager>.Instance.Drop();
+        users.LoginStart();
+        users.Register(null, true);
+        Run(3000, () => users.FinishLogin);
+        Assert.True(users.FinishLogin);
+    }
+
+    /// <summary>Cowboys as the server hands them back in a changeObject: foreman instances 1, 2, ...</summary>
+    private static void GiveCowboys(params int[] configIds)
+    {
+        Dictionary<string, object> main = new Dictionary<string, object>();
+        for (int i = 0; i < configIds.Length; i++)
+        {
+            main[(i + 1).ToString()] = new Dictionary<string, object>
+            {
+                { "id", i + 1 }, { "configId", configIds[i] }, { "grade", 1 }, { "level", 1 },
+                { "skillIds", new Dictionary<string, object> { { configIds[i].ToString(), new Dictionary<string, object> { { "level", 1 } } } } },
+            };
+        }
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "foreman", new Dictionary<string, object> { { "main", main } } } });
+    }
+
+    private static T Top<T>() where T : class
+    {
+        return GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
+    }
+
+    /// <summary>The host's path of obj: names from GRoot, #index where a name is not unique.</summary>
+    private static string PathOf(GObject obj)
+    {
+        List<string> path = new List<string>();
+        for (GObject o = obj; o.parent != null; o = o.parent)
+        {
+            GComponent parent = o.parent;
+            int index = parent.GetChildIndex(o);
+            bool unique = !string.IsNullOrEmpty(o.name);
+            for (int i = 0; unique && i < parent.numChildren; i++)
+            {
+                unique = i == index || parent.GetChildAt(i).name != o.name;
+            }
+            path.Insert(0, unique ? o.name : "#" + index);
+        }
+        return string.Join("/", path);
+    }
+
+    /// <summary>A touch on obj, as the host's tap gives it.</summary>
+    private static void Tap(GObject obj)
+    {
+        Assert.True(HostView.Tap(PathOf(obj)), PathOf(obj) + " cannot be tapped");
+        Run(2);
+    }
+
+    /// <summary>
+    /// The team choose window's duel button, then the battle until window T shows: the player taps
+    /// the shoot button as often as it can fire.
+    /// </summary>
+    private static T Fight<T>(EducationUI.BattleTeamChooseWindow team) where T : Window
+    {
+        Tap(team.contentPane.GetChild("duleBtn"));
+        for (int i = 0; i < 400 && Top<T>() == null; i++)
+        {
+            Run(40);
+            Battle.BattleNode node = Top<Battle.BattleWindow>()?.contentPane as Battle.BattleNode;
+            if (node != null && node.inRound)
+            {
+                HostView.Tap(PathOf(node.shootAndSkillNode.shootButton));
+            }
+        }
+        Run(30);
+        return Top<T>();
+    }
+
+    private static long Gold()
+    {
+        return ObjectConvert.toLong(ModuleManager.Instance.GetValueByDeserialize("resource").dictionaryValue("main").dictionaryValue("1")["count"], 0);
+    }
+
+    [Fact]
+    public void PveStageIsFoughtInABattleWhoseWinOpensTheNextStageWithItsReward()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        PveDataHandler pve = DataHandler<PveDataHandler>.Instance;
+        Assert.Equal(1, pve.PveUserData.StageId);
+        long gold = Gold();
+
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        Assert.Equal("team: [color=#FFFFFF]3[/color]/3", team.contentPane.GetChild("teamLabel").text);
+        BattleOverUI.BattlePVEResultWindow result = Fight<BattleOverUI.BattlePVEResultWindow>(team);
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("Pve", "end"));
+        Assert.Equal("win", ((BattleOverUI.BattlePVEResultNode)result.contentPane).status.selectedPage);
+        Assert.Equal(2, pve.PveUserData.StageId);
+        Assert.Equal(gold + 500, Gold());
+
+        // Back home: the battle and its result are taken away.
+        Tap(result.contentPane.GetChild("confirmButton"));
+        Run(30);
+        Assert.Null(Top<Battle.BattleWindow>());
+        Assert.Null(Top<BattleOverUI.BattlePVEResultWindow>());
+    }
+
+    [Fact]
+    public void TrialLayerIsFoughtOnPowerAndItsWinOpensTheNextLayer()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        TrialDataHandler trial = DataHandler<TrialDataHandler>.Instance;
+        Assert.Equal(1, trial.TrialUserData.LayerId);
+
+        new TrialLevelInfoWindow().Show();
+        Run(5);
+        Tap(Top<TrialLevelInfoWindow>().contentPane.GetChild("okBtn"));
+        var result = Fight<BattleOverUI.BattleTrialResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("Trial", "end"));
+        Assert.Equal(2, trial.TrialUserData.LayerId);
+    }
+
+    [Fact]
+    public void RaidStageTakesAnAttemptAndBoughtAttemptsAreAdded()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
+        Assert.Equal(3, raids.GetCacheData(1).Count);
+
+        var stages = new RaidStageWindow(raids.GetCacheConfig(1));
+        stages.Show();
+        Run(5);
+        var easy = (RaidUI.RaidStageCellNode)stages.contentPane.GetChild("stageList").asCom.GetChildAt(0);
+        Tap(easy.duelBtn);
+        var result = Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("Raid", "end"));
+        Assert.Equal(2, raids.GetCacheData(1).Count);
+    }
+}
