@@ -1,8 +1,9 @@
 /// <summary>
-/// Phase of the cure equipment skill.
+/// Phase of the cure equipment skill; None until its setter is first given a state.
 /// </summary>
 public enum CureEquipmentSkillStatus
 {
+    None,
     Prepare,
     Stay,
     Over,

@@ -1,8 +1,9 @@
 /// <summary>
-/// Phase of an interval hero skill.
+/// Phase of an interval hero skill; None until its setter is first given a state.
 /// </summary>
 public enum HeroSkillIntervalStatus
 {
+    None,
     Prepare,
     Stay,
     Over,

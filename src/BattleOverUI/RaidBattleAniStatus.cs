@@ -1,8 +1,9 @@
 /// <summary>
-/// Result animation of a raid battle.
+/// Result animation of a raid battle; None until its setter is first given a state.
 /// </summary>
 public enum RaidBattleAniStatus
 {
+    None,
     Win,
     Lose,
 }

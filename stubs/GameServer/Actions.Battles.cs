@@ -7,7 +7,8 @@
 // put up for that mode, and its last battle the one its player fought last; a fight leaves a
 // defense log entry with the rival, and one won in the league counts the rival as beaten. What
 // only the real server's rules decide is answered plainly: no cups, ranks, league moves or season
-// rewards change, costs (tickets, dollars) are not taken, and no idle PVE production accrues.
+// rewards change, a cup fight's chest is its pool's first, costs (tickets, dollars) are not taken,
+// and no idle PVE production accrues.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -138,6 +139,18 @@ namespace GameServerStandIn
                     foreach (JsonNode log in Logs(record, mode).Where(l => Number(l["id"]) == logId))
                     {
                         log["revenge"] = false;
+                    }
+                    if (mode == "cupRank")
+                    {
+                        // The chest a fight draws from the reward pool: its first one, given for a win.
+                        JsonNode pool = All(Table("cupRank"), "rewardPools").FirstOrDefault();
+                        int rewardId = Number(All(pool?["value"], "rewards").FirstOrDefault());
+                        reply["rewardPoolId"] = Number(pool?["key"]);
+                        reply["rewardId"] = rewardId;
+                        if (won)
+                        {
+                            Grant(record, change, rewardId);
+                        }
                     }
                     JsonObject rival = players.Record(Number(p["enemyId"]));
                     if (rival != null)

@@ -125,12 +125,16 @@ public class BattlesJobsTests : IDisposable
         Run(2);
     }
 
+    /// <summary>The hero skills the player set off in the last fight.</summary>
+    private static readonly List<HeroSkillBattleData> UsedSkills = new List<HeroSkillBattleData>();
+
     /// <summary>
     /// The team choose window's duel button, then the battle until window T shows: the player taps
-    /// the shoot button as often as it can fire.
+    /// the shoot button as often as it can fire, and the hero skill button when it lights up.
     /// </summary>
     private static T Fight<T>(EducationUI.BattleTeamChooseWindow team) where T : Window
     {
+        UsedSkills.Clear();
         Tap(team.contentPane.GetChild("duleBtn"));
         for (int i = 0; i < 400 && Top<T>() == null; i++)
         {
@@ -139,6 +143,12 @@ public class BattlesJobsTests : IDisposable
             if (node != null && node.inRound)
             {
                 HostView.Tap(PathOf(node.shootAndSkillNode.shootButton));
+                Battle.HeroSkillNode skill = node.shootAndSkillNode.heroSkillNode;
+                int before = skill.heroSkillBattleData == null ? 0 : skill.heroSkillBattleData.curCount;
+                if (HostView.Tap(PathOf(skill.heroSkillBtn)) && skill.heroSkillBattleData.curCount < before)
+                {
+                    UsedSkills.Add(skill.heroSkillBattleData);
+                }
             }
         }
         Run(30);
@@ -168,6 +178,7 @@ public class BattlesJobsTests : IDisposable
         Assert.NotNull(result);
         Assert.Equal(1, _server.Received("Pve", "end"));
         Assert.Equal("win", ((BattleOverUI.BattlePVEResultNode)result.contentPane).status.selectedPage);
+        Assert.NotEmpty(UsedSkills);
         Assert.Equal(2, pve.PveUserData.StageId);
         Assert.Equal(gold + 500, Gold());
 
@@ -214,5 +225,85 @@ public class BattlesJobsTests : IDisposable
         Assert.NotNull(result);
         Assert.Equal(1, _server.Received("Raid", "end"));
         Assert.Equal(2, raids.GetCacheData(1).Count);
+    }
+
+    [Fact]
+    public void ChampionRivalIsFoughtInABattleAndTheResultShows()
+    {
+        Register();
+        int rival = UserId();
+        Register();
+        GiveCowboys(1, 2, 3, 4, 5);
+
+        var board = new ChampionMainWindow(true);
+        board.Show();
+        Run(30);
+        Tap(board.contentPane.GetChild("battleBtn"));
+        Run(30);
+        var rivals = Top<ChampionRivalWindow>();
+        var cell = (ChampionBoardUI.ChampionRivalCellNode)rivals.contentPane.GetChild("list").asCom.GetChildAt(0);
+        Tap(cell.fightingBtn);
+        Run(30);
+        var team = Top<EducationUI.BattleTeamChooseWindow>();
+        Assert.True(team.contentPane.GetChild("duleBtn").touchable);
+        var result = Fight<BattleOverUI.BattleResultWindow>(team);
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("CupRank", "battleEnd"));
+
+        // The rival, at its next login, finds the fight in its defense log.
+        LoginAs(rival);
+        new ChampionDefenseLogWindow().Show();
+        Run(30);
+        Assert.Equal(1, Top<ChampionDefenseLogWindow>().contentPane.GetChild("list").asCom.numChildren);
+    }
+
+    /// <summary>The player with this id logs in again, as the game does at a start with that id stored.</summary>
+    private static void LoginAs(int userId)
+    {
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        SingletonData<DatabaseManager>.Instance.Drop();
+        SingletonData<DatabaseManager>.Instance.SetValueBySerialize("userId", userId);
+        users.LoginStart();
+        Run(3000, () => users.FinishLogin && users.GameUserData.userId == userId);
+        Assert.Equal(userId, users.GameUserData.userId);
+    }
+
+    [Fact]
+    public void LeagueMemberIsFoughtAndAWonFightCountsItBeaten()
+    {
+        Register();
+        int rival = UserId();
+        Register();
+        GiveCowboys(1, 2, 3, 4, 5);
+
+        var league = new LeagueMainWindow(true);
+        league.Show();
+        Run(30);
+        var cell = ((GComponent)league.contentPane).GetChildren().Length > 0 ? FindRival(league.contentPane) : null;
+        Assert.NotNull(cell);
+        Tap(cell.battleButton);
+        Run(30);
+        var team = Top<EducationUI.BattleTeamChooseWindow>();
+        var result = Fight<BattleOverUI.BattleResultWindow>(team);
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("League", "battleEnd"));
+    }
+
+    private static LeagueUI.LeagueBattleCellNode FindRival(GComponent root)
+    {
+        foreach (GObject child in root.GetChildren())
+        {
+            if (child is LeagueUI.LeagueBattleCellNode cell && cell.status.selectedPage == "showBattle")
+            {
+                return cell;
+            }
+            if (child is GComponent inner && FindRival(inner) is LeagueUI.LeagueBattleCellNode found)
+            {
+                return found;
+            }
+        }
+        return null;
     }
 }
