@@ -76,11 +76,11 @@ namespace GameServerStandIn
                         Put(record, change, "food", food.Key, new JsonObject { ["id"] = Number(food.Key), ["count"] = Number(held["count"]) - Number(food.Value) });
                         exp += (long)Number(Json("food.json")["config"][food.Key]?["exp"]) * Number(food.Value);
                     }
-                    exp += Consume(record, change, "foreman", p["consumeForeman"], (g, l) => Number(Level("foreman", "provideExpConfig", g, l)?["exp"]));
+                    exp += Consume(record, change, "foreman", p["consumeForeman"], (g, l) => Number(Level("foreman", "growthConfig.provideExpConfig", g, l)?["exp"]));
                     int grade = Number(foreman["grade"]);
                     JsonObject gradeRow = Row("foreman", "growthConfig.gradeConfig", grade.ToString());
                     int maxLevel = Number(Row(gradeRow, "tiers", Number(foreman["tier"]).ToString())?["maxLevel"]);
-                    Put(record, change, "foreman", id, Grow(foreman, exp, maxLevel, level => Number(Level("foreman", "upgradeExpConfig", grade, level)?["exp"])));
+                    Put(record, change, "foreman", id, Grow(foreman, exp, maxLevel, level => Number(Level("foreman", "growthConfig.upgradeExpConfig", grade, level)?["exp"])));
                     return true;
                 }
                 case "Foreman.upgradeStar":
@@ -273,7 +273,52 @@ namespace GameServerStandIn
             {
                 user["level"] = level;
                 change["user"] = new JsonObject { ["level"] = level };
+                Unlock(record, change, level);
                 Progress(record, change);
+            }
+        }
+
+        /// <summary>
+        /// The systems (and a system's numbered children) that unlockSystem.json opens at a level
+        /// the player has reached, put in the record's unlockSystem and the answer.
+        /// </summary>
+        private static void Unlock(JsonObject record, JsonObject change, int level)
+        {
+            JsonObject config = Json("unlockSystem.json");
+            Func<JsonNode, bool> reached = entry =>
+            {
+                JsonObject condition = config["unlock"][Text(entry["unlockId"])] as JsonObject;
+                return condition != null && condition.Count == 2 && condition["level"] != null && Number(condition["level"]) <= level;
+            };
+            JsonObject unlocked = Module(record, "unlockSystem");
+            JsonObject opened = new JsonObject();
+            foreach (KeyValuePair<string, JsonNode> system in (JsonObject)config["config"])
+            {
+                if (system.Value["unlockId"] != null)
+                {
+                    if (reached(system.Value) && !(unlocked[system.Key] is JsonValue))
+                    {
+                        opened[system.Key] = true;
+                    }
+                    continue;
+                }
+                JsonObject children = new JsonObject();
+                foreach (KeyValuePair<string, JsonNode> child in (JsonObject)system.Value)
+                {
+                    if (child.Value is JsonObject && reached(child.Value) && (unlocked[system.Key] as JsonObject)?[child.Key] == null)
+                    {
+                        children[child.Key] = true;
+                    }
+                }
+                if (children.Count > 0)
+                {
+                    opened[system.Key] = children;
+                }
+            }
+            if (opened.Count > 0)
+            {
+                Merge(unlocked, opened);
+                change["unlockSystem"] = opened;
             }
         }
 
@@ -371,15 +416,15 @@ namespace GameServerStandIn
 
         // ---- the game's tables ----
 
-        private static readonly Dictionary<string, JsonObject> Tables = new Dictionary<string, JsonObject>();
+        private static readonly Dictionary<string, JsonObject> TableCache = new Dictionary<string, JsonObject>();
 
         private static JsonObject Json(string file)
         {
-            lock (Tables)
+            lock (TableCache)
             {
-                if (!Tables.TryGetValue(file, out JsonObject table))
+                if (!TableCache.TryGetValue(file, out JsonObject table))
                 {
-                    Tables[file] = table = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)));
+                    TableCache[file] = table = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)));
                 }
                 return table;
             }
@@ -388,14 +433,14 @@ namespace GameServerStandIn
         /// <summary>A protobuf config's readable source name.txtpb with its parts name.*.txtpb.</summary>
         private static JsonObject Table(string name)
         {
-            lock (Tables)
+            lock (TableCache)
             {
-                if (!Tables.TryGetValue(name, out JsonObject table))
+                if (!TableCache.TryGetValue(name, out JsonObject table))
                 {
                     string text = string.Concat(Directory.GetFiles(Players.StreamingAssets, name + ".*txtpb").OrderBy(f => f.Length)
                         .Where(f => Regex.IsMatch(Path.GetFileName(f), "^" + name + @"(\.\w+)?\.txtpb$")).Select(f => File.ReadAllText(f) + "\n"));
                     int at = 0;
-                    Tables[name] = table = TextMessage(Regex.Matches(Regex.Replace(text, "#[^\n]*", string.Empty), "\"(?:\\\\.|[^\"\\\\])*\"|[{}:\\[\\],]|[^\\s{}:\\[\\],\"]+")
+                    TableCache[name] = table = TextMessage(Regex.Matches(Regex.Replace(text, "#[^\n]*", string.Empty), "\"(?:\\\\.|[^\"\\\\])*\"|[{}:\\[\\],]|[^\\s{}:\\[\\],\"]+")
                         .Select(m => m.Value).ToList(), ref at);
                 }
                 return table;

@@ -71,6 +71,7 @@ namespace GameServerStandIn
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
             if (Battles(players, record, userId, name, p, out JsonNode battles)) return battles;
+            if (Mines(record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {
                 case "User.rename":
