@@ -83,8 +83,8 @@ namespace GameServerStandIn
                     {
                         Put(record, change, "raid", Text(raid["key"]), new JsonObject { ["id"] = Number(raid["key"]), ["count"] = Number(raid["value"]["count"]), ["refreshCount"] = 0 });
                     }
-                    Module(record, "raid")["refreshTime"] = Now();
-                    ((JsonObject)change["raid"])["refreshTime"] = Now();
+                    Module(record, "raid")["refreshTime"] = Now;
+                    ((JsonObject)change["raid"])["refreshTime"] = Now;
                     return true;
                 }
                 case "CupRank.matchEnemy":
@@ -170,7 +170,7 @@ namespace GameServerStandIn
                         entry["victory"] = !won;
                         entry["revenge"] = won;
                         entry["isNew"] = true;
-                        entry["time"] = Now();
+                        entry["time"] = Now;
                         entry["victoryCount"] = results.Count(r => r == 1);
                         Battle(rival, mode)["lastLogId"] = Number(entry["id"]);
                         Logs(rival, mode).Add(entry);
@@ -201,11 +201,6 @@ namespace GameServerStandIn
         {
             Merge(Module(record, module), fields);
             change[module] = fields;
-        }
-
-        private static int Now()
-        {
-            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
 
         /// <summary>What the stand-in keeps of a player's battles in a mode: not a module of the client's.</summary>
