@@ -83,12 +83,18 @@ public class BattlesJobsTests : IDisposable
     /// <summary>Cowboys as the server hands them back in a changeObject: foreman instances 1, 2, ...</summary>
     private static void GiveCowboys(params int[] configIds)
     {
+        GiveCowboysOf(1, 1, configIds);
+    }
+
+    /// <summary>Cowboys of a grade, at a level that its second tier reaches.</summary>
+    private static void GiveCowboysOf(int grade, int level, params int[] configIds)
+    {
         Dictionary<string, object> main = new Dictionary<string, object>();
         for (int i = 0; i < configIds.Length; i++)
         {
             main[(i + 1).ToString()] = new Dictionary<string, object>
             {
-                { "id", i + 1 }, { "configId", configIds[i] }, { "grade", 1 }, { "level", 1 },
+                { "id", i + 1 }, { "configId", configIds[i] }, { "grade", grade }, { "level", level }, { "tier", level > 1 ? 2 : 0 },
                 { "skillIds", new Dictionary<string, object> { { configIds[i].ToString(), new Dictionary<string, object> { { "level", 1 } } } } },
             };
         }
@@ -132,15 +138,15 @@ public class BattlesJobsTests : IDisposable
     /// The team choose window's duel button, then the battle until window T shows: the player taps
     /// the shoot button as often as it can fire, and the hero skill button when it lights up.
     /// </summary>
-    private static T Fight<T>(EducationUI.BattleTeamChooseWindow team) where T : Window
+    private static T Fight<T>(EducationUI.BattleTeamChooseWindow team, bool shoot = true) where T : Window
     {
         UsedSkills.Clear();
         Tap(team.contentPane.GetChild("duleBtn"));
-        for (int i = 0; i < 400 && Top<T>() == null; i++)
+        for (int i = 0; i < 800 && Top<T>() == null; i++)
         {
-            Run(40);
+            Run(20);
             Battle.BattleNode node = Top<Battle.BattleWindow>()?.contentPane as Battle.BattleNode;
-            if (node != null && node.inRound)
+            if (node != null && node.inRound && shoot)
             {
                 HostView.Tap(PathOf(node.shootAndSkillNode.shootButton));
                 Battle.HeroSkillNode skill = node.shootAndSkillNode.heroSkillNode;
@@ -273,9 +279,8 @@ public class BattlesJobsTests : IDisposable
     public void LeagueMemberIsFoughtAndAWonFightCountsItBeaten()
     {
         Register();
-        int rival = UserId();
         Register();
-        GiveCowboys(1, 2, 3, 4, 5);
+        GiveCowboysOf(5, 30, 1, 2, 3, 4, 5);
 
         var league = new LeagueMainWindow(true);
         league.Show();
@@ -289,6 +294,112 @@ public class BattlesJobsTests : IDisposable
 
         Assert.NotNull(result);
         Assert.Equal(1, _server.Received("League", "battleEnd"));
+        Assert.Equal("leagueWin", ((BattleOverUI.BattleResultNode)result.contentPane).battleResult.selectedPage);
+
+        // The league again: the beaten rival is not offered a second time.
+        result.Dispose();
+        league.Dispose();
+        league = new LeagueMainWindow(true);
+        league.Show();
+        Run(30);
+        Assert.Null(FindRival(league.contentPane));
+    }
+
+    [Fact]
+    public void ShortTeamsAreRefusedInSoloModesAndAskedAboutInStageModes()
+    {
+        Register();
+        Register();
+        GiveCowboys(1, 2);
+
+        // A stage of three with two cowboys: the alert asks, and its OK starts the battle.
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        Tap(team.contentPane.GetChild("duleBtn"));
+        var alert = Top<CommonUI.SimpleAlertWindow>();
+        Assert.NotNull(alert);
+        Tap(alert.ConfirmButton);
+        Run(60);
+        Assert.NotNull(Top<Battle.BattleWindow>());
+        Top<Battle.BattleWindow>().Dispose();
+        team.Dispose();
+
+        // A cup fight of five with two: the alert only tells, and nothing is asked of the server.
+        new ChampionRivalWindow().Show();
+        Run(30);
+        var cell = (ChampionBoardUI.ChampionRivalCellNode)Top<ChampionRivalWindow>().contentPane.GetChild("list").asCom.GetChildAt(0);
+        Tap(cell.fightingBtn);
+        Run(30);
+        Tap(Top<EducationUI.BattleTeamChooseWindow>().contentPane.GetChild("duleBtn"));
+        alert = Top<CommonUI.SimpleAlertWindow>();
+        Assert.NotNull(alert);
+        Tap(alert.ConfirmButton);
+        Run(30);
+        Assert.Null(Top<Battle.BattleWindow>());
+        Assert.Equal(0, _server.Received("CupRank", "battleBegin"));
+    }
+
+    [Fact]
+    public void LostFightsLeaveTheStageAndTheLayerWhereTheyWere()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+
+        // The player never shoots: the stage's cowboys win.
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        var result = Fight<BattleOverUI.BattlePVEResultWindow>(team, false);
+        Assert.Equal("lose", ((BattleOverUI.BattlePVEResultNode)result.contentPane).status.selectedPage);
+        Assert.Equal(1, DataHandler<PveDataHandler>.Instance.PveUserData.StageId);
+        result.Dispose();
+
+        // A layer whose enemies outweigh the team is lost on power.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "trial", new Dictionary<string, object> { { "layerId", 4 } } } });
+        new TrialLevelInfoWindow().Show();
+        Run(5);
+        Tap(Top<TrialLevelInfoWindow>().contentPane.GetChild("okBtn"));
+        Assert.NotNull(Fight<BattleOverUI.BattleTrialResultWindow>(Top<EducationUI.BattleTeamChooseWindow>()));
+        Assert.Equal(4, DataHandler<TrialDataHandler>.Instance.TrialUserData.LayerId);
+    }
+
+    [Fact]
+    public void RaidWithNoAttemptsLeftIsRefusedUntilAttemptsAreBought()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
+        var stages = new RaidStageWindow(raids.GetCacheConfig(1));
+        stages.Show();
+        Run(5);
+        var easy = (RaidUI.RaidStageCellNode)stages.contentPane.GetChild("stageList").asCom.GetChildAt(0);
+        for (int i = 0; i < 3; i++)
+        {
+            Tap(easy.duelBtn);
+            Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>()).Dispose();
+        }
+        Assert.Equal(0, raids.GetCacheData(1).Count);
+        Tap(easy.duelBtn);
+        Assert.Null(Top<EducationUI.BattleTeamChooseWindow>());
+
+        // More attempts than the dollars pay for: the shortfall is shown and nothing is bought.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "resource", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "2", new Dictionary<string, object> { { "id", 2 }, { "count", 5 } } } } } } } });
+        Tap(stages.contentPane.GetChild("refreshNode").asCom.GetChild("addBtn"));
+        Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
+        Assert.NotNull(Top<ShortResourceAlertWindow>());
+        Assert.Equal(0, _server.Received("Raid", "buyRefresh"));
+        Top<ShortResourceAlertWindow>().Dispose();
+        Top<PurchaseRaidTimesWindow>().Dispose();
+
+        // With the dollars: one attempt bought, and the duel opens the team window.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "resource", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "2", new Dictionary<string, object> { { "id", 2 }, { "count", 50 } } } } } } } });
+        Tap(stages.contentPane.GetChild("refreshNode").asCom.GetChild("addBtn"));
+        Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
+        Run(30, () => raids.GetCacheData(1).Count > 0);
+        Assert.Equal(1, raids.GetCacheData(1).Count);
+        Tap(easy.duelBtn);
+        Assert.NotNull(Top<EducationUI.BattleTeamChooseWindow>());
     }
 
     private static LeagueUI.LeagueBattleCellNode FindRival(GComponent root)
