@@ -13,15 +13,20 @@ using Xunit;
 [Collection("EngineHost")]
 public class ViewsTests
 {
-    // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the promote node that its parts report to, the home node,
-    // the window and the forge node, the train orders window, the raid stage window that a stage
-    // cell reports to, the battle node that a hero node plays in.
-    static readonly string[] SetByCode = { "MainNode", "obj", "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow", "raidStageWindow", "battleNode" };
+    // Fields that a node's own code or its parent's sets after it is built: the equip window that
+    // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
+    // promote node that its parts report to, the home node, the window and the forge node, the train
+    // orders window, the raid stage window that a stage cell reports to, the battle node that a hero
+    // node plays in.
+    static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
+        "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
+        "parentNode", "eduNode", "window", "forgeNode", "_trainOrdersWindow", "raidStageWindow", "battleNode" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
+    [InlineData("EducationUI")]
+    [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
     [InlineData("MantoInfoUI")]
@@ -49,6 +54,15 @@ public class ViewsTests
     [InlineData("ChampionBoardUI")]
     [InlineData("LeagueUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
+    {
+        // The home's nodes read the player's data when they are built, as after the login.
+        if (package.StartsWith("Education"))
+            HomeTests.WithNewPlayer(() => BuildEveryNode(package, "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI"));
+        else
+            BuildEveryNode(package);
+    }
+
+    static void BuildEveryNode(string package, params string[] alsoAdded)
     {
         SingletonData<SettingManager>.Instance.Awake();
         // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
@@ -78,13 +92,15 @@ public class ViewsTests
             ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
         object league = modules.configHandlers["LeagueDataHandler"];
         league.GetType().GetMethod("HandlerLoginLeague").Invoke(league, new object[] { new System.Collections.Generic.Dictionary<string, object> { { "league", new System.Collections.Generic.Dictionary<string, object>() } } });
-        string[] packages = { "CommonUI", "ButtonUI", package };
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
         try
         {
             var nodes = typeof(SettingManager).Assembly.GetTypes()
                 .Where(t => t.Namespace == package && t.GetField("URL") != null && typeof(GComponent).IsAssignableFrom(t))
+                // The home's own node last: disposing one clears the home that the other nodes read.
+                .OrderBy(t => t.Name == "EducationNode" || t.Name == "EducationMainNode")
                 .ToArray();
             Assert.NotEmpty(nodes);
             foreach (var type in nodes)
