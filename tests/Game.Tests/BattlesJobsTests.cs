@@ -50,6 +50,10 @@ public class BattlesJobsTests : IDisposable
         {
             CacheManager.RemovePackage(p);
         }
+        // A PVE result queues the adventure's popup for the next home; a new start has none.
+        Type popups = typeof(SettingManager).Assembly.GetType("PopupManager");
+        System.Reflection.FieldInfo options = popups.GetField("_popOption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        options.SetValue(popups.getStaticProperty<object>("Instance"), Enum.ToObject(options.FieldType, 0));
         _manager.GetUserIdEvent -= UserId;
         _manager.Clean();
         _server.Dispose();
@@ -193,6 +197,42 @@ public class BattlesJobsTests : IDisposable
         Run(30);
         Assert.Null(Top<Battle.BattleWindow>());
         Assert.Null(Top<BattleOverUI.BattlePVEResultWindow>());
+    }
+
+    [Fact]
+    public void AdventureOpensFromTheBattleTabAfterItsGuideAndItsBattleButtonLeadsToTheTeam()
+    {
+        HomeTests.WithNewPlayer(() =>
+        {
+            // As a level-up's answer opens them: the battle tab and the PVE adventure. The tab's
+            // first visit triggers the adventure's guide, which the player taps through.
+            ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "battleTab", true }, { "pveBattle", true } } } });
+            EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            home.UnlockTabBtn("battleTab");
+            Tap(home.battleTabBtn);
+            Run(60);
+            Assert.True(GlobalController.Instance.HadGuideLayer());
+            Tap(GlobalController.Instance.GuideLayer.touchGuideNode);
+            Run(60);
+            Assert.False(GlobalController.Instance.HadGuideLayer());
+
+            // With cowboys (their list shows the cards again), the adventure card opens its window.
+            GiveCowboys(1, 2, 3);
+            Tap(home.groundNode.battePrepareGroundNode.barBuildingBtn);
+            EducationUI.BattleRankCellNode card = home.battlePrepareNode.getBattleRankCellNode(BattleModeType.PVE);
+            Assert.Equal("adventure", card.status.selectedPage);
+            Tap(card.bg);
+            Run(30);
+            var adventure = Top<PVEAdventureWindow>();
+            Assert.NotNull(adventure);
+            Tap(adventure.mainNode.battleBtn);
+            var team = Top<EducationUI.BattleTeamChooseWindow>();
+            Assert.NotNull(team);
+            Assert.Equal("Stage 1-1 enemys", team.contentPane.GetChild("enemyLabel").text);
+            // The windows go, with what they listen to, before the home's test leaves the home.
+            team.Dispose();
+            adventure.Dispose();
+        });
     }
 
     [Fact]
