@@ -243,8 +243,12 @@ public class BattlesJobsTests : IDisposable
         TrialDataHandler trial = DataHandler<TrialDataHandler>.Instance;
         Assert.Equal(1, trial.TrialUserData.LayerId);
 
-        new TrialLevelInfoWindow().Show();
+        // The cave's list: the open layer's chest leads to the layer's info, its OK to the team.
+        new TrialWindow().Show();
         Run(5);
+        GObject[] rows = Top<TrialWindow>().contentPane.GetChild("trialList").asCom.GetChildren();
+        TrialUI.TrialCellNode open = rows.OfType<TrialUI.TrialCellNode>().First(r => r.treasureBtn.touchable);
+        Tap(open.treasureBtn);
         Tap(Top<TrialLevelInfoWindow>().contentPane.GetChild("okBtn"));
         var result = Fight<BattleOverUI.BattleTrialResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
 
@@ -254,16 +258,18 @@ public class BattlesJobsTests : IDisposable
     }
 
     [Fact]
-    public void RaidStageTakesAnAttemptAndBoughtAttemptsAreAdded()
+    public void RaidStageIsFoughtOnPowerFromTheRaidsListAndTakesAnAttempt()
     {
         Register();
         GiveCowboys(1, 2, 3);
         RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
         Assert.Equal(3, raids.GetCacheData(1).Count);
 
-        var stages = new RaidStageWindow(raids.GetCacheConfig(1));
-        stages.Show();
+        // The raids' list: the first raid's stages, the easy one's duel.
+        new RaidWindow().Show();
         Run(5);
+        Tap(((RaidUI.RaidChapterCellNode)Top<RaidWindow>().contentPane.GetChild("chapterList").asCom.GetChildAt(0)).bgBtn);
+        var stages = Top<RaidStageWindow>();
         var easy = (RaidUI.RaidStageCellNode)stages.contentPane.GetChild("stageList").asCom.GetChildAt(0);
         Tap(easy.duelBtn);
         var result = Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
