@@ -68,10 +68,11 @@ namespace GameServerStandIn
                 ret = ServerErrorCode.NOT_FOUND_USER;
                 return null;
             }
+            JsonNode shop = Shop(players, userId, name, p, out ret); if (shop != null || ret != ServerErrorCode.NO_ERROR) return shop;
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
             if (Battles(players, record, userId, name, p, out JsonNode battles)) return battles;
-            if (Mines(record, name, p, out JsonNode mines)) return mines;
+            if (Mines(players, userId, record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {
                 case "User.rename":
