@@ -71,7 +71,8 @@ namespace GameServerStandIn
             JsonNode shop = Shop(players, userId, name, p, out ret); if (shop != null || ret != ServerErrorCode.NO_ERROR) return shop;
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
-            if (Mines(record, name, p, out JsonNode mines)) return mines;
+            if (Battles(players, record, userId, name, p, out JsonNode battles)) return battles;
+            if (Mines(players, userId, record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {
                 case "User.rename":

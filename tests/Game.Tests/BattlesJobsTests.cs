@@ -1,0 +1,466 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using FairyGUI;
+using GameHTTP;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle jobs: a guest logged in against the game server's stand-in, with cowboys, starts each
+/// mode's fight from its window and team choose window as the game joins them; a battle plays out
+/// on the frame loop (the player taps the shoot button), the mode's result window shows, and what
+/// the stand-in answered opens the next stage.
+/// </summary>
+[Collection("EngineHost")]
+public class BattlesJobsTests : IDisposable
+{
+    private readonly GameServer _server;
+    private readonly WebSocketManager _manager;
+
+    public BattlesJobsTests()
+    {
+        _server = GameServer.Start("http://127.0.0.1:0");
+        _manager = SingletonData<WebSocketManager>.Instance;
+        SingletonData<SettingManager>.Instance.Awake();
+        CommonConfig.ServerUrl = _server.SocketUrl;
+        _manager.Clean();
+        _manager.GetUserIdEvent += UserId;
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+        {
+            handler.LoadConfig();
+        }
+        foreach (string p in new[] { "CommonUI", "ButtonUI", "EducationUI" })
+        {
+            CacheManager.AddPackage(p);
+        }
+    }
+
+    public void Dispose()
+    {
+        foreach (GObject child in GRoot.inst.GetChildren())
+        {
+            (child as Window)?.Dispose();
+        }
+        foreach (string p in new[] { "CommonUI", "ButtonUI", "EducationUI" })
+        {
+            CacheManager.RemovePackage(p);
+        }
+        // A PVE result queues the adventure's popup for the next home; a new start has none.
+        Type popups = typeof(SettingManager).Assembly.GetType("PopupManager");
+        System.Reflection.FieldInfo options = popups.GetField("_popOption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        options.SetValue(popups.getStaticProperty<object>("Instance"), Enum.ToObject(options.FieldType, 0));
+        _manager.GetUserIdEvent -= UserId;
+        _manager.Clean();
+        _server.Dispose();
+    }
+
+    private static int UserId()
+    {
+        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
+    }
+
+    private static void Run(int frames, Func<bool> done = null)
+    {
+        for (int i = 0; i < frames && (done == null || !done()); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(1);
+        }
+    }
+
+    /// <summary>A new guest registers, as the loading screen's guest button does.</summary>
+    private static void Register()
+    {
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        SingletonData<DatabaseManager>.Instance.Drop();
+        users.LoginStart();
+        users.Register(null, true);
+        Run(3000, () => users.FinishLogin);
+        Assert.True(users.FinishLogin);
+    }
+
+    /// <summary>Cowboys as the server hands them back in a changeObject: foreman instances 1, 2, ...</summary>
+    private static void GiveCowboys(params int[] configIds)
+    {
+        GiveCowboysOf(1, 1, configIds);
+    }
+
+    /// <summary>Cowboys of a grade, at a level that its second tier reaches.</summary>
+    private static void GiveCowboysOf(int grade, int level, params int[] configIds)
+    {
+        Dictionary<string, object> main = new Dictionary<string, object>();
+        for (int i = 0; i < configIds.Length; i++)
+        {
+            main[(i + 1).ToString()] = new Dictionary<string, object>
+            {
+                { "id", i + 1 }, { "configId", configIds[i] }, { "grade", grade }, { "level", level }, { "tier", level > 1 ? 2 : 0 },
+                { "skillIds", new Dictionary<string, object> { { configIds[i].ToString(), new Dictionary<string, object> { { "level", 1 } } } } },
+            };
+        }
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "foreman", new Dictionary<string, object> { { "main", main } } } });
+    }
+
+    private static T Top<T>() where T : class
+    {
+        return GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
+    }
+
+    /// <summary>The host's path of obj: names from GRoot, #index where a name is not unique.</summary>
+    private static string PathOf(GObject obj)
+    {
+        List<string> path = new List<string>();
+        for (GObject o = obj; o.parent != null; o = o.parent)
+        {
+            GComponent parent = o.parent;
+            int index = parent.GetChildIndex(o);
+            bool unique = !string.IsNullOrEmpty(o.name);
+            for (int i = 0; unique && i < parent.numChildren; i++)
+            {
+                unique = i == index || parent.GetChildAt(i).name != o.name;
+            }
+            path.Insert(0, unique ? o.name : "#" + index);
+        }
+        return string.Join("/", path);
+    }
+
+    /// <summary>A touch on obj, as the host's tap gives it.</summary>
+    private static void Tap(GObject obj)
+    {
+        Assert.True(HostView.Tap(PathOf(obj)), PathOf(obj) + " cannot be tapped");
+        Run(2);
+    }
+
+    /// <summary>The hero skills the player set off in the last fight.</summary>
+    private static readonly List<HeroSkillBattleData> UsedSkills = new List<HeroSkillBattleData>();
+
+    /// <summary>
+    /// The team choose window's duel button, then the battle until window T shows: the player taps
+    /// the shoot button as often as it can fire, and the hero skill button when it lights up.
+    /// </summary>
+    private static T Fight<T>(EducationUI.BattleTeamChooseWindow team, bool shoot = true) where T : Window
+    {
+        UsedSkills.Clear();
+        Tap(team.contentPane.GetChild("duleBtn"));
+        for (int i = 0; i < 800 && Top<T>() == null; i++)
+        {
+            Run(20);
+            Battle.BattleNode node = Top<Battle.BattleWindow>()?.contentPane as Battle.BattleNode;
+            if (node != null && node.inRound && shoot)
+            {
+                HostView.Tap(PathOf(node.shootAndSkillNode.shootButton));
+                Battle.HeroSkillNode skill = node.shootAndSkillNode.heroSkillNode;
+                int before = skill.heroSkillBattleData == null ? 0 : skill.heroSkillBattleData.curCount;
+                if (HostView.Tap(PathOf(skill.heroSkillBtn)) && skill.heroSkillBattleData.curCount < before)
+                {
+                    UsedSkills.Add(skill.heroSkillBattleData);
+                }
+            }
+        }
+        Run(30);
+        return Top<T>();
+    }
+
+    private static long Gold()
+    {
+        return ObjectConvert.toLong(ModuleManager.Instance.GetValueByDeserialize("resource").dictionaryValue("main").dictionaryValue("1")["count"], 0);
+    }
+
+    [Fact]
+    public void PveStageIsFoughtInABattleWhoseWinOpensTheNextStageWithItsReward()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        PveDataHandler pve = DataHandler<PveDataHandler>.Instance;
+        Assert.Equal(1, pve.PveUserData.StageId);
+        long gold = Gold();
+
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        Assert.Equal("team: [color=#FFFFFF]3[/color]/3", team.contentPane.GetChild("teamLabel").text);
+        BattleOverUI.BattlePVEResultWindow result = Fight<BattleOverUI.BattlePVEResultWindow>(team);
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("Pve", "end"));
+        Assert.Equal("win", ((BattleOverUI.BattlePVEResultNode)result.contentPane).status.selectedPage);
+        Assert.NotEmpty(UsedSkills);
+        Assert.Equal(2, pve.PveUserData.StageId);
+        Assert.Equal(gold + 500, Gold());
+
+        // Back home: the battle and its result are taken away.
+        Tap(result.contentPane.GetChild("confirmButton"));
+        Run(30);
+        Assert.Null(Top<Battle.BattleWindow>());
+        Assert.Null(Top<BattleOverUI.BattlePVEResultWindow>());
+    }
+
+    [Fact]
+    public void AdventureOpensFromTheBattleTabAfterItsGuideAndItsBattleButtonLeadsToTheTeam()
+    {
+        HomeTests.WithNewPlayer(() =>
+        {
+            // As a level-up's answer opens them: the battle tab and the PVE adventure. The tab's
+            // first visit triggers the adventure's guide, which the player taps through.
+            ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "battleTab", true }, { "pveBattle", true } } } });
+            EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            home.UnlockTabBtn("battleTab");
+            Tap(home.battleTabBtn);
+            Run(60);
+            Assert.True(GlobalController.Instance.HadGuideLayer());
+            Tap(GlobalController.Instance.GuideLayer.touchGuideNode);
+            Run(60);
+            Assert.False(GlobalController.Instance.HadGuideLayer());
+
+            // With cowboys (their list shows the cards again), the adventure card opens its window.
+            GiveCowboys(1, 2, 3);
+            Tap(home.groundNode.battePrepareGroundNode.barBuildingBtn);
+            EducationUI.BattleRankCellNode card = home.battlePrepareNode.getBattleRankCellNode(BattleModeType.PVE);
+            Assert.Equal("adventure", card.status.selectedPage);
+            Tap(card.bg);
+            Run(30);
+            var adventure = Top<PVEAdventureWindow>();
+            Assert.NotNull(adventure);
+            Tap(adventure.mainNode.battleBtn);
+            var team = Top<EducationUI.BattleTeamChooseWindow>();
+            Assert.NotNull(team);
+            Assert.Equal("Stage 1-1 enemys", team.contentPane.GetChild("enemyLabel").text);
+            // The windows go, with what they listen to, before the home's test leaves the home.
+            team.Dispose();
+            adventure.Dispose();
+        });
+    }
+
+    [Fact]
+    public void TrialLayerIsFoughtOnPowerAndItsWinOpensTheNextLayer()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        TrialDataHandler trial = DataHandler<TrialDataHandler>.Instance;
+        Assert.Equal(1, trial.TrialUserData.LayerId);
+
+        // The cave's list: the open layer's chest leads to the layer's info, its OK to the team.
+        new TrialWindow().Show();
+        Run(5);
+        GObject[] rows = Top<TrialWindow>().contentPane.GetChild("trialList").asCom.GetChildren();
+        TrialUI.TrialCellNode open = rows.OfType<TrialUI.TrialCellNode>().First(r => r.treasureBtn.touchable);
+        Tap(open.treasureBtn);
+        Tap(Top<TrialLevelInfoWindow>().contentPane.GetChild("okBtn"));
+        var result = Fight<BattleOverUI.BattleTrialResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("Trial", "end"));
+        Assert.Equal(2, trial.TrialUserData.LayerId);
+    }
+
+    [Fact]
+    public void RaidStageIsFoughtOnPowerFromTheRaidsListAndTakesAnAttempt()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
+        Assert.Equal(3, raids.GetCacheData(1).Count);
+
+        // The raids' list: the first raid's stages, the easy one's duel.
+        new RaidWindow().Show();
+        Run(5);
+        Tap(((RaidUI.RaidChapterCellNode)Top<RaidWindow>().contentPane.GetChild("chapterList").asCom.GetChildAt(0)).bgBtn);
+        var stages = Top<RaidStageWindow>();
+        var easy = (RaidUI.RaidStageCellNode)stages.contentPane.GetChild("stageList").asCom.GetChildAt(0);
+        Tap(easy.duelBtn);
+        var result = Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("Raid", "end"));
+        Assert.Equal(2, raids.GetCacheData(1).Count);
+    }
+
+    [Fact]
+    public void ChampionRivalIsFoughtInABattleAndTheResultShows()
+    {
+        Register();
+        int rival = UserId();
+        Register();
+        GiveCowboys(1, 2, 3, 4, 5);
+
+        var board = new ChampionMainWindow(true);
+        board.Show();
+        Run(30);
+        Tap(board.contentPane.GetChild("battleBtn"));
+        Run(30);
+        var rivals = Top<ChampionRivalWindow>();
+        var cell = (ChampionBoardUI.ChampionRivalCellNode)rivals.contentPane.GetChild("list").asCom.GetChildAt(0);
+        Tap(cell.fightingBtn);
+        Run(30);
+        var team = Top<EducationUI.BattleTeamChooseWindow>();
+        Assert.True(team.contentPane.GetChild("duleBtn").touchable);
+        var result = Fight<BattleOverUI.BattleResultWindow>(team);
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("CupRank", "battleEnd"));
+
+        // The rival, at its next login, finds the fight in its defense log.
+        LoginAs(rival);
+        new ChampionDefenseLogWindow().Show();
+        Run(30);
+        Assert.Equal(1, Top<ChampionDefenseLogWindow>().contentPane.GetChild("list").asCom.numChildren);
+    }
+
+    /// <summary>The player with this id logs in again, as the game does at a start with that id stored.</summary>
+    private static void LoginAs(int userId)
+    {
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        SingletonData<DatabaseManager>.Instance.Drop();
+        SingletonData<DatabaseManager>.Instance.SetValueBySerialize("userId", userId);
+        users.LoginStart();
+        Run(3000, () => users.FinishLogin && users.GameUserData.userId == userId);
+        Assert.Equal(userId, users.GameUserData.userId);
+    }
+
+    [Fact]
+    public void LeagueMemberIsFoughtAndAWonFightCountsItBeaten()
+    {
+        Register();
+        Register();
+        GiveCowboysOf(5, 30, 1, 2, 3, 4, 5);
+
+        var league = new LeagueMainWindow(true);
+        league.Show();
+        Run(30);
+        var cell = ((GComponent)league.contentPane).GetChildren().Length > 0 ? FindRival(league.contentPane) : null;
+        Assert.NotNull(cell);
+        Tap(cell.battleButton);
+        Run(30);
+        var team = Top<EducationUI.BattleTeamChooseWindow>();
+        var result = Fight<BattleOverUI.BattleResultWindow>(team);
+
+        Assert.NotNull(result);
+        Assert.Equal(1, _server.Received("League", "battleEnd"));
+        Assert.Equal("leagueWin", ((BattleOverUI.BattleResultNode)result.contentPane).battleResult.selectedPage);
+
+        // The league again: the beaten rival is not offered a second time.
+        result.Dispose();
+        league.Dispose();
+        league = new LeagueMainWindow(true);
+        league.Show();
+        Run(30);
+        Assert.Null(FindRival(league.contentPane));
+    }
+
+    [Fact]
+    public void ShortTeamsAreRefusedInSoloModesAndAskedAboutInStageModes()
+    {
+        Register();
+        Register();
+        GiveCowboys(1, 2);
+
+        // A stage of three with two cowboys: the alert asks, and its OK starts the battle.
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        Tap(team.contentPane.GetChild("duleBtn"));
+        var alert = Top<CommonUI.SimpleAlertWindow>();
+        Assert.NotNull(alert);
+        Tap(alert.ConfirmButton);
+        Run(60);
+        Assert.NotNull(Top<Battle.BattleWindow>());
+        Top<Battle.BattleWindow>().Dispose();
+        team.Dispose();
+
+        // A cup fight of five with two: the alert only tells, and nothing is asked of the server.
+        new ChampionRivalWindow().Show();
+        Run(30);
+        var cell = (ChampionBoardUI.ChampionRivalCellNode)Top<ChampionRivalWindow>().contentPane.GetChild("list").asCom.GetChildAt(0);
+        Tap(cell.fightingBtn);
+        Run(30);
+        Tap(Top<EducationUI.BattleTeamChooseWindow>().contentPane.GetChild("duleBtn"));
+        alert = Top<CommonUI.SimpleAlertWindow>();
+        Assert.NotNull(alert);
+        Tap(alert.ConfirmButton);
+        Run(30);
+        Assert.Null(Top<Battle.BattleWindow>());
+        Assert.Equal(0, _server.Received("CupRank", "battleBegin"));
+    }
+
+    [Fact]
+    public void LostFightsLeaveTheStageAndTheLayerWhereTheyWere()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+
+        // The player never shoots: the stage's cowboys win.
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        var result = Fight<BattleOverUI.BattlePVEResultWindow>(team, false);
+        Assert.Equal("lose", ((BattleOverUI.BattlePVEResultNode)result.contentPane).status.selectedPage);
+        Assert.Equal(1, DataHandler<PveDataHandler>.Instance.PveUserData.StageId);
+        result.Dispose();
+
+        // A layer whose enemies outweigh the team is lost on power.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "trial", new Dictionary<string, object> { { "layerId", 4 } } } });
+        new TrialLevelInfoWindow().Show();
+        Run(5);
+        Tap(Top<TrialLevelInfoWindow>().contentPane.GetChild("okBtn"));
+        Assert.NotNull(Fight<BattleOverUI.BattleTrialResultWindow>(Top<EducationUI.BattleTeamChooseWindow>()));
+        Assert.Equal(4, DataHandler<TrialDataHandler>.Instance.TrialUserData.LayerId);
+    }
+
+    [Fact]
+    public void RaidWithNoAttemptsLeftIsRefusedUntilAttemptsAreBought()
+    {
+        Register();
+        GiveCowboys(1, 2, 3);
+        RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
+        var stages = new RaidStageWindow(raids.GetCacheConfig(1));
+        stages.Show();
+        Run(5);
+        var easy = (RaidUI.RaidStageCellNode)stages.contentPane.GetChild("stageList").asCom.GetChildAt(0);
+        for (int i = 0; i < 3; i++)
+        {
+            Tap(easy.duelBtn);
+            Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>()).Dispose();
+        }
+        Assert.Equal(0, raids.GetCacheData(1).Count);
+        Tap(easy.duelBtn);
+        Assert.Null(Top<EducationUI.BattleTeamChooseWindow>());
+
+        // More attempts than the dollars pay for: the shortfall is shown and nothing is bought.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "resource", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "2", new Dictionary<string, object> { { "id", 2 }, { "count", 5 } } } } } } } });
+        Tap(stages.contentPane.GetChild("refreshNode").asCom.GetChild("addBtn"));
+        Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
+        Assert.NotNull(Top<ShortResourceAlertWindow>());
+        Assert.Equal(0, _server.Received("Raid", "buyRefresh"));
+        Top<ShortResourceAlertWindow>().Dispose();
+        Top<PurchaseRaidTimesWindow>().Dispose();
+
+        // With the dollars: one attempt bought, and the duel opens the team window.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "resource", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "2", new Dictionary<string, object> { { "id", 2 }, { "count", 50 } } } } } } } });
+        Tap(stages.contentPane.GetChild("refreshNode").asCom.GetChild("addBtn"));
+        Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
+        Run(30, () => raids.GetCacheData(1).Count > 0);
+        Assert.Equal(1, raids.GetCacheData(1).Count);
+        Tap(easy.duelBtn);
+        Assert.NotNull(Top<EducationUI.BattleTeamChooseWindow>());
+    }
+
+    private static LeagueUI.LeagueBattleCellNode FindRival(GComponent root)
+    {
+        foreach (GObject child in root.GetChildren())
+        {
+            if (child is LeagueUI.LeagueBattleCellNode cell && cell.status.selectedPage == "showBattle")
+            {
+                return cell;
+            }
+            if (child is GComponent inner && FindRival(inner) is LeagueUI.LeagueBattleCellNode found)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+}
