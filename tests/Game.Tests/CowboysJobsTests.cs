@@ -154,8 +154,17 @@ public class CowboysJobsTests : IDisposable
         Run(() => Cowboys().Length == 2);
         Assert.Equal(1, Answered("CowboyPackage", "buyCowboyPackage"));
         Assert.Equal(1, DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData().ConfigId);
-        Shown<OpenPackageWindow>();
+        GRoot.inst.HideWindowImmediately(Shown<OpenPackageWindow>(), true);
         Assert.Equal(2, cowboys.mainNode.cowboyListNode.hiredList.numItems);
+
+        // The preview of a hired cowboy shows his level; of one still to find, his first level.
+        Tap(cowboys, "#0/cowboyListNode/hiredList/#0/cowboyNode");
+        CowboyPreviewWindow preview = Shown<CowboyPreviewWindow>();
+        Assert.Equal(Common.LocalizedStringForKey(Cowboys()[0].GetObjectData.Title), preview.mainNode.cowboyNameLabel.text);
+        Assert.Equal("1", preview.mainNode.levelNode.text);
+        GRoot.inst.HideWindowImmediately(preview, true);
+        Tap(cowboys, "#0/cowboyListNode/moreList/#0/cowboyNode");
+        Assert.Equal("1", Shown<CowboyPreviewWindow>().mainNode.levelNode.text);
     }
 
     [Fact]
@@ -215,11 +224,12 @@ public class CowboysJobsTests : IDisposable
         Run(() => promote.mainNode.upgradeLevelNode.foodList.numChildren > 0);
 
         // The window chooses the beans that reach the next level (3 of 10, 100 exp each against
-        // the 200 that grade 2's first level needs) and shows their gold.
+        // the 200 that grade 2's first level needs) and shows their gold: 10 a bean and 100 for
+        // the level.
         CowboyPackUI.HiredNode beans = (CowboyPackUI.HiredNode)promote.mainNode.upgradeLevelNode.foodList.GetChildAt(0);
         Assert.Equal("checked", beans.checkedStatus.selectedPage);
         Assert.Equal(3, promote.mainNode.upgradeLevelNode.selectedFoodDic["1"]);
-        Assert.NotEqual("0", promote.mainNode.promoteBtn.dollarCount.text);
+        Assert.Equal("130", promote.mainNode.promoteBtn.dollarCount.text);
         Tap(promote, "#0/promoteBtn");
         Run(() => cowboy.Level == 2);
         Assert.Equal(2, cowboy.Level);
@@ -242,6 +252,9 @@ public class CowboysJobsTests : IDisposable
         EducationUI.BattlePrepareEquipWindow equip = Shown<EducationUI.BattlePrepareEquipWindow>();
         Assert.Equal("weapon", equip.mainNode.tabNode.status.selectedPage);
         Assert.Equal(3, equip.mainNode.list.numItems);
+        // The cowboy's skill node shows his battle skill.
+        Assert.Equal("YES", equip.mainNode.heroNode.skillNode.hadSkill.selectedPage);
+        Assert.Equal("Dive Strike", equip.mainNode.heroNode.skillNode.skillName.text);
 
         Tap(equip, "#0/list/#0/statusButton");
         Run(() => cowboy.WeaponInstanceId != 0);
@@ -329,9 +342,9 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal("none", cell.status.selectedPage);
         // The reward: 150 exp passes level 1's 100, and 5 beans.
         Assert.Equal(2, DataHandler<UserDataHandler>.Instance.GameUserData.userLevel);
-        // What level 2 opens: the cowboys' entry.
-        Assert.True(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("cowboy"));
-        Assert.False(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("challenge"));
+        // What level 2 opens: the bag's entry, not yet the battle tab.
+        Assert.True(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("bag"));
+        Assert.False(DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("battleTab"));
         Assert.Equal(50, ((ResourceData)Handler("ResourceDataHandler", "GetCacheData", (int)ResourceType.Exp)).ShowCount);
         Assert.Equal(15, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
         Assert.Equal(1, Answered("Challenge", "getReward"));
@@ -347,5 +360,64 @@ public class CowboysJobsTests : IDisposable
             Assert.Equal("none", cell.status.selectedPage);
         }
         Assert.False(DataHandler<ChallengeDataHandler>.Instance.CheckHasReward());
+    }
+}
+
+/// <summary>
+/// The level up as the home shows it: a new player (HomeTests' start) hires a cowboy from the entry
+/// box, claims the finished challenge from it, and once the windows are closed the status bar plays
+/// the exp animation up to level 2 and the entry box shows what the level opens.
+/// </summary>
+[Collection("EngineHost")]
+public class CowboysLevelUpTests
+{
+    private static void Run(Func<bool> done, int frames = 600)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    private static void Tap(string path)
+    {
+        Assert.True(HostView.Tap(path), path);
+        Run(() => false, 60);
+    }
+
+    private static string Top<T>() where T : Window
+    {
+        Run(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        return "#" + GRoot.inst.GetChildIndex(GRoot.inst.GetChildren().OfType<T>().Last());
+    }
+
+    [Fact]
+    public void ExpOfAClaimedChallengeRaisesTheLevelOnTheHomeAndTheEntryBoxShowsWhatItOpens()
+    {
+        HomeTests.WithNewPlayer(() =>
+        {
+            EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            Assert.EndsWith(".1", home.statusNode.userAvatar.lvLabel.text);
+            Assert.Equal(2, home.entryComboxBox.entryListNode.list.numItems);
+
+            Tap("#0/mainNode/entryComboxBox/controlBtn");
+            Tap("#0/mainNode/entryComboxBox/entryListNode/list/#0");
+            Tap(Top<CowboyWindow>() + "/#0/cowboyPackageList/#1");
+            Run(() => DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData() != null);
+            Tap(Top<OpenPackageWindow>() + "/#0/closeButton");
+            Tap(Top<CowboyWindow>() + "/#0/closeButton");
+            Tap("#0/mainNode/entryComboxBox/entryListNode/list/#1");
+            Tap(Top<ChallengeWindow>() + "/#0/list/#0/claimBtn");
+            Run(() => DataHandler<UserDataHandler>.Instance.GameUserData.userLevel == 2);
+            // The status bar waits for the windows to close.
+            Assert.EndsWith(".1", home.statusNode.userAvatar.lvLabel.text);
+            Tap(Top<ChallengeWindow>() + "/#0/closeButton");
+            Run(() => home.statusNode.userAvatar.lvLabel.text.EndsWith(".2"));
+            Assert.EndsWith(".2", home.statusNode.userAvatar.lvLabel.text);
+            // Level 2 opens the bag, between the cowboys and the challenges.
+            Assert.Equal(3, home.entryComboxBox.entryListNode.list.numItems);
+            Assert.Contains(home.entryComboxBox.entryListNode.btnList, b => b.systemName == "bag");
+        });
     }
 }

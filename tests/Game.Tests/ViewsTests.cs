@@ -17,10 +17,11 @@ public class ViewsTests
     // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
     // window that holds a pack or CD key cell, the VIP page's icon that its privilege pages share
     // (by class and field), the promote node that its parts report to, the home node, the forge
-    // node, the train orders window.
+    // node, the train orders window, the raid stage window that a stage cell reports to, the battle
+    // node that a hero node plays in.
     static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
         "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
-        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow" };
+        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow", "raidStageWindow", "battleNode" };
 
     [Theory]
     [InlineData("CommonUI")]
@@ -56,6 +57,13 @@ public class ViewsTests
     [InlineData("OfflineRewardUI")]
     [InlineData("TimeRewardUI")]
     [InlineData("NextDayRewardTipsUI")]
+    [InlineData("Battle")]
+    [InlineData("BattleOverUI")]
+    [InlineData("PVEUI")]
+    [InlineData("TrialUI")]
+    [InlineData("RaidUI")]
+    [InlineData("ChampionBoardUI")]
+    [InlineData("LeagueUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         // The home's nodes read the player's data when they are built, as after the login.
@@ -88,8 +96,12 @@ public class ViewsTests
             // The cowboy list shows the player's pieces, cowboys and packs when it is built: those
             // modules of a new player are loaded (no cowboys yet).
             modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
-            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+            // The battle side shows the player's stage (a new player's first), team and league.
+            modules.SetValueBySerialize("pve", new System.Collections.Generic.Dictionary<string, object> { { "chapterId", 1 }, { "stageId", 1 } });
+            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler", "PveDataHandler", "BattlePrepareDataHandler" })
                 ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
+            object league = modules.configHandlers["LeagueDataHandler"];
+            league.GetType().GetMethod("HandlerLoginLeague").Invoke(league, new object[] { new System.Collections.Generic.Dictionary<string, object> { { "league", new System.Collections.Generic.Dictionary<string, object>() } } });
         }
         string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Distinct().ToArray();
         foreach (string p in packages)
