@@ -26,7 +26,7 @@ namespace GameServerStandIn
         private static bool Mines(Players players, int userId, JsonObject record, string name, JsonObject p, out JsonNode reply)
         {
             Changes c = new Changes(record);
-            int now = Now();
+            int now = Now;
             reply = null;
             switch (name)
             {
@@ -308,6 +308,12 @@ namespace GameServerStandIn
                 reply = new JsonObject { ["changeObject"] = c.Change };
             }
             return true;
+        }
+
+        /// <summary>Now, in Unix seconds, as the client's clock counts.</summary>
+        private static int Now
+        {
+            get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
         }
 
         /// <summary>A param that is a list, sent as a list or as its JSON text.</summary>

@@ -73,7 +73,7 @@ namespace GameServerStandIn
                         return null;
                     }
                     JsonObject state = Entry(record, "giftPack", id);
-                    int now = Now();
+                    int now = Now;
                     if (Number(pack["refreshTime"]) > 0 && Number(state["refreshTime"]) <= now)
                     {
                         state["refreshTime"] = now + Number(pack["refreshTime"]);
@@ -116,7 +116,7 @@ namespace GameServerStandIn
                     sequence["sequenceIndex"] = index + 1;
                     sequence["sequenceId"] = sequenceId;
                     checkIn["checkIn"] = true;
-                    checkIn["checkInTime"] = Now();
+                    checkIn["checkInTime"] = Now;
                     changes["checkInReward"] = checkIn.DeepClone();
                     return Changed(changes);
                 }
@@ -232,11 +232,6 @@ namespace GameServerStandIn
             return new JsonObject { ["changeObject"] = changes };
         }
 
-        private static int Now()
-        {
-            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        }
-
         /// <summary>
         /// On the player's first request of a UTC day: today's check-in is open again, the daily
         /// quests start at zero (each naming its reward, reward id 2130 + quest id) and the ad
@@ -244,7 +239,7 @@ namespace GameServerStandIn
         /// </summary>
         private static void NewDay(JsonObject record)
         {
-            int day = Now() / SecondsPerDay;
+            int day = Now / SecondsPerDay;
             JsonObject checkIn = record["checkInReward"] as JsonObject;
             if (checkIn == null || checkIn["sequence"] == null)
             {
