@@ -139,6 +139,17 @@ public class MinesJobsTests : IDisposable
         Assert.True(Gold >= gold + 10, "gold " + gold + " -> " + Gold);
         Assert.Equal(0, first.goldLineDatas[0].ProductCount);
 
+        // With the gold storage full, a collect takes nothing and reports it full (for a tap the
+        // mine node then offers the storage).
+        Collect(1, DataHandler<StorageDataHandler>.Instance.GetCacheData(1).Limit, true);
+        bool full = false;
+        MantoDataCollectEvent seen = (a, p, lines, mineStorageFull, type, automatic) => full = mineStorageFull && lines.Count == 0 && type == "gold";
+        first.collectEvent += seen;
+        Thread.Sleep(5200);
+        Assert.False(first.Collect(true, "resource"));
+        first.collectEvent -= seen;
+        Assert.True(full);
+
         // Mine 2: its unlock runs five minutes, which five dollars finish.
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
         Assert.Equal(MantoStatus.Unlocking, Mines.GetCacheData(2).Status);
@@ -148,5 +159,191 @@ public class MinesJobsTests : IDisposable
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(2)));
         Assert.Equal(MantoStatus.Activate, Mines.GetCacheData(2).Status);
         Assert.Equal(3, DataHandler<UserDataHandler>.Instance.GameUserData.userLevel);
+    }
+
+    /// <summary>Mines 1 and 2 activated, mine 2 unlocked with dollars: the player at level 3.</summary>
+    private void TwoMines()
+    {
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoSpeedUpMantoUnlockByTypeResult", () => Mines.WebSpeedUpMantoUnlockByType(2, "isUsingDollar")));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(2)));
+    }
+
+    /// <summary>
+    /// What a mine's line has made (its ore, or its gold), brought in as the game's collect sends
+    /// it (a count the client counted) and its answer applied, without waiting for the line.
+    /// </summary>
+    private static void Collect(int mantoId, long count, bool gold = false)
+    {
+        MantoData manto = Mines.GetCacheData(mantoId);
+        int line = (gold ? manto.goldLineDatas : manto.oreLineDatas)[0].Id;
+        Answer("MantoCollectResult", () =>
+        {
+            WebSocketRequest request = WebSocketRequest.CreateRequest("Manto", "collect", (q, r) =>
+            {
+                ConfigHandler<ModuleManager>.Instance.SetObjects(DictionaryConvert.dictionaryValue(r.Data.toDictionary(), "changeObject"));
+                NotificationCenter.Default.Post("MantoCollectResult", q, r);
+            });
+            request.SetParams("mantos", new List<object> { new Dictionary<string, object> { ["mantoId"] = mantoId, ["lines"] = new List<object> { new Dictionary<string, object> { ["instanceId"] = line, ["count"] = count } } } });
+            request.RequestStart();
+            return ServerErrorCode.NO_ERROR;
+        });
+    }
+
+    [Fact]
+    public void AMineOpensOnlyAfterTheOneBeforeIsActiveAndOnlyAnUnlockedMineActivates()
+    {
+        // Mine 2 is hidden while mine 1 is not active: neither its unlock nor its activation goes out.
+        Assert.Equal(MantoStatus.None, Mines.GetCacheData(2).Status);
+        Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebUnlock(2));
+        Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebActivate(2));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        // Still locked, and a mine being unlocked cannot be activated before its time is up.
+        Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebActivate(2));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
+        Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebActivate(2));
+        Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebUnlock(2));
+        Assert.Equal(0, _server.Received("Manto", "speedUpMantoUnlockByType"));
+        // Mine 3 waits for level 4, which the home shows on its lock.
+        Assert.False(Mines.GetCacheData(3).canUnlockByUserLevel);
+    }
+
+    [Fact]
+    public void AForemanOnAMineWorksHisSkillThenItsCooldownIsSkippedAndHeLeaves()
+    {
+        ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CowboyPackageUseResult", () => DataHandler<CowboyPackageDataHandler>.Instance.WebUse(2)));
+        ForemanData cowboy = foremen.GetHighStarSortForemans()[0];
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("AssignForemanResult", () => foremen.WebAssignForeman(1, cowboy.Id)));
+        Assert.Same(cowboy, foremen.GetForemanByMantoId(1));
+
+        // The mine's foreman node: the skill button is available, then works for the ability's time.
+        EducationUI.ForemanNode node = (EducationUI.ForemanNode)UIPackage.CreateObject("EducationUI", "ForemanNode");
+        ButtonUI.ForemanActivateButton skill = (ButtonUI.ForemanActivateButton)node.skillButton;
+        try
+        {
+            node.foremanData = cowboy;
+            Assert.Equal("available", skill.status.selectedPage);
+            Assert.Equal(ServerErrorCode.NO_ERROR, Answer("ForemanTriggerSkillResult", () => foremen.WebTriggerSkill(new List<int> { cowboy.Id })));
+            Assert.True(cowboy.EffectTime > NTPManger.Instance.time && cowboy.Cooldown > cowboy.EffectTime);
+            Run(() => skill.status.selectedPage == "working", 60);
+            Assert.Equal("working", skill.status.selectedPage);
+            Assert.Equal(ServerErrorCode.CANT_NOT_TRIGGER_SKILL, foremen.WebTriggerSkill(new List<int> { cowboy.Id }));
+
+            // Skipping the cooldown opens at level 3 (the second mine's).
+            Assert.Equal(ServerErrorCode.SPEED_UP_SKILL_NOT_UNLOCK, foremen.WebSpeedUpSkillCooldown(cowboy.Id));
+            Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
+            Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoSpeedUpMantoUnlockByTypeResult", () => Mines.WebSpeedUpMantoUnlockByType(2, "isUsingDollar")));
+            Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(2)));
+            Assert.Equal(ServerErrorCode.NO_ERROR, Answer("SpeedUpSkillCooldownResult", () => foremen.WebSpeedUpSkillCooldown(cowboy.Id)));
+            Assert.Equal(0, cowboy.CooldownRemainingTime);
+        }
+        finally
+        {
+            node.Dispose();
+        }
+
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("RemoveForemanResult", () => foremen.WebRemoveForeman(1, cowboy.Id)));
+        Assert.Null(foremen.GetForemanByMantoId(1));
+        Assert.Equal(ServerErrorCode.NOT_ASSIGN_FOREMAN, foremen.WebRemoveForeman(1, cowboy.Id));
+    }
+
+    [Fact]
+    public void AnOrderTakesItsOreAndPaysItsRewardAndPointsAndAShortOrderIsRefused()
+    {
+        OrderDataHandler orders = DataHandler<OrderDataHandler>.Instance;
+        TwoMines();
+        Collect(1, 25);
+        OrderData coal = orders.GetCacheData(1);
+        Assert.Equal(10, coal.Count);
+        coal.ReloadSelectCount(2);
+        long gold = Gold;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CompleteOrderResult", () => orders.WebCompleteTrade(1)));
+
+        // Two of ten coal: 20 coal go, reward 211 (5 gold, 1 exp a unit) twenty times, 20 points.
+        Assert.Equal(5, Count("ore1"));
+        Assert.Equal(gold + 100, Gold);
+        Assert.Equal(15, orders.GetCacheData(1).Count);
+        Assert.Equal(20, orders.RewardBoxData.PointData.count);
+
+        // The copper order (20 copper ore) with none held: refused before it goes out.
+        orders.GetCacheData(2).ReloadSelectCount(1);
+        Assert.Equal(ServerErrorCode.OBJECT_NOT_ENOUGH, orders.WebCompleteTrade(2));
+        Assert.Equal(1, _server.Received("Order", "complete"));
+    }
+
+    [Fact]
+    public void AFuseTakesItsGoodsIsSpedUpAndItsGoodIsCollectedAndSold()
+    {
+        FuseSlotDataHandler fuses = DataHandler<FuseSlotDataHandler>.Instance;
+        TwoMines();
+        // Copper wire wants 20 coal and 10 copper ore.
+        Assert.Equal(ServerErrorCode.COMPLEX_NOT_ENOUGH, fuses.WebAddComplex(1));
+        Collect(1, 20);
+        Collect(2, 10);
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer(FuseSlotNotification.AddComplexResult, () => fuses.WebAddComplex(1)));
+        FuseSlotData slot = fuses.GetCacheData(1);
+        Assert.Equal(FuseSlotStatus.Fusing, slot.Status);
+        Assert.Equal(0, Count("ore1"));
+        Assert.Equal(0, Count("ore2"));
+
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer(FuseSlotNotification.SpeedUpFuseResult, () => fuses.WebSpeedUpFuse(1, "isUsingDollar")));
+        Assert.Equal(FuseSlotStatus.Complete, slot.Status);
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer(FuseSlotNotification.CollectComplexResult, () => fuses.WebCollectComplex(1)));
+        Assert.Equal(FuseSlotStatus.Empty, slot.Status);
+        Assert.Equal(1, Count("complex1"));
+
+        // Sold from the storage at its price (reward 3121: 80 gold).
+        long gold = Gold;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("SellProductResult", () => ConfigHandler<ObjectDataHandler>.Instance.WebSellProduct("complex1", 1)));
+        Assert.Equal(0, Count("complex1"));
+        Assert.Equal(gold + 80, Gold);
+        // Ore is not for sale from the storage's cells, and the handler refuses what is not salable.
+        Assert.Equal(ServerErrorCode.PRODUCT_NOT_SELL, ConfigHandler<ObjectDataHandler>.Instance.WebSellProduct("resourceGold", 1));
+    }
+
+    [Fact]
+    public void StorageUpgradeIsRefusedForGoldThenRaisesItsLimit()
+    {
+        StorageDataHandler storage = DataHandler<StorageDataHandler>.Instance;
+        Assert.Equal(100, storage.GetCacheData(3).Limit);
+        // Level 2 wants 3000 gold and 5 metal (the player's dollars stand in for the metal); a new
+        // player has 1000 gold.
+        Assert.Equal(ServerErrorCode.GOLD_NOT_ENOUGH, storage.WebUpgradeStorage(3));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Collect(1, 2000, true);
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer(StorageDataHandler.UpgradeResultNotification, () => storage.WebUpgradeStorage(3)));
+        Assert.Equal(2, storage.GetCacheData(3).Level);
+        Assert.Equal(200, storage.GetCacheData(3).Limit);
+        Assert.Equal(1, _server.Received("Storage", "upgradeStorage"));
+    }
+
+    [Fact]
+    public void BackpackSellsAWeaponAndItsPriceComesIn()
+    {
+        WeaponData[] weapons = DataHandler<WeaponDataHandler>.Instance.GetInstanceDatasSort();
+        Assert.NotEmpty(weapons);
+        long gold = Gold;
+        long price = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig("weapon", weapons[0].ConfigId).RewardId).Count;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("SellWeaponResult", () => ConfigHandler<ObjectDataHandler>.Instance.WebSellWeapon(weapons[0].Id)));
+        Assert.Equal(weapons.Length - 1, DataHandler<WeaponDataHandler>.Instance.GetInstanceDatasSort().Length);
+        Assert.Equal(gold + price, Gold);
+    }
+
+    [Fact]
+    public void ASpeedUpPropIsUsedItsEffectRunsAndItRecoversLater()
+    {
+        SpeedUpPropsDataHandler props = DataHandler<SpeedUpPropsDataHandler>.Instance;
+        TwoMines();
+        SpeedUpPropsData dynamite = props.GetCacheData(1);
+        Assert.Equal(1, dynamite.TotalCount);
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer(SpeedUpPropsNotification.UseResult, () => props.WebUse(1)));
+        Assert.Equal(0, dynamite.TotalCount);
+        Assert.True(dynamite.IsEffecting);
+        // Its effect at the second mine is the growth table's (900 s), and it recovers in an hour.
+        Assert.InRange(dynamite.PositiveRemainTime, 895, 900);
+        Assert.True(dynamite.RecoverTime > NTPManger.Instance.time + 3500);
     }
 }
