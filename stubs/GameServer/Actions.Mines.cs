@@ -215,7 +215,8 @@ namespace GameServerStandIn
 
                 case "Alliance.startTrade":
                 {
-                    // The train's orders are its pools', each with no donation yet.
+                    // The train's orders are its pools', each with no donation yet; the round runs
+                    // (cools down) until its deadline.
                     JsonObject alliance = players.Alliance(Number(p["allianceId"]));
                     if (alliance == null)
                     {
@@ -228,7 +229,7 @@ namespace GameServerStandIn
                     }
                     JsonObject trade = c.Child(c.Child(alliance, "activity"), "trade");
                     trade["last"] = trade["current"]?.DeepClone();
-                    trade["current"] = new JsonObject { ["order"] = orders, ["deadline"] = now + TrainSeconds, ["cooldown"] = 0 };
+                    trade["current"] = new JsonObject { ["order"] = orders, ["deadline"] = now + TrainSeconds, ["cooldown"] = now + TrainSeconds };
                     reply = new JsonObject { ["activity"] = new JsonObject { ["trade"] = trade.DeepClone() }, ["changeObject"] = c.Change };
                     return true;
                 }
