@@ -346,4 +346,25 @@ public class MinesJobsTests : IDisposable
         Assert.InRange(dynamite.PositiveRemainTime, 895, 900);
         Assert.True(dynamite.RecoverTime > NTPManger.Instance.time + 3500);
     }
+
+    [Fact]
+    public void ATradeTakesItsGoodsPaysItsRewardAndTheNextOfItsPoolComesUp()
+    {
+        TradeDataHandler trades = DataHandler<TradeDataHandler>.Instance;
+        // The first login's refresh gave each trade its pool's first, at level 1: 10 coal.
+        Run(() => trades.GetCacheData(1).ConfigId != 0);
+        TradeData trade = trades.GetCacheData(1);
+        Assert.Equal(1, trade.ConfigId);
+        Assert.True(trade.Unlocked);
+        Assert.Equal(ServerErrorCode.OBJECT_NOT_ENOUGH, trades.WebCompleteTrade(1));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Collect(1, 10);
+        long gold = Gold;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CompleteTradeResult", () => trades.WebCompleteTrade(1)));
+        Assert.Equal(0, Count("ore1"));
+        Assert.Equal(gold + 150, Gold);
+        Assert.Equal(2, trades.GetCacheData(1).ConfigId);
+        // An exchange waits for its system (level 5).
+        Assert.False(trades.GetCacheData(4).Unlocked);
+    }
 }
