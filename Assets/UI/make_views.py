@@ -130,7 +130,7 @@ for src in sources:
             c.fields.setdefault(f.group(2), f.group(1))
         url = re.search(r'const\s+string\s+URL\s*=\s*"ui://(\w+)"', src.text[start:end])
         c.url = c.url or (url and url.group(1))
-        cx = re.search(r'override\s+void\s+ConstructFromXML\s*\([^)]*\)\s*\{', body)
+        cx = re.search(r'override\s+(?:public\s+)?void\s+ConstructFromXML\s*\([^)]*\)\s*\{', body)
         if not cx:
             continue
         for st in body[cx.end():close_brace(body, cx.end() - 1)].split(';'):

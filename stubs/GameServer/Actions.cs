@@ -3,14 +3,15 @@
 // guide steps) are written to the player's record and come back in "changeObject" and at the next
 // login; lists are made from the records; every other action answers ret 0 with an empty
 // "changeObject", which is what its handler reads. Alliances are kept as made by their create
-// request's settings, with their members' ids.
+// request's settings, with their members' ids, roles and applications; the social side's other
+// actions are in Actions.Social.cs.
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
-    internal static class Actions
+    internal static partial class Actions
     {
         /// <summary>Params every request carries; they are not the player's values.</summary>
         private static readonly HashSet<string> CommonParams = new HashSet<string>
@@ -89,7 +90,7 @@ namespace GameServerStandIn
                         JsonObject other = players.Record(id);
                         if (other != null)
                         {
-                            list.Add(Summary(other));
+                            list.Add(Summary(players, other));
                         }
                     }
                     return list;
@@ -102,7 +103,7 @@ namespace GameServerStandIn
                         ret = ServerErrorCode.NOT_FOUND_USER;
                         return null;
                     }
-                    JsonObject visit = Summary(other);
+                    JsonObject visit = Summary(players, other);
                     visit["userData"] = other.DeepClone();
                     return visit;
                 }
@@ -116,7 +117,7 @@ namespace GameServerStandIn
                         int id = Number(other["userId"]);
                         if (id != userId && (key == null || key == id.ToString() || key == Text(other["user"]["name"])))
                         {
-                            list.Add(Summary(other));
+                            list.Add(Summary(players, other));
                         }
                     }
                     return list;
@@ -130,7 +131,7 @@ namespace GameServerStandIn
                     JsonObject userInfo = new JsonObject { ["rank"] = 0, ["cup"] = 0 };
                     foreach (JsonObject other in players.Records)
                     {
-                        JsonObject entry = Summary(other);
+                        JsonObject entry = Summary(players, other);
                         entry["rank"] = rankInfo.Count + 1;
                         entry["cup"] = Number(other["user"]["cup"]);
                         if (Number(other["userId"]) == userId)
@@ -151,6 +152,8 @@ namespace GameServerStandIn
                     JsonObject alliance = players.AddAlliance(settings, userId);
                     JsonObject reply = Change(record, "alliance", new JsonObject { ["allianceId"] = Number(alliance["allianceId"]) });
                     reply["allianceData"] = alliance.DeepClone();
+                    // The creation cost of the alliance config.
+                    Tables.Take(record, (JsonObject)reply["changeObject"], Number(JsonValue.Create(FirstText(Tables.Config("alliance.txtpb")["config"], "createCostId"))));
                     return reply;
                 }
                 case "Alliance.getInfo":
@@ -166,7 +169,16 @@ namespace GameServerStandIn
                     {
                         return new JsonObject { ["changeObject"] = new JsonObject(), ["allianceData"] = new JsonObject() };
                     }
+                    if (Number(alliance["joinType"]) == AuditJoin && name == "Alliance.join")
+                    {
+                        // An application, which the alliance's managers confirm.
+                        JsonObject application = new JsonObject { [userId.ToString()] = new JsonObject { ["userId"] = userId, ["info"] = Text(p["info"]), ["applyTime"] = Now } };
+                        ((JsonObject)alliance["application"])[userId.ToString()] = application[userId.ToString()].DeepClone();
+                        PushToMembers(players, alliance, userId, "application", application);
+                        return new JsonObject { ["changeObject"] = new JsonObject(), ["allianceData"] = alliance.DeepClone() };
+                    }
                     Members(alliance).Add(userId);
+                    PushToMembers(players, alliance, userId, "join", new JsonObject { ["userId"] = userId, ["allianceData"] = alliance.DeepClone() });
                     JsonObject reply = Change(record, "alliance", new JsonObject { ["allianceId"] = Number(alliance["allianceId"]) });
                     reply["allianceData"] = alliance.DeepClone();
                     return reply;
@@ -185,6 +197,18 @@ namespace GameServerStandIn
                             {
                                 members.RemoveAt(i);
                             }
+                        }
+                        RemoveRole(alliance, leaving);
+                        if (members.Count == 0)
+                        {
+                            players.RemoveAlliance(Number(alliance["allianceId"]));
+                        }
+                        PushToMembers(players, alliance, userId, name == "Alliance.quit" ? "quit" : "kickMember", name == "Alliance.quit"
+                            ? new JsonObject { ["userId"] = leaving, ["allianceData"] = alliance.DeepClone() }
+                            : new JsonObject { ["kickUserId"] = leaving, ["allianceData"] = alliance.DeepClone() });
+                        if (leaving != userId)
+                        {
+                            players.Push(leaving, "AllianceMessage", "kickMember", new JsonObject { ["kickUserId"] = leaving, ["allianceData"] = alliance.DeepClone() });
                         }
                     }
                     JsonObject left = players.Record(leaving);
@@ -210,6 +234,7 @@ namespace GameServerStandIn
                     return new JsonObject
                     {
                         ["changeObject"] = new JsonObject(),
+                        ["result"] = alliance != null,
                         ["allianceData"] = alliance == null ? new JsonObject() : alliance.DeepClone(),
                     };
                 }
@@ -232,13 +257,14 @@ namespace GameServerStandIn
                     // the player whose record it holds.
                     return new JsonObject { ["canBuy"] = Number(p["giftPackId"]) != 0 };
                 case "Mail.checkMailBox":
-                    // The reply is the mail box itself, mails by id; the stand-in keeps no mail.
-                    return new JsonObject();
+                    // The reply is the mail box itself, mails by id.
+                    return record["mailBox"]?.DeepClone() ?? new JsonObject();
                 case "Alliance.getInviteShareLink":
                 case "Friend.getInviteShareLink":
                     return "http://127.0.0.1/share/" + mod + "/" + userId;
             }
 
+            if (Social(players, userId, record, name, p, ref ret, out JsonNode social)) return social;
             if (EmptyLists.Contains(name))
             {
                 return new JsonArray();
@@ -252,7 +278,7 @@ namespace GameServerStandIn
             return new JsonObject
             {
                 ["userData"] = players.Record(userId).DeepClone(),
-                ["redisData"] = new JsonObject(),
+                ["redisData"] = players.Record(userId)["redisData"]?.DeepClone() ?? new JsonObject(),
                 ["server"] = new JsonObject { ["status"] = 0 },
                 ["offline"] = new JsonObject(),
                 ["socketToken"] = players.NewToken(userId),
@@ -308,12 +334,22 @@ namespace GameServerStandIn
             return (JsonArray)alliance["allUserId"];
         }
 
-        private static JsonObject Summary(JsonObject record)
+        private static JsonObject Summary(Players players, JsonObject record)
         {
             JsonObject user = record["user"] as JsonObject;
+            JsonObject alliance = players.Alliance(Number(record["alliance"]?["allianceId"]));
             return new JsonObject
             {
+                ["id"] = Number(record["userId"]),
                 ["userId"] = Number(record["userId"]),
+                ["alliance"] = alliance == null ? null : new JsonObject
+                {
+                    ["allianceId"] = Number(alliance["allianceId"]),
+                    ["name"] = Text(alliance["name"]),
+                    ["memberCount"] = Members(alliance).Count,
+                    ["symbol"] = Number(alliance["symbol"]),
+                    ["role"] = RoleOf(alliance, Number(record["userId"])),
+                },
                 ["userName"] = Text(user["name"]),
                 ["userLevel"] = Number(user["level"]),
                 ["avatar"] = Text(user["avatar"]),

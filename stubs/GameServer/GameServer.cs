@@ -298,6 +298,12 @@ namespace GameServerStandIn
                 reply = message.ToJsonString();
                 _replies[key] = reply;
                 Console.WriteLine("game server stand-in: " + name + " answered " + ret);
+                // What the action pushes to players (the other side of a request, a mail).
+                foreach (Tuple<int, string, string, JsonNode> push in _players.Outbox)
+                {
+                    Push(push.Item1, push.Item2, push.Item3, push.Item4);
+                }
+                _players.Outbox.Clear();
                 return reply;
             }
         }

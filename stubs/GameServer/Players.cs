@@ -18,6 +18,20 @@ namespace GameServerStandIn
         private static readonly JsonObject UserDefaults = ReadUserDefaults();
         private int _lastUserId = 100000;
         private int _lastAllianceId;
+        private int _lastMailId;
+
+        /// <summary>Messages that actions push to players: (userId, mod, act, data), sent after the answer.</summary>
+        public readonly List<Tuple<int, string, string, JsonNode>> Outbox = new List<Tuple<int, string, string, JsonNode>>();
+
+        public void Push(int userId, string mod, string act, JsonNode data)
+        {
+            Outbox.Add(Tuple.Create(userId, mod, act, data));
+        }
+
+        public int NextMailId()
+        {
+            return ++_lastMailId;
+        }
 
         public IEnumerable<JsonObject> Records
         {
@@ -29,14 +43,24 @@ namespace GameServerStandIn
             get { return _alliances.Values; }
         }
 
-        /// <summary>A new alliance: its settings as given, the founder its one member.</summary>
+        /// <summary>A new alliance: its settings as given, the founder its one member and its leader.</summary>
         public JsonObject AddAlliance(JsonObject settings, int founder)
         {
             _lastAllianceId++;
             settings["allianceId"] = _lastAllianceId;
             settings["allUserId"] = new JsonArray(founder);
+            settings["effective"] = 1;
+            settings["createTime"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            settings["role"] = new JsonObject { ["leader"] = new JsonObject { ["userId"] = founder }, ["coLeader"] = new JsonObject(), ["mayor"] = new JsonObject() };
+            settings["application"] = new JsonObject();
             _alliances[_lastAllianceId] = settings;
             return settings;
+        }
+
+        /// <summary>An alliance whose last member left is dismissed.</summary>
+        public void RemoveAlliance(int allianceId)
+        {
+            _alliances.Remove(allianceId);
         }
 
         public JsonObject Alliance(int allianceId)
@@ -58,12 +82,14 @@ namespace GameServerStandIn
             }
             record["userId"] = _lastUserId;
             record["user"] = user;
+            // The player's invite code: his id.
+            Tables.Child(record, "inviteFriends")["myCode"] = _lastUserId.ToString();
             _records[_lastUserId] = record;
             return _lastUserId;
         }
 
         /// <summary>The game's Assets/StreamingAssets, looked for upwards from here and from the program.</summary>
-        private static readonly string StreamingAssets = FindStreamingAssets(Directory.GetCurrentDirectory()) ?? FindStreamingAssets(AppContext.BaseDirectory);
+        internal static readonly string StreamingAssets = FindStreamingAssets(Directory.GetCurrentDirectory()) ?? FindStreamingAssets(AppContext.BaseDirectory);
 
         private static string FindStreamingAssets(string start)
         {

@@ -6,5 +6,6 @@ namespace GameServerStandIn
     {
         NO_ERROR = 0,
         NOT_FOUND_USER = 3,
+        ILLEGAL_INVITE_CODE = 25,
     }
 }

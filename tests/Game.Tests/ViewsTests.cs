@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using FairyGUI;
 using Xunit;
 
@@ -14,14 +16,35 @@ using Xunit;
 public class ViewsTests
 {
     // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies.
-    static readonly string[] SetByCode = { "MainNode", "obj" };
+    // the object that a locus flies, the window that shows a decoration node, the permissions node
+    // that a member row shows; and the test node's home node, which nothing sets.
+    static readonly string[] SetByCode = { "MainNode", "obj", "window", "eduNode", "permissionsNode" };
+
+    static readonly string[] ReadThePlayer = { "AllianceUI", "GameSettingUI", "InviteFriendsUI" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("AllianceUI")]
+    [InlineData("SetDecorationUI")]
+    [InlineData("EmailUI")]
+    [InlineData("ChatUI")]
+    [InlineData("FacebookUI")]
+    [InlineData("VisitUI")]
+    [InlineData("InviteFriendsUI")]
+    [InlineData("InviteRewardUI")]
+    [InlineData("ShareUI")]
+    [InlineData("GameSettingUI")]
+    [InlineData("FAQUI")]
+    [InlineData("FeedbackUI")]
+    [InlineData("GameCreditsUI")]
+    [InlineData("RateUI")]
+    [InlineData("QuestionnaireUI")]
+    [InlineData("CheckInfoUI")]
+    [InlineData("NotificationRegisterUI")]
+    [InlineData("TestUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         SingletonData<SettingManager>.Instance.Awake();
@@ -31,7 +54,15 @@ public class ViewsTests
         ads.loadAsync = false;
         ads.LoadConfig();
         ads.LoadUserData();
-        string[] packages = { "CommonUI", "ButtonUI", package };
+        // Nodes of these packages read the player's data (an alliance, a name, the invite
+        // rewards) when they are built: a player logs in first, as in the game.
+        using GuestLogin player = ReadThePlayer.Contains(package) ? new GuestLogin() : null;
+        // The packages whose items the package's views name (pkg="<id>"), as the game has them loaded.
+        string ui = Path.Combine(UnityEngine.Application.dataPath, "UI");
+        var ids = Directory.GetDirectories(ui).Where(d => File.Exists(Path.Combine(d, "package.xml")))
+            .ToDictionary(d => Regex.Match(File.ReadAllText(Path.Combine(d, "package.xml")), "packageDescription id=\"(\\w+)\"").Groups[1].Value, Path.GetFileName);
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(Directory.GetFiles(Path.Combine(ui, package), "*.xml")
+            .SelectMany(f => Regex.Matches(File.ReadAllText(f), "pkg=\"(\\w+)\"")).Select(m => ids[m.Groups[1].Value])).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
         try

@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Threading;
+using GameHTTP;
+using GameLib.NotificationCenter;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A test's players: a game server stand-in of its own, the configs that module.json names
+/// loaded as the loading screen loads them, and guests registered as the guest button registers
+/// them, each login ending with the player's data in every handler. The local store, and the
+/// player it names, are as they were when disposed. Register() again on the same server gives a second player (the
+/// device forgets the first); LogIn(id) brings back an earlier one.
+/// </summary>
+internal sealed class GuestLogin : IDisposable
+{
+    private readonly string _database = Path.Combine(Application.persistentDataPath, "GameDatabase.json");
+    private readonly byte[] _saved;
+    private readonly WebSocketManager _manager = SingletonData<WebSocketManager>.Instance;
+    private readonly Func<int> _userId = () => DataHandler<UserDataHandler>.Instance.GameUserData.userId;
+    private readonly Action<WebSocketMessage> _dispatch = message => DataHandler<MessageDataHandler>.Instance.ReceiveMessage(message);
+    public readonly GameServer Server;
+    private int _loginEnds;
+
+    public GuestLogin()
+    {
+        _saved = File.Exists(_database) ? File.ReadAllBytes(_database) : null;
+        Server = GameServer.Start("http://127.0.0.1:0");
+        CommonConfig.ServerUrl = Server.SocketUrl;
+        _manager.Clean();
+        _manager.GetUserIdEvent += _userId;
+        _manager.DispatchMessageEvent += _dispatch;
+        NotificationCenter.Default.Register(App.UserLoginEnd, this, message => _loginEnds++);
+        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+        modules.LoadConfig();
+        foreach (IConfigHandler handler in modules.configHandlers.Values)
+        {
+            handler.LoadConfig();
+        }
+        Register();
+    }
+
+    public int UserId
+    {
+        get { return _userId(); }
+    }
+
+    /// <summary>A new guest on this server, logged in.</summary>
+    public int Register()
+    {
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        int ends = _loginEnds;
+        _manager.Clean();
+        SingletonData<DatabaseManager>.Instance.Drop();
+        users.LoginStart();
+        users.Register(null, true);
+        RunUntil(() => _loginEnds > ends);
+        Assert.True(_loginEnds > ends, "the guest's login did not end");
+        return users.GameUserData.userId;
+    }
+
+    /// <summary>The player userId, logged in again on this device.</summary>
+    public void LogIn(int userId)
+    {
+        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
+        int ends = _loginEnds;
+        _manager.Clean();
+        SingletonData<DatabaseManager>.Instance.Drop();
+        SingletonData<DatabaseManager>.Instance.SetValueBySerialize("userId", userId);
+        users.LoginStart();
+        RunUntil(() => _loginEnds > ends);
+        Assert.Equal(userId, users.GameUserData.userId);
+    }
+
+    /// <summary>Runs frames until done (an answer, a pushed message) or the frames run out.</summary>
+    public static void RunUntil(Func<bool> done, int frames = 3000)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(2);
+        }
+    }
+
+    /// <summary>Runs frames until the server has answered count requests of mod.act in all.</summary>
+    public void Answered(string mod, string act, int count = 1)
+    {
+        RunUntil(() => Server.Received(mod, act) >= count);
+        RunUntil(() => false, 20);
+    }
+
+    public void Dispose()
+    {
+        _manager.GetUserIdEvent -= _userId;
+        _manager.DispatchMessageEvent -= _dispatch;
+        NotificationCenter.Default.RemoveRegister(App.UserLoginEnd, this, null);
+        _manager.Clean();
+        Server.Dispose();
+        // The store as it was, and the player that it names (none, or the host's) as at a start.
+        SingletonData<DatabaseManager>.Instance.Drop();
+        if (_saved != null)
+        {
+            foreach (var table in JsonParse.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(System.Text.Encoding.UTF8.GetString(_saved)))
+            {
+                SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
+            }
+        }
+        DataHandler<UserDataHandler>.Instance.ReloadUserData();
+    }
+}
