@@ -89,6 +89,9 @@ public sealed class AllianceConfig : pb::IMessage<AllianceConfig> {
           case "kickMember":
               num = AuthorityIds.KickMember;
               break;
+          case "kickMayer":
+              num = AuthorityIds.KickMayer;
+              break;
           case "promoteToMayor":
               num = AuthorityIds.PromoteToMayor;
               break;

@@ -488,10 +488,15 @@ internal sealed class AllianceDataHandler : DataHandler<AllianceDataHandler>
             // repeated tap.
             return ServerErrorCode.NO_ERROR;
         }
-        // The flag is set before the cost check in WebCreate. If that check fails, no handler runs
-        // and the flag stays set. Later create calls then return NO_ERROR without sending.
+        // The flag is set before the cost check in WebCreate. If that check fails, no request is
+        // sent, so the flag is cleared again here.
         addWebStatus(AllianceWebStatus.CreateAlliance);
-        return WebCreate(allianceName, desc, symbolIconId, (int)joinType, minLevel);
+        ServerErrorCode errorCode = WebCreate(allianceName, desc, symbolIconId, (int)joinType, minLevel);
+        if (errorCode != ServerErrorCode.NO_ERROR)
+        {
+            removeWebStatus(AllianceWebStatus.CreateAlliance);
+        }
+        return errorCode;
     }
 
     public bool GetRecommendAlliance(bool clean = false)

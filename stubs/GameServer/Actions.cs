@@ -144,6 +144,12 @@ namespace GameServerStandIn
                 }
                 case "Alliance.create":
                 {
+                    if (string.IsNullOrWhiteSpace(Text(p["name"])))
+                    {
+                        // An alliance needs a name: the client sends what was typed.
+                        ret = ServerErrorCode.ILLEGAL_NAME;
+                        return null;
+                    }
                     JsonObject settings = new JsonObject();
                     foreach (string key in new[] { "name", "desc", "symbol", "joinType", "minLevel" })
                     {

@@ -6,6 +6,7 @@ namespace GameServerStandIn
     {
         NO_ERROR = 0,
         NOT_FOUND_USER = 3,
+        ILLEGAL_NAME = 5,
         ILLEGAL_INVITE_CODE = 25,
     }
 }

@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A test's players: a game server stand-in of its own, the configs that module.json names
-/// loaded as the loading screen loads them, and guests registered as the guest button registers
+/// A test's players: a game server stand-in of its own, the common packages and the configs that
+/// module.json names loaded as the loading screen loads them, and guests registered as the guest button registers
 /// them, each login ending with the player's data in every handler. The local store, and the
 /// player it names, are as they were when disposed. Register() again on the same server gives a second player (the
 /// device forgets the first); LogIn(id) brings back an earlier one.
@@ -27,7 +27,11 @@ internal sealed class GuestLogin : IDisposable
     public GuestLogin()
     {
         _saved = File.Exists(_database) ? File.ReadAllBytes(_database) : null;
+        // As the loading screen: the binders and settings, the common packages, the configs.
+        SingletonData<SettingManager>.Instance.Awake();
+        SingletonData<SettingManager>.Instance.AddCommonPackage();
         Server = GameServer.Start("http://127.0.0.1:0");
+        ForgetPushes();
         CommonConfig.ServerUrl = Server.SocketUrl;
         _manager.Clean();
         _manager.GetUserIdEvent += _userId;
@@ -84,11 +88,25 @@ internal sealed class GuestLogin : IDisposable
         }
     }
 
-    /// <summary>Runs frames until the server has answered count requests of mod.act in all.</summary>
-    public void Answered(string mod, string act, int count = 1)
+    /// <summary>Does send, then runs frames until the server has taken its mod.act and the answer is handled.</summary>
+    public void Send(string mod, string act, Action send)
     {
-        RunUntil(() => Server.Received(mod, act) >= count);
+        int before = Server.Received(mod, act);
+        send();
+        RunUntil(() => Server.Received(mod, act) > before);
+        Assert.True(Server.Received(mod, act) > before, mod + "." + act + " was not sent");
         RunUntil(() => false, 20);
+    }
+
+    /// <summary>
+    /// Each server numbers its pushes from 1: the client's record of the pushes handed on, and the
+    /// mails they brought, are this server's only.
+    /// </summary>
+    private static void ForgetPushes()
+    {
+        WebSocketMessage.Clear();
+        DataHandler<MessageDataHandler>.Instance.CleanCacheData();
+        DataHandler<EmailDataHandler>.Instance.getEmailDatas().Clear();
     }
 
     public void Dispose()
@@ -98,6 +116,8 @@ internal sealed class GuestLogin : IDisposable
         NotificationCenter.Default.RemoveRegister(App.UserLoginEnd, this, null);
         _manager.Clean();
         Server.Dispose();
+        SingletonData<SettingManager>.Instance.RemoveCommonPackage();
+        ForgetPushes();
         // The store as it was, and the player that it names (none, or the host's) as at a start.
         SingletonData<DatabaseManager>.Instance.Drop();
         if (_saved != null)
