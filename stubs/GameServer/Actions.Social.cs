@@ -19,11 +19,6 @@ namespace GameServerStandIn
         private const int AllianceMailType = 300004;
         private const int InviteAllianceMailType = 300009;
 
-        private static int Now
-        {
-            get { return (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
-        }
-
         /// <summary>The social actions' answers; false for an action that is not one of them.</summary>
         private static bool Social(Players players, int userId, JsonObject record, string name, JsonObject p, ref ServerErrorCode ret, out JsonNode answer)
         {
@@ -43,10 +38,10 @@ namespace GameServerStandIn
                     }
                     ((JsonObject)alliance["application"]).Remove(target.ToString());
                     JsonObject applicant = players.Record(target);
-                    if (Number(p["confirm"]) == 1 && applicant != null && Number(Tables.Child(applicant, "alliance")["allianceId"]) == 0)
+                    if (Number(p["confirm"]) == 1 && applicant != null && Number(SocialTables.Child(applicant, "alliance")["allianceId"]) == 0)
                     {
                         Members(alliance).Add(target);
-                        Tables.Child(applicant, "alliance")["allianceId"] = Number(alliance["allianceId"]);
+                        SocialTables.Child(applicant, "alliance")["allianceId"] = Number(alliance["allianceId"]);
                         players.Push(target, "AllianceMessage", "confirmApplication", new JsonObject
                         {
                             ["userAllianceData"] = new JsonObject { ["allianceId"] = Number(alliance["allianceId"]) },
@@ -66,13 +61,13 @@ namespace GameServerStandIn
                     {
                         return true;
                     }
-                    JsonObject roles = Tables.Child(alliance, "role");
+                    JsonObject roles = SocialTables.Child(alliance, "role");
                     string before = RoleOf(alliance, target);
                     RemoveRole(alliance, target);
                     if (role == "leader")
                     {
                         // The leader hands over: the old leader takes the place the new one had.
-                        int leader = Number(Tables.Child(roles, "leader")["userId"]);
+                        int leader = Number(SocialTables.Child(roles, "leader")["userId"]);
                         RemoveRole(alliance, leader);
                         SetRole(alliance, leader, before);
                     }
@@ -89,13 +84,13 @@ namespace GameServerStandIn
                         return true;
                     }
                     // The sender's next mail waits the config's interval.
-                    int interval = Number(JsonValue.Create(FirstText(Tables.Config("alliance.txtpb")["config"], "emailInterval")));
+                    int interval = Number(JsonValue.Create(FirstText(SocialTables.Config("alliance.txtpb")["config"], "emailInterval")));
                     string role = RoleOf(alliance, userId);
-                    JsonObject holder = role == "leader" ? Tables.Child(Tables.Child(alliance, "role"), "leader")
-                        : role == "member" ? null : Tables.Child(Tables.Child(Tables.Child(alliance, "role"), role), userId.ToString());
+                    JsonObject holder = role == "leader" ? SocialTables.Child(SocialTables.Child(alliance, "role"), "leader")
+                        : role == "member" ? null : SocialTables.Child(SocialTables.Child(SocialTables.Child(alliance, "role"), role), userId.ToString());
                     if (holder != null)
                     {
-                        holder["sendMailTime"] = Now + interval;
+                        holder["sendMailTime"] = Now() + interval;
                     }
                     string author = Text(record["user"]["name"]);
                     foreach (JsonNode member in Members(alliance))
@@ -113,15 +108,15 @@ namespace GameServerStandIn
                 case "AllianceShop.buyProduct":
                 {
                     int productId = Number(p["productId"]);
-                    JsonObject product = Tables.Config("shopProduct.json")["config"][productId.ToString()] as JsonObject;
-                    JsonObject entry = Tables.Child(Tables.Child(Tables.Child(record, "allianceShop"), "main"), productId.ToString());
+                    JsonObject product = SocialTables.Config("shopProduct.json")["config"][productId.ToString()] as JsonObject;
+                    JsonObject entry = SocialTables.Child(SocialTables.Child(SocialTables.Child(record, "allianceShop"), "main"), productId.ToString());
                     entry["id"] = productId;
                     entry["currentCount"] = Number(entry["currentCount"]) + 1;
-                    Tables.Child(Tables.Child(change, "allianceShop"), "main")[productId.ToString()] = entry.DeepClone();
+                    SocialTables.Child(SocialTables.Child(change, "allianceShop"), "main")[productId.ToString()] = entry.DeepClone();
                     if (product != null)
                     {
-                        Tables.Take(record, change, Number(product["costId"]));
-                        Tables.Give(record, change, Number(product["rewardId"]));
+                        SocialTables.Take(record, change, Number(product["costId"]));
+                        SocialTables.Give(record, change, Number(product["rewardId"]));
                     }
                     return true;
                 }
@@ -129,15 +124,15 @@ namespace GameServerStandIn
                 // The west shop: slot i of the player's group in its set.
                 case "WestShop.refresh":
                 {
-                    JsonObject shop = Tables.Child(record, "westShop");
+                    JsonObject shop = SocialTables.Child(record, "westShop");
                     if (Text(p["type"]) == "resource")
                     {
-                        Tables.Take(record, change, Number(JsonValue.Create(FirstText(Tables.Config("westShop.txtpb"), "refreshCostId"))));
+                        SocialTables.Take(record, change, Number(JsonValue.Create(FirstText(SocialTables.Config("westShop.txtpb"), "refreshCostId"))));
                     }
-                    int interval = Number(JsonValue.Create(FirstText(Tables.Config("westShop.txtpb"), "intervalTime")));
+                    int interval = Number(JsonValue.Create(FirstText(SocialTables.Config("westShop.txtpb"), "intervalTime")));
                     // The next group of the set, as a plain stand-in for the server's draw.
                     shop["groupId"] = Number(shop["groupId"]) % 2 + 1;
-                    shop["refreshTime"] = Now + interval;
+                    shop["refreshTime"] = Now() + interval;
                     shop["refreshCount"] = Number(shop["refreshCount"]) + 1;
                     JsonObject main = new JsonObject();
                     for (int slot = 1; slot <= 6; slot++)
@@ -150,19 +145,19 @@ namespace GameServerStandIn
                 }
                 case "WestShop.buy":
                 {
-                    JsonObject shop = Tables.Child(record, "westShop");
+                    JsonObject shop = SocialTables.Child(record, "westShop");
                     int slot = Number(p["slotId"]);
-                    JsonObject entry = Tables.Child(Tables.Child(shop, "main"), slot.ToString());
+                    JsonObject entry = SocialTables.Child(SocialTables.Child(shop, "main"), slot.ToString());
                     JsonObject item = WestShopItem(Number(shop["setId"]), Number(shop["groupId"]), slot, Number(entry["backupObjectId"]));
                     entry["bought"] = true;
-                    Tables.Child(Tables.Child(change, "westShop"), "main")[slot.ToString()] = entry.DeepClone();
+                    SocialTables.Child(SocialTables.Child(change, "westShop"), "main")[slot.ToString()] = entry.DeepClone();
                     if (item != null)
                     {
                         if (Number(p["buyByAds"]) == 0)
                         {
-                            Tables.Take(record, change, Number(JsonValue.Create(FirstText(item, "costId"))));
+                            SocialTables.Take(record, change, Number(JsonValue.Create(FirstText(item, "costId"))));
                         }
-                        Tables.Give(record, change, Number(JsonValue.Create(FirstText(item, "rewardId"))));
+                        SocialTables.Give(record, change, Number(JsonValue.Create(FirstText(item, "rewardId"))));
                     }
                     return true;
                 }
@@ -171,9 +166,9 @@ namespace GameServerStandIn
                 case "Decoration.buyDecoration":
                 {
                     int configId = Number(p["decorationConfigId"]);
-                    JsonObject config = (JsonObject)Tables.Config("decoration.json");
-                    JsonObject decoration = Tables.Child(record, "decoration");
-                    JsonObject bought = Tables.Child(Tables.Child(decoration, "configMain"), configId.ToString());
+                    JsonObject config = (JsonObject)SocialTables.Config("decoration.json");
+                    JsonObject decoration = SocialTables.Child(record, "decoration");
+                    JsonObject bought = SocialTables.Child(SocialTables.Child(decoration, "configMain"), configId.ToString());
                     bool free = false;
                     foreach (JsonNode count in (JsonArray)config["freeCountList"])
                     {
@@ -181,14 +176,14 @@ namespace GameServerStandIn
                     }
                     if (!free)
                     {
-                        Tables.Take(record, change, Number(config["config"][configId.ToString()]["costId"]));
+                        SocialTables.Take(record, change, Number(config["config"][configId.ToString()]["costId"]));
                     }
                     int id = Number(decoration["maxId"]) + 1;
                     decoration["maxId"] = id;
                     JsonObject instance = new JsonObject { ["id"] = id, ["configId"] = configId, ["mantoId"] = 0 };
-                    Tables.Child(decoration, "main")[id.ToString()] = instance;
+                    SocialTables.Child(decoration, "main")[id.ToString()] = instance;
                     bought["buyCount"] = Number(bought["buyCount"]) + 1;
-                    JsonObject changed = Tables.Child(change, "decoration");
+                    JsonObject changed = SocialTables.Child(change, "decoration");
                     changed["maxId"] = id;
                     changed["main"] = new JsonObject { [id.ToString()] = instance.DeepClone() };
                     changed["configMain"] = new JsonObject { [configId.ToString()] = bought.DeepClone() };
@@ -198,8 +193,8 @@ namespace GameServerStandIn
                 case "Decoration.removeDecoration":
                 {
                     int mantoId = Number(p["mantoId"]);
-                    JsonObject main = Tables.Child(Tables.Child(record, "decoration"), "main");
-                    JsonObject changed = Tables.Child(Tables.Child(change, "decoration"), "main");
+                    JsonObject main = SocialTables.Child(SocialTables.Child(record, "decoration"), "main");
+                    JsonObject changed = SocialTables.Child(SocialTables.Child(change, "decoration"), "main");
                     foreach (KeyValuePair<string, JsonNode> pair in main)
                     {
                         JsonObject instance = (JsonObject)pair.Value;
@@ -219,7 +214,7 @@ namespace GameServerStandIn
                 case "Mail.getMailReward":
                 case "Mail.delMail":
                 {
-                    JsonObject mails = Tables.Child(record, "mailBox");
+                    JsonObject mails = SocialTables.Child(record, "mailBox");
                     JsonObject mail = mails[Text(p["mailId"])] as JsonObject;
                     if (mail == null)
                     {
@@ -238,7 +233,7 @@ namespace GameServerStandIn
                         mail["rewardStatus"] = false;
                         foreach (JsonNode item in (JsonArray)mail["rewardList"])
                         {
-                            Tables.Add(record, change, Text(item["key"]), Tables.Long(item["count"]));
+                            SocialTables.Add(record, change, Text(item["key"]), SocialTables.Long(item["count"]));
                         }
                     }
                     return true;
@@ -246,14 +241,14 @@ namespace GameServerStandIn
                 case "User.getSocialReward":
                 {
                     // The welcome mail's rewards for following the game's pages (localEmail.json).
-                    JsonArray rewards = Tables.Config("localEmail.json")["initDatas"]["main"]["1"]["rewardList"] as JsonArray;
-                    JsonObject claimed = Tables.Child(record, "socialReward");
+                    JsonArray rewards = SocialTables.Config("localEmail.json")["initDatas"]["main"]["1"]["rewardList"] as JsonArray;
+                    JsonObject claimed = SocialTables.Child(record, "socialReward");
                     string type = Text(p["socialRewardType"]);
                     int index = type == "fbAttentionReward" ? 0 : type == "insAttentionReward" ? 1 : -1;
                     if (index >= 0 && index < rewards.Count && claimed[type] == null)
                     {
                         claimed[type] = true;
-                        Tables.Add(record, change, Text(rewards[index]["key"]), Tables.Long(rewards[index]["count"]));
+                        SocialTables.Add(record, change, Text(rewards[index]["key"]), SocialTables.Long(rewards[index]["count"]));
                     }
                     return true;
                 }
@@ -271,7 +266,7 @@ namespace GameServerStandIn
                         FriendEntry(record, change, "pendings", id);
                         JsonObject pushed = new JsonObject();
                         FriendEntry(other, pushed, "requests", userId);
-                        Tables.Child(other, "friend")["hasNewFriendRequest"] = true;
+                        SocialTables.Child(other, "friend")["hasNewFriendRequest"] = true;
                         players.Push(id, "FriendMessage", "addFriend", new JsonObject { ["changeObject"] = pushed });
                     }
                     return true;
@@ -310,8 +305,8 @@ namespace GameServerStandIn
                     return true;
                 }
                 case "Friend.updateNewFriendStatus":
-                    Tables.Child(record, "friend")["hasNewFriendRequest"] = false;
-                    Tables.Child(change, "friend")["hasNewFriendRequest"] = false;
+                    SocialTables.Child(record, "friend")["hasNewFriendRequest"] = false;
+                    SocialTables.Child(change, "friend")["hasNewFriendRequest"] = false;
                     return true;
                 case "Friend.donateAll":
                 case "Friend.receiveAll":
@@ -319,7 +314,7 @@ namespace GameServerStandIn
                     // Mate points: the giver's donate log, the friend's receive log (redis data).
                     bool donate = name == "Friend.donateAll";
                     JsonObject points = FriendshipPoint(record);
-                    JsonObject friendConfig = (JsonObject)Tables.Config("friend.json")["config"][donate ? "donate" : "receive"];
+                    JsonObject friendConfig = (JsonObject)SocialTables.Config("friend.json")["config"][donate ? "donate" : "receive"];
                     foreach (int id in Ids(p["friendId"]))
                     {
                         JsonArray log = (JsonArray)points[donate ? "donateLog" : "receiveLog"];
@@ -344,13 +339,13 @@ namespace GameServerStandIn
                             }
                         }
                         points[donate ? "donateCount" : "receiveCount"] = Number(points[donate ? "donateCount" : "receiveCount"]) + 1;
-                        Tables.Give(record, change, Number(friendConfig["rewardId"]));
+                        SocialTables.Give(record, change, Number(friendConfig["rewardId"]));
                     }
                     return true;
                 }
                 case "Friend.inviteFriendJoinAlliance":
                 {
-                    JsonObject alliance = players.Alliance(Number(Tables.Child(record, "alliance")["allianceId"]));
+                    JsonObject alliance = players.Alliance(Number(SocialTables.Child(record, "alliance")["allianceId"]));
                     JsonArray invited = new JsonArray();
                     foreach (int id in Ids(p["friendId"]))
                     {
@@ -366,12 +361,12 @@ namespace GameServerStandIn
                             });
                         }
                     }
-                    JsonArray list = Tables.Child(record, "friend")["inviteJoinAllianceFriendIdList"] as JsonArray;
+                    JsonArray list = SocialTables.Child(record, "friend")["inviteJoinAllianceFriendIdList"] as JsonArray;
                     foreach (JsonNode id in invited)
                     {
                         list?.Add(id.DeepClone());
                     }
-                    Tables.Child(change, "friend")["inviteJoinAllianceFriendIdList"] = invited;
+                    SocialTables.Child(change, "friend")["inviteJoinAllianceFriendIdList"] = invited;
                     return true;
                 }
 
@@ -382,12 +377,12 @@ namespace GameServerStandIn
                     int owner = 0;
                     foreach (JsonObject other in players.Records)
                     {
-                        if (Text(Tables.Child(other, "inviteFriends")["myCode"]) == Text(p["code"]) && Number(other["userId"]) != userId)
+                        if (Text(SocialTables.Child(other, "inviteFriends")["myCode"]) == Text(p["code"]) && Number(other["userId"]) != userId)
                         {
                             owner = Number(other["userId"]);
                         }
                     }
-                    JsonObject mine = Tables.Child(record, "inviteFriends");
+                    JsonObject mine = SocialTables.Child(record, "inviteFriends");
                     if (owner == 0 || mine["getCodeReward"]?.GetValue<bool>() == true)
                     {
                         ret = ServerErrorCode.ILLEGAL_INVITE_CODE;
@@ -396,9 +391,9 @@ namespace GameServerStandIn
                     }
                     mine["getCodeReward"] = true;
                     JsonObject item = InviteItem(record, 1);
-                    Tables.Give(record, change, InviteRewardId(1));
+                    SocialTables.Give(record, change, InviteRewardId(1));
                     change["inviteFriends"] = new JsonObject { ["getCodeReward"] = true, ["main"] = new JsonObject { ["1"] = item.DeepClone() } };
-                    JsonObject ownerInvites = Tables.Child(players.Record(owner), "inviteFriends");
+                    JsonObject ownerInvites = SocialTables.Child(players.Record(owner), "inviteFriends");
                     ownerInvites["inviteCount"] = Number(ownerInvites["inviteCount"]) + 1;
                     players.Push(owner, "InviteFriendsMessage", "update", new JsonObject
                     {
@@ -410,7 +405,7 @@ namespace GameServerStandIn
                 {
                     int itemId = Number(p["itemId"]);
                     JsonObject item = InviteItem(record, itemId);
-                    Tables.Give(record, change, InviteRewardId(itemId));
+                    SocialTables.Give(record, change, InviteRewardId(itemId));
                     change["inviteFriends"] = new JsonObject { ["main"] = new JsonObject { [itemId.ToString()] = item.DeepClone() } };
                     return true;
                 }
@@ -420,12 +415,12 @@ namespace GameServerStandIn
                 case "Share.getShareReward":
                 case "Share.getShareWantedRewardCount":
                 {
-                    JsonObject share = Tables.Child(Tables.Child(record, "redisData"), "share");
+                    JsonObject share = SocialTables.Child(SocialTables.Child(record, "redisData"), "share");
                     string key = name == "Share.getShareReward" ? "shareRewardCount" : "shareWantedRewardCount";
                     if (name != "Share.getShareWantedRewardCount")
                     {
                         share[key] = Number(share[key]) + 1;
-                        Tables.Give(record, change, Number(Tables.Config("share.json")["config"]["shareRewardId"]));
+                        SocialTables.Give(record, change, Number(SocialTables.Config("share.json")["config"]["shareRewardId"]));
                     }
                     reply["shareRewardCount"] = Number(share["shareRewardCount"]);
                     reply["shareWantedRewardCount"] = Number(share["shareWantedRewardCount"]);
@@ -434,10 +429,10 @@ namespace GameServerStandIn
 
                 // The test tools.
                 case "Test.addReward":
-                    Tables.Give(record, change, Number(p["rewardId"]));
+                    SocialTables.Give(record, change, Number(p["rewardId"]));
                     return true;
                 case "Test.updateUserInfo":
-                    Tables.Child(record, "user")[Text(p["updateField"])] = Text(p["updateValue"]);
+                    SocialTables.Child(record, "user")[Text(p["updateField"])] = Text(p["updateValue"]);
                     change["user"] = new JsonObject { [Text(p["updateField"])] = Text(p["updateValue"]) };
                     return true;
                 case "Test.saveMail":
@@ -445,7 +440,7 @@ namespace GameServerStandIn
                     JsonArray rewardList = new JsonArray();
                     foreach (int rewardId in Ids(p["rewards"]))
                     {
-                        foreach (KeyValuePair<string, long> item in Tables.Reward(rewardId))
+                        foreach (KeyValuePair<string, long> item in SocialTables.Reward(rewardId))
                         {
                             rewardList.Add(new JsonObject { ["key"] = item.Key, ["count"] = item.Value });
                         }
@@ -473,13 +468,13 @@ namespace GameServerStandIn
                 ["mailType"] = mailType,
                 ["title"] = title,
                 ["content"] = content,
-                ["time"] = Now.ToString(),
+                ["time"] = Now().ToString(),
                 ["isNew"] = true,
                 ["rewardStatus"] = rewardList.Count > 0,
                 ["rewardList"] = rewardList,
                 ["extraData"] = extraData,
             };
-            Tables.Child(record, "mailBox")[mailId.ToString()] = mail;
+            SocialTables.Child(record, "mailBox")[mailId.ToString()] = mail;
             players.Push(receiver, "MailMessage", "pushMail", new JsonObject { [mailId.ToString()] = mail.DeepClone() });
         }
 
@@ -496,14 +491,14 @@ namespace GameServerStandIn
 
         private static string RoleOf(JsonObject alliance, int userId)
         {
-            JsonObject roles = Tables.Child(alliance, "role");
-            if (Number(Tables.Child(roles, "leader")["userId"]) == userId)
+            JsonObject roles = SocialTables.Child(alliance, "role");
+            if (Number(SocialTables.Child(roles, "leader")["userId"]) == userId)
             {
                 return "leader";
             }
             foreach (string role in new[] { "coLeader", "mayor" })
             {
-                if (Tables.Child(roles, role)[userId.ToString()] != null)
+                if (SocialTables.Child(roles, role)[userId.ToString()] != null)
                 {
                     return role;
                 }
@@ -513,39 +508,39 @@ namespace GameServerStandIn
 
         private static void RemoveRole(JsonObject alliance, int userId)
         {
-            JsonObject roles = Tables.Child(alliance, "role");
-            Tables.Child(roles, "coLeader").Remove(userId.ToString());
-            Tables.Child(roles, "mayor").Remove(userId.ToString());
+            JsonObject roles = SocialTables.Child(alliance, "role");
+            SocialTables.Child(roles, "coLeader").Remove(userId.ToString());
+            SocialTables.Child(roles, "mayor").Remove(userId.ToString());
         }
 
         private static void SetRole(JsonObject alliance, int userId, string role)
         {
-            JsonObject roles = Tables.Child(alliance, "role");
+            JsonObject roles = SocialTables.Child(alliance, "role");
             if (role == "leader")
             {
                 roles["leader"] = new JsonObject { ["userId"] = userId };
             }
             else if (role == "coLeader" || role == "mayor")
             {
-                Tables.Child(roles, role)[userId.ToString()] = new JsonObject { ["userId"] = userId };
+                SocialTables.Child(roles, role)[userId.ToString()] = new JsonObject { ["userId"] = userId };
             }
         }
 
         private static void FriendEntry(JsonObject record, JsonObject change, string list, int id)
         {
-            JsonObject entry = new JsonObject { ["id"] = id, ["time"] = Now };
-            Tables.Child(Tables.Child(record, "friend"), list)[id.ToString()] = entry;
-            Tables.Child(Tables.Child(change, "friend"), list)[id.ToString()] = entry.DeepClone();
+            JsonObject entry = new JsonObject { ["id"] = id, ["time"] = Now() };
+            SocialTables.Child(SocialTables.Child(record, "friend"), list)[id.ToString()] = entry;
+            SocialTables.Child(SocialTables.Child(change, "friend"), list)[id.ToString()] = entry.DeepClone();
         }
 
         private static void RemoveFriendEntry(JsonObject record, string list, int id)
         {
-            Tables.Child(Tables.Child(record, "friend"), list).Remove(id.ToString());
+            SocialTables.Child(SocialTables.Child(record, "friend"), list).Remove(id.ToString());
         }
 
         private static JsonObject FriendshipPoint(JsonObject record)
         {
-            JsonObject points = Tables.Child(Tables.Child(Tables.Child(record, "redisData"), "friend"), "friendshipPoint");
+            JsonObject points = SocialTables.Child(SocialTables.Child(SocialTables.Child(record, "redisData"), "friend"), "friendshipPoint");
             foreach (string log in new[] { "donateLog", "receiveLog" })
             {
                 if (!(points[log] is JsonArray))
@@ -559,7 +554,7 @@ namespace GameServerStandIn
         /// <summary>The invite item's taken count, one more.</summary>
         private static JsonObject InviteItem(JsonObject record, int itemId)
         {
-            JsonObject item = Tables.Child(Tables.Child(Tables.Child(record, "inviteFriends"), "main"), itemId.ToString());
+            JsonObject item = SocialTables.Child(SocialTables.Child(SocialTables.Child(record, "inviteFriends"), "main"), itemId.ToString());
             item["id"] = itemId;
             item["count"] = Number(item["count"]) + 1;
             return item;
@@ -567,7 +562,7 @@ namespace GameServerStandIn
 
         private static int InviteRewardId(int itemId)
         {
-            foreach (JsonNode item in (JsonArray)((JsonArray)Tables.Config("inviteFriends.txtpb")["config"])[0]["item"])
+            foreach (JsonNode item in (JsonArray)((JsonArray)SocialTables.Config("inviteFriends.txtpb")["config"])[0]["item"])
             {
                 if (FirstText(item, "key") == itemId.ToString())
                 {
@@ -580,7 +575,7 @@ namespace GameServerStandIn
         /// <summary>The object pool entry (rewardId, costId) of a west shop slot, or of its backup object.</summary>
         private static JsonObject WestShopItem(int setId, int groupId, int slot, int backupObjectId)
         {
-            JsonObject root = (JsonObject)Tables.Config("westShop.txtpb");
+            JsonObject root = (JsonObject)SocialTables.Config("westShop.txtpb");
             JsonNode set = MapValue(root["siftPool"], setId.ToString());
             if (set == null)
             {

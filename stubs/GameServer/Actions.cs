@@ -69,7 +69,10 @@ namespace GameServerStandIn
                 ret = ServerErrorCode.NOT_FOUND_USER;
                 return null;
             }
+            JsonNode shop = Shop(players, userId, name, p, out ret); if (shop != null || ret != ServerErrorCode.NO_ERROR) return shop;
 
+            if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
+            if (Mines(record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {
                 case "User.rename":
@@ -159,7 +162,7 @@ namespace GameServerStandIn
                     JsonObject reply = Change(record, "alliance", new JsonObject { ["allianceId"] = Number(alliance["allianceId"]) });
                     reply["allianceData"] = alliance.DeepClone();
                     // The creation cost of the alliance config.
-                    Tables.Take(record, (JsonObject)reply["changeObject"], Number(JsonValue.Create(FirstText(Tables.Config("alliance.txtpb")["config"], "createCostId"))));
+                    SocialTables.Take(record, (JsonObject)reply["changeObject"], Number(JsonValue.Create(FirstText(SocialTables.Config("alliance.txtpb")["config"], "createCostId"))));
                     return reply;
                 }
                 case "Alliance.getInfo":
@@ -178,7 +181,7 @@ namespace GameServerStandIn
                     if (Number(alliance["joinType"]) == AuditJoin && name == "Alliance.join")
                     {
                         // An application, which the alliance's managers confirm.
-                        JsonObject application = new JsonObject { [userId.ToString()] = new JsonObject { ["userId"] = userId, ["info"] = Text(p["info"]), ["applyTime"] = Now } };
+                        JsonObject application = new JsonObject { [userId.ToString()] = new JsonObject { ["userId"] = userId, ["info"] = Text(p["info"]), ["applyTime"] = Now() } };
                         ((JsonObject)alliance["application"])[userId.ToString()] = application[userId.ToString()].DeepClone();
                         PushToMembers(players, alliance, userId, "application", application);
                         return new JsonObject { ["changeObject"] = new JsonObject(), ["allianceData"] = alliance.DeepClone() };

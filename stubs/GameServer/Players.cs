@@ -83,7 +83,7 @@ namespace GameServerStandIn
             record["userId"] = _lastUserId;
             record["user"] = user;
             // The player's invite code: his id.
-            Tables.Child(record, "inviteFriends")["myCode"] = _lastUserId.ToString();
+            SocialTables.Child(record, "inviteFriends")["myCode"] = _lastUserId.ToString();
             _records[_lastUserId] = record;
             return _lastUserId;
         }

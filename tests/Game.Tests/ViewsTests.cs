@@ -15,18 +15,49 @@ using Xunit;
 [Collection("EngineHost")]
 public class ViewsTests
 {
-    // Fields that a node's own code sets after it is built: the equip window that an icon opens,
-    // the object that a locus flies, the window that shows a decoration node, the permissions node
-    // that a member row shows; and the test node's home node, which nothing sets.
-    static readonly string[] SetByCode = { "MainNode", "obj", "window", "eduNode", "permissionsNode" };
-
-    static readonly string[] ReadThePlayer = { "AllianceUI", "GameSettingUI", "InviteFriendsUI" };
+    // Fields that a node's own code or its parent's sets after it is built: the equip window that
+    // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
+    // promote node that its parts report to, the home node, the forge node, the train orders
+    // window, the window that holds a pack or CD key cell, the VIP page's icon that its privilege
+    // pages share, the permissions node that an alliance member row shows (by class and field).
+    static readonly string[] SetByCode = { "AllianceMembersCellNode.permissionsNode", "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
+        "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
+        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow" };
 
     [Theory]
     [InlineData("CommonUI")]
     [InlineData("ButtonUI")]
+    [InlineData("EducationUI")]
+    [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
+    [InlineData("ShopUI")]
+    [InlineData("BoostUI")]
+    [InlineData("VIPUI")]
+    [InlineData("EventPackUI")]
+    [InlineData("FreeRewardsUI")]
+    [InlineData("SpinRewardUI")]
+    [InlineData("DailyUI")]
+    [InlineData("DailyQuestsUI")]
+    [InlineData("OfflineRewardUI")]
+    [InlineData("TimeRewardUI")]
+    [InlineData("NextDayRewardTipsUI")]
+    [InlineData("MantoInfoUI")]
+    [InlineData("MantoRewardUI")]
+    [InlineData("UnlockMantoUI")]
+    [InlineData("ForemanUI")]
+    [InlineData("OrderChestUI")]
+    [InlineData("TrainOrdersUI")]
+    [InlineData("StorageUI")]
+    [InlineData("BackpackUI")]
+    [InlineData("SpeedUpPropsUI")]
+    [InlineData("SpeedUpPropsUseUI")]
+    [InlineData("CowboyPackUI")]
+    [InlineData("CowboyPieceUI")]
+    [InlineData("EquipmentForgeUI")]
+    [InlineData("ChallengeUI")]
+    [InlineData("LevelUpUI")]
+    [InlineData("GetForemanUI")]
     [InlineData("AllianceUI")]
     [InlineData("SetDecorationUI")]
     [InlineData("EmailUI")]
@@ -47,21 +78,50 @@ public class ViewsTests
     [InlineData("TestUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
+        // The home's nodes read the player's data when they are built, as after the login.
+        if (package.StartsWith("Education"))
+            HomeTests.WithNewPlayer(() => BuildEveryNode(package, "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI"));
+        else if (ReadThePlayer.Contains(package))
+        {
+            // Nodes of these packages read a logged-in player's name and invite rewards.
+            using (new GuestLogin())
+                BuildEveryNode(package);
+        }
+        else
+            BuildEveryNode(package);
+    }
+
+    static readonly string[] ReadThePlayer = { "GameSettingUI", "InviteFriendsUI" };
+
+    static void BuildEveryNode(string package, params string[] alsoAdded)
+    {
         SingletonData<SettingManager>.Instance.Awake();
-        // MantoAdButton reads the ad module's config and the player's ad data when it is built; the
-        // game has loaded both before it shows one.
-        AdModuleDataHandler ads = DataHandler<AdModuleDataHandler>.Instance;
-        ads.loadAsync = false;
-        ads.LoadConfig();
-        ads.LoadUserData();
-        // Nodes of these packages read the player's data (an alliance, a name, the invite
-        // rewards) when they are built: a player logs in first, as in the game.
-        using GuestLogin player = ReadThePlayer.Contains(package) ? new GuestLogin() : null;
-        // The packages whose items the package's views name (pkg="<id>"), as the game has them loaded.
+        if (alsoAdded.Length == 0)
+        {
+            // Nodes read configs and the player's data when they are built (MantoAdButton the ad
+            // module, the VIP page the membership levels, the spin wheel its rewards, the train
+            // orders the alliance, the cowboy list the pieces, cowboys and packs); the game has
+            // loaded every config that module.json names and the player's data before it shows one.
+            ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
+            modules.LoadConfig();
+            foreach (IConfigHandler handler in modules.configHandlers.Values)
+                handler.LoadConfig();
+            DataHandler<AdModuleDataHandler>.Instance.LoadUserData();
+            DataHandler<VipDataHandler>.Instance.LoadUserData();
+            DataHandler<GiftPackDataHandler>.Instance.LoadUserData();
+            // The spin wheel's rewards are those of the player's level: a player at level 1 here.
+            DataHandler<UserDataHandler>.Instance.LoadUserData();
+            DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { { "level", 1 } });
+            typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
+            modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
+            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+                ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
+        }
+        // And the packages whose items the package's views name (pkg="<id>"), as the game has them loaded.
         string ui = Path.Combine(UnityEngine.Application.dataPath, "UI");
         var ids = Directory.GetDirectories(ui).Where(d => File.Exists(Path.Combine(d, "package.xml")))
             .ToDictionary(d => Regex.Match(File.ReadAllText(Path.Combine(d, "package.xml")), "packageDescription id=\"(\\w+)\"").Groups[1].Value, Path.GetFileName);
-        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(Directory.GetFiles(Path.Combine(ui, package), "*.xml")
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Concat(Directory.GetFiles(Path.Combine(ui, package), "*.xml")
             .SelectMany(f => Regex.Matches(File.ReadAllText(f), "pkg=\"(\\w+)\"")).Select(m => ids[m.Groups[1].Value])).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
@@ -69,6 +129,8 @@ public class ViewsTests
         {
             var nodes = typeof(SettingManager).Assembly.GetTypes()
                 .Where(t => t.Namespace == package && t.GetField("URL") != null && typeof(GComponent).IsAssignableFrom(t))
+                // The home's own node last: disposing one clears the home that the other nodes read.
+                .OrderBy(t => t.Name == "EducationNode" || t.Name == "EducationMainNode")
                 .ToArray();
             Assert.NotEmpty(nodes);
             foreach (var type in nodes)
@@ -77,7 +139,7 @@ public class ViewsTests
                 Assert.True(obj != null && obj.GetType() == type, type.Name + " is not built from its view");
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if (!SetByCode.Contains(f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
+                    if (!SetByCode.Contains(f.Name) && !SetByCode.Contains(type.Name + "." + f.Name) && (typeof(GObject).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Controller) || f.FieldType == typeof(Transition)))
                         Assert.True(f.GetValue(obj) != null, type.Name + "." + f.Name + " is not bound");
                 }
                 obj.Dispose();

@@ -1,6 +1,6 @@
-// The game server's stand-in: the game's own tables, which a server shares with its client, read
-// from Assets/StreamingAssets: the protobuf text sources (*.txtpb, a table's main file and its
-// parts <table>.<part>.txtpb) and the JSON configs. Only what the social actions look up: an
+// The game server's stand-in, social side: the game's own tables, which a server shares with its
+// client, read from Assets/StreamingAssets: the protobuf text sources (*.txtpb, a table's main
+// file and its parts <table>.<part>.txtpb) and the JSON configs. Only what the social actions look up: an
 // object's type and id (object), the items of a reward and of a cost (reward, cost), and JSON
 // configs as they are. Items are given to or taken from a player's record as the client's modules
 // keep them (<type>.main.<id>.count) and written into the answer's changeObject.
@@ -12,7 +12,7 @@ using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
 {
-    internal static class Tables
+    internal static class SocialTables
     {
         /// <summary>Object types that a module keeps as counts by id; others are not given here.</summary>
         private static readonly HashSet<string> CountTypes = new HashSet<string>
