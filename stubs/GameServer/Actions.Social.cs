@@ -116,7 +116,7 @@ namespace GameServerStandIn
                     if (product != null)
                     {
                         SocialTables.Take(record, change, Number(product["costId"]));
-                        SocialTables.Give(record, change, Number(product["rewardId"]));
+                        GiveReward(record, change, Number(product["rewardId"]));
                     }
                     return true;
                 }
@@ -157,7 +157,7 @@ namespace GameServerStandIn
                         {
                             SocialTables.Take(record, change, Number(JsonValue.Create(FirstText(item, "costId"))));
                         }
-                        SocialTables.Give(record, change, Number(JsonValue.Create(FirstText(item, "rewardId"))));
+                        GiveReward(record, change, Number(JsonValue.Create(FirstText(item, "rewardId"))));
                     }
                     return true;
                 }
@@ -233,7 +233,7 @@ namespace GameServerStandIn
                         mail["rewardStatus"] = false;
                         foreach (JsonNode item in (JsonArray)mail["rewardList"])
                         {
-                            SocialTables.Add(record, change, Text(item["key"]), SocialTables.Long(item["count"]));
+                            GiveItem(record, change, Text(item["key"]), SocialTables.Long(item["count"]));
                         }
                     }
                     return true;
@@ -248,7 +248,7 @@ namespace GameServerStandIn
                     if (index >= 0 && index < rewards.Count && claimed[type] == null)
                     {
                         claimed[type] = true;
-                        SocialTables.Add(record, change, Text(rewards[index]["key"]), SocialTables.Long(rewards[index]["count"]));
+                        GiveItem(record, change, Text(rewards[index]["key"]), SocialTables.Long(rewards[index]["count"]));
                     }
                     return true;
                 }
@@ -339,7 +339,7 @@ namespace GameServerStandIn
                             }
                         }
                         points[donate ? "donateCount" : "receiveCount"] = Number(points[donate ? "donateCount" : "receiveCount"]) + 1;
-                        SocialTables.Give(record, change, Number(friendConfig["rewardId"]));
+                        GiveReward(record, change, Number(friendConfig["rewardId"]));
                     }
                     return true;
                 }
@@ -391,7 +391,7 @@ namespace GameServerStandIn
                     }
                     mine["getCodeReward"] = true;
                     JsonObject item = InviteItem(record, 1);
-                    SocialTables.Give(record, change, InviteRewardId(1));
+                    GiveReward(record, change, InviteRewardId(1));
                     change["inviteFriends"] = new JsonObject { ["getCodeReward"] = true, ["main"] = new JsonObject { ["1"] = item.DeepClone() } };
                     JsonObject ownerInvites = SocialTables.Child(players.Record(owner), "inviteFriends");
                     ownerInvites["inviteCount"] = Number(ownerInvites["inviteCount"]) + 1;
@@ -405,7 +405,7 @@ namespace GameServerStandIn
                 {
                     int itemId = Number(p["itemId"]);
                     JsonObject item = InviteItem(record, itemId);
-                    SocialTables.Give(record, change, InviteRewardId(itemId));
+                    GiveReward(record, change, InviteRewardId(itemId));
                     change["inviteFriends"] = new JsonObject { ["main"] = new JsonObject { [itemId.ToString()] = item.DeepClone() } };
                     return true;
                 }
@@ -420,7 +420,7 @@ namespace GameServerStandIn
                     if (name != "Share.getShareWantedRewardCount")
                     {
                         share[key] = Number(share[key]) + 1;
-                        SocialTables.Give(record, change, Number(SocialTables.Config("share.json")["config"]["shareRewardId"]));
+                        GiveReward(record, change, Number(SocialTables.Config("share.json")["config"]["shareRewardId"]));
                     }
                     reply["shareRewardCount"] = Number(share["shareRewardCount"]);
                     reply["shareWantedRewardCount"] = Number(share["shareWantedRewardCount"]);
@@ -429,7 +429,7 @@ namespace GameServerStandIn
 
                 // The test tools.
                 case "Test.addReward":
-                    SocialTables.Give(record, change, Number(p["rewardId"]));
+                    GiveReward(record, change, Number(p["rewardId"]));
                     return true;
                 case "Test.updateUserInfo":
                     SocialTables.Child(record, "user")[Text(p["updateField"])] = Text(p["updateValue"]);
@@ -451,6 +451,27 @@ namespace GameServerStandIn
             }
             answer = null;
             return false;
+        }
+
+        /// <summary>A reward row's items given to the player (exp as it raises the level).</summary>
+        private static void GiveReward(JsonObject record, JsonObject change, int rewardId)
+        {
+            foreach (KeyValuePair<string, long> item in SocialTables.Reward(rewardId))
+            {
+                GiveItem(record, change, item.Key, item.Value);
+            }
+        }
+
+        private static void GiveItem(JsonObject record, JsonObject change, string key, long count)
+        {
+            if (key == "resourceExp")
+            {
+                AddExp(record, change, (int)count);
+            }
+            else
+            {
+                SocialTables.Add(record, change, key, count);
+            }
         }
 
         /// <summary>A new mail in the player's box, pushed to him as MailMessage.pushMail.</summary>

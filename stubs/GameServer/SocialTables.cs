@@ -56,14 +56,6 @@ namespace GameServerStandIn
             return _costs.TryGetValue(costId, out items) ? items : new List<KeyValuePair<string, long>>();
         }
 
-        public static void Give(JsonObject record, JsonObject change, int rewardId, long times = 1)
-        {
-            foreach (KeyValuePair<string, long> item in Reward(rewardId))
-            {
-                Add(record, change, item.Key, item.Value * times);
-            }
-        }
-
         public static void Take(JsonObject record, JsonObject change, int costId)
         {
             foreach (KeyValuePair<string, long> item in Cost(costId))

@@ -104,6 +104,8 @@ internal sealed class GuestLogin : IDisposable
     /// </summary>
     private static void ForgetPushes()
     {
+        // And the popups they queued for the home (a new mail's), which a test's home would show.
+        SingletonData<PopupManager>.Instance.clearOption();
         WebSocketMessage.Clear();
         DataHandler<MessageDataHandler>.Instance.CleanCacheData();
         DataHandler<EmailDataHandler>.Instance.getEmailDatas().Clear();
@@ -124,7 +126,10 @@ internal sealed class GuestLogin : IDisposable
         {
             foreach (var table in JsonParse.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(System.Text.Encoding.UTF8.GetString(_saved)))
             {
-                SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
+                if (table.Value != null)
+                {
+                    SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
+                }
             }
         }
         DataHandler<UserDataHandler>.Instance.ReloadUserData();

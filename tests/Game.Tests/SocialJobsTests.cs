@@ -186,15 +186,17 @@ public class SocialJobsTests
         // Bacon costs more gold than a new player has: refused before sending.
         Assert.Equal(ServerErrorCode.GOLD_NOT_ENOUGH, shop.WebBuy(bacon.Id, bacon.CostId, objects.GetObjectConfig("food2")));
         long gold = Count("resourceGold");
+        long food = Count("food1");
         game.Send("WestShop", "buy", () => Assert.Equal(ServerErrorCode.NO_ERROR, shop.WebBuy(beans.Id, beans.CostId, beansConfig)));
         Assert.True(shop.GetCacheData(1).Bought);
-        Assert.Equal(5, Count("food1"));
+        Assert.Equal(food + 5, Count("food1"));
         Assert.Equal(gold - 500, Count("resourceGold"));
         // The slot that an ad pays for.
         WestShopData badge = shop.GetCacheData(6);
         Assert.True(shop.GetCanBuyByAds(6, 0));
+        long badges = Count("food401");
         game.Send("WestShop", "buy", () => shop.WebBuy(badge.Id, badge.CostId, objects.GetObjectConfig("food401"), true));
-        Assert.Equal(2, Count("food401"));
+        Assert.Equal(badges + 2, Count("food401"));
         Assert.Equal(gold - 500, Count("resourceGold"));
 
         long dollars = Count("resourceDollar");
