@@ -124,7 +124,8 @@ internal sealed class GuestLogin : IDisposable
         SingletonData<DatabaseManager>.Instance.Drop();
         if (_saved != null)
         {
-            foreach (var table in JsonParse.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(System.Text.Encoding.UTF8.GetString(_saved)))
+            foreach (var table in JsonParse.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(System.Text.Encoding.UTF8.GetString(_saved))
+                ?? new System.Collections.Generic.Dictionary<string, object>())
             {
                 if (table.Value != null)
                 {
