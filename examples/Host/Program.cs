@@ -2,6 +2,7 @@
 // starts"). It registers which controller each scene's object carries, starts the game server's stand-in
 // when nothing listens at the configured address, loads scene 0 and runs frames, and reads typed commands:
 //   tap <path>     taps a UI object by its path of names from GRoot ('/' between names)
+//   type <path> <text>  types text into the text input at path (no text: empties it)
 //   screen         prints the visible UI tree
 //   wait <frames>  lets frames pass
 //   quit           ends
@@ -43,6 +44,11 @@ public static class Program
                     Console.WriteLine(words.Length > 1 && FairyGUI.HostView.Tap(words[1]) ? "tapped" : "no such object");
                     Run(1);
                     break;
+                case "type":
+                    string[] input = words.Length > 1 ? words[1].Split(' ', 2) : new string[0];
+                    Console.WriteLine(input.Length > 0 && FairyGUI.HostView.Type(input[0], input.Length > 1 ? input[1] : string.Empty) ? "typed" : "no such input");
+                    Run(1);
+                    break;
                 case "screen":
                     Console.WriteLine(FairyGUI.HostView.Dump());
                     break;
@@ -53,7 +59,7 @@ public static class Program
                     EngineHost.RaiseApplicationQuit();
                     return 0;
                 default:
-                    Console.WriteLine("commands: tap <path> | screen | wait <frames> | quit");
+                    Console.WriteLine("commands: tap <path> | type <path> <text> | screen | wait <frames> | quit");
                     break;
             }
         }

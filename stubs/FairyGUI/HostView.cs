@@ -1,6 +1,7 @@
 // Stands in for FairyGUI's runtime's touch and drawing side, for the host program and the tests:
 // Dump prints the visible UI tree under GRoot, Find and Tap take a path of child names from GRoot
-// joined by '/' (a child without a name, or with a name a sibling also has, is #<index>).
+// joined by '/' (a child without a name, or with a name a sibling also has, is #<index>); Type
+// puts text into a text input as typing does.
 using System.Text;
 
 namespace FairyGUI
@@ -114,6 +115,23 @@ namespace FairyGUI
             EventContext context = new EventContext();
             for (GObject o = obj; o != null && !context._stopsPropagation; o = o.parent)
                 o.HandleClick(context);
+            return true;
+        }
+
+        /// <summary>
+        /// Typing into the text input at path: its text becomes text and onChanged is raised, as a
+        /// keyboard's input does. False when there is no such input, or it cannot be touched.
+        /// </summary>
+        public static bool Type(string path, string text)
+        {
+            GTextInput input = Find(path) as GTextInput;
+            for (GObject o = input; o != null; o = o.parent)
+                if (!o.internalVisible || !o.touchable)
+                    return false;
+            if (input == null)
+                return false;
+            input.text = text;
+            input.onChanged.Call();
             return true;
         }
 
