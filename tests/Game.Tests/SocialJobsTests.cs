@@ -92,7 +92,7 @@ public class SocialJobsTests
         int allianceId = Alliances.MyAllianceData.AllianceId;
         Assert.Equal("Dusty Riders", Alliances.MyAllianceData.Name);
         Assert.True(Alliances.MyAllianceData.isLeader(founder));
-        Assert.Equal(gold - 5000, Count("resourceGold"));
+        Assert.Equal(gold - 500, Count("resourceGold"));
 
         // Another player finds it by name and applies, as it asks for an application.
         int joiner = game.Register();
@@ -137,10 +137,15 @@ public class SocialJobsTests
     public void AllianceRulesRefuseAnEmptyNameALackOfGoldAMemberWithoutRightsAndAShopLimit()
     {
         using GuestLogin game = new GuestLogin();
-        // A new player lacks the creation gold: refused before sending, and a later try, with
-        // the gold, goes through.
+        // Founded and left twice, the new player's gold pays no third founding: refused before
+        // sending; with gold a later try goes through (the first try's web status does not hold it).
+        for (int i = 0; i < 2; i++)
+        {
+            game.Send("Alliance", "create", () => Alliances.CreateAlliance("Mesa " + i, string.Empty, 1, AllianceJoinType.Join, 1));
+            game.Send("Alliance", "quit", () => Alliances.QuitAlliance());
+        }
         Assert.Equal(ServerErrorCode.GOLD_NOT_ENOUGH, Alliances.CreateAlliance("Mesa", string.Empty, 1, AllianceJoinType.Join, 1));
-        Assert.Equal(0, game.Server.Received("Alliance", "create"));
+        Assert.Equal(2, game.Server.Received("Alliance", "create"));
         AddReward(game, 2095);
         game.Send("Alliance", "create", () => Alliances.CreateAlliance(string.Empty, string.Empty, 1, AllianceJoinType.Join, 1));
         Assert.False(Alliances.HadAlliance);
@@ -166,10 +171,11 @@ public class SocialJobsTests
         game.Send("Alliance", "kickMember", () => Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.KickMember(member)));
         Assert.Equal(new[] { leader }, Alliances.MyAllianceData.AllUserIds);
 
-        // A product bought up to its limit is refused the next time.
+        // A product bought up to its limit is refused the next time, before sending.
         AllianceShopDataHandler shop = DataHandler<AllianceShopDataHandler>.Instance;
         game.Send("AllianceShop", "buyProduct", () => Assert.Equal(ServerErrorCode.NO_ERROR, shop.WebBuyProduct(603)));
         Assert.Equal(ServerErrorCode.ALLIANCE_SHOP_BUY_COUNT_IS_OVER_LIMIT, shop.WebBuyProduct(603));
+        Assert.Equal(1, game.Server.Received("AllianceShop", "buyProduct"));
         game.LogIn(member);
         Assert.False(Alliances.HadAlliance);
     }
