@@ -22,7 +22,8 @@ namespace GameServerStandIn
         /// <summary>The social actions' answers; false for an action that is not one of them.</summary>
         private static bool Social(Players players, int userId, JsonObject record, string name, JsonObject p, ref ServerErrorCode ret, out JsonNode answer)
         {
-            JsonObject change = new JsonObject();
+            Changes c = new Changes(record);
+            JsonObject change = c.Change;
             answer = new JsonObject { ["changeObject"] = change };
             JsonObject reply = (JsonObject)answer;
             switch (name)
@@ -38,10 +39,10 @@ namespace GameServerStandIn
                     }
                     ((JsonObject)alliance["application"]).Remove(target.ToString());
                     JsonObject applicant = players.Record(target);
-                    if (Number(p["confirm"]) == 1 && applicant != null && Number(SocialTables.Child(applicant, "alliance")["allianceId"]) == 0)
+                    if (Number(p["confirm"]) == 1 && applicant != null && Number(Module(applicant, "alliance")["allianceId"]) == 0)
                     {
                         Members(alliance).Add(target);
-                        SocialTables.Child(applicant, "alliance")["allianceId"] = Number(alliance["allianceId"]);
+                        Module(applicant, "alliance")["allianceId"] = Number(alliance["allianceId"]);
                         players.Push(target, "AllianceMessage", "confirmApplication", new JsonObject
                         {
                             ["userAllianceData"] = new JsonObject { ["allianceId"] = Number(alliance["allianceId"]) },
@@ -61,13 +62,13 @@ namespace GameServerStandIn
                     {
                         return true;
                     }
-                    JsonObject roles = SocialTables.Child(alliance, "role");
+                    JsonObject roles = Module(alliance, "role");
                     string before = RoleOf(alliance, target);
                     RemoveRole(alliance, target);
                     if (role == "leader")
                     {
                         // The leader hands over: the old leader takes the place the new one had.
-                        int leader = Number(SocialTables.Child(roles, "leader")["userId"]);
+                        int leader = Number(Module(roles, "leader")["userId"]);
                         RemoveRole(alliance, leader);
                         SetRole(alliance, leader, before);
                     }
@@ -84,13 +85,13 @@ namespace GameServerStandIn
                         return true;
                     }
                     // The sender's next mail waits the config's interval.
-                    int interval = Number(JsonValue.Create(FirstText(SocialTables.Config("alliance.txtpb")["config"], "emailInterval")));
+                    int interval = Number(Table("alliance")["config"]["emailInterval"]);
                     string role = RoleOf(alliance, userId);
-                    JsonObject holder = role == "leader" ? SocialTables.Child(SocialTables.Child(alliance, "role"), "leader")
-                        : role == "member" ? null : SocialTables.Child(SocialTables.Child(SocialTables.Child(alliance, "role"), role), userId.ToString());
+                    JsonObject holder = role == "leader" ? Module(Module(alliance, "role"), "leader")
+                        : role == "member" ? null : Module(Module(Module(alliance, "role"), role), userId.ToString());
                     if (holder != null)
                     {
-                        holder["sendMailTime"] = Now() + interval;
+                        holder["sendMailTime"] = Now + interval;
                     }
                     string author = Text(record["user"]["name"]);
                     foreach (JsonNode member in Members(alliance))
@@ -108,15 +109,15 @@ namespace GameServerStandIn
                 case "AllianceShop.buyProduct":
                 {
                     int productId = Number(p["productId"]);
-                    JsonObject product = SocialTables.Config("shopProduct.json")["config"][productId.ToString()] as JsonObject;
-                    JsonObject entry = SocialTables.Child(SocialTables.Child(SocialTables.Child(record, "allianceShop"), "main"), productId.ToString());
+                    JsonObject product = Json("shopProduct.json")["config"][productId.ToString()] as JsonObject;
+                    JsonObject entry = Module(Module(Module(record, "allianceShop"), "main"), productId.ToString());
                     entry["id"] = productId;
                     entry["currentCount"] = Number(entry["currentCount"]) + 1;
-                    SocialTables.Child(SocialTables.Child(change, "allianceShop"), "main")[productId.ToString()] = entry.DeepClone();
+                    Module(Module(change, "allianceShop"), "main")[productId.ToString()] = entry.DeepClone();
                     if (product != null)
                     {
-                        SocialTables.Take(record, change, Number(product["costId"]));
-                        GiveReward(record, change, Number(product["rewardId"]));
+                        Take(c, Number(product["costId"]));
+                        c.Reward(Number(product["rewardId"]), 1);
                     }
                     return true;
                 }
@@ -124,15 +125,15 @@ namespace GameServerStandIn
                 // The west shop: slot i of the player's group in its set.
                 case "WestShop.refresh":
                 {
-                    JsonObject shop = SocialTables.Child(record, "westShop");
+                    JsonObject shop = Module(record, "westShop");
                     if (Text(p["type"]) == "resource")
                     {
-                        SocialTables.Take(record, change, Number(JsonValue.Create(FirstText(SocialTables.Config("westShop.txtpb"), "refreshCostId"))));
+                        Take(c, Number(Table("westShop")["refreshCostId"]));
                     }
-                    int interval = Number(JsonValue.Create(FirstText(SocialTables.Config("westShop.txtpb"), "intervalTime")));
+                    int interval = Number(Table("westShop")["intervalTime"]);
                     // The next group of the set, as a plain stand-in for the server's draw.
                     shop["groupId"] = Number(shop["groupId"]) % 2 + 1;
-                    shop["refreshTime"] = Now() + interval;
+                    shop["refreshTime"] = Now + interval;
                     shop["refreshCount"] = Number(shop["refreshCount"]) + 1;
                     JsonObject main = new JsonObject();
                     for (int slot = 1; slot <= 6; slot++)
@@ -145,19 +146,19 @@ namespace GameServerStandIn
                 }
                 case "WestShop.buy":
                 {
-                    JsonObject shop = SocialTables.Child(record, "westShop");
+                    JsonObject shop = Module(record, "westShop");
                     int slot = Number(p["slotId"]);
-                    JsonObject entry = SocialTables.Child(SocialTables.Child(shop, "main"), slot.ToString());
+                    JsonObject entry = Module(Module(shop, "main"), slot.ToString());
                     JsonObject item = WestShopItem(Number(shop["setId"]), Number(shop["groupId"]), slot, Number(entry["backupObjectId"]));
                     entry["bought"] = true;
-                    SocialTables.Child(SocialTables.Child(change, "westShop"), "main")[slot.ToString()] = entry.DeepClone();
+                    Module(Module(change, "westShop"), "main")[slot.ToString()] = entry.DeepClone();
                     if (item != null)
                     {
                         if (Number(p["buyByAds"]) == 0)
                         {
-                            SocialTables.Take(record, change, Number(JsonValue.Create(FirstText(item, "costId"))));
+                            Take(c, Number(item["costId"]));
                         }
-                        GiveReward(record, change, Number(JsonValue.Create(FirstText(item, "rewardId"))));
+                        c.Reward(Number(item["rewardId"]), 1);
                     }
                     return true;
                 }
@@ -166,9 +167,9 @@ namespace GameServerStandIn
                 case "Decoration.buyDecoration":
                 {
                     int configId = Number(p["decorationConfigId"]);
-                    JsonObject config = (JsonObject)SocialTables.Config("decoration.json");
-                    JsonObject decoration = SocialTables.Child(record, "decoration");
-                    JsonObject bought = SocialTables.Child(SocialTables.Child(decoration, "configMain"), configId.ToString());
+                    JsonObject config = Json("decoration.json");
+                    JsonObject decoration = Module(record, "decoration");
+                    JsonObject bought = Module(Module(decoration, "configMain"), configId.ToString());
                     bool free = false;
                     foreach (JsonNode count in (JsonArray)config["freeCountList"])
                     {
@@ -176,14 +177,14 @@ namespace GameServerStandIn
                     }
                     if (!free)
                     {
-                        SocialTables.Take(record, change, Number(config["config"][configId.ToString()]["costId"]));
+                        Take(c, Number(config["config"][configId.ToString()]["costId"]));
                     }
                     int id = Number(decoration["maxId"]) + 1;
                     decoration["maxId"] = id;
                     JsonObject instance = new JsonObject { ["id"] = id, ["configId"] = configId, ["mantoId"] = 0 };
-                    SocialTables.Child(decoration, "main")[id.ToString()] = instance;
+                    Module(decoration, "main")[id.ToString()] = instance;
                     bought["buyCount"] = Number(bought["buyCount"]) + 1;
-                    JsonObject changed = SocialTables.Child(change, "decoration");
+                    JsonObject changed = Module(change, "decoration");
                     changed["maxId"] = id;
                     changed["main"] = new JsonObject { [id.ToString()] = instance.DeepClone() };
                     changed["configMain"] = new JsonObject { [configId.ToString()] = bought.DeepClone() };
@@ -193,8 +194,8 @@ namespace GameServerStandIn
                 case "Decoration.removeDecoration":
                 {
                     int mantoId = Number(p["mantoId"]);
-                    JsonObject main = SocialTables.Child(SocialTables.Child(record, "decoration"), "main");
-                    JsonObject changed = SocialTables.Child(SocialTables.Child(change, "decoration"), "main");
+                    JsonObject main = Module(Module(record, "decoration"), "main");
+                    JsonObject changed = Module(Module(change, "decoration"), "main");
                     foreach (KeyValuePair<string, JsonNode> pair in main)
                     {
                         JsonObject instance = (JsonObject)pair.Value;
@@ -214,7 +215,7 @@ namespace GameServerStandIn
                 case "Mail.getMailReward":
                 case "Mail.delMail":
                 {
-                    JsonObject mails = SocialTables.Child(record, "mailBox");
+                    JsonObject mails = Module(record, "mailBox");
                     JsonObject mail = mails[Text(p["mailId"])] as JsonObject;
                     if (mail == null)
                     {
@@ -233,7 +234,7 @@ namespace GameServerStandIn
                         mail["rewardStatus"] = false;
                         foreach (JsonNode item in (JsonArray)mail["rewardList"])
                         {
-                            GiveItem(record, change, Text(item["key"]), SocialTables.Long(item["count"]));
+                            c.Give(Text(item["key"]), Long(item["count"]));
                         }
                     }
                     return true;
@@ -241,14 +242,14 @@ namespace GameServerStandIn
                 case "User.getSocialReward":
                 {
                     // The welcome mail's rewards for following the game's pages (localEmail.json).
-                    JsonArray rewards = SocialTables.Config("localEmail.json")["initDatas"]["main"]["1"]["rewardList"] as JsonArray;
-                    JsonObject claimed = SocialTables.Child(record, "socialReward");
+                    JsonArray rewards = Json("localEmail.json")["initDatas"]["main"]["1"]["rewardList"] as JsonArray;
+                    JsonObject claimed = Module(record, "socialReward");
                     string type = Text(p["socialRewardType"]);
                     int index = type == "fbAttentionReward" ? 0 : type == "insAttentionReward" ? 1 : -1;
                     if (index >= 0 && index < rewards.Count && claimed[type] == null)
                     {
                         claimed[type] = true;
-                        GiveItem(record, change, Text(rewards[index]["key"]), SocialTables.Long(rewards[index]["count"]));
+                        c.Give(Text(rewards[index]["key"]), Long(rewards[index]["count"]));
                     }
                     return true;
                 }
@@ -266,7 +267,7 @@ namespace GameServerStandIn
                         FriendEntry(record, change, "pendings", id);
                         JsonObject pushed = new JsonObject();
                         FriendEntry(other, pushed, "requests", userId);
-                        SocialTables.Child(other, "friend")["hasNewFriendRequest"] = true;
+                        Module(other, "friend")["hasNewFriendRequest"] = true;
                         players.Push(id, "FriendMessage", "addFriend", new JsonObject { ["changeObject"] = pushed });
                     }
                     return true;
@@ -305,8 +306,8 @@ namespace GameServerStandIn
                     return true;
                 }
                 case "Friend.updateNewFriendStatus":
-                    SocialTables.Child(record, "friend")["hasNewFriendRequest"] = false;
-                    SocialTables.Child(change, "friend")["hasNewFriendRequest"] = false;
+                    Module(record, "friend")["hasNewFriendRequest"] = false;
+                    Module(change, "friend")["hasNewFriendRequest"] = false;
                     return true;
                 case "Friend.donateAll":
                 case "Friend.receiveAll":
@@ -314,7 +315,7 @@ namespace GameServerStandIn
                     // Mate points: the giver's donate log, the friend's receive log (redis data).
                     bool donate = name == "Friend.donateAll";
                     JsonObject points = FriendshipPoint(record);
-                    JsonObject friendConfig = (JsonObject)SocialTables.Config("friend.json")["config"][donate ? "donate" : "receive"];
+                    JsonObject friendConfig = (JsonObject)Json("friend.json")["config"][donate ? "donate" : "receive"];
                     foreach (int id in Ids(p["friendId"]))
                     {
                         JsonArray log = (JsonArray)points[donate ? "donateLog" : "receiveLog"];
@@ -339,13 +340,13 @@ namespace GameServerStandIn
                             }
                         }
                         points[donate ? "donateCount" : "receiveCount"] = Number(points[donate ? "donateCount" : "receiveCount"]) + 1;
-                        GiveReward(record, change, Number(friendConfig["rewardId"]));
+                        c.Reward(Number(friendConfig["rewardId"]), 1);
                     }
                     return true;
                 }
                 case "Friend.inviteFriendJoinAlliance":
                 {
-                    JsonObject alliance = players.Alliance(Number(SocialTables.Child(record, "alliance")["allianceId"]));
+                    JsonObject alliance = players.Alliance(Number(Module(record, "alliance")["allianceId"]));
                     JsonArray invited = new JsonArray();
                     foreach (int id in Ids(p["friendId"]))
                     {
@@ -361,12 +362,12 @@ namespace GameServerStandIn
                             });
                         }
                     }
-                    JsonArray list = SocialTables.Child(record, "friend")["inviteJoinAllianceFriendIdList"] as JsonArray;
+                    JsonArray list = Module(record, "friend")["inviteJoinAllianceFriendIdList"] as JsonArray;
                     foreach (JsonNode id in invited)
                     {
                         list?.Add(id.DeepClone());
                     }
-                    SocialTables.Child(change, "friend")["inviteJoinAllianceFriendIdList"] = invited;
+                    Module(change, "friend")["inviteJoinAllianceFriendIdList"] = invited;
                     return true;
                 }
 
@@ -377,12 +378,12 @@ namespace GameServerStandIn
                     int owner = 0;
                     foreach (JsonObject other in players.Records)
                     {
-                        if (Text(SocialTables.Child(other, "inviteFriends")["myCode"]) == Text(p["code"]) && Number(other["userId"]) != userId)
+                        if (Text(Module(other, "inviteFriends")["myCode"]) == Text(p["code"]) && Number(other["userId"]) != userId)
                         {
                             owner = Number(other["userId"]);
                         }
                     }
-                    JsonObject mine = SocialTables.Child(record, "inviteFriends");
+                    JsonObject mine = Module(record, "inviteFriends");
                     if (owner == 0 || mine["getCodeReward"]?.GetValue<bool>() == true)
                     {
                         ret = ServerErrorCode.ILLEGAL_INVITE_CODE;
@@ -391,9 +392,9 @@ namespace GameServerStandIn
                     }
                     mine["getCodeReward"] = true;
                     JsonObject item = InviteItem(record, 1);
-                    GiveReward(record, change, InviteRewardId(1));
+                    c.Reward(InviteRewardId(1), 1);
                     change["inviteFriends"] = new JsonObject { ["getCodeReward"] = true, ["main"] = new JsonObject { ["1"] = item.DeepClone() } };
-                    JsonObject ownerInvites = SocialTables.Child(players.Record(owner), "inviteFriends");
+                    JsonObject ownerInvites = Module(players.Record(owner), "inviteFriends");
                     ownerInvites["inviteCount"] = Number(ownerInvites["inviteCount"]) + 1;
                     players.Push(owner, "InviteFriendsMessage", "update", new JsonObject
                     {
@@ -405,7 +406,7 @@ namespace GameServerStandIn
                 {
                     int itemId = Number(p["itemId"]);
                     JsonObject item = InviteItem(record, itemId);
-                    GiveReward(record, change, InviteRewardId(itemId));
+                    c.Reward(InviteRewardId(itemId), 1);
                     change["inviteFriends"] = new JsonObject { ["main"] = new JsonObject { [itemId.ToString()] = item.DeepClone() } };
                     return true;
                 }
@@ -415,12 +416,12 @@ namespace GameServerStandIn
                 case "Share.getShareReward":
                 case "Share.getShareWantedRewardCount":
                 {
-                    JsonObject share = SocialTables.Child(SocialTables.Child(record, "redisData"), "share");
+                    JsonObject share = Module(Module(record, "redisData"), "share");
                     string key = name == "Share.getShareReward" ? "shareRewardCount" : "shareWantedRewardCount";
                     if (name != "Share.getShareWantedRewardCount")
                     {
                         share[key] = Number(share[key]) + 1;
-                        GiveReward(record, change, Number(SocialTables.Config("share.json")["config"]["shareRewardId"]));
+                        c.Reward(Number(Json("share.json")["config"]["shareRewardId"]), 1);
                     }
                     reply["shareRewardCount"] = Number(share["shareRewardCount"]);
                     reply["shareWantedRewardCount"] = Number(share["shareWantedRewardCount"]);
@@ -429,10 +430,10 @@ namespace GameServerStandIn
 
                 // The test tools.
                 case "Test.addReward":
-                    GiveReward(record, change, Number(p["rewardId"]));
+                    c.Reward(Number(p["rewardId"]), 1);
                     return true;
                 case "Test.updateUserInfo":
-                    SocialTables.Child(record, "user")[Text(p["updateField"])] = Text(p["updateValue"]);
+                    Module(record, "user")[Text(p["updateField"])] = Text(p["updateValue"]);
                     change["user"] = new JsonObject { [Text(p["updateField"])] = Text(p["updateValue"]) };
                     return true;
                 case "Test.saveMail":
@@ -440,9 +441,9 @@ namespace GameServerStandIn
                     JsonArray rewardList = new JsonArray();
                     foreach (int rewardId in Ids(p["rewards"]))
                     {
-                        foreach (KeyValuePair<string, long> item in SocialTables.Reward(rewardId))
+                        foreach (JsonNode item in All(Row(Table("reward"), "config", rewardId.ToString()), "list"))
                         {
-                            rewardList.Add(new JsonObject { ["key"] = item.Key, ["count"] = item.Value });
+                            rewardList.Add(new JsonObject { ["key"] = Text(item["key"]), ["count"] = Long(item["count"]) });
                         }
                     }
                     SendMail(players, Number(p["receiveId"]), Number(p["mailContentId"]), "Test mail", "A mail of the test tools.", rewardList, null);
@@ -453,24 +454,12 @@ namespace GameServerStandIn
             return false;
         }
 
-        /// <summary>A reward row's items given to the player (exp as it raises the level).</summary>
-        private static void GiveReward(JsonObject record, JsonObject change, int rewardId)
+        /// <summary>The items of a cost of the tables, taken.</summary>
+        private static void Take(Changes c, int costId)
         {
-            foreach (KeyValuePair<string, long> item in SocialTables.Reward(rewardId))
+            foreach (JsonNode item in All(Row(Table("cost"), "config", costId.ToString()), "list"))
             {
-                GiveItem(record, change, item.Key, item.Value);
-            }
-        }
-
-        private static void GiveItem(JsonObject record, JsonObject change, string key, long count)
-        {
-            if (key == "resourceExp")
-            {
-                AddExp(record, change, (int)count);
-            }
-            else
-            {
-                SocialTables.Add(record, change, key, count);
+                c.Give(Text(item["key"]), -Long(item["count"]));
             }
         }
 
@@ -489,13 +478,13 @@ namespace GameServerStandIn
                 ["mailType"] = mailType,
                 ["title"] = title,
                 ["content"] = content,
-                ["time"] = Now().ToString(),
+                ["time"] = Now.ToString(),
                 ["isNew"] = true,
                 ["rewardStatus"] = rewardList.Count > 0,
                 ["rewardList"] = rewardList,
                 ["extraData"] = extraData,
             };
-            SocialTables.Child(record, "mailBox")[mailId.ToString()] = mail;
+            Module(record, "mailBox")[mailId.ToString()] = mail;
             players.Push(receiver, "MailMessage", "pushMail", new JsonObject { [mailId.ToString()] = mail.DeepClone() });
         }
 
@@ -512,14 +501,14 @@ namespace GameServerStandIn
 
         private static string RoleOf(JsonObject alliance, int userId)
         {
-            JsonObject roles = SocialTables.Child(alliance, "role");
-            if (Number(SocialTables.Child(roles, "leader")["userId"]) == userId)
+            JsonObject roles = Module(alliance, "role");
+            if (Number(Module(roles, "leader")["userId"]) == userId)
             {
                 return "leader";
             }
             foreach (string role in new[] { "coLeader", "mayor" })
             {
-                if (SocialTables.Child(roles, role)[userId.ToString()] != null)
+                if (Module(roles, role)[userId.ToString()] != null)
                 {
                     return role;
                 }
@@ -529,39 +518,39 @@ namespace GameServerStandIn
 
         private static void RemoveRole(JsonObject alliance, int userId)
         {
-            JsonObject roles = SocialTables.Child(alliance, "role");
-            SocialTables.Child(roles, "coLeader").Remove(userId.ToString());
-            SocialTables.Child(roles, "mayor").Remove(userId.ToString());
+            JsonObject roles = Module(alliance, "role");
+            Module(roles, "coLeader").Remove(userId.ToString());
+            Module(roles, "mayor").Remove(userId.ToString());
         }
 
         private static void SetRole(JsonObject alliance, int userId, string role)
         {
-            JsonObject roles = SocialTables.Child(alliance, "role");
+            JsonObject roles = Module(alliance, "role");
             if (role == "leader")
             {
                 roles["leader"] = new JsonObject { ["userId"] = userId };
             }
             else if (role == "coLeader" || role == "mayor")
             {
-                SocialTables.Child(roles, role)[userId.ToString()] = new JsonObject { ["userId"] = userId };
+                Module(roles, role)[userId.ToString()] = new JsonObject { ["userId"] = userId };
             }
         }
 
         private static void FriendEntry(JsonObject record, JsonObject change, string list, int id)
         {
-            JsonObject entry = new JsonObject { ["id"] = id, ["time"] = Now() };
-            SocialTables.Child(SocialTables.Child(record, "friend"), list)[id.ToString()] = entry;
-            SocialTables.Child(SocialTables.Child(change, "friend"), list)[id.ToString()] = entry.DeepClone();
+            JsonObject entry = new JsonObject { ["id"] = id, ["time"] = Now };
+            Module(Module(record, "friend"), list)[id.ToString()] = entry;
+            Module(Module(change, "friend"), list)[id.ToString()] = entry.DeepClone();
         }
 
         private static void RemoveFriendEntry(JsonObject record, string list, int id)
         {
-            SocialTables.Child(SocialTables.Child(record, "friend"), list).Remove(id.ToString());
+            Module(Module(record, "friend"), list).Remove(id.ToString());
         }
 
         private static JsonObject FriendshipPoint(JsonObject record)
         {
-            JsonObject points = SocialTables.Child(SocialTables.Child(SocialTables.Child(record, "redisData"), "friend"), "friendshipPoint");
+            JsonObject points = Module(Module(Module(record, "redisData"), "friend"), "friendshipPoint");
             foreach (string log in new[] { "donateLog", "receiveLog" })
             {
                 if (!(points[log] is JsonArray))
@@ -575,7 +564,7 @@ namespace GameServerStandIn
         /// <summary>The invite item's taken count, one more.</summary>
         private static JsonObject InviteItem(JsonObject record, int itemId)
         {
-            JsonObject item = SocialTables.Child(SocialTables.Child(SocialTables.Child(record, "inviteFriends"), "main"), itemId.ToString());
+            JsonObject item = Module(Module(Module(record, "inviteFriends"), "main"), itemId.ToString());
             item["id"] = itemId;
             item["count"] = Number(item["count"]) + 1;
             return item;
@@ -583,57 +572,19 @@ namespace GameServerStandIn
 
         private static int InviteRewardId(int itemId)
         {
-            foreach (JsonNode item in (JsonArray)((JsonArray)SocialTables.Config("inviteFriends.txtpb")["config"])[0]["item"])
-            {
-                if (FirstText(item, "key") == itemId.ToString())
-                {
-                    return Number(JsonValue.Create(FirstText(((JsonArray)item["value"])[0], "rewardId")));
-                }
-            }
-            return 0;
+            return Number(Row(Table("inviteFriends"), "config.item", itemId.ToString())?["rewardId"]);
         }
 
         /// <summary>The object pool entry (rewardId, costId) of a west shop slot, or of its backup object.</summary>
         private static JsonObject WestShopItem(int setId, int groupId, int slot, int backupObjectId)
         {
-            JsonObject root = (JsonObject)SocialTables.Config("westShop.txtpb");
-            JsonNode set = MapValue(root["siftPool"], setId.ToString());
-            if (set == null)
-            {
-                return null;
-            }
+            JsonObject set = Row(Table("westShop"), "siftPool", setId.ToString());
             if (backupObjectId != 0)
             {
-                return MapValue(set["backupPool"], backupObjectId.ToString()) as JsonObject;
+                return Row(set, "backupPool", backupObjectId.ToString());
             }
-            JsonNode objects = MapValue(MapValue(set["groups"], groupId.ToString())?["objects"], slot.ToString());
-            return objects == null ? null : MapValue(root["objectPool"], FirstText(objects, "objectId")) as JsonObject;
-        }
-
-        /// <summary>The value of a text-format map entry (key: k value {...}).</summary>
-        private static JsonNode MapValue(JsonNode entries, string key)
-        {
-            if (entries is JsonArray list)
-            {
-                foreach (JsonNode entry in list)
-                {
-                    if (FirstText(entry, "key") == key)
-                    {
-                        return ((JsonArray)entry["value"])[0];
-                    }
-                }
-            }
-            return null;
-        }
-
-        private static string FirstText(JsonNode message, string field)
-        {
-            if (message is JsonArray array)
-            {
-                message = array.Count > 0 ? array[0] : null;
-            }
-            JsonArray values = message?[field] as JsonArray;
-            return values == null || values.Count == 0 ? null : Text(values[0]);
+            JsonObject entry = Row(Row(set, "groups", groupId.ToString()), "objects", slot.ToString());
+            return entry == null ? null : Row(Table("westShop"), "objectPool", Text(entry["objectId"]));
         }
     }
 }

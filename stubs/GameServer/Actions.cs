@@ -72,7 +72,8 @@ namespace GameServerStandIn
             JsonNode shop = Shop(players, userId, name, p, out ret); if (shop != null || ret != ServerErrorCode.NO_ERROR) return shop;
 
             if (Cowboys(record, name, p, ref ret, out JsonNode cowboys)) return cowboys;
-            if (Mines(record, name, p, out JsonNode mines)) return mines;
+            if (Battles(players, record, userId, name, p, out JsonNode battles)) return battles;
+            if (Mines(players, userId, record, name, p, out JsonNode mines)) return mines;
             switch (name)
             {
                 case "User.rename":
@@ -93,7 +94,7 @@ namespace GameServerStandIn
                         JsonObject other = players.Record(id);
                         if (other != null)
                         {
-                            list.Add(Summary(players, other));
+                            list.Add(Summary(other, players));
                         }
                     }
                     return list;
@@ -106,7 +107,7 @@ namespace GameServerStandIn
                         ret = ServerErrorCode.NOT_FOUND_USER;
                         return null;
                     }
-                    JsonObject visit = Summary(players, other);
+                    JsonObject visit = Summary(other, players);
                     visit["userData"] = other.DeepClone();
                     return visit;
                 }
@@ -120,7 +121,7 @@ namespace GameServerStandIn
                         int id = Number(other["userId"]);
                         if (id != userId && (key == null || key == id.ToString() || key == Text(other["user"]["name"])))
                         {
-                            list.Add(Summary(players, other));
+                            list.Add(Summary(other, players));
                         }
                     }
                     return list;
@@ -134,7 +135,7 @@ namespace GameServerStandIn
                     JsonObject userInfo = new JsonObject { ["rank"] = 0, ["cup"] = 0 };
                     foreach (JsonObject other in players.Records)
                     {
-                        JsonObject entry = Summary(players, other);
+                        JsonObject entry = Summary(other, players);
                         entry["rank"] = rankInfo.Count + 1;
                         entry["cup"] = Number(other["user"]["cup"]);
                         if (Number(other["userId"]) == userId)
@@ -162,7 +163,9 @@ namespace GameServerStandIn
                     JsonObject reply = Change(record, "alliance", new JsonObject { ["allianceId"] = Number(alliance["allianceId"]) });
                     reply["allianceData"] = alliance.DeepClone();
                     // The creation cost of the alliance config.
-                    SocialTables.Take(record, (JsonObject)reply["changeObject"], Number(JsonValue.Create(FirstText(SocialTables.Config("alliance.txtpb")["config"], "createCostId"))));
+                    Changes cost = new Changes(record);
+                    Take(cost, Number(Table("alliance")["config"]["createCostId"]));
+                    Merge((JsonObject)reply["changeObject"], cost.Change);
                     return reply;
                 }
                 case "Alliance.getInfo":
@@ -181,7 +184,7 @@ namespace GameServerStandIn
                     if (Number(alliance["joinType"]) == AuditJoin && name == "Alliance.join")
                     {
                         // An application, which the alliance's managers confirm.
-                        JsonObject application = new JsonObject { [userId.ToString()] = new JsonObject { ["userId"] = userId, ["info"] = Text(p["info"]), ["applyTime"] = Now() } };
+                        JsonObject application = new JsonObject { [userId.ToString()] = new JsonObject { ["userId"] = userId, ["info"] = Text(p["info"]), ["applyTime"] = Now } };
                         ((JsonObject)alliance["application"])[userId.ToString()] = application[userId.ToString()].DeepClone();
                         PushToMembers(players, alliance, userId, "application", application);
                         return new JsonObject { ["changeObject"] = new JsonObject(), ["allianceData"] = alliance.DeepClone() };
@@ -345,10 +348,10 @@ namespace GameServerStandIn
             return (JsonArray)alliance["allUserId"];
         }
 
-        private static JsonObject Summary(Players players, JsonObject record)
+        private static JsonObject Summary(JsonObject record, Players players = null)
         {
             JsonObject user = record["user"] as JsonObject;
-            JsonObject alliance = players.Alliance(Number(record["alliance"]?["allianceId"]));
+            JsonObject alliance = players?.Alliance(Number(record["alliance"]?["allianceId"]));
             return new JsonObject
             {
                 ["id"] = Number(record["userId"]),

@@ -83,7 +83,10 @@ namespace GameServerStandIn
             record["userId"] = _lastUserId;
             record["user"] = user;
             // The player's invite code: his id.
-            SocialTables.Child(record, "inviteFriends")["myCode"] = _lastUserId.ToString();
+            if (record["inviteFriends"] is JsonObject invites)
+            {
+                invites["myCode"] = _lastUserId.ToString();
+            }
             _records[_lastUserId] = record;
             return _lastUserId;
         }

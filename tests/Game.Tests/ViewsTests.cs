@@ -17,12 +17,13 @@ public class ViewsTests
 {
     // Fields that a node's own code or its parent's sets after it is built: the equip window that
     // an icon opens, the object that a locus flies, a home node's container, bars and bubbles, the
-    // promote node that its parts report to, the home node, the forge node, the train orders
-    // window, the window that holds a pack or CD key cell, the VIP page's icon that its privilege
-    // pages share, the permissions node that an alliance member row shows (by class and field).
+    // window that holds a pack or CD key cell, the VIP page's icon that its privilege pages share
+    // (by class and field), the promote node that its parts report to, the home node, the forge
+    // node, the train orders window, the raid stage window that a stage cell reports to, the battle
+    // node that a hero node plays in, the permissions node that an alliance member row shows.
     static readonly string[] SetByCode = { "AllianceMembersCellNode.permissionsNode", "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
         "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
-        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow" };
+        "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow", "raidStageWindow", "battleNode" };
 
     [Theory]
     [InlineData("CommonUI")]
@@ -31,20 +32,10 @@ public class ViewsTests
     [InlineData("EducationAllianceUI")]
     [InlineData("LoadingUI")]
     [InlineData("NetworkLoadingUI")]
-    [InlineData("ShopUI")]
-    [InlineData("BoostUI")]
-    [InlineData("VIPUI")]
-    [InlineData("EventPackUI")]
-    [InlineData("FreeRewardsUI")]
-    [InlineData("SpinRewardUI")]
-    [InlineData("DailyUI")]
-    [InlineData("DailyQuestsUI")]
-    [InlineData("OfflineRewardUI")]
-    [InlineData("TimeRewardUI")]
-    [InlineData("NextDayRewardTipsUI")]
     [InlineData("MantoInfoUI")]
     [InlineData("MantoRewardUI")]
     [InlineData("UnlockMantoUI")]
+    [InlineData("SpinRewardUI")]
     [InlineData("ForemanUI")]
     [InlineData("OrderChestUI")]
     [InlineData("TrainOrdersUI")]
@@ -58,6 +49,23 @@ public class ViewsTests
     [InlineData("ChallengeUI")]
     [InlineData("LevelUpUI")]
     [InlineData("GetForemanUI")]
+    [InlineData("ShopUI")]
+    [InlineData("BoostUI")]
+    [InlineData("VIPUI")]
+    [InlineData("EventPackUI")]
+    [InlineData("FreeRewardsUI")]
+    [InlineData("DailyUI")]
+    [InlineData("DailyQuestsUI")]
+    [InlineData("OfflineRewardUI")]
+    [InlineData("TimeRewardUI")]
+    [InlineData("NextDayRewardTipsUI")]
+    [InlineData("Battle")]
+    [InlineData("BattleOverUI")]
+    [InlineData("PVEUI")]
+    [InlineData("TrialUI")]
+    [InlineData("RaidUI")]
+    [InlineData("ChampionBoardUI")]
+    [InlineData("LeagueUI")]
     [InlineData("AllianceUI")]
     [InlineData("SetDecorationUI")]
     [InlineData("EmailUI")]
@@ -99,8 +107,7 @@ public class ViewsTests
         if (alsoAdded.Length == 0)
         {
             // Nodes read configs and the player's data when they are built (MantoAdButton the ad
-            // module, the VIP page the membership levels, the spin wheel its rewards, the train
-            // orders the alliance, the cowboy list the pieces, cowboys and packs); the game has
+            // module, the VIP page the membership levels, the spin wheel its rewards); the game has
             // loaded every config that module.json names and the player's data before it shows one.
             ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
             modules.LoadConfig();
@@ -112,10 +119,17 @@ public class ViewsTests
             // The spin wheel's rewards are those of the player's level: a player at level 1 here.
             DataHandler<UserDataHandler>.Instance.LoadUserData();
             DataHandler<UserDataHandler>.Instance.GameUserData.ReloadData(new System.Collections.Generic.Dictionary<string, object> { { "level", 1 } });
+            // The train orders read whether the player's alliance may start a trade.
             typeof(SettingManager).Assembly.GetType("AllianceDataHandler").getStaticProperty<IDataHandler>("Instance").ReloadUserData();
+            // The cowboy list shows the player's pieces, cowboys and packs when it is built: those
+            // modules of a new player are loaded (no cowboys yet).
             modules.SetValueBySerialize("foreman", new System.Collections.Generic.Dictionary<string, object> { { "main", new System.Collections.Generic.Dictionary<string, object>() } });
-            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler" })
+            // The battle side shows the player's stage (a new player's first), team and league.
+            modules.SetValueBySerialize("pve", new System.Collections.Generic.Dictionary<string, object> { { "chapterId", 1 }, { "stageId", 1 } });
+            foreach (string data in new[] { "UnlockSystemDataHandler", "ResourceDataHandler", "ForemanDataHandler", "CowboyPieceDataHandler", "CowboyPackageDataHandler", "PveDataHandler", "BattlePrepareDataHandler" })
                 ((IDataHandler)modules.configHandlers[data]).ReloadUserData();
+            object league = modules.configHandlers["LeagueDataHandler"];
+            league.GetType().GetMethod("HandlerLoginLeague").Invoke(league, new object[] { new System.Collections.Generic.Dictionary<string, object> { { "league", new System.Collections.Generic.Dictionary<string, object>() } } });
         }
         // And the packages whose items the package's views name (pkg="<id>"), as the game has them loaded.
         string ui = Path.Combine(UnityEngine.Application.dataPath, "UI");
