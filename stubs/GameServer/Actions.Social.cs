@@ -3,10 +3,10 @@
 // share rewards and the test tools. As in Actions.cs nothing that only the real server's rules
 // decide is computed: the product, slot, decoration, mail, friend or member that a request names
 // is applied to the records, with the reward and cost rows that the game's own tables give it
-// (Tables); a draw is answered plainly (the west shop's slots are its first set's groups in
-// turn). What a player does to another (a friend request, a join, an application, an alliance
-// mail) reaches the other as the pushed message that the client handles, at once if connected,
-// else at the next login.
+// (read and applied with the cowboys' and mines' helpers: Table, Json, Row, Changes); a draw is
+// answered plainly (the west shop's slots are its first set's groups in turn). What a player does
+// to another (a friend request, a join, an application, an alliance mail) reaches the other as
+// the pushed message that the client handles, at once if connected, else at the next login.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
