@@ -77,7 +77,8 @@ namespace AllianceUI
 
 		/// <summary>
 		/// A member sees the alliance's settings on the "setting" page; anyone else gets an empty
-		/// form on the "create" page, with emblem 0, open joining and level 1.
+		/// form on the "create" page, with the first emblem (1, as the emblem list numbers them),
+		/// open joining and level 1.
 		/// </summary>
 		public void reload()
 		{
@@ -98,7 +99,7 @@ namespace AllianceUI
 				this.status.selectedPage = StatusCreate;
 				this.nameInput.text = string.Empty;
 				this.descInput.text = string.Empty;
-				this.symbol = 0;
+				this.symbol = 1;
 				this.joinTypeNode.desIndex = (int)AllianceJoinType.Join;
 				this.joinTypeNode.changeTypeCopy(AllianceJoinType.Join);
 				this.levelNode.setLevel(1);

@@ -259,7 +259,9 @@ namespace GameServerStandIn
                     {
                         if (key == null || (Text(alliance["name"]) ?? string.Empty).Contains(key))
                         {
-                            list.Add(alliance.DeepClone());
+                            JsonObject entry = (JsonObject)alliance.DeepClone();
+                            entry["memberCount"] = Members(alliance).Count;
+                            list.Add(entry);
                         }
                     }
                     return list;
@@ -287,6 +289,8 @@ namespace GameServerStandIn
         /// <summary>What register and login hand back: the whole record and a new token.</summary>
         private static JsonObject LoginData(Players players, int userId)
         {
+            // When the player was last seen, as others' lists of him show it.
+            players.Record(userId)["user"]["lastLoginTime"] = Now;
             return new JsonObject
             {
                 ["userData"] = players.Record(userId).DeepClone(),
@@ -366,6 +370,7 @@ namespace GameServerStandIn
                 },
                 ["userName"] = Text(user["name"]),
                 ["userLevel"] = Number(user["level"]),
+                ["lastLoginTime"] = Number(user["lastLoginTime"]),
                 ["avatar"] = Text(user["avatar"]),
                 ["nationalFlag"] = Text(user["nationalFlag"]),
             };
