@@ -203,10 +203,18 @@ namespace GameServerStandIn
                         // One decoration a mine: the one there before goes back to the store.
                         if (chosen || Number(instance["mantoId"]) == mantoId && name == "Decoration.assignDecoration")
                         {
+                            int before = Number(instance["mantoId"]);
                             instance["mantoId"] = chosen && name == "Decoration.assignDecoration" ? mantoId : 0;
                             changed[pair.Key] = instance.DeepClone();
+                            // The mine the decoration leaves, then the mine it is set on (its cell shows it).
+                            if (before != 0 && before != mantoId)
+                            {
+                                Put(record, change, "manto", before.ToString(), new JsonObject { ["decorationId"] = 0 });
+                            }
                         }
                     }
+                    bool assign = name == "Decoration.assignDecoration";
+                    Put(record, change, "manto", mantoId.ToString(), new JsonObject { ["decorationId"] = assign ? Number(p["decorationInstanceId"]) : 0 });
                     return true;
                 }
 

@@ -233,8 +233,11 @@ public class SocialJobsTests
         // then taken off.
         game.Send("Decoration", "assignDecoration", () => Assert.Equal(ServerErrorCode.NO_ERROR, decorations.WebAssignDecoration(1, wheel.Id)));
         Assert.Equal(wheel.Id, decorations.GetDecorationByMantoId(1).Id);
+        // The mine's cell on the ground shows the decoration its data names.
+        Assert.Equal(wheel.Id, DataHandler<MantoDataHandler>.Instance.GetCacheData(1).decorationId);
         game.Send("Decoration", "removeDecoration", () => Assert.Equal(ServerErrorCode.NO_ERROR, decorations.WebRemoveDecoration(1, wheel.Id)));
         Assert.Null(decorations.GetDecorationByMantoId(1));
+        Assert.Equal(0, DataHandler<MantoDataHandler>.Instance.GetCacheData(1).decorationId);
         Assert.Equal(ServerErrorCode.ILLEGAL_DECORATION_ID, decorations.WebRemoveDecoration(1, wheel.Id));
     }
 
