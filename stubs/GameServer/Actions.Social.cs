@@ -249,15 +249,17 @@ namespace GameServerStandIn
                 }
                 case "User.getSocialReward":
                 {
-                    // The welcome mail's rewards for following the game's pages (localEmail.json).
+                    // The welcome mail's rewards for following the game's pages (localEmail.json),
+                    // once each: the user's socialRewardStatus says which are taken.
                     JsonArray rewards = Json("localEmail.json")["initDatas"]["main"]["1"]["rewardList"] as JsonArray;
-                    JsonObject claimed = Module(record, "socialReward");
+                    JsonObject taken = Module((JsonObject)record["user"], "socialRewardStatus");
                     string type = Text(p["socialRewardType"]);
                     int index = type == "fbAttentionReward" ? 0 : type == "insAttentionReward" ? 1 : -1;
-                    if (index >= 0 && index < rewards.Count && claimed[type] == null)
+                    if (index >= 0 && index < rewards.Count && taken[type] == null)
                     {
-                        claimed[type] = true;
+                        taken[type] = true;
                         c.Give(Text(rewards[index]["key"]), Long(rewards[index]["count"]));
+                        change["user"] = new JsonObject { ["socialRewardStatus"] = taken.DeepClone() };
                     }
                     return true;
                 }

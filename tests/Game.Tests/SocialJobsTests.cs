@@ -277,11 +277,15 @@ public class SocialJobsTests
         game.Send("Mail", "delMail", () => mails.webDelMail(mail.mailId));
         Assert.Null(mails.getEmailData(mail.mailId));
 
-        // The welcome mail pays once for following the game's page.
+        // The welcome mail pays for following the game's page: its like button opens the page,
+        // and the reward is asked for when the player is back in the game.
         long dollars = Count("resourceDollar");
-        game.Send("User", "getSocialReward", () => DataHandler<UserDataHandler>.Instance.FBAttentionRewardDollar());
-        game.Send("User", "getSocialReward", () => DataHandler<UserDataHandler>.Instance.FBAttentionRewardDollar());
+        SingletonData<PopupManager>.Instance.ShowWindow(new EmailWelcomeWindow(DataHandler<LocalEmailDataHandler>.Instance.getEmailData(1)));
+        GuestLogin.RunUntil(() => Shown<EmailUI.EmailWelcomeNode>() != null, 50);
+        game.Send("User", "getSocialReward", () => Shown<EmailUI.EmailWelcomeNode>().facebookLikeBtn.onClick.Call());
+        Assert.True(DataHandler<UserDataHandler>.Instance.GameUserData.fbAttentionReward);
         Assert.Equal(dollars + 20, Count("resourceDollar"));
+        CloseWindows();
     }
 
     [Fact]
