@@ -213,7 +213,7 @@ namespace GameServerStandIn
                     NewDay(record);
                     userData["checkInReward"] = record["checkInReward"].DeepClone();
                     userData["dailyQuests"] = record["dailyQuests"].DeepClone();
-                    reply["redisData"] = new JsonObject { ["adModule"] = AdCounts(record).DeepClone() };
+                    reply["redisData"] = record["redisData"].DeepClone();
                 }
                 return;
             }

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using FairyGUI;
 using Xunit;
 
@@ -18,8 +20,8 @@ public class ViewsTests
     // window that holds a pack or CD key cell, the VIP page's icon that its privilege pages share
     // (by class and field), the promote node that its parts report to, the home node, the forge
     // node, the train orders window, the raid stage window that a stage cell reports to, the battle
-    // node that a hero node plays in.
-    static readonly string[] SetByCode = { "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
+    // node that a hero node plays in, the permissions node that an alliance member row shows.
+    static readonly string[] SetByCode = { "AllianceMembersCellNode.permissionsNode", "MainNode", "obj", "ParentWindow", "educationMainNode", "noApplicantsLabel", "weaponTopBar",
         "tradeTopBar", "tradeNode", "mantoNode", "mantoActivateNode", "mantoCellNode", "orderBubble", "mantoBubble", "listNode", "LastBtn",
         "window", "windowNode", "VIPPrivilegeNode.vipNode", "parentNode", "eduNode", "forgeNode", "_trainOrdersWindow", "raidStageWindow", "battleNode" };
 
@@ -64,14 +66,40 @@ public class ViewsTests
     [InlineData("RaidUI")]
     [InlineData("ChampionBoardUI")]
     [InlineData("LeagueUI")]
+    [InlineData("AllianceUI")]
+    [InlineData("SetDecorationUI")]
+    [InlineData("EmailUI")]
+    [InlineData("ChatUI")]
+    [InlineData("FacebookUI")]
+    [InlineData("VisitUI")]
+    [InlineData("InviteFriendsUI")]
+    [InlineData("InviteRewardUI")]
+    [InlineData("ShareUI")]
+    [InlineData("GameSettingUI")]
+    [InlineData("FAQUI")]
+    [InlineData("FeedbackUI")]
+    [InlineData("GameCreditsUI")]
+    [InlineData("RateUI")]
+    [InlineData("QuestionnaireUI")]
+    [InlineData("CheckInfoUI")]
+    [InlineData("NotificationRegisterUI")]
+    [InlineData("TestUI")]
     public void EveryNodeOfThePackageIsBuiltFromItsViewWithEveryBoundFieldSet(string package)
     {
         // The home's nodes read the player's data when they are built, as after the login.
         if (package.StartsWith("Education"))
             HomeTests.WithNewPlayer(() => BuildEveryNode(package, "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI"));
+        else if (ReadThePlayer.Contains(package))
+        {
+            // Nodes of these packages read a logged-in player's name and invite rewards.
+            using (new GuestLogin())
+                BuildEveryNode(package);
+        }
         else
             BuildEveryNode(package);
     }
+
+    static readonly string[] ReadThePlayer = { "GameSettingUI", "InviteFriendsUI" };
 
     static void BuildEveryNode(string package, params string[] alsoAdded)
     {
@@ -103,7 +131,12 @@ public class ViewsTests
             object league = modules.configHandlers["LeagueDataHandler"];
             league.GetType().GetMethod("HandlerLoginLeague").Invoke(league, new object[] { new System.Collections.Generic.Dictionary<string, object> { { "league", new System.Collections.Generic.Dictionary<string, object>() } } });
         }
-        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Distinct().ToArray();
+        // And the packages whose items the package's views name (pkg="<id>"), as the game has them loaded.
+        string ui = Path.Combine(UnityEngine.Application.dataPath, "UI");
+        var ids = Directory.GetDirectories(ui).Where(d => File.Exists(Path.Combine(d, "package.xml")))
+            .ToDictionary(d => Regex.Match(File.ReadAllText(Path.Combine(d, "package.xml")), "packageDescription id=\"(\\w+)\"").Groups[1].Value, Path.GetFileName);
+        string[] packages = new[] { "CommonUI", "ButtonUI", package }.Concat(alsoAdded).Concat(Directory.GetFiles(Path.Combine(ui, package), "*.xml")
+            .SelectMany(f => Regex.Matches(File.ReadAllText(f), "pkg=\"(\\w+)\"")).Select(m => ids[m.Groups[1].Value])).Distinct().ToArray();
         foreach (string p in packages)
             CacheManager.AddPackage(p);
         try
