@@ -267,8 +267,8 @@ namespace GameServerStandIn
 
         /// <summary>
         /// Exp given to the player: each level's needExp (user.json) that it reaches raises the
-        /// level and the rest stays as the new level's exp; a raised level opens its systems and
-        /// counts for the level challenges.
+        /// level and the rest stays as the new level's exp; the level and exp reached open their
+        /// systems, and a raised level counts for the level challenges.
         /// </summary>
         private static void AddExp(JsonObject record, JsonObject change, int count)
         {
@@ -285,22 +285,24 @@ namespace GameServerStandIn
             {
                 user["level"] = level;
                 change["user"] = new JsonObject { ["level"] = level };
-                Unlock(record, change, level);
                 Progress(record, change);
             }
+            Unlock(record, change, level, exp);
         }
 
         /// <summary>
         /// The systems (and a system's numbered children) that unlockSystem.json opens at a level
-        /// the player has reached, put in the record's unlockSystem and the answer.
+        /// the player has reached (with a condition's exp, at that much exp in the level), put in
+        /// the record's unlockSystem and the answer.
         /// </summary>
-        private static void Unlock(JsonObject record, JsonObject change, int level)
+        private static void Unlock(JsonObject record, JsonObject change, int level, long exp)
         {
             JsonObject config = Json("unlockSystem.json");
             Func<JsonNode, bool> reached = entry =>
             {
                 JsonObject condition = config["unlock"][Text(entry["unlockId"])] as JsonObject;
-                return condition != null && condition.Count == 2 && condition["level"] != null && Number(condition["level"]) <= level;
+                return condition != null && condition.Count == (condition["exp"] == null ? 2 : 3) && condition["level"] != null && Number(condition["level"]) <= level
+                    && (Number(condition["level"]) < level || exp >= Number(condition["exp"]));
             };
             JsonObject unlocked = Module(record, "unlockSystem");
             JsonObject opened = new JsonObject();
