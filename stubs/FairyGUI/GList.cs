@@ -137,6 +137,7 @@ namespace FairyGUI
         {
             base.AddChildAt(child, index);
             child.onClick.Add(_itemClickDelegate);
+            Arrange();
             return child;
         }
 
@@ -144,7 +145,27 @@ namespace FairyGUI
         {
             GObject child = base.RemoveChildAt(index, dispose);
             child.onClick.Remove(_itemClickDelegate);
+            Arrange();
             return child;
+        }
+
+        /// <summary>Places the items one after another, a row's across with colGap, a column's down with lineGap.</summary>
+        void Arrange()
+        {
+            float pos = 0;
+            foreach (GObject c in _children)
+            {
+                if (_layout == "row")
+                {
+                    c.x = pos;
+                    pos += c.width + columnGap;
+                }
+                else if (_layout == "column")
+                {
+                    c.y = pos;
+                    pos += c.height + lineGap;
+                }
+            }
         }
 
         void __clickItem(EventContext context)

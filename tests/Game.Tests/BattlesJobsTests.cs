@@ -205,15 +205,18 @@ public class BattlesJobsTests : IDisposable
         HomeTests.WithNewPlayer(() =>
         {
             // As a level-up's answer opens them: the battle tab and the PVE adventure. The tab's
-            // first visit triggers the adventure's guide, which the player taps through.
+            // first visit triggers the adventure's guide, which the player taps through; the card
+            // then plays its unlock animation.
             ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "battleTab", true }, { "pveBattle", true } } } });
             EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            // The tab shows as its own guide (31, BattleTabTests) ends.
+            DataHandler<GuideDataHandler>.Instance.ConstraintSaveGuideData(31);
             home.UnlockTabBtn("battleTab");
             Tap(home.battleTabBtn);
             Run(60);
             Assert.True(GlobalController.Instance.HadGuideLayer());
             Tap(GlobalController.Instance.GuideLayer.touchGuideNode);
-            Run(60);
+            Run(300, () => !GlobalController.Instance.HadGuideLayer());
             Assert.False(GlobalController.Instance.HadGuideLayer());
 
             // With cowboys (their list shows the cards again), the adventure card opens its window.
