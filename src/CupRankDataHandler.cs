@@ -932,7 +932,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
             // when the user entry is set.
             if (IsGuide || DictionaryConvert.isEmpty(replayData) || DictionaryConvert.isEmpty(battleTeam))
             {
-                var battleEnemyData = ConfigHandler<CupRankMatchEnemyDataHandler>.Instance.GetLocalBattleEnemyData(DataHandler<BattleDataHandler>.Instance.battleModeType);
+                var battleEnemyData = ConfigHandler<CupRankMatchEnemyDataHandler>.Instance.GetLocalBattleEnemyData(BattleModeType.CupRank);
                 replayData = DictionaryConvert.deepCopy(battleEnemyData);
                 replayData["user"] = userData;
             }
@@ -941,8 +941,6 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
                 replayData["user"] = userData;
 
             }
-            // The mode is switched to CupRank only after the local enemy data has been looked up
-            // with the previous mode.
             DataHandler<BattleDataHandler>.Instance.battleModeType = BattleModeType.CupRank;
 
             DataHandler<BattleDataHandler>.Instance.UpdateBattleBeginHandler(replayData, 0);
