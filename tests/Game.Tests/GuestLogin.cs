@@ -102,7 +102,7 @@ internal sealed class GuestLogin : IDisposable
     /// Each server numbers its pushes from 1: the client's record of the pushes handed on, and the
     /// mails they brought, are this server's only.
     /// </summary>
-    private static void ForgetPushes()
+    internal static void ForgetPushes()
     {
         // And the popups they queued for the home (a new mail's), which a test's home would show.
         SingletonData<PopupManager>.Instance.clearOption();

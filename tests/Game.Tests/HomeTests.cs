@@ -38,6 +38,10 @@ public class HomeTests : IDisposable
         _memoryBefore = new Dictionary<string, object>((Dictionary<string, object>)_memory.GetValue(ConfigHandler<ModuleManager>.Instance));
         _socketHandlers = _socketEvents.Select(f => f.GetValue(SingletonData<WebSocketManager>.Instance)).ToArray();
         _server = GameServer.Start("http://127.0.0.1:0");
+        // As at a start: no pushes or popups of an earlier server, and the player in control (an
+        // earlier test's home may have ended in an animation).
+        GuestLogin.ForgetPushes();
+        GlobalController.Instance.controlType = GlobalControlType.User;
         // The setting that the start reads the server's address from.
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", _server.SocketUrl);
         CommonConfig.InitServerUrl();
@@ -82,7 +86,7 @@ public class HomeTests : IDisposable
         DataHandler<UserDataHandler>.Instance.ReloadUserData();
     }
 
-    private static void Run(Func<bool> done, int frames = 3000)
+    internal static void Run(Func<bool> done, int frames = 3000)
     {
         for (int i = 0; i < frames && !done(); i++)
         {
@@ -114,7 +118,7 @@ public class HomeTests : IDisposable
     }
 
     /// <summary>A tap as the host's tap command makes it, by the object's path from GRoot.</summary>
-    private static void Tap(GObject obj)
+    internal static void Tap(GObject obj)
     {
         List<string> path = new List<string>();
         for (GObject o = obj; o.parent != null; o = o.parent)
