@@ -1,12 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using FairyGUI;
-using GameHTTP;
-using GameServerStandIn;
-using UnityEngine;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The battle tab as a new player reaches it: its button waits for its own guide (31), which the
@@ -16,13 +12,9 @@ using Xunit;
 [Collection("EngineHost")]
 public class BattleTabTests
 {
-    private static void Tap(GObject obj) => HomeTests.Tap(obj);
-
-    private static void Run(int frames, Func<bool> done = null) => HomeTests.Run(done ?? (() => false), frames);
-
     private static T Top<T>() where T : Window
     {
-        Run(300, () => GRoot.inst.GetChildren().OfType<T>().Any());
+        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any(), 300);
         return GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
     }
 
@@ -37,25 +29,25 @@ public class BattleTabTests
 
             // The level's answer opens the battle tab while the challenges are open; their close
             // starts the tab's guide, which its unlock animation needs saved.
-            Tap(home.entryComboxBox.controlBtn);
-            Tap(home.entryComboxBox.entryListNode.list.GetChildAt(1));
+            Tap(home.entryComboxBox.controlBtn, 60);
+            Tap(home.entryComboxBox.entryListNode.list.GetChildAt(1), 60);
             ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "battleTab", true } } } });
-            Tap(Top<ChallengeWindow>().contentPane.GetChild("closeButton"));
-            Run(600, () => home.battleTabBtn.visible);
+            Tap(Top<ChallengeWindow>().contentPane.GetChild("closeButton"), 60);
+            RunUntil(() => home.battleTabBtn.visible, 600);
             Assert.True(guides.GetGuideComplete(31));
 
             // The player taps the tab; as the animation ends it stays, the foreman points at the
             // saloon, whose tap ends the guide.
-            Tap(home.battleTabBtn);
-            Run(600, () => home.mantoTabBtn.visible);
+            Tap(home.battleTabBtn, 60);
+            RunUntil(() => home.mantoTabBtn.visible, 600);
             Assert.True(home.battleTabBtn.visible);
             Assert.Equal("battle", home.page.selectedPage);
             for (int i = 0; i < 2; i++)
             {
-                Run(300, () => guides.IsGuiding && GlobalController.Instance.HadGuideLayer() && GlobalController.Instance.GuideLayer.touchGuideNode.visible);
-                Tap(GlobalController.Instance.GuideLayer.touchGuideNode);
+                RunUntil(() => guides.IsGuiding && GlobalController.Instance.HadGuideLayer() && GlobalController.Instance.GuideLayer.touchGuideNode.visible, 300);
+                Tap(GlobalController.Instance.GuideLayer.touchGuideNode, 60);
             }
-            Tap(home.groundNode.battePrepareGroundNode.barBuildingBtn);
+            Tap(home.groundNode.battePrepareGroundNode.barBuildingBtn, 60);
             Assert.False(guides.IsGuiding);
             Assert.True(home.battleTabBtn.visible);
         });
@@ -76,8 +68,8 @@ public class BattleTabTests
 
                 new ChampionRivalWindow().Show();
                 Run(30);
-                Tap(((ChampionBoardUI.ChampionRivalCellNode)Top<ChampionRivalWindow>().contentPane.GetChild("list").asCom.GetChildAt(0)).fightingBtn);
-                Run(300, () => game.Server.Received("CupRank", "getEnemyLastBattleInfo") > 0 && Top<EducationUI.BattleTeamChooseWindow>() != null);
+                Tap(((ChampionBoardUI.ChampionRivalCellNode)Top<ChampionRivalWindow>().contentPane.GetChild("list").asCom.GetChildAt(0)).fightingBtn, 60);
+                RunUntil(() => game.Server.Received("CupRank", "getEnemyLastBattleInfo") > 0 && Top<EducationUI.BattleTeamChooseWindow>() != null, 300);
 
                 // The first cup fight's rival: the first local team (level 3), not the league count's.
                 List<object> rivals = DataHandler<BattleDataHandler>.Instance.MatchData.dictionaryValue("battleTeam").listValue("foreman");

@@ -1,12 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using FairyGUI;
-using GameHTTP;
-using GameServerStandIn;
-using UnityEngine;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The battle jobs: a guest logged in against the game server's stand-in, with cowboys, starts each
@@ -15,75 +11,8 @@ using Xunit;
 /// the stand-in answered opens the next stage.
 /// </summary>
 [Collection("EngineHost")]
-public class BattlesJobsTests : IDisposable
+public class BattlesJobsTests
 {
-    private readonly GameServer _server;
-    private readonly WebSocketManager _manager;
-
-    public BattlesJobsTests()
-    {
-        _server = GameServer.Start("http://127.0.0.1:0");
-        _manager = SingletonData<WebSocketManager>.Instance;
-        SingletonData<SettingManager>.Instance.Awake();
-        CommonConfig.ServerUrl = _server.SocketUrl;
-        _manager.Clean();
-        _manager.GetUserIdEvent += UserId;
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        modules.LoadConfig();
-        foreach (IConfigHandler handler in modules.configHandlers.Values)
-        {
-            handler.LoadConfig();
-        }
-        foreach (string p in new[] { "CommonUI", "ButtonUI", "EducationUI" })
-        {
-            CacheManager.AddPackage(p);
-        }
-    }
-
-    public void Dispose()
-    {
-        foreach (GObject child in GRoot.inst.GetChildren())
-        {
-            (child as Window)?.Dispose();
-        }
-        foreach (string p in new[] { "CommonUI", "ButtonUI", "EducationUI" })
-        {
-            CacheManager.RemovePackage(p);
-        }
-        // A PVE result queues the adventure's popup for the next home; a new start has none.
-        Type popups = typeof(SettingManager).Assembly.GetType("PopupManager");
-        System.Reflection.FieldInfo options = popups.GetField("_popOption", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        options.SetValue(popups.getStaticProperty<object>("Instance"), Enum.ToObject(options.FieldType, 0));
-        _manager.GetUserIdEvent -= UserId;
-        _manager.Clean();
-        _server.Dispose();
-    }
-
-    private static int UserId()
-    {
-        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
-    }
-
-    private static void Run(int frames, Func<bool> done = null)
-    {
-        for (int i = 0; i < frames && (done == null || !done()); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(1);
-        }
-    }
-
-    /// <summary>A new guest registers, as the loading screen's guest button does.</summary>
-    private static void Register()
-    {
-        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
-        SingletonData<DatabaseManager>.Instance.Drop();
-        users.LoginStart();
-        users.Register(null, true);
-        Run(3000, () => users.FinishLogin);
-        Assert.True(users.FinishLogin);
-    }
-
     /// <summary>Cowboys as the server hands them back in a changeObject: foreman instances 1, 2, ...</summary>
     private static void GiveCowboys(params int[] configIds)
     {
@@ -108,31 +37,6 @@ public class BattlesJobsTests : IDisposable
     private static T Top<T>() where T : class
     {
         return GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
-    }
-
-    /// <summary>The host's path of obj: names from GRoot, #index where a name is not unique.</summary>
-    private static string PathOf(GObject obj)
-    {
-        List<string> path = new List<string>();
-        for (GObject o = obj; o.parent != null; o = o.parent)
-        {
-            GComponent parent = o.parent;
-            int index = parent.GetChildIndex(o);
-            bool unique = !string.IsNullOrEmpty(o.name);
-            for (int i = 0; unique && i < parent.numChildren; i++)
-            {
-                unique = i == index || parent.GetChildAt(i).name != o.name;
-            }
-            path.Insert(0, unique ? o.name : "#" + index);
-        }
-        return string.Join("/", path);
-    }
-
-    /// <summary>A touch on obj, as the host's tap gives it.</summary>
-    private static void Tap(GObject obj)
-    {
-        Assert.True(HostView.Tap(PathOf(obj)), PathOf(obj) + " cannot be tapped");
-        Run(2);
     }
 
     /// <summary>The hero skills the player set off in the last fight.</summary>
@@ -173,7 +77,7 @@ public class BattlesJobsTests : IDisposable
     [Fact]
     public void PveStageIsFoughtInABattleWhoseWinOpensTheNextStageWithItsReward()
     {
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
         GiveCowboys(1, 2, 3);
         PveDataHandler pve = DataHandler<PveDataHandler>.Instance;
         Assert.Equal(1, pve.PveUserData.StageId);
@@ -186,7 +90,7 @@ public class BattlesJobsTests : IDisposable
         BattleOverUI.BattlePVEResultWindow result = Fight<BattleOverUI.BattlePVEResultWindow>(team);
 
         Assert.NotNull(result);
-        Assert.Equal(1, _server.Received("Pve", "end"));
+        Assert.Equal(1, game.Server.Received("Pve", "end"));
         Assert.Equal("win", ((BattleOverUI.BattlePVEResultNode)result.contentPane).status.selectedPage);
         Assert.NotEmpty(UsedSkills);
         Assert.Equal(2, pve.PveUserData.StageId);
@@ -216,7 +120,7 @@ public class BattlesJobsTests : IDisposable
             Run(60);
             Assert.True(GlobalController.Instance.HadGuideLayer());
             Tap(GlobalController.Instance.GuideLayer.touchGuideNode);
-            Run(300, () => !GlobalController.Instance.HadGuideLayer());
+            RunUntil(() => !GlobalController.Instance.HadGuideLayer(), 300);
             Assert.False(GlobalController.Instance.HadGuideLayer());
 
             // With cowboys (their list shows the cards again), the adventure card opens its window.
@@ -241,7 +145,7 @@ public class BattlesJobsTests : IDisposable
     [Fact]
     public void TrialLayerIsFoughtOnPowerAndItsWinOpensTheNextLayer()
     {
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
         GiveCowboys(1, 2, 3);
         TrialDataHandler trial = DataHandler<TrialDataHandler>.Instance;
         Assert.Equal(1, trial.TrialUserData.LayerId);
@@ -256,14 +160,14 @@ public class BattlesJobsTests : IDisposable
         var result = Fight<BattleOverUI.BattleTrialResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
 
         Assert.NotNull(result);
-        Assert.Equal(1, _server.Received("Trial", "end"));
+        Assert.Equal(1, game.Server.Received("Trial", "end"));
         Assert.Equal(2, trial.TrialUserData.LayerId);
     }
 
     [Fact]
     public void RaidStageIsFoughtOnPowerFromTheRaidsListAndTakesAnAttempt()
     {
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
         GiveCowboys(1, 2, 3);
         RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
         Assert.Equal(3, raids.GetCacheData(1).Count);
@@ -278,16 +182,16 @@ public class BattlesJobsTests : IDisposable
         var result = Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>());
 
         Assert.NotNull(result);
-        Assert.Equal(1, _server.Received("Raid", "end"));
+        Assert.Equal(1, game.Server.Received("Raid", "end"));
         Assert.Equal(2, raids.GetCacheData(1).Count);
     }
 
     [Fact]
     public void ChampionRivalIsFoughtInABattleAndTheResultShows()
     {
-        Register();
-        int rival = UserId();
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
+        int rival = game.UserId;
+        game.Register();
         GiveCowboys(1, 2, 3, 4, 5);
 
         var board = new ChampionMainWindow(true);
@@ -304,31 +208,20 @@ public class BattlesJobsTests : IDisposable
         var result = Fight<BattleOverUI.BattleResultWindow>(team);
 
         Assert.NotNull(result);
-        Assert.Equal(1, _server.Received("CupRank", "battleEnd"));
+        Assert.Equal(1, game.Server.Received("CupRank", "battleEnd"));
 
         // The rival, at its next login, finds the fight in its defense log.
-        LoginAs(rival);
+        game.LogIn(rival);
         new ChampionDefenseLogWindow().Show();
         Run(30);
         Assert.Equal(1, Top<ChampionDefenseLogWindow>().contentPane.GetChild("list").asCom.numChildren);
     }
 
-    /// <summary>The player with this id logs in again, as the game does at a start with that id stored.</summary>
-    private static void LoginAs(int userId)
-    {
-        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
-        SingletonData<DatabaseManager>.Instance.Drop();
-        SingletonData<DatabaseManager>.Instance.SetValueBySerialize("userId", userId);
-        users.LoginStart();
-        Run(3000, () => users.FinishLogin && users.GameUserData.userId == userId);
-        Assert.Equal(userId, users.GameUserData.userId);
-    }
-
     [Fact]
     public void LeagueMemberIsFoughtAndAWonFightCountsItBeaten()
     {
-        Register();
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
+        game.Register();
         GiveCowboysOf(5, 30, 1, 2, 3, 4, 5);
 
         var league = new LeagueMainWindow(true);
@@ -342,7 +235,7 @@ public class BattlesJobsTests : IDisposable
         var result = Fight<BattleOverUI.BattleResultWindow>(team);
 
         Assert.NotNull(result);
-        Assert.Equal(1, _server.Received("League", "battleEnd"));
+        Assert.Equal(1, game.Server.Received("League", "battleEnd"));
         Assert.Equal("leagueWin", ((BattleOverUI.BattleResultNode)result.contentPane).battleResult.selectedPage);
 
         // The league again: the beaten rival is not offered a second time.
@@ -357,8 +250,8 @@ public class BattlesJobsTests : IDisposable
     [Fact]
     public void ShortTeamsAreRefusedInSoloModesAndAskedAboutInStageModes()
     {
-        Register();
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
+        game.Register();
         GiveCowboys(1, 2);
 
         // A stage of three with two cowboys: the alert asks, and its OK starts the battle.
@@ -386,13 +279,13 @@ public class BattlesJobsTests : IDisposable
         Tap(alert.ConfirmButton);
         Run(30);
         Assert.Null(Top<Battle.BattleWindow>());
-        Assert.Equal(0, _server.Received("CupRank", "battleBegin"));
+        Assert.Equal(0, game.Server.Received("CupRank", "battleBegin"));
     }
 
     [Fact]
     public void LostFightsLeaveTheStageAndTheLayerWhereTheyWere()
     {
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
         GiveCowboys(1, 2, 3);
 
         // The player never shoots: the stage's cowboys win.
@@ -416,7 +309,7 @@ public class BattlesJobsTests : IDisposable
     [Fact]
     public void RaidWithNoAttemptsLeftIsRefusedUntilAttemptsAreBought()
     {
-        Register();
+        using GuestLogin game = new GuestLogin(home: true);
         GiveCowboys(1, 2, 3);
         RaidDataHandler raids = DataHandler<RaidDataHandler>.Instance;
         var stages = new RaidStageWindow(raids.GetCacheConfig(1));
@@ -437,7 +330,7 @@ public class BattlesJobsTests : IDisposable
         Tap(stages.contentPane.GetChild("refreshNode").asCom.GetChild("addBtn"));
         Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
         Assert.NotNull(Top<ShortResourceAlertWindow>());
-        Assert.Equal(0, _server.Received("Raid", "buyRefresh"));
+        Assert.Equal(0, game.Server.Received("Raid", "buyRefresh"));
         Top<ShortResourceAlertWindow>().Dispose();
         Top<PurchaseRaidTimesWindow>().Dispose();
 
@@ -445,7 +338,7 @@ public class BattlesJobsTests : IDisposable
         ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "resource", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "2", new Dictionary<string, object> { { "id", 2 }, { "count", 50 } } } } } } } });
         Tap(stages.contentPane.GetChild("refreshNode").asCom.GetChild("addBtn"));
         Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
-        Run(30, () => raids.GetCacheData(1).Count > 0);
+        RunUntil(() => raids.GetCacheData(1).Count > 0, 30);
         Assert.Equal(1, raids.GetCacheData(1).Count);
         Tap(easy.duelBtn);
         Assert.NotNull(Top<EducationUI.BattleTeamChooseWindow>());

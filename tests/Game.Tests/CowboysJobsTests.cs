@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using FairyGUI;
-using GameHTTP;
-using GameServerStandIn;
-using UnityEngine;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The cowboys' jobs as a new player plays them against the game server's stand-in: card packs
@@ -18,74 +14,17 @@ using Xunit;
 [Collection("EngineHost")]
 public class CowboysJobsTests : IDisposable
 {
-    private readonly GameServer _server;
-
-    public CowboysJobsTests()
-    {
-        _server = GameServer.Start("http://127.0.0.1:0");
-        SingletonData<SettingManager>.Instance.Awake();
-        CommonConfig.ServerUrl = _server.SocketUrl;
-        SingletonData<SettingManager>.Instance.AddCommonPackage();
-        foreach (string package in new[] { "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI" })
-        {
-            CacheManager.AddPackage(package);
-        }
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        modules.LoadConfig();
-        foreach (IConfigHandler handler in modules.configHandlers.Values)
-        {
-            handler.LoadConfig();
-        }
-        WebSocketManager manager = SingletonData<WebSocketManager>.Instance;
-        manager.Clean();
-        manager.GetUserIdEvent += UserId;
-        SingletonData<DatabaseManager>.Instance.Drop();
-        bool loggedIn = false;
-        GameLib.NotificationCenter.NotificationCenter.Default.Register(App.UserLoginEnd, this, (message) => { loggedIn = true; });
-        DataHandler<UserDataHandler>.Instance.Register(null, true);
-        Run(() => loggedIn);
-        GameLib.NotificationCenter.NotificationCenter.Default.RemoveRegister(App.UserLoginEnd, this, null);
-        Assert.True(loggedIn);
-    }
+    private readonly GuestLogin _game = new GuestLogin(home: true);
 
     public void Dispose()
     {
-        foreach (GObject child in GRoot.inst.GetChildren())
-        {
-            if (child is Window window)
-            {
-                GRoot.inst.HideWindowImmediately(window, true);
-            }
-        }
-        WebSocketManager manager = SingletonData<WebSocketManager>.Instance;
-        manager.GetUserIdEvent -= UserId;
-        manager.Clean();
-        _server.Dispose();
-    }
-
-    private static int UserId()
-    {
-        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
-    }
-
-    private static void Run(Func<bool> done, int frames = 600)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
-    }
-
-    private static void Run(int frames)
-    {
-        Run(() => false, frames);
+        _game.Dispose();
     }
 
     /// <summary>The top window of type T, waited for.</summary>
     private static T Shown<T>() where T : Window
     {
-        Run(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any());
         T window = GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
         Assert.True(window != null, typeof(T).Name + " is not shown");
         return window;
@@ -112,14 +51,14 @@ public class CowboysJobsTests : IDisposable
 
     private int Answered(string mod, string act)
     {
-        return _server.Received(mod, act);
+        return _game.Server.Received(mod, act);
     }
 
     /// <summary>A cowboy for the jobs that need one: the new player's pack opened.</summary>
     private ForemanData Hire()
     {
         new OpenPackageWindow(2).Show();
-        Run(() => Cowboys().Length > 0);
+        RunUntil(() => Cowboys().Length > 0);
         GRoot.inst.HideWindowImmediately(Shown<OpenPackageWindow>(), true);
         return Cowboys()[0];
     }
@@ -137,7 +76,7 @@ public class CowboysJobsTests : IDisposable
         // the window shows that cowboy.
         Tap(cowboys, "#0/cowboyPackageList/#1");
         OpenPackageWindow opened = Shown<OpenPackageWindow>();
-        Run(() => Cowboys().Length == 1);
+        RunUntil(() => Cowboys().Length == 1);
         Assert.Equal(9, Cowboys()[0].ConfigId);
         Assert.Equal("Cody Cormorant", opened.mainNode.cowboyNameLabel.text);
         Assert.True(opened.mainNode.openPackageBtn.touchable);
@@ -151,7 +90,7 @@ public class CowboysJobsTests : IDisposable
         BuyPackageConfirmWindow confirm = Shown<BuyPackageConfirmWindow>();
         Assert.Equal("50", confirm.mainNode.buyBtn.costCount.text);
         Tap(confirm, "#0/buyBtn");
-        Run(() => Cowboys().Length == 2);
+        RunUntil(() => Cowboys().Length == 2);
         Assert.Equal(1, Answered("CowboyPackage", "buyCowboyPackage"));
         Assert.Equal(1, DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData().ConfigId);
         GRoot.inst.HideWindowImmediately(Shown<OpenPackageWindow>(), true);
@@ -221,7 +160,7 @@ public class CowboysJobsTests : IDisposable
         ForemanData cowboy = Hire();
         new CowboyPromoteWindow(cowboy, null, false).Show();
         CowboyPromoteWindow promote = Shown<CowboyPromoteWindow>();
-        Run(() => promote.mainNode.upgradeLevelNode.foodList.numChildren > 0);
+        RunUntil(() => promote.mainNode.upgradeLevelNode.foodList.numChildren > 0);
 
         // The window chooses the beans that reach the next level (3 of 10, 100 exp each against
         // the 200 that grade 2's first level needs) and shows their gold: 10 a bean and 100 for
@@ -231,7 +170,7 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal(3, promote.mainNode.upgradeLevelNode.selectedFoodDic["1"]);
         Assert.Equal("130", promote.mainNode.promoteBtn.dollarCount.text);
         Tap(promote, "#0/promoteBtn");
-        Run(() => cowboy.Level == 2);
+        RunUntil(() => cowboy.Level == 2);
         Assert.Equal(2, cowboy.Level);
         Assert.Equal(100, cowboy.Exp);
         Assert.Equal(7, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
@@ -257,19 +196,19 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal("Dive Strike", equip.mainNode.heroNode.skillNode.skillName.text);
 
         Tap(equip, "#0/list/#0/statusButton");
-        Run(() => cowboy.WeaponInstanceId != 0);
+        RunUntil(() => cowboy.WeaponInstanceId != 0);
         WeaponData weapon = (WeaponData)Handler("WeaponDataHandler", "GetCacheData", cowboy.WeaponInstanceId);
         Assert.Equal(cowboy.Id, weapon.ForemanInstanceId);
 
         Tap(equip, "#0/tabNode/armorTap");
         Assert.Equal("armor", equip.mainNode.tabNode.status.selectedPage);
         Tap(equip, "#0/list/#0/statusButton");
-        Run(() => cowboy.ArmorInstanceId != 0);
+        RunUntil(() => cowboy.ArmorInstanceId != 0);
         Assert.NotEqual(0, cowboy.ArmorInstanceId);
 
         // The worn armor's button takes it off again.
         Tap(equip, "#0/list/#0/statusButton");
-        Run(() => cowboy.ArmorInstanceId == 0);
+        RunUntil(() => cowboy.ArmorInstanceId == 0);
         Assert.Equal(0, cowboy.ArmorInstanceId);
         Assert.Equal(weapon.Id, cowboy.WeaponInstanceId);
         Assert.Equal(1, Answered("Foreman", "removeArmor"));
@@ -312,7 +251,7 @@ public class CowboysJobsTests : IDisposable
         Tap(forge, "#0/tipsNode/upgradeNode/upgradeList/#0");
         int consumed = forge.mainNode.tipsNode.upgradeNode.consumeDataEquips[0].Id;
         Tap(forge, "#0/promoteBtn");
-        Run(() => weapon.Exp == 30);
+        RunUntil(() => weapon.Exp == 30);
         Assert.Equal(30, weapon.Exp);
         Assert.Null(Handler("WeaponDataHandler", "GetCacheData", consumed));
 
@@ -337,7 +276,7 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal("1/1", cell.countLabel.text);
 
         Tap(challenges, "#0/list/#0/claimBtn");
-        Run(() => cell.titleLabel.text == "POSSE");
+        RunUntil(() => cell.titleLabel.text == "POSSE");
         Assert.Equal("1/3", cell.countLabel.text);
         Assert.Equal("none", cell.status.selectedPage);
         // The reward: 150 exp passes level 1's 100, and 5 beans.
@@ -371,24 +310,15 @@ public class CowboysJobsTests : IDisposable
 [Collection("EngineHost")]
 public class CowboysLevelUpTests
 {
-    private static void Run(Func<bool> done, int frames = 600)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
-    }
-
     private static void Tap(string path)
     {
         Assert.True(HostView.Tap(path), path);
-        Run(() => false, 60);
+        Run(60);
     }
 
     private static string Top<T>() where T : Window
     {
-        Run(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any());
         return "#" + GRoot.inst.GetChildIndex(GRoot.inst.GetChildren().OfType<T>().Last());
     }
 
@@ -404,16 +334,16 @@ public class CowboysLevelUpTests
             Tap("#0/mainNode/entryComboxBox/controlBtn");
             Tap("#0/mainNode/entryComboxBox/entryListNode/list/#0");
             Tap(Top<CowboyWindow>() + "/#0/cowboyPackageList/#1");
-            Run(() => DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData() != null);
+            RunUntil(() => DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData() != null);
             Tap(Top<OpenPackageWindow>() + "/#0/closeButton");
             Tap(Top<CowboyWindow>() + "/#0/closeButton");
             Tap("#0/mainNode/entryComboxBox/entryListNode/list/#1");
             Tap(Top<ChallengeWindow>() + "/#0/list/#0/claimBtn");
-            Run(() => DataHandler<UserDataHandler>.Instance.GameUserData.userLevel == 2);
+            RunUntil(() => DataHandler<UserDataHandler>.Instance.GameUserData.userLevel == 2);
             // The status bar waits for the windows to close.
             Assert.EndsWith(".1", home.statusNode.userAvatar.lvLabel.text);
             Tap(Top<ChallengeWindow>() + "/#0/closeButton");
-            Run(() => home.statusNode.userAvatar.lvLabel.text.EndsWith(".2"));
+            RunUntil(() => home.statusNode.userAvatar.lvLabel.text.EndsWith(".2"));
             Assert.EndsWith(".2", home.statusNode.userAvatar.lvLabel.text);
             // Level 2 opens the bag, between the cowboys and the challenges.
             Assert.Equal(3, home.entryComboxBox.entryListNode.list.numItems);

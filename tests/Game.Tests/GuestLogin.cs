@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using FairyGUI;
 using GameHTTP;
 using GameLib.NotificationCenter;
 using GameServerStandIn;
@@ -12,7 +14,8 @@ using Xunit;
 /// module.json names loaded as the loading screen loads them, and guests registered as the guest button registers
 /// them, each login ending with the player's data in every handler. The local store, and the
 /// player it names, are as they were when disposed. Register() again on the same server gives a second player (the
-/// device forgets the first); LogIn(id) brings back an earlier one.
+/// device forgets the first); LogIn(id) brings back an earlier one. Its static helpers run the frame loop
+/// and tap as the host does.
 /// </summary>
 internal sealed class GuestLogin : IDisposable
 {
@@ -24,12 +27,19 @@ internal sealed class GuestLogin : IDisposable
     public readonly GameServer Server;
     private int _loginEnds;
 
-    public GuestLogin()
+    /// <summary>The packages that the home scene adds (EducationController), which its windows use.</summary>
+    private static readonly string[] HomePackages = { "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI" };
+    private readonly bool _home;
+
+    /// <summary>register false: no guest yet, for a test of the login itself; home: the home scene's packages too.</summary>
+    public GuestLogin(bool register = true, bool home = false)
     {
+        _home = home;
         _saved = File.Exists(_database) ? File.ReadAllBytes(_database) : null;
         // As the loading screen: the binders and settings, the common packages, the configs.
         SingletonData<SettingManager>.Instance.Awake();
         SingletonData<SettingManager>.Instance.AddCommonPackage();
+        Array.ForEach(home ? HomePackages : new string[0], name => CacheManager.AddPackage(name));
         Server = GameServer.Start("http://127.0.0.1:0");
         ForgetPushes();
         CommonConfig.ServerUrl = Server.SocketUrl;
@@ -43,7 +53,10 @@ internal sealed class GuestLogin : IDisposable
         {
             handler.LoadConfig();
         }
-        Register();
+        if (register)
+        {
+            Register();
+        }
     }
 
     public int UserId
@@ -88,6 +101,43 @@ internal sealed class GuestLogin : IDisposable
         }
     }
 
+    public static void Run(int frames)
+    {
+        RunUntil(() => false, frames);
+    }
+
+    /// <summary>The host's path of obj: names from GRoot, #index where a name is not unique.</summary>
+    public static string PathOf(GObject obj)
+    {
+        List<string> path = new List<string>();
+        for (GObject o = obj; o.parent != null; o = o.parent)
+        {
+            GComponent parent = o.parent;
+            int index = parent.GetChildIndex(o);
+            bool unique = !string.IsNullOrEmpty(o.name);
+            for (int i = 0; unique && i < parent.numChildren; i++)
+            {
+                unique = i == index || parent.GetChildAt(i).name != o.name;
+            }
+            path.Insert(0, unique ? o.name : "#" + index);
+        }
+        return string.Join("/", path);
+    }
+
+    /// <summary>A tap on obj as the host's tap command makes it (refused while it or a parent is hidden or untouchable), then frames.</summary>
+    public static void Tap(GObject obj, int frames = 2)
+    {
+        Assert.True(HostView.Tap(PathOf(obj)), PathOf(obj) + " cannot be tapped");
+        Run(frames);
+    }
+
+    /// <summary>Every window closed, as at a start.</summary>
+    public static void CloseWindows()
+    {
+        SingletonData<PopupManager>.Instance.HideAllWindow();
+        Run(5);
+    }
+
     /// <summary>Does send, then runs frames until the server has taken its mod.act and the answer is handled.</summary>
     public void Send(string mod, string act, Action send)
     {
@@ -113,19 +163,26 @@ internal sealed class GuestLogin : IDisposable
 
     public void Dispose()
     {
+        CloseWindows();
         _manager.GetUserIdEvent -= _userId;
         _manager.DispatchMessageEvent -= _dispatch;
         NotificationCenter.Default.RemoveRegister(App.UserLoginEnd, this, null);
         _manager.Clean();
         Server.Dispose();
         SingletonData<SettingManager>.Instance.RemoveCommonPackage();
+        Array.ForEach(_home ? HomePackages : new string[0], CacheManager.RemovePackage);
         ForgetPushes();
-        // The store as it was, and the player that it names (none, or the host's) as at a start.
+        RestoreStore(_saved);
+    }
+
+    /// <summary>The store as saved (null: none), and the player that it names (none, or the host's) read again as at a start.</summary>
+    internal static void RestoreStore(byte[] saved)
+    {
         SingletonData<DatabaseManager>.Instance.Drop();
-        if (_saved != null)
+        if (saved != null)
         {
-            foreach (var table in JsonParse.DeserializeObject<System.Collections.Generic.Dictionary<string, object>>(System.Text.Encoding.UTF8.GetString(_saved))
-                ?? new System.Collections.Generic.Dictionary<string, object>())
+            foreach (var table in JsonParse.DeserializeObject<Dictionary<string, object>>(System.Text.Encoding.UTF8.GetString(saved))
+                ?? new Dictionary<string, object>())
             {
                 if (table.Value != null)
                 {

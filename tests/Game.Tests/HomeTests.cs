@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using EducationUI;
 using FairyGUI;
 using GameHTTP;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The home job as a new player meets it from the start the host makes: the loading scene, the
@@ -54,15 +54,9 @@ public class HomeTests : IDisposable
     public void Dispose()
     {
         // Leaves the home and its windows, and puts the local store back as it was.
-        foreach (GObject window in GRoot.inst.GetChildren())
-        {
-            if (window is Window)
-            {
-                GRoot.inst.HideWindowImmediately((Window)window, false);
-            }
-        }
+        CloseWindows();
         UnityEngine.SceneManagement.SceneManager.LoadScene((int)SceneName.TransitionScene);
-        Run(() => false, 5);
+        Run(5);
         SingletonData<WebSocketManager>.Instance.Clean();
         for (int i = 0; i < _socketEvents.Length; i++)
         {
@@ -72,27 +66,9 @@ public class HomeTests : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", _serverSetting);
         CommonConfig.InitServerUrl();
         _memory.SetValue(ConfigHandler<ModuleManager>.Instance, _memoryBefore);
-        SingletonData<DatabaseManager>.Instance.Drop();
-        if (_database != null)
-        {
-            File.WriteAllBytes(_databasePath, _database);
-            foreach (KeyValuePair<string, object> table in JsonParse.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(_databasePath)))
-            {
-                SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
-            }
-        }
         // As the game's restart does: the player is read again from the store, so a reopened socket
         // does not log the player in.
-        DataHandler<UserDataHandler>.Instance.ReloadUserData();
-    }
-
-    internal static void Run(Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
+        RestoreStore(_database);
     }
 
     /// <summary>The first visible object named name under c, depth first.</summary>
@@ -117,20 +93,6 @@ public class HomeTests : IDisposable
         return null;
     }
 
-    /// <summary>A tap as the host's tap command makes it, by the object's path from GRoot.</summary>
-    internal static void Tap(GObject obj)
-    {
-        List<string> path = new List<string>();
-        for (GObject o = obj; o.parent != null; o = o.parent)
-        {
-            int index = o.parent.GetChildIndex(o);
-            path.Insert(0, string.IsNullOrEmpty(o.name) || Array.FindAll(o.parent.GetChildren(), x => x.name == o.name).Length > 1
-                ? "#" + index : o.name);
-        }
-        Assert.True(HostView.Tap(string.Join("/", path)), string.Join("/", path) + " cannot be tapped");
-        Run(() => false, 60);
-    }
-
     /// <summary>
     /// The start, as the host makes it, on a device with no account: the loading scene, the login
     /// screen's guest button, then the home scene, where the new player's first guide begins: its
@@ -142,25 +104,25 @@ public class HomeTests : IDisposable
         SingletonData<DatabaseManager>.Instance.Drop();
         UnityEngine.SceneManagement.SceneManager.LoadScene((int)SceneName.LoadingScene);
         GObject guest = null;
-        Run(() => (guest = Find(GRoot.inst, "guestButton")) != null);
+        RunUntil(() => (guest = Find(GRoot.inst, "guestButton")) != null);
         Assert.NotNull(guest);
-        Tap(guest);
-        Run(() => EducationNode.educationNode != null && Find(GRoot.inst, "leftupNpcText") != null);
+        Tap(guest, 60);
+        RunUntil(() => EducationNode.educationNode != null && Find(GRoot.inst, "leftupNpcText") != null);
         Assert.Equal(1, _server.Received("User", "register"));
         EducationNode home = EducationNode.educationNode;
         Assert.DoesNotContain(GRoot.inst.GetChildren(), c => c is LoadingWindow);
 
         GuideUI.GuideNodeLayer guide = GlobalController.Instance.GuideLayer;
-        Run(() => false, 100);
+        Run(100);
         Assert.Equal("Howdy, partner! Welcome to the Wild West.", guide.npcDialogBoxNode.dialogNode.leftupNpcText.text);
         for (int i = 0; i < 3; i++)
         {
-            Tap(guide.touchGuideNode);
+            Tap(guide.touchGuideNode, 60);
         }
         Assert.True(guide.guideGesture.gesturesNode.visible);
         Assert.Equal(0, _server.Received("Guide", "update"));
-        Tap(home.mantoTabBtn);
-        Run(() => _server.Received("Guide", "update") == 1, 300);
+        Tap(home.mantoTabBtn, 60);
+        RunUntil(() => _server.Received("Guide", "update") == 1, 300);
         Assert.Equal(1, _server.Received("Guide", "update"));
         Assert.False(GlobalController.Instance.HadGuideLayer());
         return home;
@@ -204,17 +166,17 @@ public class HomeTests : IDisposable
         // A tab whose unlock has shown its button (UnlockTabBtn, as the unlock animation ends) takes
         // taps: its page opens on its ground, and the mine tab's tap goes back.
         home.UnlockTabBtn("weaponTab");
-        Tap(home.weaponTabBtn);
+        Tap(home.weaponTabBtn, 60);
         Assert.Equal("weapon", home.page.selectedPage);
         screen = HostView.Dump();
         Assert.Contains("groundNode  GroundNode:GComponent [status=weapon]", screen);
         Assert.Contains("weaponGroundNode  WeaponGroundNode", screen);
         Assert.DoesNotContain("mantoGroundNode", screen);
-        Tap(home.mantoTabBtn);
+        Tap(home.mantoTabBtn, 60);
         Assert.Equal("manto", home.page.selectedPage);
 
         // A locked tab opens the window that names it and what unlocks it.
-        Tap(home.bottomNode.tradeTabLockedBtn);
+        Tap(home.bottomNode.tradeTabLockedBtn, 60);
         TabLockedWindow locked = Array.Find(GRoot.inst.GetChildren(), c => c is TabLockedWindow) as TabLockedWindow;
         Assert.NotNull(locked);
         Assert.Equal("tradeTab", locked.mainNode.status.selectedPage);

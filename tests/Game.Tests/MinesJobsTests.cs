@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using FairyGUI;
 using GameHTTP;
 using GameLib.NotificationCenter;
-using GameServerStandIn;
-using UnityEngine;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The mines' jobs as a new player plays them against the game server's stand-in: a mine
@@ -19,63 +17,11 @@ using Xunit;
 [Collection("EngineHost")]
 public class MinesJobsTests : IDisposable
 {
-    private readonly GameServer _server;
-
-    public MinesJobsTests()
-    {
-        _server = GameServer.Start("http://127.0.0.1:0");
-        SingletonData<SettingManager>.Instance.Awake();
-        CommonConfig.ServerUrl = _server.SocketUrl;
-        SingletonData<SettingManager>.Instance.AddCommonPackage();
-        foreach (string package in new[] { "EducationUI", "EducationAllianceUI", "OreIconUI", "BattlePrepareCellUI" })
-        {
-            CacheManager.AddPackage(package);
-        }
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        modules.LoadConfig();
-        foreach (IConfigHandler handler in modules.configHandlers.Values)
-        {
-            handler.LoadConfig();
-        }
-        WebSocketManager manager = SingletonData<WebSocketManager>.Instance;
-        manager.Clean();
-        manager.GetUserIdEvent += UserId;
-        SingletonData<DatabaseManager>.Instance.Drop();
-        bool loggedIn = false;
-        NotificationCenter.Default.Register(App.UserLoginEnd, this, (message) => { loggedIn = true; });
-        DataHandler<UserDataHandler>.Instance.Register(null, true);
-        Run(() => loggedIn);
-        NotificationCenter.Default.RemoveRegister(App.UserLoginEnd, this, null);
-        Assert.True(loggedIn);
-    }
+    private readonly GuestLogin _game = new GuestLogin(home: true);
 
     public void Dispose()
     {
-        foreach (GObject child in GRoot.inst.GetChildren())
-        {
-            if (child is Window window)
-            {
-                GRoot.inst.HideWindowImmediately(window, true);
-            }
-        }
-        WebSocketManager manager = SingletonData<WebSocketManager>.Instance;
-        manager.GetUserIdEvent -= UserId;
-        manager.Clean();
-        _server.Dispose();
-    }
-
-    private static int UserId()
-    {
-        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
-    }
-
-    private static void Run(Func<bool> done, int frames = 600)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(10);
-        }
+        _game.Dispose();
     }
 
     /// <summary>Sends through a handler and waits for the answer's notification; the answer's error code.</summary>
@@ -91,7 +37,7 @@ public class MinesJobsTests : IDisposable
             {
                 return sent;
             }
-            Run(() => answer != (ServerErrorCode)(-1));
+            RunUntil(() => answer != (ServerErrorCode)(-1));
             return answer;
         }
         finally
@@ -204,7 +150,7 @@ public class MinesJobsTests : IDisposable
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
         Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebActivate(2));
         Assert.Equal(ServerErrorCode.UNLOCK_NOT_FINISH, Mines.WebUnlock(2));
-        Assert.Equal(0, _server.Received("Manto", "speedUpMantoUnlockByType"));
+        Assert.Equal(0, _game.Server.Received("Manto", "speedUpMantoUnlockByType"));
         // Mine 3 waits for level 4, which the home shows on its lock.
         Assert.False(Mines.GetCacheData(3).canUnlockByUserLevel);
     }
@@ -228,7 +174,7 @@ public class MinesJobsTests : IDisposable
             Assert.Equal("available", skill.status.selectedPage);
             Assert.Equal(ServerErrorCode.NO_ERROR, Answer("ForemanTriggerSkillResult", () => foremen.WebTriggerSkill(new List<int> { cowboy.Id })));
             Assert.True(cowboy.EffectTime > NTPManger.Instance.time && cowboy.Cooldown > cowboy.EffectTime);
-            Run(() => skill.status.selectedPage == "working", 60);
+            RunUntil(() => skill.status.selectedPage == "working", 60);
             Assert.Equal("working", skill.status.selectedPage);
             Assert.Equal(ServerErrorCode.CANT_NOT_TRIGGER_SKILL, foremen.WebTriggerSkill(new List<int> { cowboy.Id }));
 
@@ -271,7 +217,7 @@ public class MinesJobsTests : IDisposable
         // The copper order (20 copper ore) with none held: refused before it goes out.
         orders.GetCacheData(2).ReloadSelectCount(1);
         Assert.Equal(ServerErrorCode.OBJECT_NOT_ENOUGH, orders.WebCompleteTrade(2));
-        Assert.Equal(1, _server.Received("Order", "complete"));
+        Assert.Equal(1, _game.Server.Received("Order", "complete"));
     }
 
     [Fact]
@@ -317,7 +263,7 @@ public class MinesJobsTests : IDisposable
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer(StorageDataHandler.UpgradeResultNotification, () => storage.WebUpgradeStorage(3)));
         Assert.Equal(2, storage.GetCacheData(3).Level);
         Assert.Equal(200, storage.GetCacheData(3).Limit);
-        Assert.Equal(1, _server.Received("Storage", "upgradeStorage"));
+        Assert.Equal(1, _game.Server.Received("Storage", "upgradeStorage"));
     }
 
     [Fact]
@@ -352,7 +298,7 @@ public class MinesJobsTests : IDisposable
     {
         TradeDataHandler trades = DataHandler<TradeDataHandler>.Instance;
         // The first login's refresh gave each trade its pool's first, at level 1: 10 coal.
-        Run(() => trades.GetCacheData(1).ConfigId != 0);
+        RunUntil(() => trades.GetCacheData(1).ConfigId != 0);
         TradeData trade = trades.GetCacheData(1);
         Assert.Equal(1, trade.ConfigId);
         Assert.True(trade.Unlocked);

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
-using System.Threading;
 using GameHTTP;
-using UnityEngine;
 using Xunit;
 using GameServerStandIn;
+using static GuestLogin;
 
 /// <summary>
 /// The client's network rules, through WebSocketManager against the game server's stand-in,
@@ -58,15 +57,6 @@ public class NetworkTests : IDisposable
     private void Dispatch(WebSocketMessage message)
     {
         _pushes.Add(message);
-    }
-
-    private static void RunUntil(Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
     }
 
     private static HTTPMessage Send(HTTPRequest request)

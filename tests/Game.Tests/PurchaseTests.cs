@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
+[Collection("EngineHost")]
 public class PurchaseTests
 {
     const string StoreId = "com.example.gold1";
@@ -23,22 +24,12 @@ public class PurchaseTests
         onLoadConfig.Invoke(shop, new object[] { new TextAsset(json) });
     }
 
-    /// <summary>
-    /// A purchase is only offered to a signed-in player; the failure report names the player, so a
-    /// player record is put in place when no log-in has run in this process.
-    /// </summary>
-    static void EnsurePlayer()
-    {
-        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
-        if (users.GameUserData != null) return;
-        typeof(UserDataHandler).GetField("_gameUserData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(users, new GameUserData());
-    }
-
     [Fact]
     public void PurchaseThroughIAPManagerAnswersUnpaidAndGrantsNothing()
     {
+        // A purchase is only offered to a signed-in player; the failure report names the player.
+        using GuestLogin game = new GuestLogin();
         LoadShopConfig("{\"config\":{\"101\":{\"productId\":101,\"productIdentifier\":\"" + StoreId + "\",\"productType\":0,\"order\":1,\"visible\":true,\"price\":0.99}}}");
-        EnsurePlayer();
 
         object owner = new object();
         int initialized = 0;

@@ -1,13 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Threading;
 using FairyGUI;
-using GameHTTP;
 using GameLib.NotificationCenter;
-using GameServerStandIn;
-using UnityEngine;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The shop area's jobs as a player meets them: a guest registered with the game server's
@@ -19,75 +14,11 @@ using Xunit;
 [Collection("EngineHost")]
 public class ShopJobsTests : IDisposable
 {
-    private readonly GameServer _server;
-    private readonly WebSocketManager _manager;
-    private readonly string _databasePath = Path.Combine(Application.persistentDataPath, "GameDatabase.json");
-    private readonly string _database;
-
-    public ShopJobsTests()
-    {
-        _database = File.Exists(_databasePath) ? File.ReadAllText(_databasePath) : null;
-        // The binders, as the loading scene runs them (it also reads the server's address, which
-        // is then pointed at this test's own server).
-        SingletonData<SettingManager>.Instance.Awake();
-        SingletonData<SettingManager>.Instance.AddCommonPackage();
-        _server = GameServer.Start("http://127.0.0.1:0");
-        CommonConfig.ServerUrl = _server.SocketUrl;
-        _manager = SingletonData<WebSocketManager>.Instance;
-        _manager.Clean();
-        _manager.GetUserIdEvent += UserId;
-        ModuleManager modules = ConfigHandler<ModuleManager>.Instance;
-        modules.LoadConfig();
-        foreach (IConfigHandler handler in modules.configHandlers.Values)
-        {
-            handler.LoadConfig();
-        }
-        // A new player, as the loading screen's guest button makes one.
-        UserDataHandler users = DataHandler<UserDataHandler>.Instance;
-        SingletonData<DatabaseManager>.Instance.Drop();
-        users.LoginStart();
-        users.Register(null, true);
-        RunUntil(() => users.FinishLogin);
-        Assert.True(users.FinishLogin);
-    }
+    private readonly GuestLogin _game = new GuestLogin();
 
     public void Dispose()
     {
-        SingletonData<PopupManager>.Instance.HideAllWindow();
-        Run(10);
-        _manager.GetUserIdEvent -= UserId;
-        _manager.Clean();
-        _server.Dispose();
-        // The local store as it was, and the handlers reloaded from it as at a start (no player
-        // logged in).
-        SingletonData<DatabaseManager>.Instance.Drop();
-        if (_database != null)
-        {
-            foreach (KeyValuePair<string, object> table in JsonParse.DeserializeObject<Dictionary<string, object>>(_database))
-            {
-                SingletonData<DatabaseManager>.Instance.SetValueBySerialize(table.Key, JsonParse.DeserializeObject<object>(table.Value.ToString()));
-            }
-        }
-        ConfigHandler<ModuleManager>.Instance.ReloadGameData();
-    }
-
-    private static int UserId()
-    {
-        return DataHandler<UserDataHandler>.Instance.GameUserData.userId;
-    }
-
-    private static void RunUntil(Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++)
-        {
-            EngineHost.Step();
-            Thread.Sleep(2);
-        }
-    }
-
-    private static void Run(int frames)
-    {
-        RunUntil(() => false, frames);
+        _game.Dispose();
     }
 
     private static long Resource(int id)
@@ -102,25 +33,12 @@ public class ShopJobsTests : IDisposable
         return window;
     }
 
-    /// <summary>A tap on the object as the host makes it: refused while it or a parent is hidden or untouchable.</summary>
-    private static bool Tap(GObject obj)
-    {
-        string path = string.Empty;
-        for (GObject o = obj; o.parent != null; o = o.parent)
-        {
-            path = "/#" + o.parent.GetChildIndex(o) + path;
-        }
-        bool tapped = HostView.Tap(path);
-        Run(2);
-        return tapped;
-    }
-
     /// <summary>Frames pass until the server answered the action count times in all.</summary>
     private int Answered(string mod, string act, int count)
     {
-        RunUntil(() => _server.Received(mod, act) >= count);
+        RunUntil(() => _game.Server.Received(mod, act) >= count);
         Run(20);
-        return _server.Received(mod, act);
+        return _game.Server.Received(mod, act);
     }
 
     private static string Screen()
@@ -140,7 +58,7 @@ public class ShopJobsTests : IDisposable
         // The first ticket pack costs the new player's 50 bucks.
         ShopUI.BuyProductsBtn first = (ShopUI.BuyProductsBtn)tickets.GetChildAt(0);
         Assert.Equal("enough", first.status.selectedPage);
-        Assert.True(Tap(first));
+        Tap(first);
         Assert.Equal(1, Answered("Shop", "buyProduct", 1));
         Assert.Equal(dollars - 50, Resource(2));
         Assert.Equal(ticketCount + 5, Resource(4));
@@ -149,9 +67,9 @@ public class ShopJobsTests : IDisposable
         // The next costs 120: the button shows the lack, a tap asks for bucks and sends nothing.
         ShopUI.BuyProductsBtn second = (ShopUI.BuyProductsBtn)tickets.GetChildAt(1);
         Assert.Equal("lack", second.status.selectedPage);
-        Assert.True(Tap(second));
+        Tap(second);
         Run(20);
-        Assert.Equal(1, _server.Received("Shop", "buyProduct"));
+        Assert.Equal(1, _game.Server.Received("Shop", "buyProduct"));
         Assert.NotNull(SingletonData<PopupManager>.Instance.GetWindow("ShortResourceAlertNode"));
         Assert.Equal(ticketCount + 5, Resource(4));
     }
@@ -163,13 +81,13 @@ public class ShopJobsTests : IDisposable
         long dollars = Resource(2);
 
         window.mainNode.inputLabel.text = string.Empty;
-        Assert.True(Tap(window.mainNode.getVipBtn));
+        Tap(window.mainNode.getVipBtn);
         Run(20);
-        Assert.Equal(0, _server.Received("CdKey", "exchange"));
+        Assert.Equal(0, _game.Server.Received("CdKey", "exchange"));
         Assert.Contains(Common.LocalizedStringForKey("ServerErrorKey22"), Screen());
 
         window.mainNode.inputLabel.text = "WEST-0042";
-        Assert.True(Tap(window.mainNode.getVipBtn));
+        Tap(window.mainNode.getVipBtn);
         Assert.Equal(1, Answered("CdKey", "exchange", 1));
         Assert.Equal(string.Empty, window.mainNode.inputLabel.text);
         Assert.Equal(Common.LocalizedStringForKey("SUCCESS!"), ((CommonUI.ConfirmAniNode)window.mainNode.confirmAniNode).tipsLabel.text);
@@ -188,7 +106,7 @@ public class ShopJobsTests : IDisposable
         long dollars = Resource(2);
 
         // The ad stand-in reports the ad watched; the first prize is 1000 gold.
-        Assert.True(Tap(window.mainNode.adBtn));
+        Tap(window.mainNode.adBtn);
         Assert.Equal(1, Answered("AdModule", "tradeAdRewards", 1));
         Assert.Equal(1, ads.TradeAdRewardsWatchCount);
         Assert.Equal(gold + 1000, Resource(1));
@@ -196,7 +114,7 @@ public class ShopJobsTests : IDisposable
 
         for (int watched = 2; watched <= 5; watched++)
         {
-            Assert.True(Tap(window.mainNode.adBtn));
+            Tap(window.mainNode.adBtn);
             Assert.Equal(watched, Answered("AdModule", "tradeAdRewards", watched));
         }
         // Five ads: the big prize (30 bucks), and the window counts down to the daily reset.
@@ -205,7 +123,7 @@ public class ShopJobsTests : IDisposable
         Assert.Equal("cooldown", window.mainNode.status.selectedPage);
         Assert.Equal(ServerErrorCode.WATCH_AD_REWARDS_COUNT_REACH_LIMIT, ads.WebGetTradeAdRewards());
         Run(20);
-        Assert.Equal(5, _server.Received("AdModule", "tradeAdRewards"));
+        Assert.Equal(5, _game.Server.Received("AdModule", "tradeAdRewards"));
     }
 
     [Fact]
@@ -235,9 +153,9 @@ public class ShopJobsTests : IDisposable
         Assert.Equal("checkedIn", ((DailyUI.DailyRewardCellNode)days.GetChildAt(0)).status.selectedPage);
         Assert.Equal("none", ((DailyUI.DailyRewardCellNode)days.GetChildAt(1)).status.selectedPage);
         Assert.True(window.mainNode.mainNode.grabButton.grayed);
-        Assert.False(Tap(window.mainNode.mainNode.grabButton));
+        Assert.False(HostView.Tap(PathOf(window.mainNode.mainNode.grabButton)));
         Run(20);
-        Assert.Equal(1, _server.Received("CheckInReward", "checkIn"));
+        Assert.Equal(1, _game.Server.Received("CheckInReward", "checkIn"));
         Assert.Equal(gold + 1000, Resource(1));
     }
 
@@ -245,7 +163,7 @@ public class ShopJobsTests : IDisposable
     public void DailyQuestCountsAShopPurchaseAndItsRewardIsClaimedOnce()
     {
         ShopWindow shop = Show(new ShopWindow());
-        Assert.True(Tap(shop.mainNode.shopListNode.shopList.ticketList.GetChildAt(0)));
+        Tap(shop.mainNode.shopListNode.shopList.ticketList.GetChildAt(0));
         Answered("Shop", "buyProduct", 1);
         SingletonData<PopupManager>.Instance.HideAllWindow();
         Run(10);
@@ -257,7 +175,7 @@ public class ShopJobsTests : IDisposable
         Assert.Equal("0/6", window.mainNode.topCellNode.progressLabel.text);
         long gold = Resource(1);
 
-        Assert.True(Tap(shopQuest.claimBtn));
+        Tap(shopQuest.claimBtn);
         Assert.Equal(1, Answered("DailyQuests", "getReward", 1));
         Assert.Equal(gold + 2000, Resource(1));
         DailyQuestsData claimed = DataHandler<DailyQuestsDataHandler>.Instance.GetDailyQuestsDataList().Find(q => q.Id == (int)DailyQuestsType.Shop);
@@ -275,9 +193,9 @@ public class ShopJobsTests : IDisposable
             }
         }
         Assert.NotNull(row);
-        Tap(row.claimBtn);
+        HostView.Tap(PathOf(row.claimBtn));
         Run(20);
-        Assert.Equal(1, _server.Received("DailyQuests", "getReward"));
+        Assert.Equal(1, _game.Server.Received("DailyQuests", "getReward"));
         Assert.Equal(gold + 2000, Resource(1));
     }
 

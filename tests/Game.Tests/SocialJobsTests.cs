@@ -4,6 +4,7 @@ using GameHTTP;
 using FairyGUI;
 using GameLib.NotificationCenter;
 using Xunit;
+using static GuestLogin;
 
 /// <summary>
 /// The social jobs through the game's own data handlers, windows and requests, against the game
@@ -71,12 +72,6 @@ public class SocialJobsTests
             }
         }
         return null;
-    }
-
-    private static void CloseWindows()
-    {
-        SingletonData<PopupManager>.Instance.HideAllWindow();
-        GuestLogin.RunUntil(() => false, 5);
     }
 
     [Fact]
