@@ -294,6 +294,19 @@ namespace FairyGUI
             ConstructFromXML(xml);
         }
 
+        /// <summary>controller="name,pageId,…" on a component child's element: the pages its own controllers start on.</summary>
+        internal override void Setup_AfterAdd(XML xml)
+        {
+            base.Setup_AfterAdd(xml);
+            string[] arr = xml.GetAttributeArray("controller");
+            for (int i = 0; arr != null && i + 1 < arr.Length; i += 2)
+            {
+                Controller cc = GetController(arr[i]);
+                if (cc != null)
+                    cc.selectedPageId = arr[i + 1];
+            }
+        }
+
         /// <summary>A child of the display list: its element name gives its type; a component child is built from its item.</summary>
         GObject CreateChild(XML cx)
         {

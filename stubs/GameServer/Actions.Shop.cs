@@ -6,9 +6,10 @@
 // adModule tables); the counts are applied to the player's record and come back in "changeObject"
 // by module. No rule of the real server is computed: nothing is drawn at random (the spin wheel
 // gives the first reward of the player's level pool), a CD key is not looked up (the stand-in
-// issues none, so a key grants nothing), and the daily state (check-in, quests, ad counts) starts
-// again on each UTC day. Quest progress is counted for the actions that the quest window's go
-// buttons lead to.
+// issues none, so a key grants nothing), and the daily state (check-in, quests, ad counts, the
+// refreshing gift packs' buy counts, next refreshed at the following UTC midnight) starts again on
+// each UTC day. Quest progress is counted for the actions that the quest window's go buttons lead
+// to.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -213,6 +214,7 @@ namespace GameServerStandIn
                     NewDay(record);
                     userData["checkInReward"] = record["checkInReward"].DeepClone();
                     userData["dailyQuests"] = record["dailyQuests"].DeepClone();
+                    userData["giftPack"] = record["giftPack"]?.DeepClone();
                     reply["redisData"] = record["redisData"].DeepClone();
                 }
                 return;
@@ -261,6 +263,15 @@ namespace GameServerStandIn
             JsonObject redis = new JsonObject();
             redis["adModule"] = new JsonObject { ["tradeAdRewardsWatchCount"] = 0, ["spinMantoRewardCount"] = 0, ["adRefreshWestShopCount"] = 0, ["vipSkipAdCount"] = 0 };
             record["redisData"] = redis;
+            foreach (KeyValuePair<string, JsonNode> pack in ShopTables.Config("giftPack.json"))
+            {
+                if (Number(pack.Value["refreshTime"]) > 0)
+                {
+                    JsonObject state = Entry(record, "giftPack", int.Parse(pack.Key));
+                    state["refreshTime"] = (day + 1) * SecondsPerDay;
+                    state["buyCount"] = 0;
+                }
+            }
         }
 
         private static JsonObject AdCounts(JsonObject record)
@@ -431,11 +442,16 @@ namespace GameServerStandIn
             return string.Join("\n", lines);
         }
 
-        /// <summary>A JSON config's row by id ("config" keyed by id); null if none.</summary>
+        /// <summary>A JSON config's rows ("config" keyed by id).</summary>
+        public static JsonObject Config(string file)
+        {
+            return Once(file, () => JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)))["config"] as JsonObject);
+        }
+
+        /// <summary>A JSON config's row by id; null if none.</summary>
         public static JsonObject Row(string file, int id)
         {
-            JsonObject config = Once(file, () => JsonNode.Parse(File.ReadAllText(Path.Combine(Players.StreamingAssets, file)))["config"] as JsonObject);
-            return config[id.ToString()] as JsonObject;
+            return Config(file)[id.ToString()] as JsonObject;
         }
 
         /// <summary>The objects and counts of a cost or reward row; none for an unknown id.</summary>

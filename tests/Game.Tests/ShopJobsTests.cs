@@ -52,6 +52,8 @@ public class ShopJobsTests : IDisposable
         ShopWindow shop = Show(new ShopWindow());
         GList tickets = shop.mainNode.shopListNode.shopList.ticketList;
         Assert.Equal(3, tickets.numItems);
+        // The senior cowboy pack's button is priced as pack 1, the junior's as pack 2.
+        Assert.Equal("senior", shop.mainNode.shopListNode.shopList.seniorBtn.type.selectedPage);
         long dollars = Resource(2);
         long ticketCount = Resource(4);
 
@@ -72,6 +74,28 @@ public class ShopJobsTests : IDisposable
         Assert.Equal(1, _game.Server.Received("Shop", "buyProduct"));
         Assert.NotNull(SingletonData<PopupManager>.Instance.GetWindow("ShortResourceAlertNode"));
         Assert.Equal(ticketCount + 5, Resource(4));
+    }
+
+    [Fact]
+    public void GoldPackOnOfferShowsForSaleWithItsRefreshCountdownAndAShortPlayerIsAskedForBucks()
+    {
+        // Mine 1 activated: the player at level 2, where the first gold pack is on offer.
+        DataHandler<MantoDataHandler>.Instance.WebActivate(1);
+        RunUntil(() => DataHandler<UserDataHandler>.Instance.GameUserData.userLevel == 2);
+        ShopWindow shop = Show(new ShopWindow());
+        GList packs = shop.mainNode.shopListNode.shopList.goldList;
+        Assert.Equal(1, packs.numItems);
+        ShopUI.BuyGiftBtn pack = (ShopUI.BuyGiftBtn)packs.GetChildAt(0);
+        Assert.Equal("normal", pack.type.selectedPage);
+        Assert.True(pack.touchable);
+        // It costs 100 bucks, the new player holds 50; it refreshes at the stand-in's next day.
+        Assert.Equal("lack", pack.status.selectedPage);
+        Assert.NotEqual("0s", shop.mainNode.shopListNode.shopList.timeLabel.text);
+
+        Tap(pack);
+        Assert.Equal(1, Answered("GiftPack", "checkCanBuyPack", 1));
+        Assert.Equal(0, _game.Server.Received("GiftPack", "buyPack"));
+        Assert.NotNull(SingletonData<PopupManager>.Instance.GetWindow("ShortResourceAlertNode"));
     }
 
     [Fact]
