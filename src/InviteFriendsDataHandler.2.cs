@@ -316,8 +316,13 @@ internal sealed class InviteFriendsDataHandler : DataHandler<InviteFriendsDataHa
            
         addWebStatus(InviteFriendsStatus.InputCode);
 
-        // An empty code returns INVITE_CODE_NULL after the busy bit has already been set.
-        return webInputCode(code);
+        // A code refused before sending (empty) clears the busy bit, which only an answer clears otherwise.
+        ServerErrorCode error = webInputCode(code);
+        if (error != ServerErrorCode.NO_ERROR)
+        {
+            removeWebStatus(InviteFriendsStatus.InputCode);
+        }
+        return error;
     }
 
     public void webGetReward(int itemId)

@@ -74,6 +74,8 @@ namespace GameServerStandIn
         {
             _lastUserId++;
             user["userId"] = _lastUserId;
+            // The id shown to players (settings, feedback, chat): plainly the user id.
+            user["hashId"] = _lastUserId;
             JsonObject record = new JsonObject();
             foreach (KeyValuePair<string, JsonNode> module in UserDefaults)
             {
