@@ -3,7 +3,7 @@ using static GuestLogin;
 
 /// <summary>
 /// Rules of the friends and invites job (J28) that playing it from the host found broken, through
-/// the game's own data handlers against the game server's stand-in.
+/// the game's own data handlers against the game server's stand-in; and the notifications' links (J35).
 /// </summary>
 [Collection("EngineHost")]
 public class PeopleJobsTests
@@ -18,5 +18,20 @@ public class PeopleJobsTests
         Assert.Equal(ServerErrorCode.INVITE_CODE_NULL, invites.InputCode(" "));
         game.Send("InviteFriends", "inputCode", () => Assert.Equal(ServerErrorCode.NO_ERROR, invites.InputCode(annCode)));
         Assert.True(invites.GetCodeReward);
+    }
+
+    [Fact]
+    public void TappedNotificationsLinkOpensItsPageOnTheHome()
+    {
+        HomeTests.WithNewPlayer(() =>
+        {
+            EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            // As NotificationManager.HandleClickNotification hands on a tapped friend request.
+            SingletonData<PopupManager>.Instance.AddNotificationId((int)NotificationPush.MatesRequest);
+            SingletonData<PopupManager>.Instance.TriggerPopupOption(true);
+            Run(10);
+            Assert.Equal("mates", home.page.selectedPage);
+            Assert.Equal("request", home.subTopBar.matesBar.matesTab.skillType.selectedPage);
+        });
     }
 }
