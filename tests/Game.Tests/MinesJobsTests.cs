@@ -313,4 +313,34 @@ public class MinesJobsTests : IDisposable
         // An exchange waits for its system (level 5).
         Assert.False(trades.GetCacheData(4).Unlocked);
     }
+
+    [Fact]
+    public void TheDepotAndTheBagShowThePageOfTheTabTapped()
+    {
+        // The depot opens the ore storage (StorageWindow(2)): its tab is the selected one.
+        StorageWindow depot = new StorageWindow(2);
+        SingletonData<PopupManager>.Instance.ShowWindow(depot);
+        Run(30);
+        StorageUI.StorageNode storage = depot.mainNode;
+        Assert.Equal("ore", storage.page.selectedPage);
+        Assert.True(storage.oreTab.selected);
+        Tap(storage.goldTab);
+        Assert.Equal("gold", storage.page.selectedPage);
+        Assert.True(storage.goldTab.selected);
+        Assert.False(storage.oreTab.selected);
+        CloseWindows();
+
+        // The bag opens on the decorations: the food and equipment lists show on their own tabs only.
+        BackpackWindow bag = new BackpackWindow();
+        SingletonData<PopupManager>.Instance.ShowWindow(bag);
+        Run(30);
+        Assert.Equal("decorate", bag.mainNode.page.selectedPage);
+        Assert.DoesNotContain("foodList", HostView.Dump());
+        Assert.DoesNotContain("equipmentList", HostView.Dump());
+        Tap(bag.mainNode.foodBtn);
+        Assert.Equal("food", bag.mainNode.page.selectedPage);
+        Assert.Contains("foodList", HostView.Dump());
+        Assert.DoesNotContain("decorationList", HostView.Dump());
+        CloseWindows();
+    }
 }
