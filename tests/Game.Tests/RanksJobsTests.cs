@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using FairyGUI;
+using Xunit;
+using static GuestLogin;
+
+/// <summary>
+/// The ranks' jobs as a player meets them (challenges, daily quests, the time and offline rewards,
+/// the champion board and the league): a guest registered with the game server's stand-in, the
+/// windows opened as the game opens them and tapped as the host taps.
+/// </summary>
+[Collection("EngineHost")]
+public class RanksJobsTests : IDisposable
+{
+    private readonly GuestLogin _game = new GuestLogin(home: true);
+
+    public void Dispose()
+    {
+        _game.Dispose();
+    }
+
+    private static T Shown<T>() where T : Window
+    {
+        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        return GRoot.inst.GetChildren().OfType<T>().Last();
+    }
+
+    [Fact]
+    public void AnUnfinishedChallengesClaimCannotBeTappedAndSendsNothing()
+    {
+        new ChallengeWindow().Show();
+        ChallengeWindow challenges = Shown<ChallengeWindow>();
+        Run(30);
+        foreach (ChallengeUI.ChallengeCellNode cell in challenges.mainNode.list.GetChildren().Cast<ChallengeUI.ChallengeCellNode>())
+        {
+            Assert.Equal("none", cell.status.selectedPage);
+            Assert.False(HostView.Tap(PathOf(cell.claimBtn)), cell.titleLabel.text);
+        }
+        Run(20);
+        Assert.Equal(0, _game.Server.Received("Challenge", "getReward"));
+    }
+}
