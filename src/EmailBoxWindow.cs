@@ -57,6 +57,8 @@ public class EmailBoxWindow : PopupWindow<EmailBoxNode>
 
 
         reload();
+        // The server's mail box, which the list takes in as it comes (MailReload).
+        DataHandler<EmailDataHandler>.Instance.webCheckMailBox();
     }
 
     public override void Dispose()

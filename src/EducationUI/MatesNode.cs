@@ -113,6 +113,11 @@ namespace EducationUI
             // notifications that rebuild the list again.
             DataHandler<FriendDataHandler>.Instance.WebRecommendFriend();
             DataHandler<AllianceDataHandler>.Instance.GetRecommendAlliance(false);
+            // The player's own alliance (known by id from the login) is fetched in the background.
+            if (DataHandler<AllianceDataHandler>.Instance.HadAlliance)
+            {
+                DataHandler<AllianceDataHandler>.Instance.LoadGetAllianceInfo(DataHandler<AllianceDataHandler>.Instance.AllianceUserData.AllianceId);
+            }
 
             Reload();
 

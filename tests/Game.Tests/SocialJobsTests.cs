@@ -447,4 +447,27 @@ public class SocialJobsTests
             users.LoginType = UserLoginType.Normal;
         }
     }
+
+    [Fact]
+    public void AfterANewLoginTheMatesPageFetchesThePlayersOwnAllianceAndTheMailBoxTheServersMails()
+    {
+        using GuestLogin game = new GuestLogin(home: true);
+        game.Send("Alliance", "create", () => Alliances.CreateAlliance("Dusty Riders", string.Empty, 1, AllianceJoinType.Join, 1));
+        game.Send("Alliance", "sendMail", () => Alliances.SendAllianceMail("Meeting", "At the saloon tonight"));
+        RunUntil(() => DataHandler<EmailDataHandler>.Instance.getShowEmailList().Count > 0, 200);
+
+        // A new login knows the alliance by id only, and no mail: the pushes were taken.
+        game.LogIn(game.UserId);
+        ForgetPushes();
+        Assert.True(Alliances.HadAlliance);
+        Assert.NotEqual("Dusty Riders", Alliances.MyAllianceData.Name);
+        EducationUI.MatesNode mates = (EducationUI.MatesNode)UIPackage.CreateObject("EducationUI", "MatesNode");
+        RunUntil(() => Alliances.MyAllianceData.Name == "Dusty Riders", 300);
+        mates.Dispose();
+        Assert.Equal("Dusty Riders", Alliances.MyAllianceData.Name);
+
+        SingletonData<PopupManager>.Instance.ShowWindow(new EmailBoxWindow());
+        RunUntil(() => DataHandler<EmailDataHandler>.Instance.getShowEmailList().Any(m => m.title == "Meeting"), 300);
+        Assert.Equal(DataHandler<LocalEmailDataHandler>.Instance.getShowEmailList().Count + 1, Shown<EmailUI.EmailBoxNode>().list.numItems);
+    }
 }
