@@ -452,7 +452,7 @@ public class SocialJobsTests
     public void AfterANewLoginTheMatesPageFetchesThePlayersOwnAllianceAndTheMailBoxTheServersMails()
     {
         using GuestLogin game = new GuestLogin(home: true);
-        game.Send("Alliance", "create", () => Alliances.CreateAlliance("Dusty Riders", string.Empty, 1, AllianceJoinType.Join, 1));
+        game.Send("Alliance", "create", () => Alliances.CreateAlliance("Red Mesa", string.Empty, 1, AllianceJoinType.Join, 1));
         game.Send("Alliance", "sendMail", () => Alliances.SendAllianceMail("Meeting", "At the saloon tonight"));
         RunUntil(() => DataHandler<EmailDataHandler>.Instance.getShowEmailList().Count > 0, 200);
 
@@ -460,11 +460,11 @@ public class SocialJobsTests
         game.LogIn(game.UserId);
         ForgetPushes();
         Assert.True(Alliances.HadAlliance);
-        Assert.NotEqual("Dusty Riders", Alliances.MyAllianceData.Name);
+        Assert.NotEqual("Red Mesa", Alliances.MyAllianceData.Name);
         EducationUI.MatesNode mates = (EducationUI.MatesNode)UIPackage.CreateObject("EducationUI", "MatesNode");
-        RunUntil(() => Alliances.MyAllianceData.Name == "Dusty Riders", 300);
+        RunUntil(() => Alliances.MyAllianceData.Name == "Red Mesa", 300);
         mates.Dispose();
-        Assert.Equal("Dusty Riders", Alliances.MyAllianceData.Name);
+        Assert.Equal("Red Mesa", Alliances.MyAllianceData.Name);
 
         SingletonData<PopupManager>.Instance.ShowWindow(new EmailBoxWindow());
         RunUntil(() => DataHandler<EmailDataHandler>.Instance.getShowEmailList().Any(m => m.title == "Meeting"), 300);
