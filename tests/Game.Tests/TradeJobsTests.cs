@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using GameHTTP;
+using GameLib.NotificationCenter;
+using Xunit;
+using static GuestLogin;
+
+/// <summary>
+/// The trade jobs that the mines' tests leave: the alliance's train orders, as a new player who
+/// has opened a mine and founded an alliance plays them against the game server's stand-in.
+/// </summary>
+[Collection("EngineHost")]
+public class TradeJobsTests : IDisposable
+{
+    private readonly GuestLogin _game = new GuestLogin(home: true);
+
+    public void Dispose()
+    {
+        _game.Dispose();
+    }
+
+    private static AllianceDataHandler Alliances
+    {
+        get { return DataHandler<AllianceDataHandler>.Instance; }
+    }
+
+    private static long Count(string key)
+    {
+        return ((IObjectCount)ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(key).Inst).count;
+    }
+
+    /// <summary>The coal that mine 1's ore line made, brought in as the game's collect sends it.</summary>
+    private void CollectCoal(long count)
+    {
+        MantoData mine = DataHandler<MantoDataHandler>.Instance.GetCacheData(1);
+        _game.Send("Manto", "collect", () =>
+        {
+            WebSocketRequest request = WebSocketRequest.CreateRequest("Manto", "collect", (q, r) =>
+                ConfigHandler<ModuleManager>.Instance.SetObjects(DictionaryConvert.dictionaryValue(r.Data.toDictionary(), "changeObject")));
+            request.SetParams("mantos", new List<object> { new Dictionary<string, object> { ["mantoId"] = 1, ["lines"] = new List<object> { new Dictionary<string, object> { ["instanceId"] = mine.oreLineDatas[0].Id, ["count"] = count } } } });
+            request.RequestStart();
+        });
+    }
+
+    [Fact]
+    public void ATrainsWagonTakesItsMembersOreAndOnceFullPaysEachDonorOnce()
+    {
+        _game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
+        _game.Send("Alliance", "create", () =>
+            Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.CreateAlliance("Wagoneers", string.Empty, 1, AllianceJoinType.Join, 1)));
+        CollectCoal(300);
+
+        // The leader starts the train: a wagon for each of the pools, the first wanting 300 coal.
+        _game.Send("Alliance", "startTrade", () => Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.StartTrade()));
+        AllianceTradeInfoData train = Alliances.MyAllianceData.ActivityData.TradeData.CurrentInfoData;
+        Assert.Equal(3, train.OrderList.Count);
+        AllianceTradeOrderData coal = train.getOrderData(1);
+        Assert.False(coal.checkIsFinish());
+        Assert.Equal(ServerErrorCode.ALLIANCE_TRADE_NO_DONATE, Alliances.ClaimTradeReward(1));
+
+        // Loaded in two goes: the coal leaves the storage, and the full wagon can be claimed.
+        _game.Send("Alliance", "donateTrade", () => Alliances.DonateTrade(1, 100));
+        Assert.Equal(200, Count("ore1"));
+        Assert.Equal(100, coal.getUserDonateCount(_game.UserId));
+        _game.Send("Alliance", "donateTrade", () => Alliances.DonateTrade(1, 200));
+        Assert.Equal(0, Count("ore1"));
+        Assert.True(coal.canClaim(_game.UserId));
+
+        // Its reward (3000 gold) comes once.
+        long gold = Count("resourceGold");
+        _game.Send("Alliance", "claimTradeReward", () => Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.ClaimTradeReward(1)));
+        Assert.Equal(gold + 3000, Count("resourceGold"));
+        Assert.True(coal.checkIsClaim(_game.UserId));
+        Assert.Equal(ServerErrorCode.ALLIANCE_TRADE_CLAIMED, Alliances.ClaimTradeReward(1));
+    }
+}
