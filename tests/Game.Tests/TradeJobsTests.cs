@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using FairyGUI;
 using GameHTTP;
 using GameLib.NotificationCenter;
 using Xunit;
@@ -72,5 +73,34 @@ public class TradeJobsTests : IDisposable
         Assert.Equal(gold + 3000, Count("resourceGold"));
         Assert.True(coal.checkIsClaim(_game.UserId));
         Assert.Equal(ServerErrorCode.ALLIANCE_TRADE_CLAIMED, Alliances.ClaimTradeReward(1));
+    }
+}
+
+/// <summary>The trade tab's fuse unlock as the home plays it, on a home of its own.</summary>
+[Collection("EngineHost")]
+public class TradeHomeTests
+{
+    [Fact]
+    public void TheFuseBuildingsUnlockBringsTheFuseListBackAndANewRecipesCellGivesTouchBack()
+    {
+        HomeTests.WithNewPlayer(() =>
+        {
+            // The building's unlock effect hides the fuse list until its UnlockComplete frame.
+            EducationUI.EducationNode home = EducationUI.EducationNode.educationNode;
+            home.subTopBar.tradeBar.PlayUnlockTabAni(1);
+            Assert.False(home.tradeNode.visible);
+            RunUntil(() => home.tradeNode.visible, 300);
+            Assert.True(home.tradeNode.visible);
+
+            // A recipe's cell pops in after its unlock; the trade node gives touch back at the
+            // transition's end, hooked once it plays.
+            EducationUI.FuseCellNode cell = (EducationUI.FuseCellNode)UIPackage.CreateObject("EducationUI", "FuseCellNode");
+            bool ended = false;
+            cell.showTra.Play();
+            cell.showTra.SetHook("end", () => ended = true);
+            RunUntil(() => ended, 60);
+            cell.Dispose();
+            Assert.True(ended);
+        });
     }
 }
