@@ -73,6 +73,10 @@ public class TradeJobsTests : IDisposable
         Assert.Equal(gold + 3000, Count("resourceGold"));
         Assert.True(coal.checkIsClaim(_game.UserId));
         Assert.Equal(ServerErrorCode.ALLIANCE_TRADE_CLAIMED, Alliances.ClaimTradeReward(1));
+
+        // Left again, so that no alliance channel stays open for the tests after.
+        _game.Send("Alliance", "quit", () => Alliances.QuitAlliance());
+        Assert.False(Alliances.HadAlliance);
     }
 }
 
