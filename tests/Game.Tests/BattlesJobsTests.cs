@@ -360,3 +360,45 @@ public class BattlesJobsTests
         return null;
     }
 }
+
+/// <summary>
+/// A lost fight's advice: the first cell of the result's power-up list, food for the team, takes
+/// the player home through the transition window, where the cowboys' upgrade opens (a cell of the
+/// enum's default type ignored its tap).
+/// </summary>
+[Collection("EngineHost")]
+public class BattlesPowerUpTests
+{
+    [Fact]
+    public void LostFightsFoodAdviceTakesThePlayerHomeToUpgradeTheCowboys()
+    {
+        using GuestLogin game = new GuestLogin(home: true);
+        Dictionary<string, object> main = new Dictionary<string, object>();
+        for (int i = 1; i <= 3; i++)
+        {
+            main[i.ToString()] = new Dictionary<string, object> { { "id", i }, { "configId", i }, { "grade", 1 }, { "level", 1 }, { "tier", 0 } };
+        }
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "foreman", new Dictionary<string, object> { { "main", main } } } });
+
+        // The player never shoots: the stage's cowboys win.
+        var team = new EducationUI.BattleTeamChooseWindow(BattleModeType.PVE, 0, 1);
+        team.Show();
+        Run(5);
+        Tap(team.contentPane.GetChild("duleBtn"));
+        RunUntil(() => GRoot.inst.GetChildren().OfType<BattleOverUI.BattlePVEResultWindow>().Any(), 20000);
+        var result = GRoot.inst.GetChildren().OfType<BattleOverUI.BattlePVEResultWindow>().Last();
+        var node = (BattleOverUI.BattlePVEResultNode)result.contentPane;
+        Assert.Equal("lose", node.status.selectedPage);
+
+        RunUntil(() => node.powerUpList.numChildren > 0, 600);
+        var food = (BattleOverUI.PowerUpNode)node.powerUpList.GetChildAt(0);
+        Assert.Equal("food", food.status.selectedPage);
+        Tap(food, 0);
+        TransitionWindow home = GRoot.inst.GetChildren().OfType<TransitionWindow>().LastOrDefault();
+        Assert.NotNull(home);
+        Assert.False(food.touchable);
+        // The tests register the home scene alone, so the transition goes no further here.
+        home.Dispose();
+        CloseWindows();
+    }
+}
