@@ -179,7 +179,7 @@ public class CowboysJobsTests : IDisposable
         Tap(promote, "#0/upgradeLevelNode/foodList/#0");
         Assert.Empty(promote.mainNode.upgradeLevelNode.selectedFoodDic);
         Tap(promote, "#0/promoteBtn");
-        Assert.Equal("cowboyNoChecked", Shown<CommonUI.SimpleAlertWindow>().mainNode.contentNode.contentLabel.text);
+        Assert.Equal("Choose the food to feed first.", Shown<CommonUI.SimpleAlertWindow>().mainNode.contentNode.contentLabel.text);
         Assert.Equal(1, Answered("Foreman", "upgradeForeman"));
     }
 
