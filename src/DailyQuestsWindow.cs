@@ -53,7 +53,7 @@ public class DailyQuestsWindow : PopupWindow<QuestsNode>
             reloadQuestes();
         });
 
-        NotificationCenter.Default.Register("BuyPackResult", this, msg =>
+        NotificationCenter.Default.Register("BuyProductResult", this, msg =>
         {
             reloadQuestes();
         });
@@ -104,7 +104,7 @@ public class DailyQuestsWindow : PopupWindow<QuestsNode>
         NotificationCenter.Default.RemoveRegister("ResourceDataReload", this);
         NotificationCenter.Default.RemoveRegister(Constants.PveStageBattleCollectNotification, this);
         NotificationCenter.Default.RemoveRegister("CheckCanBuyPackResult", this);
-        NotificationCenter.Default.RemoveRegister("BuyPackResult", this);
+        NotificationCenter.Default.RemoveRegister("BuyProductResult", this);
         NotificationCenter.Default.RemoveRegister(Constants.CowboyPackageDataReload, this);
         NotificationCenter.Default.RemoveRegister("DailyQuestsPassZeroTime", this);
         NotificationCenter.Default.RemoveRegister(Constants.RaidDataReload, this);

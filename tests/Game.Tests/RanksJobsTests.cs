@@ -39,4 +39,27 @@ public class RanksJobsTests : IDisposable
         Run(20);
         Assert.Equal(0, _game.Server.Received("Challenge", "getReward"));
     }
+
+    [Fact]
+    public void DailyQuestsShopRowGoesToTheShopAndShowsThePurchaseDoneOnReturn()
+    {
+        new DailyQuestsWindow().Show();
+        DailyQuestsWindow quests = Shown<DailyQuestsWindow>();
+        Run(10);
+        var row = (DailyQuestsUI.QuestsCellNode)quests.mainNode.questsList.GetChildAt(0);
+        Assert.Equal("go", row.staticStatus.selectedPage);
+
+        // The row's go opens the shop over the quests; a ticket pack bought there, the shop closed.
+        Tap(row.claimBtn);
+        ShopWindow shop = Shown<ShopWindow>();
+        Tap(shop.mainNode.shopListNode.shopList.ticketList.GetChildAt(0));
+        RunUntil(() => _game.Server.Received("Shop", "buyProduct") == 1);
+        Run(20);
+        Tap(shop.contentPane.GetChild("closeButton"));
+        Run(20);
+
+        row = (DailyQuestsUI.QuestsCellNode)quests.mainNode.questsList.GetChildAt(0);
+        Assert.Equal("1/1", row.progressLabel.text);
+        Assert.Equal("complete", row.staticStatus.selectedPage);
+    }
 }
