@@ -334,6 +334,16 @@ namespace GameServerStandIn
                 Merge(unlocked, opened);
                 change["unlockSystem"] = opened;
             }
+            if (opened["exchangeTrade"] != null)
+            {
+                // The exchanges given while the exchange was shut come anew, open, for this level.
+                Changes c = new Changes(record);
+                foreach (JsonNode trade in All(Table("trade"), "config").Select(t => t["value"]).Where(t => Text(t["type"]) == "exchange"))
+                {
+                    c.NewTrade(Text(trade["id"]), "exchange", 0);
+                }
+                Merge(change, c.Change);
+            }
         }
 
         /// <summary>
