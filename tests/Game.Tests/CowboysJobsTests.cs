@@ -21,15 +21,6 @@ public class CowboysJobsTests : IDisposable
         _game.Dispose();
     }
 
-    /// <summary>The top window of type T, waited for.</summary>
-    private static T Shown<T>() where T : Window
-    {
-        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any());
-        T window = GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
-        Assert.True(window != null, typeof(T).Name + " is not shown");
-        return window;
-    }
-
     /// <summary>Taps a child of the window by its path of names, as the host's tap does.</summary>
     private static void Tap(Window window, string path)
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using FairyGUI;
 using GameHTTP;
@@ -129,6 +130,21 @@ internal sealed class GuestLogin : IDisposable
     {
         Assert.True(HostView.Tap(PathOf(obj)), PathOf(obj) + " cannot be tapped");
         Run(frames);
+    }
+
+    /// <summary>The top window of type T, waited for.</summary>
+    public static T Shown<T>() where T : Window
+    {
+        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any());
+        T window = GRoot.inst.GetChildren().OfType<T>().LastOrDefault();
+        Assert.True(window != null, typeof(T).Name + " is not shown");
+        return window;
+    }
+
+    /// <summary>How many of an object the player holds, as the game's views read it.</summary>
+    public static long Count(string key)
+    {
+        return ((IObjectCount)ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(key).Inst).count;
     }
 
     /// <summary>Every window closed, as at a start.</summary>

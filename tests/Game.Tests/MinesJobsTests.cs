@@ -51,12 +51,6 @@ public class MinesJobsTests : IDisposable
         get { return DataHandler<MantoDataHandler>.Instance; }
     }
 
-    /// <summary>How many of an object the player holds, as the game's views read it.</summary>
-    private static long Count(string key)
-    {
-        return ((IObjectCount)ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(key).Inst).count;
-    }
-
     private static long Gold
     {
         get { return Count("resourceGold"); }

@@ -19,12 +19,6 @@ public class RanksJobsTests : IDisposable
         _game.Dispose();
     }
 
-    private static T Shown<T>() where T : Window
-    {
-        RunUntil(() => GRoot.inst.GetChildren().OfType<T>().Any());
-        return GRoot.inst.GetChildren().OfType<T>().Last();
-    }
-
     [Fact]
     public void AnUnfinishedChallengesClaimCannotBeTappedAndSendsNothing()
     {

@@ -25,11 +25,6 @@ public class TradeJobsTests : IDisposable
         get { return DataHandler<AllianceDataHandler>.Instance; }
     }
 
-    private static long Count(string key)
-    {
-        return ((IObjectCount)ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(key).Inst).count;
-    }
-
     /// <summary>The coal that mine 1's ore line made, brought in as the game's collect sends it.</summary>
     private void CollectCoal(long count)
     {
