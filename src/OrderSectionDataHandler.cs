@@ -467,6 +467,7 @@ public class OrderSectionDataHandler : DataHandler<OrderSectionDataHandler>
 
     public void RefreshTrade()
     {
+        WebRefreshTrade();
     }
 
     public override void SetCacheData(object userData)
@@ -565,6 +566,9 @@ public class OrderSectionDataHandler : DataHandler<OrderSectionDataHandler>
             return errorCode;
         }
 
+        WebSocketRequest request = WebSocketRequest.CreateRequest(WebSocketModuleOrderSection, WebSocketActionCompleteTrade, WebCompleteTradeHandler);
+        request.SetParams("tradeId", tradeId);
+        request.RequestStart();
         return ServerErrorCode.NO_ERROR;
     }
 
@@ -582,6 +586,11 @@ public class OrderSectionDataHandler : DataHandler<OrderSectionDataHandler>
 
     public ServerErrorCode WebRefreshTrade( ActivityIndicatorType type = ActivityIndicatorType.None)
     {
+        WebSocketRequest request = WebSocketRequest.CreateRequest(WebSocketModuleOrderSection, WebSocketActionRefreshTrade, WebRefreshTradeHandler);
+        request.IndicatorType = type;
+        // The handler picks which errors to show.
+        request.PopupType = ErrorPopupType.None;
+        request.RequestStart();
         return ServerErrorCode.NO_ERROR;
     }
 
@@ -631,6 +640,9 @@ public class OrderSectionDataHandler : DataHandler<OrderSectionDataHandler>
             }
         }
 
+        WebSocketRequest request = WebSocketRequest.CreateRequest(WebSocketModuleOrderSection, WebSocketActionDeleteTrade, WebDeleteTradeHandler);
+        request.SetParams("tradeIds", JsonParse.SerializeObject(tradeIds));
+        request.RequestStart();
         return ServerErrorCode.NO_ERROR;
     }
 
@@ -662,6 +674,9 @@ public class OrderSectionDataHandler : DataHandler<OrderSectionDataHandler>
             return ServerErrorCode.ILLEGAL_TRADE_ID;
         }
 
+        WebSocketRequest request = WebSocketRequest.CreateRequest(WebSocketModuleOrderSection, WebSocketActionSpeedUpCoolDown, WebSpeedUpCooldownHandler);
+        request.SetParams("tradeId", tradeId);
+        request.RequestStart();
         return ServerErrorCode.NO_ERROR;
     }
 
@@ -679,6 +694,8 @@ public class OrderSectionDataHandler : DataHandler<OrderSectionDataHandler>
 
     public ServerErrorCode WebRefreshTradeGroup(bool isNoError = false)
     {
+        WebSocketRequest request = WebSocketRequest.CreateRequest(WebSocketModuleOrderSection, WebSocketActionRefreshTradeGroup, WebRefreshTradeGroupHandler);
+        request.RequestStart();
         return ServerErrorCode.NO_ERROR;
     }
 

@@ -302,7 +302,7 @@ namespace GameServerStandIn
                     break;
 
                 default:
-                    return false;
+                    return OrderSections(record, name, p, out reply);
             }
             if (reply == null)
             {

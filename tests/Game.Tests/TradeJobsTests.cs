@@ -73,6 +73,40 @@ public class TradeJobsTests : IDisposable
         _game.Send("Alliance", "quit", () => Alliances.QuitAlliance());
         Assert.False(Alliances.HadAlliance);
     }
+
+    [Fact]
+    public void AnOrderSectionsGroupIsDealtAndATradeHandedInPaysWhatItShowsADeletedOnesCooldownIsSkipped()
+    {
+        OrderSectionDataHandler sections = DataHandler<OrderSectionDataHandler>.Instance;
+        _game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
+        CollectCoal(300);
+
+        // The first refresh deals the first set's first group: three trades of mine 1's coal.
+        _game.Send("OrderSection", "refreshTradeGroup", () => sections.WebRefreshTradeGroup());
+        List<OrderSectionData> trades = sections.GetAllTradeDatas();
+        Assert.Equal(3, trades.Count);
+        Assert.True(sections.HasTradeCanComplete());
+
+        // Handed in: the coal goes, the gold that the card shows comes, the card goes.
+        OrderSectionData first = trades[0];
+        long gold = Count("resourceGold") + first.rewards.Find(r => r.Key == "resourceGold").Count;
+        _game.Send("OrderSection", "completeTrade", () => Assert.Equal(ServerErrorCode.NO_ERROR, sections.WebCompleteTrade(first.Id)));
+        Assert.Equal(200, Count("ore1"));
+        Assert.Equal(gold, Count("resourceGold"));
+        Assert.False(first.Visible);
+
+        // Deleted, the slot cools down; skipped, the next refresh deals it again.
+        OrderSectionData second = trades[1];
+        _game.Send("OrderSection", "deleteTrade", () => sections.WebDeleteTrade(new List<int> { second.Id }));
+        Assert.True(second.IsCooldowning);
+        _game.Send("OrderSection", "speedUpCoolDown", () => Assert.Equal(ServerErrorCode.NO_ERROR, sections.WebSpeedUpCooldown(second.Id)));
+        _game.Send("OrderSection", "refreshTradeGroup", () => sections.WebRefreshTradeGroup());
+        Assert.True(second.HasTrade);
+
+        // The set's refresh, asked before the set is done, changes nothing.
+        _game.Send("OrderSection", "refreshTrade", () => sections.RefreshTrade());
+        Assert.Equal(1, sections.CurrentSetId);
+    }
 }
 
 /// <summary>The trade tab's fuse unlock as the home plays it, on a home of its own.</summary>
