@@ -79,7 +79,7 @@ public class TradeJobsTests : IDisposable
     {
         OrderSectionDataHandler sections = DataHandler<OrderSectionDataHandler>.Instance;
         _game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
-        CollectCoal(300);
+        CollectCoal(20);
 
         // The first refresh deals the first set's first group: three trades of mine 1's coal.
         _game.Send("OrderSection", "refreshTradeGroup", () => sections.WebRefreshTradeGroup());
@@ -91,7 +91,7 @@ public class TradeJobsTests : IDisposable
         OrderSectionData first = trades[0];
         long gold = Count("resourceGold") + first.rewards.Find(r => r.Key == "resourceGold").Count;
         _game.Send("OrderSection", "completeTrade", () => Assert.Equal(ServerErrorCode.NO_ERROR, sections.WebCompleteTrade(first.Id)));
-        Assert.Equal(200, Count("ore1"));
+        Assert.Equal(10, Count("ore1"));
         Assert.Equal(gold, Count("resourceGold"));
         Assert.False(first.Visible);
 
