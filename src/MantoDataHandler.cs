@@ -371,6 +371,7 @@ public sealed class MantoDataHandler : DataHandler<MantoDataHandler>
             SingletonData<NotificationManager>.Instance.ScheduleMantoUnlock();
         }
 
+        _mileageRewardData.ReloadData(DictionaryConvert.dictionaryValue(dataDic, "mileage"));
         SaveUserData();
         NotificationCenter.Default.Post("MantoDataReload");
         NotificationCenter.Default.Post("MantoMileageReload");

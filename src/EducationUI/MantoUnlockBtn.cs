@@ -115,9 +115,9 @@ namespace EducationUI
 		
 		void ReloadRewardBtnView()
 		{
-			// The reward button is always hidden here. Only its Spine animation is switched: "ui2"
-			// when a completed mileage reward is unclaimed, otherwise "ui1".
-			rewardBtn.visible = false;
+			// The reward button shows once the unlock system opens the mileage rewards; its Spine
+			// animation is "ui2" when a completed mileage reward is unclaimed, otherwise "ui1".
+			rewardBtn.visible = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("mantoMileageRewards");
 			MileageRewardClaimData m = DataHandler<MantoDataHandler>.Instance.MileageRewardData.GetMileageRewardClaimData();
 			if (m != null && m.Completed && !m.Claimed)
 			{

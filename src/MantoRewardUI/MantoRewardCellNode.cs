@@ -115,7 +115,7 @@ public class MantoRewardCellNode : GComponent
         // still pending.
         if (_data == null || !_data.Completed || _data.Claimed || !_data.Unlocked || !getBtn.touchable) return;
         getBtn.touchable = false;
-        
+        DataHandler<MantoDataHandler>.Instance.WebGetMileageReward(_data.MantoId, _data.Id);
     }
 
     void playGetRewardAni() {

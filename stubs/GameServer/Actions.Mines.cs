@@ -9,7 +9,8 @@
 // activation reward, an order's, a trade's, an order chest's, a fused good, a sale's price). No
 // cost is taken (the gold, dollars or tickets that an unlock, upgrade or speed-up costs), and
 // nothing is drawn at random: a new trade is the next of its pool, a train's orders are its
-// pools'. A train runs for a day, a made-up length that no table gives.
+// pools'. A train runs for a day, a made-up length that no table gives. A mine's mileage is the
+// gold that its collects brought in; a mileage reward of the table is given once, when claimed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,6 +83,7 @@ namespace GameServerStandIn
                                 continue;
                             }
                             c.Give(Text(config["key"]), Long(item["count"]));
+                            Mileage(c, Text(manto["mantoId"]), Text(config["key"]) == "resourceGold" ? Long(item["count"]) : 0, 0);
                             int settle = Number(line["settleTime"]);
                             int unit = Math.Max(1, Number(line["unitTime"]));
                             int end = Number(line["effectTime"]) > 0 ? Math.Min(now, Number(line["effectTime"])) : now;
@@ -93,6 +95,18 @@ namespace GameServerStandIn
                         }
                     }
                     break;
+                case "Manto.getMileageReward":
+                {
+                    // A mine's mileage reward (manto.json's mileageRewards) claimed: its id kept, its reward given once.
+                    string id = Text(p["mantoId"]);
+                    int claimId = Number(p["claimId"]);
+                    JsonNode reward = Json("manto.json")["mileageRewards"]?[id]?[claimId.ToString()];
+                    if (reward != null && Mileage(c, id, 0, claimId))
+                    {
+                        c.Reward(Number(reward["rewardId"]), 1);
+                    }
+                    break;
+                }
 
                 case "Foreman.assignForeman":
                 {
@@ -309,6 +323,30 @@ namespace GameServerStandIn
                 reply = new JsonObject { ["changeObject"] = c.Change };
             }
             return true;
+        }
+
+        /// <summary>
+        /// A mine's mileage, manto's "mileage" by mine, into the record and the answer: maxGold, the gold
+        /// its lines brought in (as the collect counted it), and claimIds, its mileage rewards claimed.
+        /// True when claimId is claimed now.
+        /// </summary>
+        private static bool Mileage(Changes c, string mantoId, long gold, int claimId)
+        {
+            JsonObject mine = c.Child(c.Child(Module(c.Record, "manto"), "mileage"), mantoId);
+            if (!(mine["claimIds"] is JsonArray claimed))
+            {
+                mine["claimIds"] = claimed = new JsonArray();
+            }
+            mine["maxGold"] = Long(mine["maxGold"]) + gold;
+            bool claims = claimId != 0 && !claimed.Any(claim => Number(claim) == claimId);
+            if (claims)
+            {
+                claimed.Add(claimId);
+            }
+            JsonObject changed = c.Child(c.Change, "manto");
+            c.Child(changed, "main");
+            c.Child(changed, "mileage")[mantoId] = mine.DeepClone();
+            return claims;
         }
 
         /// <summary>Now, in Unix seconds, as the client's clock counts.</summary>

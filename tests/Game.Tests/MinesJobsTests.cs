@@ -150,6 +150,35 @@ public class MinesJobsTests : IDisposable
     }
 
     [Fact]
+    public void ALockedMinesRewardButtonShowsAtTheMileageUnlockAndOpensTheMileageRewardsWhoseClaimPays()
+    {
+        // The reward button of a locked mine is hidden until the unlock system opens the mileage
+        // rewards (level 2, which mine 1's activation brings).
+        EducationUI.MantoUnlockBtn node = EducationUI.MantoUnlockBtn.CreateInstance();
+        GRoot.inst.AddChild(node);
+        try
+        {
+            Assert.False(node.rewardBtn.visible);
+            Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+            Assert.True(node.rewardBtn.visible);
+
+            // 1000 gold from mine 1 completes its first mileage reward, which the window offers first.
+            Collect(1, 1000, true);
+            Tap(node.rewardBtn);
+            MantoRewardUI.MantoRewardCellNode cell = (MantoRewardUI.MantoRewardCellNode)Shown<MantoRewardWindow>().mainNode.mainNode.list.GetChildAt(0);
+            Assert.Equal("claim", cell.getBtn.status.selectedPage);
+            long dollars = Count("resourceDollar");
+            _game.Send("Manto", "getMileageReward", () => Tap(cell.getBtn));
+            Assert.Equal("claimed", cell.getBtn.status.selectedPage);
+            Assert.Equal(dollars + 5, Count("resourceDollar"));
+        }
+        finally
+        {
+            node.Dispose();
+        }
+    }
+
+    [Fact]
     public void AForemanOnAMineWorksHisSkillThenItsCooldownIsSkippedAndHeLeaves()
     {
         ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
