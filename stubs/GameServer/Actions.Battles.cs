@@ -7,8 +7,10 @@
 // put up for that mode, and its last battle the one its player fought last; a fight leaves a
 // defense log entry with the rival, and one won in the league counts the rival as beaten. What
 // only the real server's rules decide is answered plainly: no cups, ranks, league moves or season
-// rewards change, a cup fight's chest is its pool's first, costs (tickets, dollars) are not taken,
-// and no idle PVE production accrues.
+// rewards change, a cup fight's chest is its pool's first, costs (tickets, dollars) are not taken.
+// The adventure's idle output: a won stage's product lines (its abilities' lines, type 2) run from
+// then, and Pve.collect brings in what they made, as the productLine table's rates over the time
+// since the last collect.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,10 +42,21 @@ namespace GameServerStandIn
                         if (at >= 0 && !(bool)(pve["passed"] ?? false))
                         {
                             Grant(record, change, Number(stages[at]["rewardId"]));
+                            PveLines(record, change, Number(stages[at]["stageId"]));
                             JsonObject next = at + 1 < stages.Count ? stages[at + 1] : stages[at];
                             Set(record, change, "pve", new JsonObject { ["chapterId"] = Number(next["chapterId"]), ["stageId"] = Number(next["stageId"]), ["passed"] = at + 1 == stages.Count });
                         }
                     }
+                    return true;
+                }
+                case "Pve.collect":
+                {
+                    Changes c = new Changes(record);
+                    foreach (KeyValuePair<string, JsonNode> line in Main(record, "productLine").Where(l => Number(l.Value["type"]) == 2).ToList())
+                    {
+                        c.Give(Text(Json("productLine.json")["config"][Text(line.Value["configId"])]?["key"]), Made(record, c.Change, line.Key, (bool)(line.Value["activated"] ?? false)));
+                    }
+                    reply = new JsonObject { ["changeObject"] = c.Change };
                     return true;
                 }
                 case "Trial.end":
@@ -201,6 +214,51 @@ namespace GameServerStandIn
         {
             Merge(Module(record, module), fields);
             change[module] = fields;
+        }
+
+        /// <summary>
+        /// The won stage's PVE lines: a line of each productLine that its abilities name (pve and
+        /// ability tables) runs from now unless one runs already; a line of the stage before that the
+        /// won one has not stops, with what it made kept in its current count until a collect.
+        /// </summary>
+        private static void PveLines(JsonObject record, JsonObject change, int stageId)
+        {
+            JsonObject stage = All(Table("pve"), "config").SelectMany(c => All(c["value"], "stage"))
+                .Select(s => (JsonObject)s["value"]).First(s => Number(s["stageId"]) == stageId);
+            List<int> configs = All(stage, "abilities").Select(a => Number(Row("ability", "config", Text(a))["productLineId"])).ToList();
+            foreach (KeyValuePair<string, JsonNode> line in Main(record, "productLine").Where(l => Number(l.Value["type"]) == 2).ToList())
+            {
+                if ((bool)(line.Value["activated"] ?? false) && !configs.Remove(Number(line.Value["configId"])))
+                {
+                    Put(record, change, "productLine", line.Key, new JsonObject { ["current"] = Made(record, change, line.Key, true), ["activated"] = false });
+                }
+            }
+            foreach (int configId in configs.Where(id => id != 0))
+            {
+                int id = Number(Module(record, "productLine")["maxId"]) + 1;
+                Module(record, "productLine")["maxId"] = id;
+                Put(record, change, "productLine", id.ToString(), new JsonObject
+                {
+                    ["id"] = id, ["configId"] = configId, ["mantoId"] = 0, ["type"] = 2,
+                    ["unitTime"] = Number(Json("productLine.json")["config"][configId.ToString()]["time"]), ["activated"] = true,
+                    ["settleTime"] = Now, ["current"] = 0, ["effectTime"] = 0, ["speed"] = 1,
+                });
+                ((JsonObject)change["productLine"])["maxId"] = id;
+            }
+        }
+
+        /// <summary>
+        /// What a PVE line made since its settle time (its count, a count each whole unit of time
+        /// while it runs), added to its current count: the line settled to now, its current count 0.
+        /// </summary>
+        private static long Made(JsonObject record, JsonObject change, string id, bool running)
+        {
+            JsonObject line = Entry(record, "productLine", id);
+            int settle = Number(line["settleTime"]);
+            int units = running ? Math.Max(0, Now - settle) / Math.Max(1, Number(line["unitTime"])) : 0;
+            long made = Long(line["current"]) + units * Long(Json("productLine.json")["config"][Text(line["configId"])]?["count"]);
+            Put(record, change, "productLine", id, new JsonObject { ["settleTime"] = settle + units * Math.Max(1, Number(line["unitTime"])), ["current"] = 0 });
+            return made;
         }
 
         /// <summary>What the stand-in keeps of a player's battles in a mode: not a module of the client's.</summary>

@@ -75,7 +75,7 @@ public class BattlesJobsTests
     }
 
     [Fact]
-    public void PveStageIsFoughtInABattleWhoseWinOpensTheNextStageWithItsReward()
+    public void PveStageIsFoughtInABattleWhoseWinOpensTheNextStageWithItsRewardAndItsIdleOutput()
     {
         using GuestLogin game = new GuestLogin(home: true);
         GiveCowboys(1, 2, 3);
@@ -101,6 +101,15 @@ public class BattlesJobsTests
         Run(30);
         Assert.Null(Top<Battle.BattleWindow>());
         Assert.Null(Top<BattleOverUI.BattlePVEResultWindow>());
+
+        // The won stage's output (10 gold a 5 s) runs from then; the adventure's get button collects it.
+        System.Threading.Thread.Sleep(5200);
+        PopupManager.Instance.ShowWindow(new PVEAdventureWindow(true));
+        PVEUI.PVEAdventureNode adventure = Shown<PVEAdventureWindow>().mainNode;
+        Run(70);
+        game.Send("Pve", "collect", () => Tap(adventure.getBtn));
+        Assert.True(Gold() >= gold + 510, "gold " + Gold());
+        Assert.True(adventure.getBtn.grayed);
     }
 
     [Fact]
