@@ -99,6 +99,21 @@ public class ViewsTests
             BuildEveryNode(package);
     }
 
+    [Fact]
+    public void ALockedDecorationCellHoldsNoBuyButtonToTap()
+    {
+        // A level-1 player's shop cell for the Saloon Sign (id 3, level 6): the cell's own code selects its lock page.
+        HomeTests.WithNewPlayer(() =>
+        {
+            EducationUI.DecorationShopCellNode cell = EducationUI.DecorationShopCellNode.CreateInstance();
+            GRoot.inst.AddChild(cell);
+            cell.ReloadData(DataHandler<DecorationDataHandler>.Instance.GetConfigData(3));
+            Assert.Equal("lock", cell.status.selectedPage);
+            Assert.False(HostView.Tap(GuestLogin.PathOf(cell.buyButton)), "the locked cell's buy button takes a tap");
+            cell.Dispose();
+        });
+    }
+
     static readonly string[] ReadThePlayer = { "GameSettingUI", "InviteFriendsUI" };
 
     static void BuildEveryNode(string package, params string[] alsoAdded)
