@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using Battle;
 using Google.Protobuf;
 using UnityEngine;
@@ -9,7 +10,7 @@ using Xunit;
 /// The rules of the game's data classes and managers that the jobs rest on: the mailbox reading
 /// the server's mail, data classes merging partial updates, the storage, gift pack and speed-up
 /// props handlers' lookups, the "something new to view" tree the message handler saves, the membership levels, the friend slot's reload time, the battle's
-/// skill manager and delay timer, and the avatar and platform friend records.
+/// skill manager and delay timer, the avatar and platform friend records, and the English text of each text key the configs name.
 /// </summary>
 [Collection("EngineHost")]
 public class GameDataTests
@@ -411,6 +412,39 @@ public class GameDataTests
         stored.Reload(friend.Data);
         Assert.Equal("1001", stored.Id);
         Assert.True(stored.Synced);
+    }
+
+    #endregion
+
+    #region texts
+
+    [Fact]
+    public void EveryTextKeyAConfigNamesHasAnEnglishText()
+    {
+        string dir = Application.streamingAssetsPath;
+        string Read(string file) => File.ReadAllText(Path.Combine(dir, file));
+        var english = JsonParse.DeserializeObject<Dictionary<string, object>>(Read("Localizable-en.json"));
+        var keys = new List<string>();
+        // object.meta.txtpb's descs and the names and titles are written out as they read.
+        foreach ((string file, string field) in new[] { ("object.txtpb", "desc"), ("object.battle.txtpb", "desc"),
+            ("ability.txtpb", "desc"), ("heroSkill.txtpb", "heroSkillContent"), ("heroSkill.txtpb", "upgradeSkillDesc"),
+            ("equipmentSkill.json", "\"skillDesc\"") })
+        {
+            foreach (Match match in Regex.Matches(Read(file), "(?<!\\w)" + field + ": *\"([^\"]+)\""))
+            {
+                keys.Add(match.Groups[1].Value);
+            }
+        }
+        foreach (Match match in Regex.Matches(Read("user.json"), "\"levelTips\": \"(\\w+)\",\\s*\"tipRange\": \"(\\d+)\""))
+        {
+            for (int i = 1; i <= int.Parse(match.Groups[2].Value); i++)
+            {
+                keys.Add(match.Groups[1].Value + i);
+            }
+        }
+
+        Assert.True(keys.Count > 100);
+        Assert.Empty(keys.FindAll(key => !english.ContainsKey(key)));
     }
 
     #endregion
