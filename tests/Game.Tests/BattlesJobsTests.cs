@@ -144,7 +144,7 @@ public class BattlesJobsTests
             Tap(adventure.mainNode.battleBtn);
             var team = Top<EducationUI.BattleTeamChooseWindow>();
             Assert.NotNull(team);
-            Assert.Equal("Stage 1-1 enemys", team.contentPane.GetChild("enemyLabel").text);
+            Assert.Equal("1-1 enemys", team.contentPane.GetChild("enemyLabel").text);
             // The windows go, with what they listen to, before the home's test leaves the home.
             team.Dispose();
             adventure.Dispose();
