@@ -9,7 +9,9 @@
 // same key (the client's retry) gets the same reply without being carried out twice. {"token"}
 // ties the connection to the player ({"establish": true|false}), and a player's connection made
 // elsewhere later is told {"forceOffline": true}. {"ping"} gets {"pong"}. A pushed message
-// {"answer", "mod", "act", "data", "ret"} is sent again at each token until the client's {"ack"}.
+// {"answer", "mod", "act", "data", "ret"} is sent again at each token until the client's {"ack"}:
+// the queued ones at the token, save alliance messages, which the client reloads into its own
+// alliance and so takes only once it has fetched that (Alliance.getInfo of the player's alliance).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -234,10 +236,19 @@ namespace GameServerStandIn
             }
             if (frame.ContainsKey("key"))
             {
-                string reply = Answer(session, frame["key"].GetValue<string>(), frame["params"] as JsonObject);
+                JsonObject parameters = frame["params"] as JsonObject;
+                string reply = Answer(session, frame["key"].GetValue<string>(), parameters);
                 if (reply != null)
                 {
                     session.Send(reply);
+                    if (session.Held.Count > 0 && FetchesOwnAlliance(session.UserId, parameters))
+                    {
+                        foreach (JsonObject push in session.Held)
+                        {
+                            session.Send(push.ToJsonString());
+                        }
+                        session.Held.Clear();
+                    }
                 }
             }
             else if (frame.ContainsKey("token"))
@@ -309,6 +320,20 @@ namespace GameServerStandIn
             }
         }
 
+        private bool FetchesOwnAlliance(int userId, JsonObject parameters)
+        {
+            if (Actions.Text(parameters["mod"]) != "Alliance" || Actions.Text(parameters["act"]) != "getInfo")
+            {
+                return false;
+            }
+            lock (_lock)
+            {
+                JsonObject record = _players.Record(userId);
+                int allianceId = record == null ? 0 : Actions.Number(record["alliance"]?["allianceId"]);
+                return allianceId != 0 && allianceId == Actions.Number(parameters["allianceId"]);
+            }
+        }
+
         private void TakeToken(Session session, string token)
         {
             int userId;
@@ -337,9 +362,17 @@ namespace GameServerStandIn
                 other.Send("{\"forceOffline\":true}");
             }
             session.Send(userId != 0 ? "{\"establish\":true}" : "{\"establish\":false}");
+            session.Held.Clear();
             foreach (JsonObject push in pending)
             {
-                session.Send(push.ToJsonString());
+                if (push["mod"].GetValue<string>() == "AllianceMessage")
+                {
+                    session.Held.Add(push);
+                }
+                else
+                {
+                    session.Send(push.ToJsonString());
+                }
             }
         }
 
@@ -349,6 +382,8 @@ namespace GameServerStandIn
             public readonly WebSocket Socket;
             public readonly CancellationTokenSource Stop = new CancellationTokenSource();
             public int UserId;
+            /// <summary>Queued alliance messages, sent once the client has fetched its alliance.</summary>
+            public readonly List<JsonObject> Held = new List<JsonObject>();
             private readonly SemaphoreSlim _sending = new SemaphoreSlim(1, 1);
 
             public Session(WebSocket socket)

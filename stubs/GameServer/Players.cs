@@ -18,7 +18,7 @@ namespace GameServerStandIn
         private static readonly JsonObject UserDefaults = ReadUserDefaults();
         private int _lastUserId = 100000;
         private int _lastAllianceId;
-        private int _lastMailId;
+        private int _lastMailId = LastLocalMailId();
 
         /// <summary>Messages that actions push to players: (userId, mod, act, data), sent after the answer.</summary>
         public readonly List<Tuple<int, string, string, JsonNode>> Outbox = new List<Tuple<int, string, string, JsonNode>>();
@@ -107,6 +107,20 @@ namespace GameServerStandIn
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The highest id of the game's own mails (localEmail.json): the server's mails are numbered
+        /// after them, so that no id names both a local mail and a server mail.
+        /// </summary>
+        private static int LastLocalMailId()
+        {
+            int last = 0;
+            foreach (KeyValuePair<string, JsonNode> mail in (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(StreamingAssets, "localEmail.json")))["config"])
+            {
+                last = Math.Max(last, int.Parse(mail.Key));
+            }
+            return last;
         }
 
         private static JsonObject ReadUserDefaults()

@@ -1,10 +1,14 @@
 // Stand-in for Unity IAP (namespace UnityEngine.Purchasing). No store is reached and nothing is ever
-// paid: the store initialises with the products the game configures, every purchase fails with
-// PaymentDeclined, and restoring finds nothing. Answers arrive on the next frame of the engine
-// stand-in's loop, as a store's answers come later.
+// paid: the store initialises with the products the game configures, priced in US dollars as the
+// product table (StreamingAssets/shopProduct.json) prices them, every purchase fails with
+// PaymentDeclined, and restoring finds nothing. Answers arrive on a later frame of the engine
+// stand-in's loop, as a store's answers come later: the products after a store's product request.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
@@ -57,7 +61,7 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>No store answers with prices, so only the product's identifier is known.</summary>
+    /// <summary>The product's identifier as its title, and its price when the store has one.</summary>
     public class ProductMetadata
     {
         public string localizedTitle { get; private set; }
@@ -66,12 +70,13 @@ namespace UnityEngine.Purchasing
         public decimal localizedPrice { get; private set; }
         public string localizedPriceString { get; private set; }
 
-        public ProductMetadata(string title)
+        public ProductMetadata(string title, decimal? price)
         {
             localizedTitle = title;
             localizedDescription = string.Empty;
-            isoCurrencyCode = string.Empty;
-            localizedPriceString = string.Empty;
+            isoCurrencyCode = price.HasValue ? "USD" : string.Empty;
+            localizedPrice = price ?? 0m;
+            localizedPriceString = price.HasValue ? "$ " + price.Value.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty;
         }
     }
 
@@ -83,10 +88,10 @@ namespace UnityEngine.Purchasing
         public string transactionID { get; internal set; }
         public string receipt { get; internal set; }
 
-        internal Product(ProductDefinition definition)
+        internal Product(ProductDefinition definition, decimal? price)
         {
             this.definition = definition;
-            metadata = new ProductMetadata(definition.storeSpecificId);
+            metadata = new ProductMetadata(definition.storeSpecificId, price);
             availableToPurchase = true;
         }
     }
@@ -190,14 +195,21 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
+        /// <summary>Seconds a store takes to answer the product request, in the engine's real time.</summary>
+        const float ProductRequestSeconds = 1f;
+
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             StandInStore store = new StandInStore(listener, builder.products);
-            EngineHost.Later(() =>
+            float due = Time.realtimeSinceStartup + ProductRequestSeconds;
+            Action answer = null;
+            answer = () =>
             {
-                if (builder.products.Count == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                if (Time.realtimeSinceStartup < due) EngineHost.Later(answer);
+                else if (builder.products.Count == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
                 else listener.OnInitialized(store, store);
-            });
+            };
+            EngineHost.Later(answer);
         }
     }
 
@@ -210,7 +222,30 @@ namespace UnityEngine.Purchasing
         internal StandInStore(IStoreListener listener, List<ProductDefinition> definitions)
         {
             this.listener = listener;
-            collection = new ProductCollection(definitions.ConvertAll(d => new Product(d)));
+            Dictionary<string, decimal> prices = Prices();
+            collection = new ProductCollection(definitions.ConvertAll(d =>
+            {
+                decimal price;
+                return new Product(d, prices.TryGetValue(d.storeSpecificId, out price) ? price : (decimal?)null);
+            }));
+        }
+
+        /// <summary>The price of each store id ("productIdentifier") in the product table.</summary>
+        static Dictionary<string, decimal> Prices()
+        {
+            Dictionary<string, decimal> prices = new Dictionary<string, decimal>();
+            string path = Path.Combine(Application.streamingAssetsPath, "shopProduct.json");
+            if (!File.Exists(path)) return prices;
+            using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
+            {
+                foreach (JsonProperty row in document.RootElement.GetProperty("config").EnumerateObject())
+                {
+                    JsonElement id, price;
+                    if (row.Value.TryGetProperty("productIdentifier", out id) && row.Value.TryGetProperty("price", out price))
+                        prices[id.GetString()] = price.GetDecimal();
+                }
+            }
+            return prices;
         }
 
         public ProductCollection products { get { return collection; } }

@@ -46,7 +46,7 @@ public class PurchaseTests
         {
             IAPManager iap = new IAPManager();
             Assert.False(iap.PurchaseProduct(StoreId));   // the store has not answered yet
-            EngineHost.Step();
+            GuestLogin.RunUntil(() => iap.GetProduct(StoreId) != null, 100);
             Assert.NotEqual(0, initialized);
             Product product = iap.GetProduct(StoreId);
             Assert.NotNull(product);
