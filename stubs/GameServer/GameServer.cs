@@ -10,7 +10,7 @@
 // ties the connection to the player ({"establish": true|false}), and a player's connection made
 // elsewhere later is told {"forceOffline": true}. {"ping"} gets {"pong"}. A pushed message
 // {"answer", "mod", "act", "data", "ret"} is sent again at each token until the client's {"ack"}:
-// the queued ones at the token, save alliance messages, which the client reloads into its own
+// the queued ones at the token, except alliance messages, which the client reloads into its own
 // alliance and so takes only once it has fetched that (Alliance.getInfo of the player's alliance).
 using System;
 using System.Collections.Generic;
