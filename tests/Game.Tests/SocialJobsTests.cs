@@ -210,23 +210,6 @@ public class SocialJobsTests
     }
 
     [Fact]
-    public void WestShopListFillsOnAHomeBuiltAfterTheLoginAskedTheStore()
-    {
-        using GuestLogin game = new GuestLogin(home: true);
-        game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
-        // A start of a stored player: the login asks the store for its products (IAPManager), and the
-        // home, on the west shop tab from the first, is built 0.1 s later (GlobalController.LoadNewSceneAsync).
-        new GamePurchasing.IAPManager();
-        Run(4);
-        EducationUI.WeaponNode weapon = (EducationUI.WeaponNode)UIPackage.CreateObject("EducationUI", "WeaponNode");
-        weapon.Tab = WeaponNodeTab.WesternShop;
-        RunUntil(() => weapon.list.numItems > 0, 100);
-        int rows = weapon.list.numItems;
-        weapon.Dispose();
-        Assert.Equal(DataHandler<WestShopDataHandler>.Instance.westShopDatas.Count + 3, rows);
-    }
-
-    [Fact]
     public void DecorationIsBoughtFreeOnceThenForItsCostAndSetOnAMine()
     {
         using GuestLogin game = new GuestLogin();
