@@ -11,6 +11,7 @@ public class UnlockBattleSystemTrigger : GuideTrigger
     public UnlockBattleSystemTrigger()
     {
         NotificationCenter.Default.Register("GuideUnlockSystemNotification", UnlockBattleSystemTriggerKey, UnlockSystemDataReloadEvent);
+        NotificationCenter.Default.Register("BackHomeGuideCheckNotification", UnlockBattleSystemTriggerKey, UnlockSystemDataReloadEvent);
     }
 
     void UnlockSystemDataReloadEvent(NotificationMessage msg)
@@ -21,6 +22,7 @@ public class UnlockBattleSystemTrigger : GuideTrigger
     protected override void ClearNotification()
     {
         NotificationCenter.Default.RemoveRegister("GuideUnlockSystemNotification", UnlockBattleSystemTriggerKey, UnlockSystemDataReloadEvent);
+        NotificationCenter.Default.RemoveRegister("BackHomeGuideCheckNotification", UnlockBattleSystemTriggerKey, UnlockSystemDataReloadEvent);
     }
 
     protected override void CheckTrigger()

@@ -13,8 +13,8 @@ using static GuestLogin;
 
 /// <summary>
 /// The home job as a new player meets it from the start the host makes: the loading scene, the
-/// guest button, then the home scene with its status bar, tabs and ground, the first guide tapped
-/// through to its end and saved with Guide.update, and taps on the tabs.
+/// guest button, then the home scene with its status bar, tabs and ground, and taps on the tabs; the first
+/// guide in one run; the battle tab's guide at a later login.
 /// </summary>
 [Collection("EngineHost")]
 public class HomeTests : IDisposable
@@ -53,7 +53,8 @@ public class HomeTests : IDisposable
 
     public void Dispose()
     {
-        // Leaves the home and its windows, and puts the local store back as it was.
+        // Leaves the home and its windows (with none queued to follow them), and puts the local store back as it was.
+        SingletonData<PopupManager>.Instance.clearOption();
         CloseWindows();
         UnityEngine.SceneManagement.SceneManager.LoadScene((int)SceneName.TransitionScene);
         Run(5);
@@ -95,9 +96,7 @@ public class HomeTests : IDisposable
 
     /// <summary>
     /// The start, as the host makes it, on a device with no account: the loading scene, the login
-    /// screen's guest button, then the home scene, where the new player's first guide begins: its
-    /// greeting goes on with taps on the guide layer, then its hand points at the mine tab, whose
-    /// tap ends the guide; the steps done are saved with Guide.update.
+    /// screen's guest button, then the home scene, where the new player's first guide (51) greets.
     /// </summary>
     private EducationNode StartAsNewPlayer()
     {
@@ -109,40 +108,88 @@ public class HomeTests : IDisposable
         Tap(guest, 60);
         RunUntil(() => EducationNode.educationNode != null && Find(GRoot.inst, "leftupNpcText") != null);
         Assert.Equal(1, _server.Received("User", "register"));
-        EducationNode home = EducationNode.educationNode;
         Assert.DoesNotContain(GRoot.inst.GetChildren(), c => c is LoadingWindow);
-
-        GuideUI.GuideNodeLayer guide = GlobalController.Instance.GuideLayer;
         Run(100);
-        Assert.Equal("Howdy, partner! Welcome to the Wild West.", guide.npcDialogBoxNode.dialogNode.leftupNpcText.text);
-        for (int i = 0; i < 3; i++)
-        {
-            Tap(guide.touchGuideNode, 60);
-        }
-        Assert.True(guide.guideGesture.gesturesNode.visible);
-        Assert.Equal(0, _server.Received("Guide", "update"));
-        Tap(home.mantoTabBtn, 60);
-        RunUntil(() => _server.Received("Guide", "update") == 1, 300);
-        Assert.Equal(1, _server.Received("Guide", "update"));
-        Assert.False(GlobalController.Instance.HadGuideLayer());
-        return home;
+        Assert.Equal("Howdy, partner! Welcome to the Wild West.", GlobalController.Instance.GuideLayer.npcDialogBoxNode.dialogNode.leftupNpcText.text);
+        return EducationNode.educationNode;
     }
 
-    /// <summary>For the views test of the home's packages, whose nodes read the player's data and the home when built.</summary>
+    /// <summary>The start, with the first guide taken as done (its run is the FirstGuide test's): a player of level 1.</summary>
+    private EducationNode StartWithFirstGuideDone()
+    {
+        StartAsNewPlayer();
+        DataHandler<GuideDataHandler>.Instance.ConstraintSaveGuideData(51);
+        DataHandler<GuideDataHandler>.Instance.EndGuideData();
+        Run(60);
+        return EducationNode.educationNode;
+    }
+
+    /// <summary>For the tests of what the home holds, whose nodes read the player's data and the home when built.</summary>
     internal static void WithNewPlayer(Action body)
     {
         using (HomeTests home = new HomeTests())
         {
-            home.StartAsNewPlayer();
+            home.StartWithFirstGuideDone();
             body();
         }
     }
 
+    /// <summary>
+    /// The first guide in one run: the greeting tapped on, mine 1 activated at the hand, its miner, its
+    /// production and the automatic collect, the foreman's words, then mine 2 shown with the hand on its unlock,
+    /// whose tap ends the guide; it is saved with Guide.update and the mine's rewards show.
+    /// </summary>
     [Fact]
-    public void NewPlayerReachesTheHomeTapsThroughTheFirstGuideAndTheTabsTakeTaps()
+    public void FirstGuideActivatesMineOneLetsItDigAndCollectAndShowsMineTwoToUnlock()
     {
-        // The home, the loading window closed, and the first guide tapped through to its end.
         EducationNode home = StartAsNewPlayer();
+        GuideUI.GuideNodeLayer guide = GlobalController.Instance.GuideLayer;
+        Tap(guide.touchGuideNode, 60);
+        Tap(guide.touchGuideNode, 60);
+        Assert.True(guide.guideGesture.gesturesNode.visible);
+        Tap(home.mantoNode.GetMantoCellNode(1).unlockedNode, 60);
+        // The foreman's words come once the mine has dug and its ore been collected; taps on them lead to mine 2.
+        GuideDataHandler guides = DataHandler<GuideDataHandler>.Instance;
+        Func<int> step = () => guides.CurrentGuideData?.GuideConfig.GuideCurrentStep?.Config.Id ?? 0;
+        RunUntil(() => step() == 5, 9000);
+        Assert.Equal("activate", home.mantoNode.GetMantoCellNode(1).status.selectedPage);
+        Assert.True(_server.Received("Manto", "collect") > 0);
+        for (int i = 0; i < 6 && step() != 7; i++)
+        {
+            Tap(guide.touchGuideNode, 60);
+        }
+        MantoCellNode mine2 = home.mantoNode.GetMantoCellNode(2);
+        Assert.True(mine2.lockNode.visible);
+        Assert.Equal(0, _server.Received("Guide", "update"));
+        Tap(mine2.lockNode.unlockBtn, 60);
+        RunUntil(() => _server.Received("Guide", "update") == 1, 300);
+        Assert.Equal(1, _server.Received("Manto", "unlockManto"));
+        Assert.True(guides.GetGuideComplete(51));
+        Assert.False(GlobalController.Instance.HadGuideLayer());
+        Shown<UnlockMantoWindow>();
+    }
+
+    /// <summary>
+    /// A later login of a player whose run ended with the battle tab unlocked before its guide (31) came: the
+    /// check after the login's popups starts the guide, which the tab waits for.
+    /// </summary>
+    [Fact]
+    public void BattleTabsGuideComesAtALoginAfterTheTabUnlocked()
+    {
+        StartWithFirstGuideDone();
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "battleTab", true } } } });
+        SingletonData<PopupManager>.Instance.clearOption();
+        DataHandler<UnlockSystemDataHandler>.Instance.ClearNewUnlockSystems();
+        SingletonData<PopupManager>.Instance.TriggerPopupOption();
+        Run(10);
+        Assert.Equal(31, DataHandler<GuideDataHandler>.Instance.CurrentGuideData?.GuideConfig.Id);
+    }
+
+    [Fact]
+    public void NewPlayerReachesTheHomeAndTheTabsTakeTaps()
+    {
+        // The home, the loading window closed, and the first guide taken as done.
+        EducationNode home = StartWithFirstGuideDone();
 
         // The status bar with the new player's level and currencies from the login data (resource.json
         // gives a new player 1000 gold and 50 cash).
@@ -159,9 +206,6 @@ public class HomeTests : IDisposable
         Assert.DoesNotContain("tradeGroundNode", screen);
         Assert.False(home.tradeTabBtn.visible);
         Assert.True(home.bottomNode.tradeTabLockedBtn.visible);
-
-        // The mine tab's tap that ended the guide kept the mine tab open.
-        Assert.Equal("manto", home.page.selectedPage);
 
         // A tab whose unlock has shown its button (UnlockTabBtn, as the unlock animation ends) takes
         // taps: its page opens on its ground, and the mine tab's tap goes back.
