@@ -177,6 +177,8 @@ public class HomeTests : IDisposable
     public void BattleTabsGuideComesAtALoginAfterTheTabUnlocked()
     {
         StartWithFirstGuideDone();
+        // The tab unlocked, with the guide check it queued dropped as the run's end drops it; then the login's
+        // popups (PopupManager.CloseLoadingWindow), none queued.
         ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "battleTab", true } } } });
         SingletonData<PopupManager>.Instance.clearOption();
         DataHandler<UnlockSystemDataHandler>.Instance.ClearNewUnlockSystems();
