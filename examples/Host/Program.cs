@@ -1,7 +1,7 @@
 // The start: plays the Unity player's part for the game's scripts (shared/DESIGN.md, "How the program
 // starts"). It registers which controller each scene's object carries, starts the game server's stand-in
 // when nothing listens at the configured address, loads scene 0 and runs frames, and reads typed commands:
-//   tap <path>     taps a UI object by its path of names from GRoot ('/' between names)
+//   tap <path>     taps a UI object by its path of names from GRoot ('/' between names); not one under a modal window
 //   type <path> <text>  types text into the text input at path (no text: empties it)
 //   screen         prints the visible UI tree
 //   wait <frames>  lets frames pass
@@ -41,7 +41,10 @@ public static class Program
             switch (words[0])
             {
                 case "tap":
-                    Console.WriteLine(words.Length > 1 && FairyGUI.HostView.Tap(words[1]) ? "tapped" : "no such object");
+                    FairyGUI.GObject target = words.Length > 1 ? FairyGUI.HostView.Find(words[1]) : null;
+                    FairyGUI.Window modal = target == null ? null : FairyGUI.HostView.ModalAbove(target);
+                    Console.WriteLine(modal != null ? "not tapped: under the modal window " + FairyGUI.HostView.Describe(modal)
+                        : target != null && FairyGUI.HostView.Tap(words[1]) ? "tapped" : "no such object");
                     Run(1);
                     break;
                 case "type":

@@ -1,7 +1,8 @@
 // Stands in for FairyGUI's runtime's touch and drawing side, for the host program and the tests:
 // Dump prints the visible UI tree under GRoot, Find and Tap take a path of child names from GRoot
 // joined by '/' (a child without a name, or with a name a sibling also has, is #<index>); Type
-// puts text into a text input as typing does.
+// puts text into a text input as typing does. As a finger's touch, neither reaches what lies under the
+// top-most modal window (ModalAbove): FairyGUI's modal layer, put just below that window, takes the touch.
 using System.Text;
 
 namespace FairyGUI
@@ -99,12 +100,12 @@ namespace FairyGUI
         /// A touch on the object at path: the stage's and the object's (bubbling) onTouchBegin and
         /// onTouchEnd, then the click: a button's selection and controller, then onClick of the object
         /// and of each parent until one stops it. False when there is no such object, or it is hidden
-        /// or not touchable (it cannot be touched).
+        /// or not touchable, or lies under a modal window (it cannot be touched).
         /// </summary>
         public static bool Tap(string path)
         {
             GObject obj = Find(path);
-            if (obj == null)
+            if (obj == null || ModalAbove(obj) != null)
                 return false;
             for (GObject o = obj; o != null; o = o.parent)
                 if (!o.internalVisible || !o.touchable)
@@ -125,6 +126,8 @@ namespace FairyGUI
         public static bool Type(string path, string text)
         {
             GTextInput input = Find(path) as GTextInput;
+            if (input != null && ModalAbove(input) != null)
+                return false;
             for (GObject o = input; o != null; o = o.parent)
                 if (!o.internalVisible || !o.touchable)
                     return false;
@@ -133,6 +136,32 @@ namespace FairyGUI
             input.text = text;
             input.onChanged.Call();
             return true;
+        }
+
+        /// <summary>
+        /// The top-most modal window when obj lies under it, else null. GRoot keeps the modal layer just
+        /// below that window; what is on GRoot below the layer is under it unless it is drawn above by a
+        /// higher sortingOrder (the guide layer, the network loading node), as FairyGUI orders them.
+        /// </summary>
+        public static Window ModalAbove(GObject obj)
+        {
+            GRoot r = GRoot.inst;
+            if (r.modalLayer.parent != r)
+                return null;
+            GObject top = obj;
+            while (top.parent != null && top.parent != r)
+                top = top.parent;
+            int layer = r.GetChildIndex(r.modalLayer);
+            Window w = r.GetChildAt(layer + 1) as Window;
+            if (top.parent != r || r.GetChildIndex(top) >= layer || w == null || top.sortingOrder > w.sortingOrder)
+                return null;
+            return w;
+        }
+
+        /// <summary>A window's path segment under GRoot and its type, as Dump shows it.</summary>
+        public static string Describe(GObject o)
+        {
+            return (o.parent == null ? "" : Segment(o.parent, o.parent.GetChildIndex(o)) + " ") + TypeName(o);
         }
 
         static void Bubble(GObject obj, string type, bool stageFirst)
