@@ -139,23 +139,23 @@ namespace FairyGUI
         }
 
         /// <summary>
-        /// The top-most modal window when obj lies under it, else null. GRoot keeps the modal layer just
-        /// below that window; what is on GRoot below the layer is under it unless it is drawn above by a
-        /// higher sortingOrder (the guide layer, the network loading node), as FairyGUI orders them.
+        /// The top-most modal window on GRoot when obj lies under it, else null. FairyGUI keeps its modal
+        /// layer just below that window, so what is on GRoot below it takes no touch, unless a higher
+        /// sortingOrder draws it above (the guide layer, the network loading node).
         /// </summary>
         public static Window ModalAbove(GObject obj)
         {
             GRoot r = GRoot.inst;
-            if (r.modalLayer.parent != r)
-                return null;
             GObject top = obj;
             while (top.parent != null && top.parent != r)
                 top = top.parent;
-            int layer = r.GetChildIndex(r.modalLayer);
-            Window w = r.GetChildAt(layer + 1) as Window;
-            if (top.parent != r || r.GetChildIndex(top) >= layer || w == null || top.sortingOrder > w.sortingOrder)
-                return null;
-            return w;
+            for (int i = r.numChildren - 1; i >= 0; i--)
+            {
+                Window w = r.GetChildAt(i) as Window;
+                if (w != null && w.modal)
+                    return top.parent == r && r.GetChildIndex(top) < i && top.sortingOrder <= w.sortingOrder ? w : null;
+            }
+            return null;
         }
 
         /// <summary>A window's path segment under GRoot and its type, as Dump shows it.</summary>
