@@ -80,11 +80,12 @@ namespace UnityEngine {
 			get { return dataPath + "/StreamingAssets"; }
 		}
 
-		/// <summary>A folder under the user's home (where the Linux player keeps it), made on first use.</summary>
+		/// <summary>A folder under the user's home (where the Linux player keeps it), made on first use, the home
+		/// folder too when it does not exist yet.</summary>
 		public static string persistentDataPath {
 			get {
 				if (_persistentDataPath == null) {
-					string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+					string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify);
 					_persistentDataPath = Path.Combine(home, ".config", "unity3d", companyName, productName);
 					Directory.CreateDirectory(_persistentDataPath);
 				}
