@@ -924,7 +924,10 @@ namespace EducationUI
             reduceTimeStatus = ReduceTimeStatus.Loading;
         }
 
-        private void OnApplicationPause(bool pauseStatus) { }
+        private void OnApplicationPause(bool pauseStatus)
+        {
+            OnApplicationFocus(!pauseStatus);
+        }
 
         private void OnApplicationFocus(bool focusStatus)
         {

@@ -117,11 +117,16 @@ namespace UnityEngine {
 		}
 
 		/// <summary>No browser here: the address is printed, and the player is away in the browser
-		/// and back at the next frame, as the app loses and regains focus.</summary>
+		/// and back at the next frame, as a phone's player loses focus and pauses, then resumes and
+		/// regains focus.</summary>
 		public static void OpenURL(string url) {
 			Console.WriteLine("Application.OpenURL: " + url);
 			Engine.Broadcast("OnApplicationFocus", false);
-			EngineHost.Later(() => Engine.Broadcast("OnApplicationFocus", true));
+			Engine.Broadcast("OnApplicationPause", true);
+			EngineHost.Later(() => {
+				Engine.Broadcast("OnApplicationPause", false);
+				Engine.Broadcast("OnApplicationFocus", true);
+			});
 		}
 
 		public static void Quit() {

@@ -132,6 +132,19 @@ public class MinesJobsTests : IDisposable
     }
 
     [Fact]
+    public void AnUnlocksInstagramFollowSpeedsItUpWhenThePlayerIsBackFromThePage()
+    {
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
+        var node = EducationUI.MantoUnlockingNode.CreateInstance();
+        GRoot.inst.AddChild(node);
+        node.MantoData = Mines.GetCacheData(2);
+        // The page opens (the player leaves the game) and the speed-up is asked on the return.
+        _game.Send("Manto", "speedUpMantoUnlockByType", () => Tap(node.insButton));
+        node.Dispose();
+    }
+
+    [Fact]
     public void AMineOpensOnlyAfterTheOneBeforeIsActiveAndOnlyAnUnlockedMineActivates()
     {
         // Mine 2 is hidden while mine 1 is not active: neither its unlock nor its activation goes out.
