@@ -80,11 +80,12 @@ namespace UnityEngine {
 			get { return dataPath + "/StreamingAssets"; }
 		}
 
-		/// <summary>A folder under the user's home (where the Linux player keeps it), made on first use.</summary>
+		/// <summary>A folder under the user's home (where the Linux player keeps it), made on first use, the home
+		/// folder too when it does not exist yet.</summary>
 		public static string persistentDataPath {
 			get {
 				if (_persistentDataPath == null) {
-					string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+					string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile, Environment.SpecialFolderOption.DoNotVerify);
 					_persistentDataPath = Path.Combine(home, ".config", "unity3d", companyName, productName);
 					Directory.CreateDirectory(_persistentDataPath);
 				}
@@ -116,11 +117,16 @@ namespace UnityEngine {
 		}
 
 		/// <summary>No browser here: the address is printed, and the player is away in the browser
-		/// and back at the next frame, as the app loses and regains focus.</summary>
+		/// and back at the next frame, as a phone's player loses focus and pauses, then resumes and
+		/// regains focus.</summary>
 		public static void OpenURL(string url) {
 			Console.WriteLine("Application.OpenURL: " + url);
 			Engine.Broadcast("OnApplicationFocus", false);
-			EngineHost.Later(() => Engine.Broadcast("OnApplicationFocus", true));
+			Engine.Broadcast("OnApplicationPause", true);
+			EngineHost.Later(() => {
+				Engine.Broadcast("OnApplicationPause", false);
+				Engine.Broadcast("OnApplicationFocus", true);
+			});
 		}
 
 		public static void Quit() {
