@@ -39,13 +39,26 @@ namespace GameServerStandIn
                     break;
                 }
                 case "Manto.speedUpMantoUnlockByType":
-                    // Dollars finish the unlock; how much an ad, a share or a VIP privilege takes
-                    // off is the real server's rule.
-                    if (Text(p["speedUpType"]) == "isUsingDollar")
+                {
+                    // Dollars finish the unlock; a page followed, liked, shared or an invite takes off
+                    // the time the game's table gives (common.json saveTime), and a follow, like or
+                    // share counts once (the user's socialStatus); how much an ad or a VIP privilege
+                    // takes off is the real server's rule.
+                    string type = Text(p["speedUpType"]);
+                    int save = Number(Json("common.json")["config"]["saveTime"][type]);
+                    if (type == "isUsingDollar" || save > 0)
                     {
-                        Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["unlockTime"] = now });
+                        int end = type == "isUsingDollar" ? now : Math.Max(now, Number(Entry(record, "manto", Text(p["mantoId"]))["unlockTime"]) - save);
+                        Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["unlockTime"] = end });
+                    }
+                    if (save > 0 && type != "isFbInvite")
+                    {
+                        JsonObject status = Module((JsonObject)record["user"], "socialStatus");
+                        status[type] = true;
+                        c.Change["user"] = new JsonObject { ["socialStatus"] = status.DeepClone() };
                     }
                     break;
+                }
                 case "Manto.activateManto":
                 {
                     int id = Number(p["mantoId"]);

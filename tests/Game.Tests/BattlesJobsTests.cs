@@ -349,6 +349,7 @@ public class BattlesJobsTests
         Tap(Top<PurchaseRaidTimesWindow>().contentPane.GetChild("buyBtn"));
         RunUntil(() => raids.GetCacheData(1).Count > 0, 30);
         Assert.Equal(1, raids.GetCacheData(1).Count);
+        Top<PurchaseRaidTimesWindow>().Dispose();
         Tap(easy.duelBtn);
         Assert.NotNull(Top<EducationUI.BattleTeamChooseWindow>());
     }

@@ -49,6 +49,7 @@ public class RanksJobsTests : IDisposable
         Tap(shop.mainNode.shopListNode.shopList.ticketList.GetChildAt(0));
         RunUntil(() => _game.Server.Received("Shop", "buyProduct") == 1);
         Run(20);
+        Tap(Shown<CommonUI.SimpleAlertWindow>().ConfirmButton, 30);
         Tap(shop.contentPane.GetChild("closeButton"));
         Run(20);
 

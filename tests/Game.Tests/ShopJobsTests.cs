@@ -65,6 +65,7 @@ public class ShopJobsTests : IDisposable
         Assert.Equal(dollars - 50, Resource(2));
         Assert.Equal(ticketCount + 5, Resource(4));
         Assert.Contains(Common.LocalizedStringForKey("BUY SUCCESS!"), Screen());
+        Tap(Shown<CommonUI.SimpleAlertWindow>().ConfirmButton, 30);
 
         // The next costs 120: the button shows the lack, a tap asks for bucks and sends nothing.
         ShopUI.BuyProductsBtn second = (ShopUI.BuyProductsBtn)tickets.GetChildAt(1);
@@ -109,6 +110,7 @@ public class ShopJobsTests : IDisposable
         Run(20);
         Assert.Equal(0, _game.Server.Received("CdKey", "exchange"));
         Assert.Contains(Common.LocalizedStringForKey("ServerErrorKey22"), Screen());
+        Tap(Shown<CommonUI.SimpleAlertWindow>().ConfirmButton, 30);
 
         window.mainNode.inputLabel.text = "WEST-0042";
         Tap(window.mainNode.getVipBtn);
