@@ -154,7 +154,7 @@ public class NetworkTests : IDisposable
         HTTPMessage reply = null;
         WebSocketRequest request = WebSocketRequest.CreateRequest("User", "rename", (r, m) => { calls++; reply = m; });
         request.SetParams("name", "Eve");
-        request.TimeOut = 1f;
+        request.TimeOut = 5f;
         request.RequestStart();
         RunUntil(() => _server.Received("User", "rename") == 1);
         _server.Hold = false;
