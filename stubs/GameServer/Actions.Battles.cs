@@ -255,9 +255,10 @@ namespace GameServerStandIn
         {
             JsonObject line = Entry(record, "productLine", id);
             int settle = Number(line["settleTime"]);
-            int units = running ? Math.Max(0, Now - settle) / Math.Max(1, Number(line["unitTime"])) : 0;
+            int unit = Math.Max(1, Number(line["unitTime"]));
+            int units = running ? Math.Max(0, Now - settle) / unit : 0;
             long made = Long(line["current"]) + units * Long(Json("productLine.json")["config"][Text(line["configId"])]?["count"]);
-            Put(record, change, "productLine", id, new JsonObject { ["settleTime"] = settle + units * Math.Max(1, Number(line["unitTime"])), ["current"] = 0 });
+            Put(record, change, "productLine", id, new JsonObject { ["settleTime"] = settle + units * unit, ["current"] = 0 });
             return made;
         }
 

@@ -114,7 +114,7 @@ public class MinesJobsTests : IDisposable
     /// What a mine's line has made (its ore, or its gold), brought in as the game's collect sends
     /// it (a count the client counted) and its answer applied, without waiting for the line.
     /// </summary>
-    private static void Collect(int mantoId, long count, bool gold = false)
+    internal static void Collect(int mantoId, long count, bool gold = false)
     {
         MantoData manto = Mines.GetCacheData(mantoId);
         int line = (gold ? manto.goldLineDatas : manto.oreLineDatas)[0].Id;

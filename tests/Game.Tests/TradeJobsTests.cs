@@ -25,26 +25,13 @@ public class TradeJobsTests : IDisposable
         get { return DataHandler<AllianceDataHandler>.Instance; }
     }
 
-    /// <summary>The coal that mine 1's ore line made, brought in as the game's collect sends it.</summary>
-    private void CollectCoal(long count)
-    {
-        MantoData mine = DataHandler<MantoDataHandler>.Instance.GetCacheData(1);
-        _game.Send("Manto", "collect", () =>
-        {
-            WebSocketRequest request = WebSocketRequest.CreateRequest("Manto", "collect", (q, r) =>
-                ConfigHandler<ModuleManager>.Instance.SetObjects(DictionaryConvert.dictionaryValue(r.Data.toDictionary(), "changeObject")));
-            request.SetParams("mantos", new List<object> { new Dictionary<string, object> { ["mantoId"] = 1, ["lines"] = new List<object> { new Dictionary<string, object> { ["instanceId"] = mine.oreLineDatas[0].Id, ["count"] = count } } } });
-            request.RequestStart();
-        });
-    }
-
     [Fact]
     public void ATrainsWagonTakesItsMembersOreAndOnceFullPaysEachDonorOnce()
     {
         _game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
         _game.Send("Alliance", "create", () =>
             Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.CreateAlliance("Wagoneers", string.Empty, 1, AllianceJoinType.Join, 1)));
-        CollectCoal(300);
+        MinesJobsTests.Collect(1, 300);
 
         // The leader starts the train: a wagon for each of the pools, the first wanting 300 coal.
         _game.Send("Alliance", "startTrade", () => Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.StartTrade()));
@@ -79,7 +66,7 @@ public class TradeJobsTests : IDisposable
     {
         OrderSectionDataHandler sections = DataHandler<OrderSectionDataHandler>.Instance;
         _game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
-        CollectCoal(20);
+        MinesJobsTests.Collect(1, 20);
 
         // The first refresh deals the first set's first group: three trades of mine 1's coal.
         _game.Send("OrderSection", "refreshTradeGroup", () => sections.WebRefreshTradeGroup());
