@@ -1358,7 +1358,7 @@ public partial class EducationNode : IObjectPool
             Common.SetIntegerToUserDefaults(scoreData.CurrentScore, "CurrentScore");
             Common.SetBoolToUserDefaults(true, "MoonCarReward");
         });
-        NotificationCenter.Default.Register("ShareSuccessNotification", this, msg => PlayConfirmAni("successfully", Screen.height / 2f));
+        NotificationCenter.Default.Register("ShareSuccessNotification", this, msg => PlayConfirmAni(Common.LocalizedStringForKey("successfully", true), Screen.height / 2f));
         NotificationCenter.Default.Register("UnlockSystemReloadList", this, msg =>
         {
             Dictionary<string, object> systems = ObjectConvert.toDictionary(msg.UserInfo, null);

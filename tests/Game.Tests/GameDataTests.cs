@@ -10,7 +10,7 @@ using Xunit;
 /// The rules of the game's data classes and managers that the jobs rest on: the mailbox reading
 /// the server's mail, data classes merging partial updates, the storage, gift pack and speed-up
 /// props handlers' lookups, the "something new to view" tree the message handler saves, the membership levels, the friend slot's reload time, the battle's
-/// skill manager and delay timer, the avatar and platform friend records, and the English text of each text key the configs name.
+/// skill manager and delay timer, the avatar and platform friend records, and a text in each language the settings offer for each text key.
 /// </summary>
 [Collection("EngineHost")]
 public class GameDataTests
@@ -419,12 +419,12 @@ public class GameDataTests
     #region texts
 
     [Fact]
-    public void EveryTextKeyAConfigNamesHasAnEnglishText()
+    public void EachLanguageTheSettingsOfferHasATextForEveryEnglishKeyAndEveryKeyAConfigNames()
     {
         string dir = Application.streamingAssetsPath;
         string Read(string file) => File.ReadAllText(Path.Combine(dir, file));
         var english = JsonParse.DeserializeObject<Dictionary<string, object>>(Read("Localizable-en.json"));
-        var keys = new List<string>();
+        var keys = new List<string>(english.Keys);
         // object.meta.txtpb's descs and the names and titles are written out as they read.
         foreach ((string file, string field) in new[] { ("object.txtpb", "desc"), ("object.battle.txtpb", "desc"),
             ("ability.txtpb", "desc"), ("heroSkill.txtpb", "heroSkillContent"), ("heroSkill.txtpb", "upgradeSkillDesc"),
@@ -442,9 +442,19 @@ public class GameDataTests
                 keys.Add(match.Groups[1].Value + i);
             }
         }
+        // The keys the cowboy windows and the notifications pass as names.
+        keys.AddRange(new[] { "cowboyInTeam", "cowboyWillMaxLevel", "tierInfo1Desc", "RegisterNotificationWhenAllSpeedUpPropsCompleteDesc" });
 
-        Assert.True(keys.Count > 100);
-        Assert.Empty(keys.FindAll(key => !english.ContainsKey(key)));
+        LocalizableDataHandler languages = LocalizableDataHandler.Instance;
+        languages.loadAsync = false;
+        languages.LoadConfig();
+        Assert.True(keys.Count > 300);
+        Assert.Equal(new[] { "en", "de", "fr", "zh_CN" }, languages.GetLanguageList().ConvertAll(language => language.FileName));
+        foreach (LocalizableConfig language in languages.GetLanguageList())
+        {
+            var texts = JsonParse.DeserializeObject<Dictionary<string, object>>(Read("Localizable-" + language.FileName + ".json"));
+            Assert.Equal(new string[0], keys.FindAll(key => !texts.ContainsKey(key)).ConvertAll(key => language.FileName + ": " + key));
+        }
     }
 
     #endregion
