@@ -4,13 +4,14 @@
 // sped up, the counts that the client collected, the goods handed in, donated or sold, the slot,
 // foreman or prop chosen. The game's own tables (Assets/StreamingAssets, read by the helpers of
 // Actions.Cowboys.cs), which a server shares with its client, give what follows from them: an
-// unlock's time, a mine's product lines, the goods an order or a trade or a fuse takes, a fuse's
-// time, a skill's or a prop's effect time, and the fixed rewards that a table names (a mine's
-// activation reward, an order's, a trade's, an order chest's, a fused good, a sale's price). No
-// cost is taken (the gold, dollars or tickets that an unlock, upgrade or speed-up costs), and
-// nothing is drawn at random: a new trade is the next of its pool, a train's orders are its
-// pools'. A train runs for a day, a made-up length that no table gives. A mine's mileage is the
-// gold that its collects brought in; a mileage reward of the table is given once, when claimed.
+// unlock's time and the share of it that an ad takes off, a mine's product lines, the goods an
+// order or a trade or a fuse takes, a fuse's time, a skill's or a prop's effect time, and the fixed
+// rewards that a table names (a mine's activation reward, an order's, a trade's, an order chest's,
+// a fused good, a sale's price). No cost is taken (the gold, dollars or tickets that an unlock,
+// upgrade or speed-up costs), and nothing is drawn at random: a new trade is the next of its pool,
+// a train's orders are its pools'. A train runs for a day, a made-up length that no table gives. A
+// mine's mileage is the gold that its collects brought in; a mileage reward of the table is given
+// once, when claimed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,16 +43,26 @@ namespace GameServerStandIn
                 {
                     // Dollars finish the unlock; a page followed, liked, shared or an invite takes off
                     // the time the game's table gives (common.json saveTime), and a follow, like or
-                    // share counts once (the user's socialStatus); how much an ad or a VIP privilege
-                    // takes off is the real server's rule.
+                    // share counts once (the user's socialStatus); an ad, while the mine's viewAdCount
+                    // is under its row's viewAdLimit (manto.json), takes minusPercentage percent of the
+                    // time left, all of it at or below viewAdMinimumTime, and counts; how much a VIP
+                    // privilege takes off is the real server's rule.
                     string type = Text(p["speedUpType"]);
                     int save = Number(Json("common.json")["config"]["saveTime"][type]);
+                    JsonObject mine = Entry(record, "manto", Text(p["mantoId"]));
+                    JsonNode row = type == "isViewAd" ? Json("manto.json")["config"][Text(p["mantoId"])] : null;
+                    if (row != null && Number(mine["viewAdCount"]) < Number(row["viewAdLimit"]))
+                    {
+                        int left = Math.Max(0, Number(mine["unlockTime"]) - now);
+                        save = left > Number(row["viewAdMinimumTime"]) ? left * Number(row["minusPercentage"]) / 100 : left;
+                        Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["viewAdCount"] = Number(mine["viewAdCount"]) + 1 });
+                    }
                     if (type == "isUsingDollar" || save > 0)
                     {
-                        int end = type == "isUsingDollar" ? now : Math.Max(now, Number(Entry(record, "manto", Text(p["mantoId"]))["unlockTime"]) - save);
+                        int end = type == "isUsingDollar" ? now : Math.Max(now, Number(mine["unlockTime"]) - save);
                         Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["unlockTime"] = end });
                     }
-                    if (save > 0 && type != "isFbInvite")
+                    if (save > 0 && type != "isFbInvite" && row == null)
                     {
                         JsonObject status = Module((JsonObject)record["user"], "socialStatus");
                         status[type] = true;

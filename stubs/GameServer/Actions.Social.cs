@@ -251,7 +251,7 @@ namespace GameServerStandIn
                 {
                     // The welcome mail's rewards for following the game's pages (localEmail.json),
                     // once each: the user's socialRewardStatus says which are taken.
-                    JsonArray rewards = Json("localEmail.json")["initDatas"]["main"]["1"]["rewardList"] as JsonArray;
+                    JsonArray rewards = Json("localEmail.json")["initDatas"]["main"]["-1"]["rewardList"] as JsonArray;
                     JsonObject taken = Module((JsonObject)record["user"], "socialRewardStatus");
                     string type = Text(p["socialRewardType"]);
                     int index = type == "fbAttentionReward" ? 0 : type == "insAttentionReward" ? 1 : -1;

@@ -1,10 +1,10 @@
 // The game server's stand-in: the answer to each mod/act. No game rule is computed here: a
 // request's params that set a value of the player (a name, an avatar, a bound platform id, the
 // guide steps) are written to the player's record and come back in "changeObject" and at the next
-// login; lists are made from the records; every other action answers ret 0 with an empty
-// "changeObject", which is what its handler reads. Alliances are kept as made by their create
-// request's settings, with their members' ids, roles and applications; the social side's other
-// actions are in Actions.Social.cs.
+// login; lists are made from the records (the champion board's with its season's end from the
+// cupRank table); every other action answers ret 0 with an empty "changeObject", which is what its
+// handler reads. Alliances are kept as made by their create request's settings, with their
+// members' ids, roles and applications; the social side's other actions are in Actions.Social.cs.
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -144,7 +144,10 @@ namespace GameServerStandIn
                         }
                         rankInfo.Add(entry);
                     }
-                    return new JsonObject { ["rankInfo"] = rankInfo, ["userInfo"] = userInfo };
+                    // The season ends with the current period of cupRank's finalTime (seconds) counted
+                    // from the Unix epoch, as daily states start again each UTC day.
+                    int season = Number(Table("cupRank")["config"]["finalTime"]);
+                    return new JsonObject { ["rankInfo"] = rankInfo, ["userInfo"] = userInfo, ["endTime"] = (Now / season + 1) * season };
                 }
                 case "Alliance.create":
                 {

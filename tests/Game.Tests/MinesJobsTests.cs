@@ -145,6 +145,22 @@ public class MinesJobsTests : IDisposable
     }
 
     [Fact]
+    public void AnUnlocksAdTakesTheMinesShareOfTheTimeLeft()
+    {
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
+        var node = EducationUI.MantoUnlockingNode.CreateInstance();
+        GRoot.inst.AddChild(node);
+        MantoData mine = node.MantoData = Mines.GetCacheData(2);
+        int expected = mine.unlockRemainingTime * (100 - mine.config.MinusGoldPercentage) / 100;
+        // The ad stand-in reports the ad watched: mine 2's row takes its percentage (20) of the 5m left.
+        _game.Send("Manto", "speedUpMantoUnlockByType", () => Tap(node.adsButton));
+        node.Dispose();
+        Assert.InRange(mine.unlockRemainingTime, expected - 3, expected + 1);
+        Assert.Equal(1, mine.viewAdCount);
+    }
+
+    [Fact]
     public void AMineOpensOnlyAfterTheOneBeforeIsActiveAndOnlyAnUnlockedMineActivates()
     {
         // Mine 2 is hidden while mine 1 is not active: neither its unlock nor its activation goes out.

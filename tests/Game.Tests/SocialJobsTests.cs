@@ -275,7 +275,7 @@ public class SocialJobsTests
         // The welcome mail pays for following the game's page: its like button opens the page,
         // and the reward is asked for when the player is back in the game.
         long dollars = Count("resourceDollar");
-        SingletonData<PopupManager>.Instance.ShowWindow(new EmailWelcomeWindow(DataHandler<LocalEmailDataHandler>.Instance.getEmailData(1)));
+        SingletonData<PopupManager>.Instance.ShowWindow(new EmailWelcomeWindow(DataHandler<LocalEmailDataHandler>.Instance.getEmailData(-1)));
         GuestLogin.RunUntil(() => Shown<EmailUI.EmailWelcomeNode>() != null, 50);
         game.Send("User", "getSocialReward", () => Shown<EmailUI.EmailWelcomeNode>().facebookLikeBtn.onClick.Call());
         Assert.True(DataHandler<UserDataHandler>.Instance.GameUserData.fbAttentionReward);
