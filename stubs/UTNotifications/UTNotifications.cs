@@ -1,6 +1,6 @@
 // Stand-in for UTNotifications (push and local notifications for Unity). The device shows nothing:
-// the ids of scheduled local notifications are kept in a list, and no push registration id arrives,
-// as no push service is reached.
+// the ids of scheduled local notifications are kept in a list, and each is logged with its title and
+// text, as the device would show it; no push registration id arrives, as no push service is reached.
 using System;
 using System.Collections.Generic;
 
@@ -70,6 +70,7 @@ namespace UTNotifications
             if (!NotificationsEnabled()) return;
             CancelNotification(id);
             scheduled.Add(id);
+            UnityEngine.Debug.Log(string.Format("UTNotifications: notification {0} in {1} s: {2}: {3}", id, triggerInSeconds, title, text));
         }
 
         public void CancelNotification(int id)
