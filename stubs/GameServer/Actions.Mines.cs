@@ -47,20 +47,20 @@ namespace GameServerStandIn
                     // is under its row's viewAdLimit (manto.json), takes minusPercentage percent of the
                     // time left, all of it at or below viewAdMinimumTime, and counts; how much a VIP
                     // privilege takes off is the real server's rule.
-                    string type = Text(p["speedUpType"]);
+                    string type = Text(p["speedUpType"]), id = Text(p["mantoId"]);
                     int save = Number(Json("common.json")["config"]["saveTime"][type]);
-                    JsonObject mine = Entry(record, "manto", Text(p["mantoId"]));
-                    JsonNode row = type == "isViewAd" ? Json("manto.json")["config"][Text(p["mantoId"])] : null;
+                    JsonObject mine = Entry(record, "manto", id);
+                    JsonNode row = type == "isViewAd" ? Json("manto.json")["config"][id] : null;
                     if (row != null && Number(mine["viewAdCount"]) < Number(row["viewAdLimit"]))
                     {
                         int left = Math.Max(0, Number(mine["unlockTime"]) - now);
                         save = left > Number(row["viewAdMinimumTime"]) ? left * Number(row["minusPercentage"]) / 100 : left;
-                        Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["viewAdCount"] = Number(mine["viewAdCount"]) + 1 });
+                        Put(record, c.Change, "manto", id, new JsonObject { ["viewAdCount"] = Number(mine["viewAdCount"]) + 1 });
                     }
                     if (type == "isUsingDollar" || save > 0)
                     {
                         int end = type == "isUsingDollar" ? now : Math.Max(now, Number(mine["unlockTime"]) - save);
-                        Put(record, c.Change, "manto", Text(p["mantoId"]), new JsonObject { ["unlockTime"] = end });
+                        Put(record, c.Change, "manto", id, new JsonObject { ["unlockTime"] = end });
                     }
                     if (save > 0 && type != "isFbInvite" && row == null)
                     {

@@ -131,14 +131,21 @@ public class MinesJobsTests : IDisposable
         });
     }
 
-    [Fact]
-    public void AnUnlocksInstagramFollowSpeedsItUpWhenThePlayerIsBackFromThePage()
+    /// <summary>Mine 1 activated and mine 2 unlocking, shown by its unlocking node on the stage.</summary>
+    EducationUI.MantoUnlockingNode UnlockingNodeOfMine2()
     {
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
         var node = EducationUI.MantoUnlockingNode.CreateInstance();
         GRoot.inst.AddChild(node);
         node.MantoData = Mines.GetCacheData(2);
+        return node;
+    }
+
+    [Fact]
+    public void AnUnlocksInstagramFollowSpeedsItUpWhenThePlayerIsBackFromThePage()
+    {
+        var node = UnlockingNodeOfMine2();
         // The page opens (the player leaves the game) and the speed-up is asked on the return.
         _game.Send("Manto", "speedUpMantoUnlockByType", () => Tap(node.insButton));
         node.Dispose();
@@ -147,11 +154,8 @@ public class MinesJobsTests : IDisposable
     [Fact]
     public void AnUnlocksAdTakesTheMinesShareOfTheTimeLeft()
     {
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoUnlockResult", () => Mines.WebUnlock(2)));
-        var node = EducationUI.MantoUnlockingNode.CreateInstance();
-        GRoot.inst.AddChild(node);
-        MantoData mine = node.MantoData = Mines.GetCacheData(2);
+        var node = UnlockingNodeOfMine2();
+        MantoData mine = node.MantoData;
         int expected = mine.unlockRemainingTime * (100 - mine.config.MinusGoldPercentage) / 100;
         // The ad stand-in reports the ad watched: mine 2's row takes its percentage (20) of the 5m left.
         _game.Send("Manto", "speedUpMantoUnlockByType", () => Tap(node.adsButton));
