@@ -79,8 +79,7 @@ namespace EducationUI {
                 pageStr = "armor";
             }
             this._equipmentNode.equipmentStatus.selectedPage = pageStr;
-            // A repeat call with the same id returns before any data is fetched. After an id of 0
-            // the old instance data stays stored, so later upgrade notifications can redraw it.
+            // A repeat call with the same id returns before any data is fetched.
             if (this._instanceId == instanceId) {
                 return;
             }
@@ -88,6 +87,7 @@ namespace EducationUI {
             // An id of 0 means an empty slot and shows the sketch page.
             if (instanceId == 0)
             {
+                this._equipmentInstanceData = null;
                 this._equipmentNode.status.selectedPage = "sketch";
                 return;
             }
