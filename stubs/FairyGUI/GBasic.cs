@@ -128,7 +128,7 @@ namespace FairyGUI
         internal void Update(double newValue)
         {
             if (_titleObject != null)
-                _titleObject.text = Math.Round(_max == 0 ? 0 : newValue / _max * 100) + "%";
+                _titleObject.text = (int)Math.Clamp(_max == 0 ? 0 : newValue / _max * 100, 0, 100) + "%";
         }
 
         internal override void ConstructExtension(XML xml)

@@ -144,10 +144,7 @@ namespace GameServerStandIn
                         }
                         rankInfo.Add(entry);
                     }
-                    // The season ends with the current period of cupRank's finalTime (seconds) counted
-                    // from the Unix epoch, as daily states start again each UTC day.
-                    int season = Number(Table("cupRank")["config"]["finalTime"]);
-                    return new JsonObject { ["rankInfo"] = rankInfo, ["userInfo"] = userInfo, ["endTime"] = (Now / season + 1) * season };
+                    return new JsonObject { ["rankInfo"] = rankInfo, ["userInfo"] = userInfo, ["endTime"] = SeasonEnd };
                 }
                 case "Alliance.create":
                 {
@@ -302,8 +299,23 @@ namespace GameServerStandIn
                 ["offline"] = new JsonObject(),
                 // The player's league: none decided yet, so the client starts at its first.
                 ["league"] = new JsonObject(),
+                // The champion board's season end; no season is settled, so no rank or reward status.
+                ["cupRank"] = new JsonObject { ["endTime"] = SeasonEnd },
                 ["socketToken"] = players.NewToken(userId),
             };
+        }
+
+        /// <summary>
+        /// The season ends with the current period of cupRank's finalTime (seconds) counted from the
+        /// Unix epoch, as daily states start again each UTC day.
+        /// </summary>
+        private static int SeasonEnd
+        {
+            get
+            {
+                int season = Number(Table("cupRank")["config"]["finalTime"]);
+                return (Now / season + 1) * season;
+            }
         }
 
         /// <summary>By the userId param, else by a platform id param (e.g. facebookId) that a user entry holds.</summary>
