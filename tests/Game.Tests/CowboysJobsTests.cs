@@ -203,27 +203,11 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal(0, cowboy.ArmorInstanceId);
         Assert.Equal(weapon.Id, cowboy.WeaponInstanceId);
         Assert.Equal(1, Answered("Foreman", "removeArmor"));
-    }
 
-    [Fact]
-    public void AnArmorTakenOffLeavesItsSlotEmptyAfterAForge()
-    {
-        ForemanData cowboy = Hire();
-        new EducationUI.BattlePrepareEquipWindow(cowboy, null).Show();
-        EducationUI.BattlePrepareEquipWindow equip = Shown<EducationUI.BattlePrepareEquipWindow>();
-        Tap(equip, "#0/tabNode/armorTap");
-        Tap(equip, "#0/list/#0/statusButton");
-        RunUntil(() => cowboy.ArmorInstanceId != 0);
-        // Without a weapon on, the window turns to the weapon tab; the armor tab takes it off.
-        Tap(equip, "#0/tabNode/armorTap");
-        Tap(equip, "#0/list/#0/statusButton");
-        RunUntil(() => cowboy.ArmorInstanceId == 0);
-        Assert.Equal(1, Answered("Foreman", "removeArmor"));
-
-        // A weapon forged: the upgrade notification redraws both slots, and the armor's stays empty.
+        // A gear forged then: the upgrade notifications redraw the slots, and the emptied armor's stays empty.
+        Tap(equip, "#0/tabNode/weaponTap");
         Tap(equip, "#0/list/#0/forgeButton");
         ForgeWindow forge = Shown<ForgeWindow>();
-        WeaponData weapon = (WeaponData)Handler("WeaponDataHandler", "GetCacheData", 1);
         Tap(forge, "#0/tipsNode/upgradeNode/upgradeList/#0");
         Tap(forge, "#0/promoteBtn");
         RunUntil(() => weapon.Exp == 30);
