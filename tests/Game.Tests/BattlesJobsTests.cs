@@ -238,6 +238,10 @@ public class BattlesJobsTests
         Run(30);
         var cell = ((GComponent)league.contentPane).GetChildren().Length > 0 ? FindRival(league.contentPane) : null;
         Assert.NotNull(cell);
+        // League 1, the lowest: the top players stand in the up rows, under the up bar's rewards.
+        var node = ((LeagueUI.LeagueMainNode)league.contentPane).leagueNode;
+        Assert.Same(cell, FindRival(node.upList));
+        Assert.NotEqual(0, node.upTopBarNode.rewardNode.list.numItems);
         Tap(cell.battleButton);
         Run(30);
         var team = Top<EducationUI.BattleTeamChooseWindow>();
