@@ -6,7 +6,8 @@
 //
 // Frames (see src/GameHTTP/WebSocketManager.cs): a request {"key": md5key, "params": {...}} gets
 // {"key", "ret", "errMsg", "mod", "act", "data", "restoreTime"}; a request sent again with the
-// same key (the client's retry) gets the same reply without being carried out twice. {"token"}
+// same key by the same player (the client's retry; before a token, by any connection without one)
+// gets the same reply without being carried out twice. {"token"}
 // ties the connection to the player ({"establish": true|false}), and a player's connection made
 // elsewhere later is told {"forceOffline": true}. {"ping"} gets {"pong"}. A pushed message
 // {"answer", "mod", "act", "data", "ret"} is sent again at each token until the client's {"ack"}:
@@ -289,7 +290,8 @@ namespace GameServerStandIn
                 }
 
                 string reply;
-                if (_replies.TryGetValue(key, out reply))
+                string stored = session.UserId + "/" + key;
+                if (_replies.TryGetValue(stored, out reply))
                 {
                     return reply;
                 }
@@ -308,7 +310,7 @@ namespace GameServerStandIn
                     ["restoreTime"] = 0,
                 };
                 reply = message.ToJsonString();
-                _replies[key] = reply;
+                _replies[stored] = reply;
                 Console.WriteLine("game server stand-in: " + name + " answered " + ret);
                 // What the action pushes to players (the other side of a request, a mail).
                 foreach (Tuple<int, string, string, JsonNode> push in _players.Outbox)

@@ -168,6 +168,24 @@ public class NetworkTests : IDisposable
     }
 
     [Fact]
+    public void SameKeyFromAnotherPlayerIsCarriedOutForHim()
+    {
+        Register("Ida");
+        WebSocketRequest rename = WebSocketRequest.CreateRequest("User", "rename", null);
+        rename.SetParams("name", "Joe");
+        Send(rename);
+        Register("Kit");
+        HTTPMessage reply = null;
+        rename.OnResponse += (r, m) => { reply = m; };
+        _manager.AddRequest(rename); // Ida's key, as a second device sends it in the same millisecond
+        RunUntil(() => reply != null);
+
+        HTTPRequest login = new HTTPRequest("User", "login", null);
+        login.SetParams("userId", _userId.ToString());
+        Assert.Equal("Joe", Send(login).Data.toDictionary().dictionaryValue("userData").dictionaryValue("user").stringValue("name"));
+    }
+
+    [Fact]
     public void LostConnectionEndsInOvertimeAfterTheRetryAndOffersRestart()
     {
         Register("Fay");
