@@ -6,8 +6,8 @@
 //
 // Frames (see src/GameHTTP/WebSocketManager.cs): a request {"key": md5key, "params": {...}} gets
 // {"key", "ret", "errMsg", "mod", "act", "data", "restoreTime"}; a request sent again with the
-// same key by the same player (the client's retry; before a token, by any connection without one)
-// gets the same reply without being carried out twice. {"token"}
+// same key by the same player (the client's retry; before a token, on the same connection) gets
+// the same reply without being carried out twice. {"token"}
 // ties the connection to the player ({"establish": true|false}), and a player's connection made
 // elsewhere later is told {"forceOffline": true}. {"ping"} gets {"pong"}. A pushed message
 // {"answer", "mod", "act", "data", "ret"} is sent again at each token until the client's {"ack"}:
@@ -35,7 +35,7 @@ namespace GameServerStandIn
         private readonly object _lock = new object();
         private readonly Players _players = new Players();
         private readonly List<Session> _sessions = new List<Session>();
-        private readonly Dictionary<string, string> _replies = new Dictionary<string, string>();
+        private readonly Dictionary<Tuple<object, string>, string> _replies = new Dictionary<Tuple<object, string>, string>();
         private readonly Dictionary<string, int> _received = new Dictionary<string, int>();
         private readonly Dictionary<int, List<JsonObject>> _pushes = new Dictionary<int, List<JsonObject>>();
         private readonly Dictionary<string, JsonObject> _pushLog = new Dictionary<string, JsonObject>();
@@ -290,7 +290,7 @@ namespace GameServerStandIn
                 }
 
                 string reply;
-                string stored = session.UserId + "/" + key;
+                Tuple<object, string> stored = Tuple.Create(session.UserId != 0 ? (object)session.UserId : session, key);
                 if (_replies.TryGetValue(stored, out reply))
                 {
                     return reply;
