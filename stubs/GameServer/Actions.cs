@@ -130,7 +130,8 @@ namespace GameServerStandIn
                     return Change(record, "battlePrepare", new JsonObject { [Text(p["mode"])] = JsonNode.Parse(Text(p["teams"])) });
                 case "CupRank.getRankInfo":
                 {
-                    // Every player, in the order they joined, with the cups their record holds.
+                    // Every player, in the order they joined, with the cups their record holds and the
+                    // team it put up for the champion board.
                     JsonArray rankInfo = new JsonArray();
                     JsonObject userInfo = new JsonObject { ["rank"] = 0, ["cup"] = 0 };
                     foreach (JsonObject other in players.Records)
@@ -138,6 +139,7 @@ namespace GameServerStandIn
                         JsonObject entry = Summary(other, players);
                         entry["rank"] = rankInfo.Count + 1;
                         entry["cup"] = Number(other["user"]["cup"]);
+                        entry["usingTeam"] = Team(other, "cupRank");
                         if (Number(other["userId"]) == userId)
                         {
                             userInfo = new JsonObject { ["rank"] = rankInfo.Count + 1, ["cup"] = Number(other["user"]["cup"]) };

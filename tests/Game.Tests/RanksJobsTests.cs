@@ -57,4 +57,29 @@ public class RanksJobsTests : IDisposable
         Assert.Equal("1/1", row.progressLabel.text);
         Assert.Equal("complete", row.staticStatus.selectedPage);
     }
+
+    /// <summary>A cowboy hired by mod.act, then the champion team window, which puts him up; the team's power it shows.</summary>
+    private string PutUpTeam(string mod, string act, Action hire)
+    {
+        _game.Send(mod, act, hire);
+        _game.Send("BattlePrepare", "uploadBattleTeam", () => new EducationUI.BattleTeamChooseWindow(BattleModeType.CupRank, "Rival", 0, 0).Show());
+        string power = ((CommonUI.CowboyCombatNode)Shown<EducationUI.BattleTeamChooseWindow>().contentPane.GetChild("cowboyLabel")).valueLabel.text;
+        CloseWindows();
+        return power;
+    }
+
+    [Fact]
+    public void ChampionBoardShowsEachPlayersPowerAsItsOwnTeamWindowShowsIt()
+    {
+        // Two players, each with a cowboy of its own put up: one made of pieces, one from the pack.
+        string first = PutUpTeam("CowboyPiece", "compose", () => DataHandler<CowboyPieceDataHandler>.Instance.WebCompose(1));
+        _game.Register();
+        string second = PutUpTeam("CowboyPackage", "useCowboyPackage", () => DataHandler<CowboyPackageDataHandler>.Instance.WebUse(2));
+        Assert.NotEqual(first, second);
+
+        new ChampionMainWindow(true).Show();
+        GList list = Shown<ChampionMainWindow>().contentPane.GetChild("list").asList;
+        RunUntil(() => list.numChildren == 2);
+        Assert.Equal(new[] { first, second }, list.GetChildren().Select(cell => ((CommonUI.CowboyCombatNode)((ChampionBoardUI.ChampionBoardCellNode)cell).powerNode).valueLabel.text));
+    }
 }
