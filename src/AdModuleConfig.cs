@@ -221,7 +221,9 @@ public sealed partial class AdModuleConfig : pb::IMessage<AdModuleConfig> {
     }
     // Map entries from other overwrite entries with the same grade key. Singular sub-messages are
     // merged field by field instead.
-    upgradeCowboyAd_.Add(other.upgradeCowboyAd_);
+    foreach (var entry in other.upgradeCowboyAd_) {
+      upgradeCowboyAd_[entry.Key] = entry.Value;
+    }
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
