@@ -63,7 +63,12 @@ public class AllianceShopData {
         if (this.Data == null) {
             this.Data = data;
         } else {
+            object previousInstanceData;
+            bool hadInstanceData = this.Data.TryGetValue("instanceData", out previousInstanceData);
             DictionaryConvert.addEntriesFromDictionary(this.Data, data);
+            if (hadInstanceData) {
+                this.Data["instanceData"] = previousInstanceData;
+            }
         }
 
         Id = DictionaryConvert.intValue(Data, "id", 0);
