@@ -57,12 +57,13 @@ public class AllianceTradeData {
 
     /// <summary>
     /// When the cooldown has ended, the current round's data is copied before clearing, and that
-    /// copy becomes the last round. ClearData empties only the order list, so Data stays filled.
+    /// copy becomes the last round. ClearData empties only the order list, so Data is emptied here too.
     /// </summary>
     public void ReloadCurrentInfoData() {
         if (!CurrentInfoData.IsCooldown && !DictionaryConvert.isEmpty(CurrentInfoData.Data)) {
             Dictionary<string, object> copy = DictionaryConvert.copy(CurrentInfoData.Data);
             CurrentInfoData.ClearData();
+            CurrentInfoData.Data.Clear();
             LastInfoData.ReloadData(copy);
         }
     }
