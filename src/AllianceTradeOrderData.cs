@@ -50,9 +50,11 @@ public class AllianceTradeOrderData {
 
         var claim = DictionaryConvert.listValue(Data, "claim", null);
         this.Claim.Clear();
-        // listValue falls back to null here; a payload without "claim" reaches this loop.
-        foreach (var userid in claim) {
-            this.Claim.Add(ObjectConvert.toInt(userid, 0));
+        // listValue falls back to null here; a payload without "claim" skips this loop.
+        if (claim != null) {
+            foreach (var userid in claim) {
+                this.Claim.Add(ObjectConvert.toInt(userid, 0));
+            }
         }
 
         this.DonateList.Clear();
@@ -218,9 +220,9 @@ public class AllianceTradeOrderData {
 					rank++;
 				}
 			}else{
-				// This loop visits max slots (i < max), one fewer than getShowRankList's i <= max.
-				for (int i = 0; i < max; i++) {
-					Dictionary<string, object> data =getRankData(rank,i == max-1,false) ;
+				// This loop visits max + 1 slots (i <= max), matching getShowRankList.
+				for (int i = 0; i <= max; i++) {
+					Dictionary<string, object> data =getRankData(rank,i == max,false) ;
 					if(DictionaryConvert.isEmpty(data)){
 						continue;
 					}
