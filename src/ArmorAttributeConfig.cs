@@ -156,7 +156,10 @@ public sealed class ArmorAttributeConfig : pb::IMessage<ArmorAttributeConfig>
             Id = other.Id;
         }
         // Keys already present are replaced with the source's config.
-        grades_.Add(other.grades_);
+        foreach (var entry in other.grades_)
+        {
+            grades_[entry.Key] = entry.Value;
+        }
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
     public void MergeFrom(pb::CodedInputStream input)
