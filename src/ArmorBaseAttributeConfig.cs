@@ -157,7 +157,10 @@ public sealed class ArmorBaseAttributeConfig : pb::IMessage<ArmorBaseAttributeCo
             Id = other.Id;
         }
         // Grades with a matching key are replaced whole; their level maps are not combined.
-        grades_.Add(other.grades_);
+        foreach (var entry in other.grades_)
+        {
+            grades_[entry.Key] = entry.Value;
+        }
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
     public void MergeFrom(pb::CodedInputStream input)
