@@ -159,7 +159,10 @@ public sealed class ArmorBaseAttributeGradeConfig : pb::IMessage<ArmorBaseAttrib
             Grade = other.Grade;
         }
         // Entries with a key already present are replaced by the source's entry, not merged.
-        levels_.Add(other.levels_);
+        foreach (var entry in other.levels_)
+        {
+            levels_[entry.Key] = entry.Value;
+        }
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
     public void MergeFrom(pb::CodedInputStream input)
