@@ -319,9 +319,9 @@ sealed class ArmorDataHandler : DataHandler<ArmorDataHandler>
         }
 
 
-        // defaultGrade is passed as the equipmentId argument, so the rate attribute is looked up
+        // The config id is passed as the equipmentId argument, so the rate attribute is looked up
         // by that value.
-        Dictionary<string, object> attributes = this.GetBattleAttributes(defaultGrade, defaultGrade, newGrade, newLevel, armorData.Config.Damage, armorData.Config.Health);
+        Dictionary<string, object> attributes = this.GetBattleAttributes(armorData.ConfigId, defaultGrade, newGrade, newLevel, armorData.Config.Damage, armorData.Config.Health);
         attributes["grade"] = newGrade;
         attributes["level"] = newLevel;
         attributes["curExp"] = newExp;
@@ -493,8 +493,9 @@ sealed class ArmorDataHandler : DataHandler<ArmorDataHandler>
             List<int> consumeArmors = request.userData.toList<int>();
             foreach (var instance in consumeArmors)
             {
-                // Consumed armor is removed only after the server confirms, and the list is
-                // rebuilt.
+                // Consumed armor is removed from the stored user data and the cache only after
+                // the server confirms, and the list is rebuilt.
+                _userData.dictionaryValue("main").Remove(instance.ToString());
                 this.RemoveCacheData(instance);
             }
             _armorInstanceDataList = _armorInstanceDatas.getValuesList();
