@@ -127,21 +127,21 @@ sealed class BattleDataHandler : DataHandler<BattleDataHandler>
                 if (DictionaryConvert.isEmpty(oldValueDictionary))
                 {
                     // With no stored battleCount the whole value is taken and the remaining keys
-                    // of this update are not processed.
+                    // of this update are still processed.
                     _userData["battleCount"] = valueDictionary;
-                    break;//跳出循环
+                    continue;
                 }
                 foreach (KeyValuePair<string, object> userPair in valueDictionary)
                 {
                     Dictionary<string, object> userValueDict = ObjectConvert.toDictionary(userPair.Value);
 
                     Dictionary<string, object> oldValueDict = DictionaryConvert.dictionaryValue(oldValueDictionary, userPair.Key);
-                    // A sub-entry missing locally is stored and the loop stops, so later
-                    // sub-entries in the same update are not merged.
+                    // A sub-entry missing locally is stored and the remaining sub-entries
+                    // in the same update are still merged.
                     if (DictionaryConvert.isEmpty(oldValueDict))
                     {
                         oldValueDictionary[userPair.Key] = userValueDict;
-                        break;
+                        continue;
                     }
 
                     DictionaryConvert.addEntriesFromDictionary(oldValueDict, userValueDict);
@@ -174,11 +174,25 @@ sealed class BattleDataHandler : DataHandler<BattleDataHandler>
                             if (!ListConvert.isEmpty(objectList))
                             {
                             
-                                // New ids are appended only when a stored list already exists;
+                                // New ids are appended to the stored list, or stored as a new list;
                                 // duplicates are not removed.
                                 if (oldObjectList != null)
                                 {
                                     oldObjectList.AddRange(objectList);
+                                }
+                                else
+                                {
+                                    if (oldValueDictionary == null)
+                                    {
+                                        oldValueDictionary = new Dictionary<string, object>();
+                                        _userData["battleEnemy"] = oldValueDictionary;
+                                    }
+                                    if (oldleagueValueDict == null)
+                                    {
+                                        oldleagueValueDict = new Dictionary<string, object>();
+                                        oldValueDictionary["league"] = oldleagueValueDict;
+                                    }
+                                    oldleagueValueDict["firstWinRewardFromUserId"] = objectList;
                                 }
                             } 
                         }
