@@ -666,7 +666,7 @@ public class Hero : Unit {
     }
     
     public bool existHeroSkill() {
-        return null == this.skillManager.getSkillByTag(SkillClass.HeroSkill);
+        return null != this.skillManager.getSkillByTag(SkillClass.HeroSkill);
     }
     
     public void stopHeroSkill(int heroSkillId) {
