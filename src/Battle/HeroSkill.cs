@@ -337,9 +337,9 @@ namespace Battle
 			
 			// 后面几个执行delay
 			int startIndex = Mathf.Max(_bulletList.Count - getRemainEffectCount, 0);
-			// If the remaining count covers the whole list or more, startIndex is 0 and no bullet
-			// is empowered.
-			if (startIndex <= 0)
+			// If no effect bullets remain, startIndex equals the list size and no bullet is
+			// empowered.
+			if (startIndex >= _bulletList.Count)
 			{
 				return;
 			}
