@@ -185,8 +185,8 @@ namespace Battle
                 return;
             }
             int index = Mathf.Max(_bulletList.Count - getRemainShootCount, 0);
-            // Returns with no change when the remaining shots cover the whole list or exceed it.
-            if (index <= 0)
+            // Returns with no change when no shots remain.
+            if (index >= _bulletList.Count)
             {
                 return;
             }
