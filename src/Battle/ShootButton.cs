@@ -136,7 +136,7 @@ namespace Battle{
 
 		public void RecoverShootAnimation()
 		{
-			setAnimation(ShootAnimationNameStandby, false);
+			setAnimation(ShootAnimationNameStandby, true);
 		}
 
 		public void ForbidShootAnimation()
