@@ -240,7 +240,8 @@ namespace Battle {
             } else if (enemy.instanceData.health <= 0) {
                 enemy.instanceData.status = HeroStatus.Death;
                 res = BattleResultStatus.Win;
-            } else {
+            } else if (time) {
+                res = BattleResultStatus.Draw;
             }
 
             if(res != BattleResultStatus.None) {
