@@ -147,7 +147,10 @@ namespace BattleOverUI
         private void playStarAniStart()
         {
             // Resets the countdown that wordsEffect uses to divide the plundered gold.
-            wordsEffectIndex = winCount;
+            if (leagueAniIndex == 0)
+            {
+                wordsEffectIndex = winCount;
+            }
             // With one win or fewer no gold or star effect plays, though the counter is still
             // reset.
             if (winCount <= 1)
@@ -157,7 +160,7 @@ namespace BattleOverUI
             golsEffect();
             //发光
             leagueAniIndex++;
-            GObject starG = GetChild("starPos" + 1);
+            GObject starG = GetChild("starPos" + leagueAniIndex);
             starEffect(starG.xy, "ui1");
         }
 
@@ -270,7 +273,7 @@ namespace BattleOverUI
             foreach (GObject grabNode in _children)
             {
                 GrabNode node = grabNode as GrabNode;
-                if (node.selected)
+                if (!node.selected)
                 {
                     node.animeStatus = GrabNodeAnimeStatus.NotSelected;
                     Sequence enterAsequence = FairyGUIAction.CreateSequence(node);
