@@ -155,7 +155,7 @@ namespace BattleOverUI
 				starStr += _starIcon;
 			}
 
-			_mainNode.leagueTipsLabel.text = string.Format (Common.LocalizedStringForKey ("{0} COULD WIN [color=#FFFF00]{1}[/color] {2}"), starStr, _leagueRewardKeyCount.Count, _foodIcon);
+			_mainNode.leagueTipsLabel.text = string.Format (Common.LocalizedStringForKey ("{0} COULD WIN [color=#FFFF00]{1}[/color] {2}"), starStr, _leagueRewardKeyCount != null ? (object)_leagueRewardKeyCount.Count : 0, _foodIcon);
 
 			_mainNode.heroCubLabel.text = getPlus (changeCup);
 			_mainNode.enemyCubLabel.text = getPlus (enemyChangeCup);
