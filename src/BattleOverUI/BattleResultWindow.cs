@@ -57,6 +57,7 @@ namespace BattleOverUI {
 			GlobalController.Instance.sceneType = GlobalSceneType.SceneTypeGameOver;
 			this._mainNode.confirmButton.onClick.Add(eduButtonEvent);
 			this._mainNode.grabList.itemRenderer = listChestItemRenderer;
+			this._mainNode.equipmentList.itemRenderer = listEquipmentItemRenderer;
 			reloadData();
 			this._mainNode.heroWinnerAnimation.invalidateBatchingEveryFrame = true;
 			this._mainNode.enemyWinnerAnimation.invalidateBatchingEveryFrame = true;
@@ -201,7 +202,7 @@ namespace BattleOverUI {
 					starString += _starIcon;
 				}
 				if (ConfigHandler<LeagueDataHandler>.Instance.HadFirstWinEnemyReward) {
-					_mainNode.leagueTipsLabel.text = string.Format(Common.LocalizedStringForKey("{0} COULD WIN [color=#FFFF00]{1}[/color] {2}"), starString, _leagueRewardKeyCount.Count, _foodIcon);
+					_mainNode.leagueTipsLabel.text = string.Format(Common.LocalizedStringForKey("{0} COULD WIN [color=#FFFF00]{1}[/color] {2}"), starString, _leagueRewardKeyCount != null ? (object)_leagueRewardKeyCount.Count : 0, _foodIcon);
 				}
             }
             this._mainNode.heroCubLabel.text 	= getPlus(heroCupCount);
