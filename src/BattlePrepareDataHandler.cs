@@ -284,7 +284,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
                     if (newWeaponData != null)
                     {
                         var oldWeponData = DataHandler<WeaponDataHandler>.Instance.GetCacheData(data.WeaponInstanceId);
-                        if (newWeaponData.Grade > oldWeponData.Grade || (newWeaponData.Grade == oldWeponData.Grade && newWeaponData.Level > oldWeponData.Level))
+                        if (oldWeponData != null && (newWeaponData.Grade > oldWeponData.Grade || (newWeaponData.Grade == oldWeponData.Grade && newWeaponData.Level > oldWeponData.Level)))
                         {
                             isWeapon = true;
                         }
@@ -301,7 +301,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
                     if (newArmorData != null)
                     {
                         var oldArmorData = DataHandler<ArmorDataHandler>.Instance.GetCacheData(data.ArmorInstanceId);
-                        if (newArmorData.Grade > oldArmorData.Grade || (newArmorData.Grade == oldArmorData.Grade && newArmorData.Level > oldArmorData.Level))
+                        if (oldArmorData != null && (newArmorData.Grade > oldArmorData.Grade || (newArmorData.Grade == oldArmorData.Grade && newArmorData.Level > oldArmorData.Level)))
                         {
                             isArmor = true;
                         }
