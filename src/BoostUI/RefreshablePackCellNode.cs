@@ -250,7 +250,10 @@ namespace BoostUI{
 				// When the effect countdown runs out, reload once so the status and timer text
 				// switch over.
 				if (timeDescStatus.selectedIndex == effect)
+				{
+					timeDescStatus.selectedIndex = refresh;
 					Reload(_data);
+				}
 				timeRefreshLabel.text = _dateTimeFormatter.GetFormatString(_data.RemainRefreshTime);
 			}
 		}
