@@ -118,12 +118,12 @@ public class ChallengeDataHandler : DataHandler<ChallengeDataHandler>
             if (haveData)
             {
                 bool haveNewReward = false;
-                // Because of the |=, once one group can claim, noticeClaim runs on that group and
-                // on every group iterated after it.
+                // noticeClaim runs only on groups that can claim; the post fires if any group can.
                 foreach (KeyValuePair<int, ChallengeConfig> subData in _configData)
                 {
-                    haveNewReward |= subData.Value.canClaim(false);
-                    if (haveNewReward)
+                    bool groupCanClaim = subData.Value.canClaim(false);
+                    haveNewReward |= groupCanClaim;
+                    if (groupCanClaim)
                     {
                         subData.Value.noticeClaim();
                     }
