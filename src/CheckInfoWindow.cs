@@ -66,15 +66,15 @@ public class CheckInfoWindow : PopupWindow<CheckInfoPopupNode>
 		// content is filled.
 		showWindow(_data);
 		_mainNode.okButton.onClick.Add(okBtnEvent);
-		if (_objectKeyCount != null)
-		{
-			_mainNode.mainNode.reload(_objectKeyCount);
-		}
-		// When both fields are set, the node is reloaded twice, and the second call with the type
-		// wins.
 		if (_data != null)
 		{
 			_mainNode.mainNode.reload(_objectKeyCount, _type);
+		}
+		// A resource is reloaded a second time without the type, so its resources page and reward
+		// count are what show.
+		if (_objectKeyCount != null && (_data == null || _data.Type == "resource"))
+		{
+			_mainNode.mainNode.reload(_objectKeyCount);
 		}
 		if (_specialDesc != null)
 		{
