@@ -327,14 +327,21 @@ public sealed class Common
 
 		string _pathToJarFile = string.Empty;
 
-		_pathToJarFile = "jar:file://" + Application.dataPath + "/!assets/" + relativeURL;
+		_pathToJarFile = "jar:file://" + Application.dataPath + "!/assets/" + relativeURL;
 		filePath = _pathToJarFile;
 		string result = null;
 		if (filePath != null)
 		{
 			if (filePath.Contains("://"))
 			{
-				result = System.IO.File.ReadAllText(filePath);
+				using (var request = UnityEngine.Networking.UnityWebRequest.Get(filePath))
+				{
+					request.SendWebRequest();
+					while (!request.isDone)
+					{
+					}
+					result = request.downloadHandler.text;
+				}
 			}
 			else
 			{
