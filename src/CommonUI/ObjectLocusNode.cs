@@ -91,7 +91,7 @@ namespace CommonUI {
 		
 		protected override void OnUpdate() {
 			base.OnUpdate();
-			if (this.isDone) {
+			if (this.isDone || this.obj == null) {
 				return;
 			}
 			// Bone coordinates are local to the skeleton. They are converted to world space, then
@@ -107,8 +107,8 @@ namespace CommonUI {
 		}
 		
 		/// <summary>
-		/// Clears the target so this node can be reused. isDone stays false, so OnUpdate keeps
-		/// running and needs a new obj or a Reload first.
+		/// Clears the target so this node can be reused. isDone stays false; OnUpdate skips the
+		/// node until a new obj is set.
 		/// </summary>
 		public void Stop() {
 			this._currentDelay = 0;
