@@ -260,7 +260,11 @@ internal sealed class ComplexDataHandler : DataHandler<ComplexDataHandler>
         List<ComplexConfig> fusibleList = GetFusibleList(complexLevel);
         if (fusibleList.Count == 0)
         {
-            return GetPreviewComplex(complexLevel).UnlockUserLevel;
+            ComplexConfig previewConfig = GetPreviewComplex(complexLevel);
+            if (previewConfig != null)
+            {
+                return previewConfig.UnlockUserLevel;
+            }
         }
         return 0;
     }
@@ -305,6 +309,10 @@ internal sealed class ComplexDataHandler : DataHandler<ComplexDataHandler>
             var data = ObjectConvert.toDictionary(keyValuePair.Value);
             // Ids the config does not know return null here.
             var cachedData = GetCacheData(ObjectConvert.toInt(matchStr));
+            if (cachedData == null)
+            {
+                continue;
+            }
             cachedData.ReloadData(data);
             cachedMainData[matchStr] = cachedData.Data;
 
