@@ -164,6 +164,10 @@ namespace CowboyPackUI
                 {
                     value.Value.valueFloadCount = value.Value.valueFloadCount;
                 }
+                if (value.Key == "activeSkill")
+                {
+                    value.Value.valueLabel.text = string.Format(Common.LocalizedStringForKey("Mining Speed X{0}"), _foremanData.OreSpeedRate);
+                }
 
                 value.Value.addValueStatus.selectedPage = None;
             }
