@@ -174,6 +174,7 @@ namespace CowboyPackUI
                 if (error != ServerErrorCode.Success)
                 {
                     PopupManager.ProcessErrorCode(error);
+                    return;
                 }
 
                 OpenPackageWindow window = new OpenPackageWindow(cowboyPackageData.Id, 0);
