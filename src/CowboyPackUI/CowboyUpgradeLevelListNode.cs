@@ -156,13 +156,13 @@ namespace CowboyPackUI
                     hiredList.numItems = count;
                     hiredList.ResizeToFit(count);
                 }
+                parentNode.isNoEnoughUpgradeFood = !isFood;
                 // When food exists, the first food is preselected. This also clears any duplicate
                 // selection.
                 if (isFood)
                 {
                     autoSelectedFood();
                 }
-                parentNode.isNoEnoughUpgradeFood = !isFood;
             }
             else
             {
@@ -398,9 +398,9 @@ namespace CowboyPackUI
                 // owned count.
                 int skillMaxLevel = hc.MaxLevel - _foremanData.SkillLevel;
                 maxCount = skillMaxLevel;
-                // With the skill maxed and skill food as the only entry there is nothing to feed,
-                // so the slider closes.
-                if (skillMaxLevel == 0 && _foodDatas.Count <= 1
+                // With the skill maxed and no non-skill entry after this skill food there is
+                // nothing to feed, so the slider closes.
+                if (skillMaxLevel == 0 && (index + 1 >= _foodDatas.Count || _foodDatas[index + 1].Config.Type == "skill")
                     && _foodDatas[index].Config.Type == "skill")
                 {
                     hideEggSlide();
@@ -431,7 +431,7 @@ namespace CowboyPackUI
                 {
                     // The default is one item, or every reachable skill level after the max
                     // button.
-                    count = isSelectedMax ? maxCount : 1;
+                    count = isSelectedMax ? Math.Min(maxCount, sum) : 1;
                 }
                 if (maxCount >= sum)
                 {
