@@ -281,10 +281,10 @@ namespace CowboyPackUI
                         }
                         else
                         {
-                            // When the evicted pick is food, foodData here belongs to the clicked
-                            // cell, not the evicted one.
+                            // When the evicted pick is food, the food data is taken from the
+                            // evicted cell.
                             upgradeStarFoodCount--;
-                            reloadSelectedFood(foodData, upgradeStarFoodCount);
+                            reloadSelectedFood(lastNode.foodNode.foodData, upgradeStarFoodCount);
                         }
                     }
                 }
