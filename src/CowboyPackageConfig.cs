@@ -131,8 +131,7 @@ public class CowboyPackageConfig
 	}
 
 	/// <summary>
-	/// Re-reading the same config appends to SequenceConfigs again, because that list is never
-	/// cleared here.
+	/// SequenceConfigs is cleared and rebuilt from the config on each call.
 	/// </summary>
 	public void ReloadConfig(Dictionary<string, object> config) {
 		if (DictionaryConvert.isEmpty(config)) {
@@ -155,6 +154,7 @@ public class CowboyPackageConfig
 		GradeWeightConfig = DictionaryConvert.dictionaryValue(Config, "gradeWeightConfig");
 		BuyCountCostIdConfig = DictionaryConvert.dictionaryValue(Config, "buyCountCostIdConfig");
 		VipSiphonSectionConfig = DictionaryConvert.dictionaryValue(Config, "vipSiphonSectionConfig");
+		SequenceConfigs.Clear();
 		if (BuyCountCostIdConfig != null) {
 			foreach (KeyValuePair<string, object> item in BuyCountCostIdConfig) {
 				Dictionary<string, object> count = ObjectConvert.toDictionary(item.Value);
