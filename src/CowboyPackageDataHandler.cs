@@ -180,8 +180,13 @@ internal sealed class CowboyPackageDataHandler: DataHandler<CowboyPackageDataHan
             // a larger value means new packages arrived, e.g. 2 incoming against 1 held posts
             // "HasNewPackageResult".
             int oldCount = DictionaryConvert.intValue(data, "count", 0);
-            // Assumes the id is already cached; an unknown id gives a null package here.
+            // An id not yet cached gets a new empty package added to the cache.
             CowboyPackageData cowboyPackageData = GetCacheData(ObjectConvert.toInt(key));
+            if (ObjectConvert.isNull(cowboyPackageData))
+            {
+                cowboyPackageData = new CowboyPackageData();
+                _cowboyPackageDatas.Add(ObjectConvert.toInt(key), cowboyPackageData);
+            }
             if (oldCount > cowboyPackageData.Count)
             {
                 NotificationCenter.Default.Post("HasNewPackageResult");
