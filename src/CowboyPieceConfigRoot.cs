@@ -122,8 +122,12 @@ public void WriteTo(pb::CodedOutputStream output) {
     }
     // Map Add merges per key: entries from other replace same-key entries here rather than
     // deep-merging the values.
-    initData_.Add(other.initData_);
-    config_.Add(other.config_);
+    foreach (var entry in other.initData_) {
+      initData_[entry.Key] = entry.Value;
+    }
+    foreach (var entry in other.config_) {
+      config_[entry.Key] = entry.Value;
+    }
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
