@@ -146,6 +146,8 @@ internal sealed class CowboyPieceDataHandler : DataHandler<CowboyPieceDataHandle
         }
 
         Dictionary<string, object> dataArray = DictionaryConvert.dictionaryValue(socketData, "main", null);
+        if (dataArray == null)
+            dataArray = new Dictionary<string, object>();
         Dictionary<string, object> mainDict = DictionaryConvert.dictionaryValue(_userData, "main", null);
         // Creates "main" when the stored user data lacks it, so the writes below are kept.
         if (mainDict == null)
