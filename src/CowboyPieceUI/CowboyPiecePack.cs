@@ -79,14 +79,14 @@ namespace CowboyPieceUI
             // page.
             if (!data.IsGradePiece)
             {
+                type.selectedPage = "cowboyPiece";
                 iconCell.icon = _pieceConfigData.ObjectConfig.FullUrl;
                 title.text = _pieceConfigData.ShowName;
                 starNode.reload(_pieceConfigData.ShowGrade);
             }
             else
             {
-                // The type page is set only for grade pieces and never set back, so a reused card
-                // keeps that page.
+                // Each kind sets its own type page, so a reused card never keeps the grade page.
                 type.selectedPage = "cowboyGradePiece";
                 iconCell.icon = _pieceConfigData.Config.ObjectConfig.FullUrl;
                 title.text = _pieceConfigData.ShowName;
