@@ -40,7 +40,7 @@ public class CowboyTierInfoWindow : PopupWindow<CowboyTierInfoNode>
             {
                 objectKeyCount = upgardeTierNeedObjectKeyCount[0];
             }
-            if (_mainNode.status.selectedPage == "show")
+            if (_mainNode.status.selectedPage == "show" && objectKeyCount != null)
             {
                 ObjectConfig objectConfig = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(objectKeyCount.Key);
                 // The owned count comes from the first food of type "tier", or 0 if there is none.
