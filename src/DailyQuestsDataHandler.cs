@@ -92,6 +92,7 @@ public sealed class DailyQuestsDataHandler : DataHandler<DailyQuestsDataHandler>
 		// Stores the new day's start so saved data records which day it belongs to.
 		RefreshTime = NTPManger.Instance.ZeroTimeStamp;
 		_userData["refreshTime"] = RefreshTime;
+		NextRefreshTime = NTPManger.Instance.ZeroTimeStamp;
 		// Rebuilds from config only, so every unlocked quest starts the new day with fresh,
 		// unclaimed data.
 		UpdateDailyQuestsDataList();
