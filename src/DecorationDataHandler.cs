@@ -210,8 +210,9 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 		if(configId == freeDecorationId)
 		{
 			List<object> list = DictionaryConvert.listValue<string, object>(_config, "freeCountList");
-			// Assumes a shop record exists for the free id; if none has arrived yet this throws.
-			int buyCount = GetConfigUserData(configId).BuyCount;
+			// With no shop record for the free id yet, the buy count is taken as 0.
+			DecorationShopData shopData = GetConfigUserData(configId);
+			int buyCount = shopData == null ? 0 : shopData.BuyCount;
 			foreach (object freeCount in list)
 			{
 				if(ObjectConvert.toInt(freeCount) == buyCount)
@@ -253,12 +254,13 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 
 		if (!ObjectConvert.isNull(configMain))
 		{
+			Dictionary<string, object> userDataConfigMain = DictionaryConvert.dictionaryValue<string, object>(_userData, "configMain");
 			foreach (KeyValuePair<string, object> kvp in configMain)
 			{
 				DecorationShopData data = LoadConfigUserData(kvp);
-				// Shop records are written under userData "main", the same map as instances, while
-				// OnLoadUserData reads them from "configMain".
-				userDataMain[kvp.Key] = data.Data;
+				// Shop records are written under userData "configMain", where OnLoadUserData
+				// reads them.
+				userDataConfigMain[kvp.Key] = data.Data;
 
 				NotificationCenter.Default.Post(DecorationNotification.DataReload, null, data);
 			}
