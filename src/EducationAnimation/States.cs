@@ -182,12 +182,12 @@ namespace EducationAnimation
 
 		public override void WillExit (State nextState, bool disposed)
 		{
-			// A disposed machine skips the hide animation. The click handler is also removed only
-			// when the bubble was showing.
+			// A disposed machine skips the hide animation. The click handler is always removed.
 			if (!disposed && isShowPopups) {
 				hidePopUpsAnimation ();
 				_popupsNode.onClick.Remove (sayPopupsBtnEvent);				
 			}
+			_popupsNode.onClick.Remove (sayPopupsBtnEvent);
 			NotificationCenter.Default.RemoveRegister ("MantoHideSayHello", this);
 			base.WillExit (nextState, disposed);
 		}
