@@ -324,13 +324,12 @@ namespace EducationUI
             else if(_rewardObj.Type == "cowboyPiece")
             {
                 var cowboyPieceConfig   = DataHandler<CowboyPieceDataHandler>.Instance.GetCacheConfig(_rewardObj.Fid);
-                // Grade pieces write their own name and description. infoDescLabel is then
-                // overwritten by the decInfo assignment after the branches, which stays empty on
-                // this path.
+                // Grade pieces write their own name and description; the description is passed on
+                // through decInfo so the assignment after the branches keeps it.
                 if(cowboyPieceConfig.IsGradePiece)
                 {
                     nameLabel.text      = cowboyPieceConfig.ShowName;
-                    infoDescLabel.text  = cowboyPieceConfig.ShowDesc;
+                    decInfo             = cowboyPieceConfig.ShowDesc;
                 }
             }
             else if(_rewardObj.Type == "speedUpProps")
