@@ -246,8 +246,11 @@ namespace EducationUI
 
         void reloadEquipment()
         {
-            UpdateEquipmentByForemanData();
-            ReloadHeroAttributeView(true);
+            if (_foremanData != null)
+            {
+                UpdateEquipmentByForemanData();
+                ReloadHeroAttributeView(true);
+            }
             ReloadList();
         }
 
