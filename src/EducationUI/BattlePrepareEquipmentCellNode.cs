@@ -80,16 +80,15 @@ namespace EducationUI {
                 if(this._equipmentInstanceData != msg.UserInfo) {
                     return;
                 }
-                // On reload, any owner counts as selected here, while ReloadData compares against
-                // this card's foreman.
-                this.IsSelected = this._equipmentInstanceData.ForemanInstanceId > 0;
+                // On reload, selected means equipped on this card's foreman, as in ReloadData.
+                this.IsSelected = this._foremanData != null && this._equipmentInstanceData.ForemanInstanceId == this._foremanData.Id;
             });
             NotificationCenter.Default.Register("ArmorDataReloadNotification", this, (NotificationMessage msg) => {
                 if (this._equipmentInstanceData != msg.UserInfo)
                 {
                     return;
                 }
-                this.IsSelected = this._equipmentInstanceData.ForemanInstanceId > 0;
+                this.IsSelected = this._foremanData != null && this._equipmentInstanceData.ForemanInstanceId == this._foremanData.Id;
             });
 
 			this.statusButton.onClick.Add (this.StatusButtonEvent);
