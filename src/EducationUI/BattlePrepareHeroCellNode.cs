@@ -145,6 +145,9 @@ namespace EducationUI
 
 			NotificationCenter.Default.Register ("WeaponDataReloadNotification", this,
 				delegate(NotificationMessage msg) {
+				if (_foremanData == null) {
+					return;
+				}
 				WeaponData weaponData = (WeaponData)msg.UserInfo;
 
 				if (_foremanData.WeaponInstanceId == weaponData.Id) {
@@ -153,6 +156,9 @@ namespace EducationUI
 			});
 			NotificationCenter.Default.Register ("ArmorDataReloadNotification", this,
 				delegate(NotificationMessage msg) {
+				if (_foremanData == null) {
+					return;
+				}
 				ArmorData armorData = (ArmorData)msg.UserInfo;
 
 				if (_foremanData.ArmorInstanceId == armorData.Id) {
@@ -201,7 +207,7 @@ namespace EducationUI
 		{
 			// UserInfo that cannot be converted becomes 0, the default passed here.
 			int foremanId = ObjectConvert.toInt (msg.UserInfo, 0);
-			if (_foremanData.Id != foremanId) {
+			if (_foremanData == null || _foremanData.Id != foremanId) {
 				return;
 			}
 
@@ -281,6 +287,10 @@ namespace EducationUI
 		/// </summary>
 		private void UpdateEquipmentByForemanData ()
 		{
+			if (_foremanData == null) {
+				return;
+			}
+
 			// Weapon 武器
 			weaponIconNode.bgStatus.selectedPage = "empty";
 			weaponIconNode.type.selectedPage = "weapon";
