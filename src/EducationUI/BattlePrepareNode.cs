@@ -169,12 +169,20 @@ namespace EducationUI
 
         /// <summary>
         /// Tweens the list over 1 second so that the bottom edge of the chosen row sits at 60% of
-        /// the screen height. If the row is not currently built, targetNode is null and the next
-        /// lines will throw.
+        /// the screen height. If the row is not currently built, targetNode is null: nothing is
+        /// scrolled and the callback runs at once.
         /// </summary>
         public void ScrollToCentre(BattleModeType type, TweenCallback callback = null)
         {
             BattleRankCellNode targetNode = getBattleRankCellNode(type);
+            if (targetNode == null)
+            {
+                if (callback != null)
+                {
+                    callback();
+                }
+                return;
+            }
             // Example: with a root height of 1000 the target point is y = 600 in root space. It is
             // converted into the list's space so it can be compared with the row's bottom edge.
             Vector2 worldPoint = new Vector2(0, GRoot.inst.height * 0.6f);
