@@ -82,7 +82,7 @@ namespace EducationUI
 		/// </summary>
 		public BattleTeamCellNode getBattleTeamCellNode()
 		{
-			return this.list.GetChildAt(0) as BattleTeamCellNode;
+			return this.list.numChildren > 0 ? this.list.GetChildAt(0) as BattleTeamCellNode : null;
 		}
 
 		public static BattleTeamNode CreateInstance()
