@@ -77,6 +77,10 @@ namespace EducationUI
 		{
 			redPoint.visible = DataHandler<CowboyPackageDataHandler>.Instance.HasCowboyPackage() ||
 			                   DataHandler<CowboyPieceDataHandler>.Instance.hadCanComposePiece();
+			if (_comboBoxNode == null)
+			{
+				return;
+			}
 			// While the box is collapsed, this button lights the box's own dot; it never clears
 			// it.
 			if (redPoint.visible && _comboBoxNode.state == BoxState.hidden)
