@@ -401,12 +401,12 @@ namespace EducationUI{
                         total++;
                     }
                 }
-                if (total == 0)
+                if (total == 0 && state == BoxState.show)
                 {
                     controlBtnEvent();
                 }
             }
-            else
+            else if (state == BoxState.show)
             {
                 controlBtnEvent();
             }
