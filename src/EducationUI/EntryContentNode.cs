@@ -153,6 +153,7 @@ namespace EducationUI{
                     BtnAni(button);
                 }
             }
+            _unlockDic = null;
         }
 
         #region util
