@@ -101,6 +101,7 @@ namespace EducationUI
             });
 
             NotificationCenter.Default.Register("MantoActivateResult", this, msg => {
+                if(ObjectConvert.isNull(propsConfig)) { return; }
                 Reload(propsConfig);
             });
         }
