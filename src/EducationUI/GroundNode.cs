@@ -332,25 +332,22 @@ namespace EducationUI
             // 显示alert红点
             EducationNode edu = EducationNode.educationNode;
             bool isPlay = false;
+            edu.matesTabBtn.onClick.Remove(MatesListClickEvent);
+            edu.matesTabBtn.onClick.Remove(MatesRequestClickEvent);
+            edu.matesTabBtn.onClick.Remove(MatesDefaultClickEvent);
             // 有可赠送友情点的好友
             if (DataHandler<FriendDataHandler>.Instance.haveFriendShipPoint())
             {
                 isPlay = true;
-                // Each call adds another click handler to matesTabBtn and never removes one, so
-                // repeated refreshes stack handlers.
-                edu.matesTabBtn.onClick.Add(() =>
-                {
-                    edu.ListBtnEvent();
-                });
+                // Handlers from the previous call are removed above, so repeated refreshes keep
+                // one handler of each kind.
+                edu.matesTabBtn.onClick.Add(MatesListClickEvent);
             }
             List<FriendData> requestDatas = DataHandler<FriendDataHandler>.Instance.RequestDatas;
             if (requestDatas.Count != 0)
             {
                 isPlay = true;
-                edu.matesTabBtn.onClick.Add(() =>
-                {
-                    edu.RequestBtnEvent();
-                });
+                edu.matesTabBtn.onClick.Add(MatesRequestClickEvent);
             }
             // 未解锁情况下显示addBtn
             bool isSystemFriendOpen = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("matesTab");
@@ -362,22 +359,35 @@ namespace EducationUI
             }
             if (!isPlay)
             {
-                edu.matesTabBtn.onClick.Add(() =>
-                {
-                    List<FriendData> friendList = DataHandler<FriendDataHandler>.Instance.FriendDatas;
-                    if (friendList.Count != 0)
-                    {
-                        edu.ListBtnEvent();
-                    }
-                    else
-                    {
-                        edu.AddBtnEvent();
-                    }
-                });
+                edu.matesTabBtn.onClick.Add(MatesDefaultClickEvent);
             }
 
             SetAlertNode(matesGroundNode.inn.innAlertNode, isPlay);
             return isPlay;
+        }
+
+        private void MatesListClickEvent()
+        {
+            EducationNode.educationNode.ListBtnEvent();
+        }
+
+        private void MatesRequestClickEvent()
+        {
+            EducationNode.educationNode.RequestBtnEvent();
+        }
+
+        private void MatesDefaultClickEvent()
+        {
+            EducationNode edu = EducationNode.educationNode;
+            List<FriendData> friendList = DataHandler<FriendDataHandler>.Instance.FriendDatas;
+            if (friendList.Count != 0)
+            {
+                edu.ListBtnEvent();
+            }
+            else
+            {
+                edu.AddBtnEvent();
+            }
         }
 
         private void SetAlertNode(BuildingIconNode node, bool isPlay)
