@@ -39,6 +39,8 @@ namespace EducationUI
             speedUpPropsNode.visible = false;
             if (objectKeyCount.Key == "levelUpTicket")
             {
+                (gradeNode as StarGradeNode).list.numItems = 0;
+                type.selectedPage = "none";
                 if (objectConfig.FullShowUrl != null)
                 {
                     icon.url = objectConfig.FullShowUrl;
@@ -111,7 +113,17 @@ namespace EducationUI
             }
             if (isShowEffect)
             {
-                // Each call creates new skeletons, and only the last pair is kept for Dispose.
+                // Skeletons from an earlier call are removed before new ones are created.
+                if (_downSa != null)
+                {
+                    FairyGUI.FairyGUIChild.removeFromParent(_downSa.graph, true);
+                    _downSa = null;
+                }
+                if (_upSa != null)
+                {
+                    FairyGUI.FairyGUIChild.removeFromParent(_upSa.graph, true);
+                    _upSa = null;
+                }
                 _downSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_236", 1, downGraph);
                 downGraph.SetScale(0.5f, 0.5f);
                 _upSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_236", 1, upGraph);
