@@ -23,12 +23,12 @@ namespace EducationUI
 		private void Awake()
 		{
 			int i = DataHandler<MantoDataHandler>.Instance.MantoConfigs.Count;
-			// With 26 backgrounds cycling, count 26 gives j = 1 and count 30 gives j = 5; j + 2
-			// can reach 28, past the cycle.
+			// With 26 backgrounds cycling, count 26 gives j = 1 and count 30 gives j = 5; the next
+			// two indices wrap back to 1 past 26.
 			int j = i % 26 + 1;
 			this.bottomBg1.icon = System.String.Format("ui://MantoBgUI/MantoBg{0}", j);
-			this.bottomBg2.icon = System.String.Format("ui://MantoBgUI/MantoBg{0}", j + 1);
-			this.bottomBg3.icon = System.String.Format("ui://MantoBgUI/MantoBg{0}", j + 2);
+			this.bottomBg2.icon = System.String.Format("ui://MantoBgUI/MantoBg{0}", j % 26 + 1);
+			this.bottomBg3.icon = System.String.Format("ui://MantoBgUI/MantoBg{0}", (j + 1) % 26 + 1);
 		}
 
 		public static MantoBottomNode CreateInstance()
