@@ -250,7 +250,7 @@ namespace EducationUI
 			{
 				bool isVip = false;
 				bool isMaxMinusGoldCount = _mantoData.minusGoldViewAdCount >= _mantoData.config.MinusGoldViewAdLimit;
-				var defaultShowAdsStatus = isVip && isMaxMinusGoldCount == false ? "viewAds" : "none";
+				var defaultShowAdsStatus = isMaxMinusGoldCount == false ? "viewAds" : "none";
 
 				// 获得mantoData的原价，并设置
 				_goldCount = 0;
