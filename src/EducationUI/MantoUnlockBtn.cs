@@ -98,8 +98,8 @@ namespace EducationUI
 				
 				string type = msg.Source.toString();
 
-				// Status refreshes on any unlock-system change except plain "manto".
-				if (type != "manto")
+				// Status refreshes on unlock-system changes of type "manto".
+				if (type == "manto")
 				{
 					ReloadStatus();
 				}
