@@ -142,7 +142,7 @@ namespace EducationUI
             NotificationCenter.Default.Register("UnlockSystemReloadData", this, msg =>
             {
                 var type = ObjectConvert.toString(msg.Source);
-                if (type=="ore")
+                if (type=="ore" && _orderData != null)
                 { 
                     this.Reload();
                     ReloadSpeedUpPropsStatus();
@@ -173,6 +173,8 @@ namespace EducationUI
             _dateTimeFormatter.Dispose();
             _dateTimeFormatter = null;
             Timers.inst.Remove(UpdateTime);
+            // The effect graph sits on EducationNode, not on the card, so it goes by hand.
+            _eft253graph.Dispose();
             NotificationCenter.Default.RemoveRegister("CompleteOrderResult", this, null);
             NotificationCenter.Default.RemoveRegister("UnlockSystemReloadData", this, null);
             NotificationCenter.Default.RemoveRegister("OreSingleDataReload", this, null);
