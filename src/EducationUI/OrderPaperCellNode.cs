@@ -265,9 +265,9 @@ namespace EducationUI
             // "noTrade" is shown when the slot has no config, that is, when config id is zero.
             this.status.selectedPage = _tradeData.ConfigId != 0 ? "normal" : "noTrade";
             bool isAbleComplete = _tradeData.CanCompelte == ServerErrorCode.NO_ERROR;
-            // This overrides the visibility set for the super look just above: the multiplier
-            // shows only while the trade cannot yet be completed.
-            paperNode.multipleLabel.visible = !isAbleComplete;
+            // On the super look just above, the multiplier shows only while the trade cannot yet
+            // be completed; an ordinary trade keeps it hidden.
+            paperNode.multipleLabel.visible = _tradeData.SuperTradeRemainingTime > 0 && !isAbleComplete;
             if (isRefreshStatus)
                 paperNode.status.selectedPage = isAbleComplete ? "canComplete" : "normal";
             else
