@@ -101,6 +101,9 @@ namespace EducationUI
 			// its own friend is among them.
 			GameLib.NotificationCenter.NotificationCenter.Default.Register("ReceiveAll", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
 			{
+				if (this._friendData == null || this._friendData.PlayerData == null) {
+					return;
+				}
 				var userIds = ObjectConvert.toList(msg.UserInfo, null);
 				var exist = userIds.Find(x => ObjectConvert.toInt(x, 0) == this.FriendData.PlayerData.userId);
 				if (exist == null)
@@ -112,6 +115,9 @@ namespace EducationUI
 
 			GameLib.NotificationCenter.NotificationCenter.Default.Register("DonateAll", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
 			{
+				if (this._friendData == null || this._friendData.PlayerData == null) {
+					return;
+				}
 				var userIds = ObjectConvert.toList(msg.UserInfo, null);
 				var exist = userIds.Find(x => ObjectConvert.toInt(x, 0) == this.FriendData.PlayerData.userId);
 				if (exist == null)
