@@ -67,6 +67,10 @@ namespace EducationUI
 			// A bulk receive redraws only the cells whose friend is in the posted id list.
 			GameLib.NotificationCenter.NotificationCenter.Default.Register("ReceiveAll", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
 			{
+				if (this._friendData == null || this._friendData.PlayerData == null)
+				{
+					return;
+				}
 				var userIds = ObjectConvert.toList(msg.UserInfo, null);
 				var exist = userIds.Find(x => ObjectConvert.toInt(x, 0) == this.FriendData.PlayerData.userId);
 				if (exist == null)
