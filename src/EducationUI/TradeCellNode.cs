@@ -153,6 +153,12 @@ namespace EducationUI { public class TradeCellNode : GComponent {
 			Timers.inst.Remove(ReloadRemainingTime);
 			onAddedToStage.Remove(AddedToStage);
 			onRemovedFromStage.Remove(RemovedFromStage);
+			// The home clears educationNode before its children go; its trade node then goes too.
+			if (EducationNode.educationNode != null)
+				EducationNode.educationNode.tradeNode.onDragMove.Remove(GraphFollowEvent);
+			_eft252graph.Dispose ();
+			_eft253graph.Dispose ();
+			_eft256graph.Dispose ();
 
 			NotificationCenter.NotificationCenter.Default.RemoveRegister ("OreDataReload", this);
 			NotificationCenter.NotificationCenter.Default.RemoveRegister ("ComplexDataReload", this);
@@ -405,7 +411,7 @@ namespace EducationUI { public class TradeCellNode : GComponent {
 			this.touchable = true;
 			// Only available cards pick a button state. Cards on the cooldown or "none" page keep
 			// what Reload set for them.
-			if (Page != TradeCellNodeStatusAvailable) {
+			if (Page != TradeCellNodeStatusAvailable || (_isSection && _orderSectionData.IsCooldowning)) {
 				return;
 			}
 			if (!_isSection) {
