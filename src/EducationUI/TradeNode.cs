@@ -120,6 +120,7 @@ namespace EducationUI
                 return;
             }
 
+            disableScreenTouch = false;
             ReloadFuseTab();
             Timers.inst.Remove(UnlockBuildingEnd);
         }
