@@ -65,6 +65,7 @@ namespace EducationUI
 					this.Reload();
 				}
 			});
+			this.Reload();
 		}
 
 		private void OnDestroy()
