@@ -216,6 +216,10 @@ namespace EducationUI
                     ReloadData(westShopData);
                 }
             }
+            else if (DictionaryConvert.intValue(request.Params, "slotId", 0) == westShopData.Id)
+            {
+                ReloadData(westShopData);
+            }
         }
 
         private void OnDestroy()
