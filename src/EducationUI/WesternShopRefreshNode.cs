@@ -69,6 +69,7 @@ namespace EducationUI
                 GameHTTP.HTTPMessage response = msg.UserInfo as GameHTTP.HTTPMessage;
                 if (response.ErrorCode != ServerErrorCode.NO_ERROR)
                 {
+                    this.touchable = true;
                     return;
                 }
                 GameHTTP.WebSocketRequest sendRequest = msg.Source as GameHTTP.WebSocketRequest;
@@ -83,7 +84,7 @@ namespace EducationUI
                 }
                 ReloadAdBtn();
                 // This undoes the touch block set by refreshBtnEvent. Errors return early above
-                // and leave touch off.
+                // after turning touch back on.
                 this.touchable = true;
             });
             
@@ -99,9 +100,8 @@ namespace EducationUI
                 // too.
                 if(isSucc && _isWatchingAd) {
                     DataHandler<WestShopDataHandler>.Instance.WebRefresh("ad");
-                    _isWatchingAd = false;
-
                 }
+                _isWatchingAd = false;
                 ReloadAdBtn();
             });
             GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayAdOut", this, (msg) => {
