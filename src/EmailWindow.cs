@@ -182,7 +182,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
                 var allianceInfo = _emailData.extraData.dictionaryValue("allianceInfo");
                 var name = _emailData.extraData.stringValue("allianceName");
                 // Either field is enough to switch to the alliance layout. reloadAllianceInfo
-                // reads allianceInfo again, so it must be present whenever this branch runs.
+                // reads allianceInfo again and skips its fields when it is absent.
                 if (allianceInfo != null || name != null)
                 {
                     reloadAllianceInfo();
@@ -320,9 +320,12 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
         var emNode = _mainNode.emailNode;
         emNode.emailType.selectedPage = "alliance";
         emNode.allianceAllMailContent.text = _emailData.content;
-        var iconUrl = SingletonData<FileUtils>.Instance.GetFullPath(string.Format("AllianceIcon{0}.png", allianceInfo.intValue<string, object>("symbol", 0)));
-        emNode.allianceIcon.icon = iconUrl;
-        emNode.allianceNameLabel.text = allianceInfo.stringValue("name");
-        emNode.authorNameLabel.text = allianceInfo.stringValue("authorName");
+        if (allianceInfo != null)
+        {
+            var iconUrl = SingletonData<FileUtils>.Instance.GetFullPath(string.Format("AllianceIcon{0}.png", allianceInfo.intValue<string, object>("symbol", 0)));
+            emNode.allianceIcon.icon = iconUrl;
+            emNode.allianceNameLabel.text = allianceInfo.stringValue("name");
+            emNode.authorNameLabel.text = allianceInfo.stringValue("authorName");
+        }
     }
 }
