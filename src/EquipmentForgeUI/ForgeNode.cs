@@ -258,7 +258,7 @@ namespace EquipmentForgeUI
 			var content = Common.LocalizedStringForKey ("equipmentOnlyUpgradeLevelPrompt", true);
 			var title = Common.LocalizedStringForKey ("equip cant promote", true);
 
-			if (_equipmentData.IsMaxLevel && tipsNode.status.selectedPage == "promote") {
+			if (_equipmentData.IsMaxLevel && tipsNode.status.selectedPage == "maxLevel") {
 				content = Common.LocalizedStringForKey ("equipmentOnlyUpgradeStarPrompt", true);
 				title = Common.LocalizedStringForKey ("equip cant consume", true);
 			}
