@@ -100,7 +100,7 @@ namespace EquipmentForgeUI
 
 			if (currPageStatus == "none") {
 				//选中的状态
-				if ((_upgradeInfoData != null && _upgradeInfoData.Level == itemData.MaxLevel) || consumeDataEquips.Count == chooseCount) {
+				if ((_upgradeInfoData != null && _upgradeInfoData.Level == _equipmentData.MaxLevel) || consumeDataEquips.Count == chooseCount) {
 					return;
 				}
 
