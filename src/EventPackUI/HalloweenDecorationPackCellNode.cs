@@ -117,7 +117,7 @@ namespace EventPackUI
             NotificationCenter.Default.Register("BuyProductResult", this, msg =>
             {
                 ShopProductConfig data = msg.UserInfo as ShopProductConfig;
-                if (null != data && data.ProductId == _data.Config.ProductData.ProductId) {
+                if (null != data && !ObjectConvert.isNull(_data) && data.ProductId == _data.Config.ProductData.ProductId) {
                     window.touchable = true;
                 }
             });
