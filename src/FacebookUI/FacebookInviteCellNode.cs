@@ -64,6 +64,9 @@ namespace FacebookUI
 
         public void reload(FacebookInvitableFriendData data, int length)
         {
+            if (this.FriendData != data) {
+                this.isSelected = false;
+            }
             this.FriendData = data;
             this.avatarNode.icon = data.Url;
             CommonUI.CommonNameNode commonnameNode = this.nameNode as CommonUI.CommonNameNode;
