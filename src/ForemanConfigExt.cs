@@ -317,7 +317,7 @@ public sealed partial class ForemanConfig : IMessage<ForemanConfig>
         }
 
         // Map merge adds entries; a key already present is replaced by the other message's value.
-        skills_.Add(other.skills_);
+        foreach (var entry in other.skills_) skills_[entry.Key] = entry.Value;
         _unknownFields = UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 
