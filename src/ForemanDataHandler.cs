@@ -1381,7 +1381,7 @@ public sealed class ForemanDataHandler : DataHandler<ForemanDataHandler>
 						{
 							// Overflow exp carries into the next level, e.g. currentExp 30 plus
 							// 300 gained toward a need of 280 leaves 50.
-							currentExp = currentExp + getExp - needExp;
+							currentExp = -leftExp;
 							nowLevel++;
 							break;
 						}
