@@ -423,21 +423,27 @@ public sealed class ForemanGrowthConfig : pb::IMessage<ForemanGrowthConfig> {
     // Map merge adds every entry from the other message, and an entry whose key is already present
     // replaces the existing value instead of combining the two. For example, if both messages hold
     // key 3 in GradeConfig, the other message's entry wins.
-    gradeConfig_.Add(other.gradeConfig_);
-    upgradeGradeConfig_.Add(other.upgradeGradeConfig_);
-    upgradeTierConfig_.Add(other.upgradeTierConfig_);
-    upgradeLevelConfig_.Add(other.upgradeLevelConfig_);
-    consumeCowboyConfig_.Add(other.consumeCowboyConfig_);
-    consumeFoodConfig_.Add(other.consumeFoodConfig_);
-    upgradeExpConfig_.Add(other.upgradeExpConfig_);
-    provideExpConfig_.Add(other.provideExpConfig_);
-    speedRateConfig_.Add(other.speedRateConfig_);
-    bornGradeProductionConfig_.Add(other.bornGradeProductionConfig_);
-    foremanProductionConfig_.Add(other.foremanProductionConfig_);
-    attributeConfig_.Add(other.attributeConfig_);
-    bornGradeAttributeConfig_.Add(other.bornGradeAttributeConfig_);
-    foremanAttributeConfig_.Add(other.foremanAttributeConfig_);
+    MergeMap(gradeConfig_, other.gradeConfig_);
+    MergeMap(upgradeGradeConfig_, other.upgradeGradeConfig_);
+    MergeMap(upgradeTierConfig_, other.upgradeTierConfig_);
+    MergeMap(upgradeLevelConfig_, other.upgradeLevelConfig_);
+    MergeMap(consumeCowboyConfig_, other.consumeCowboyConfig_);
+    MergeMap(consumeFoodConfig_, other.consumeFoodConfig_);
+    MergeMap(upgradeExpConfig_, other.upgradeExpConfig_);
+    MergeMap(provideExpConfig_, other.provideExpConfig_);
+    MergeMap(speedRateConfig_, other.speedRateConfig_);
+    MergeMap(bornGradeProductionConfig_, other.bornGradeProductionConfig_);
+    MergeMap(foremanProductionConfig_, other.foremanProductionConfig_);
+    MergeMap(attributeConfig_, other.attributeConfig_);
+    MergeMap(bornGradeAttributeConfig_, other.bornGradeAttributeConfig_);
+    MergeMap(foremanAttributeConfig_, other.foremanAttributeConfig_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+  }
+
+  private static void MergeMap<TValue>(pbc::MapField<int, TValue> target, pbc::MapField<int, TValue> source) {
+    foreach (var pair in source) {
+      target[pair.Key] = pair.Value;
+    }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
