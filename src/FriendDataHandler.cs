@@ -821,7 +821,7 @@ internal sealed class FriendDataHandler : DataHandler<FriendDataHandler> {
 		request.RequestStart ();
 	}
 	public void FindMyFriendsHandler(HTTPRequest request, HTTPMessage response){
-		var friendIds = DictionaryConvert.stringValue<string, object> (request.Params, "friendThirdId");
+		var friendIds = DictionaryConvert.stringValue<string, object> (request.Params, "facebookId");
 		if (response.ErrorCode == ServerErrorCode.NO_ERROR) {
 			var data = response.Data.ToDictionary ();
 			var changeObject = DictionaryConvert.dictionaryValue<string, object> (data, "changeObject");
