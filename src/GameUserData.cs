@@ -154,11 +154,11 @@ public class GameUserData : PlayerData, IReloadData
         {
             var levelData = DictionaryConvert.dictionaryValue( ConfigData.LevelsData, ObjectConvert.toString( userLevel ) );
             long needExp = DictionaryConvert.longValue( levelData, "needExp", 0 );
-            if( exp + addExp >= needExp )
+            if( needExp > 0 && exp + addExp >= needExp )
             {
                 ++userLevel;
+                addExp = exp + addExp - needExp;
                 exp = 0;
-                addExp = needExp - exp;
             }
             else
             {
