@@ -593,7 +593,7 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	/// <summary>
 	/// Collects every local record that is complete but not yet uploaded and sends them in one
 	/// request. The records are marked isUpload before the reply arrives. _isUploading blocks
-	/// overlapping batches; a failed reply only clears that flag.
+	/// overlapping batches; a failed reply clears that flag and the records' isUpload marks.
 	/// </summary>
 	public void CheckUploadGuideData()
 	{
@@ -807,8 +807,20 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	/// </summary>
 	private void WebHandlerUpdateGuide(GameHTTP.HTTPRequest request, GameHTTP.HTTPMessage response)
 	{
-		// On error the local isUpload flags set before sending stay true.
+		// On error the local isUpload flags set before sending are cleared so the records are resent.
 		if (response.ErrorCode != 0) {
+			string failedValue = DictionaryConvert.stringValue(request.Params, "data");
+			Dictionary<string, object> failedDictionary = JsonParse.DeserializeObject<Dictionary<string, object>>(failedValue);
+			if (failedDictionary != null) {
+				foreach (KeyValuePair<string, object> failedItem in failedDictionary) {
+					int failedId = DictionaryConvert.intValue(failedItem.Value.toDictionary(), "id");
+					Dictionary<string, object> failedLocal = DictionaryConvert.dictionaryValue(_localGuideUserData, failedId.ToString());
+					if (failedLocal != null) {
+						failedLocal["isUpload"] = false;
+					}
+				}
+				SaveLocalData();
+			}
 			_isUploading = false;
 		} else {
 			string value = DictionaryConvert.stringValue(request.Params, "data");
