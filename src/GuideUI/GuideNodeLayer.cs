@@ -146,8 +146,8 @@ public class GuideNodeLayer : GComponent
         }
         else if (location == NPCLocation.NPCPositionRightDown)
         {
-            // Right-down places the bubble at the left-down anchor, not dialogBoxNodeRightDown.
-            npcDialogBoxNode.xy = dialogBoxNodeLeftDown.xy;
+            // Right-down places the bubble at the right-down anchor.
+            npcDialogBoxNode.xy = dialogBoxNodeRightDown.xy;
         }
         else if (location == NPCLocation.NPCPositionLeftMiddle)
         {
