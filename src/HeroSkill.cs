@@ -120,11 +120,12 @@ public class HeroSkillManage
     public Dictionary<int, HeroSkillBattleData> skills;
     /// <summary>
     /// Each key is a hero skill id as a string. A later duplicate id overwrites the earlier one.
-    /// battleData is never assigned here.
+    /// battleData is stored as given.
     /// </summary>
     public HeroSkillManage(Dictionary<string, object> config, BattleData battleData)
     {
         this.config = config;
+        this.battleData = battleData;
         this.skills = new Dictionary<int, HeroSkillBattleData>();
         if (DictionaryConvert.isEmpty(this.config))
         {
