@@ -325,9 +325,8 @@ internal sealed class LeagueDataHandler : ConfigHandler<LeagueDataHandler>
     public bool getCanAttackStatus(int enemyId)
     {
         LeagueUserData playerData = getMyLeagueUserData();
-        // Throws if the local player is missing from the loaded standings, because playerData is
-        // null then.
-        if (playerData.PlayerData.userId == enemyId)
+        // Attacks are refused while the local player is missing from the loaded standings.
+        if (playerData == null || playerData.PlayerData.userId == enemyId)
         {
             return false;
         }
