@@ -42,7 +42,7 @@ public class LeagueDefenseData
     {
         get
         {
-            return Mathf.Min(0, NTPManger.Instance.time - RecordTime);
+            return Mathf.Max(0, NTPManger.Instance.time - RecordTime);
         }
     }
 
