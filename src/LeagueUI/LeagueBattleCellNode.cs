@@ -123,10 +123,11 @@ namespace LeagueUI
         public void reload(LeagueUserData leagueUserData, int length, int rankIndex = 0)
         {
             this._leagueUserData = leagueUserData;
+            this.mask.onClick.Remove(new EventCallback0(this.lookPlayerInfo));
             if (this._leagueUserData != null)
             {
-                // A handler is added on every reload with data. If a recycled row is reloaded,
-                // this can register lookPlayerInfo more than once.
+                // A handler is added on every reload with data. Any handler from an earlier
+                // reload is removed first, so lookPlayerInfo is registered at most once.
                 this.mask.onClick.Add(new EventCallback0(this.lookPlayerInfo));
             }
             // The background page name comes from the 1-based position and the list length. A row
