@@ -88,6 +88,8 @@ public class LocalizableDataHandler : ConfigHandler<LocalizableDataHandler>
 
 	public string GetCurrencySymbol(string code)
 	{
+		LazyInit();
+
 		return DictionaryConvert.stringValue(_currencySymbolData, code, null);
 	}
 	
