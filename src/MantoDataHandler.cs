@@ -278,6 +278,8 @@ public sealed class MantoDataHandler : DataHandler<MantoDataHandler>
     public int GetCanUnlockMantoId()
     {
         var retId = 0;
+        if (UnlockingMantoDatas.Count > 0)
+            return retId;
         // Only the first locked building in id order is looked at. If its cost cannot be paid, the
         // result is 0, even when a later building could be afforded.
         foreach (var mantoData in _mantoDataList)
