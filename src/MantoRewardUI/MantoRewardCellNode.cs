@@ -49,16 +49,19 @@ public class MantoRewardCellNode : GComponent
         GameLib.NotificationCenter.NotificationCenter.Default.Register("MantoGetMileageReward", this, (msg) => {
             var request = msg.Source as GameHTTP.WebSocketRequest;
             var message = msg.UserInfo as GameHTTP.HTTPMessage;
-            if (request != null && _data != null && message.ErrorCode == 0)
+            if (request != null && _data != null)
             {
                 int mantoId = DictionaryConvert.intValue(request.Params, "mantoId");
                 int claimId = DictionaryConvert.intValue(request.Params, "claimId");
                 if (mantoId == _data.MantoId && claimId == _data.Id)
                 {
-                    playGetRewardAni();
-                    Reload(_data);
-                    // The button is only re-enabled on a successful response for this row; on an
-                    // error code it stays untouchable until a later Reload or response.
+                    if (message.ErrorCode == 0)
+                    {
+                        playGetRewardAni();
+                        Reload(_data);
+                    }
+                    // The button is re-enabled on any response for this row, so an error code
+                    // leaves it usable for another claim.
                     getBtn.touchable = true;
                 }
             }
