@@ -119,12 +119,17 @@ sealed class MaterialDataHandler : DataHandler<MaterialDataHandler> {
 			return;
 		Dictionary<string, object> datas = DictionaryConvert.dictionaryValue(dataDic, "main");
 		Dictionary<string, object> configs = DictionaryConvert.dictionaryValue(_userData, "main");
-		// Every key in the server data must already exist locally, or currentData is null.
+		// Keys in the server data that are missing locally get a new cache entry.
 		foreach (var data in datas)
 		{
 			var key = data.Key;
 			var userDataInfo = data.Value.toDictionary();
 			var currentData = GetCacheData(key.toInt());
+			if (currentData == null)
+			{
+				currentData = new MaterialData();
+				_materialDatas.Add(key.toInt(), currentData);
+			}
 			currentData.ReloadData(userDataInfo);
 			configs[key] = currentData.Data;
             NotificationCenter.Default.Post(MaterialNotification.DataReload, null, currentData);
