@@ -1146,12 +1146,11 @@ public class TouchRaidEntryBtnStep : NPCGuideStep
 	public TouchRaidEntryBtnStep() : base() {}
 
 	/// <summary>
-	/// This calls base.StepPrepare rather than base.StepProcess, so texts are reloaded and the
-	/// guide layer reset in the process phase.
+	/// This calls base.StepProcess so the text flow starts in the process phase.
 	/// </summary>
 	public override void StepProcess()
 	{
-		base.StepPrepare();
+		base.StepProcess();
 
 		GlobalController.Instance.GuideLayer.background.visible = true;
 
