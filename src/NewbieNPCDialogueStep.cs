@@ -34,9 +34,12 @@ public class NewbieNPCDialogueStep : NPCDialogueStep
             // The original NPC button is made visible again when the step finishes.
             EducationUI.EducationNode.educationNode.groundNode.npcButton.visible = true;
         }
-        // The native object is detached before Dispose, and _node is read without a null check.
-        _node.npcGraph.SetNativeObject(null);
+        // The native object is detached before Dispose.
         _sa = null;
-        _node.Dispose();
+        if (_node != null)
+        {
+            _node.npcGraph.SetNativeObject(null);
+            _node.Dispose();
+        }
     }
 }
