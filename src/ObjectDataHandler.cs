@@ -488,9 +488,10 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
             ConfigHandler<ModuleManager>.Instance.SetObjects(changeData);
         }
 
-        // Runs whether or not the server reported an error, so the local weapon is removed even
-        // when the sale failed.
-        DataHandler<WeaponDataHandler>.Instance.SellWeapon(DictionaryConvert.intValue(request.Params, "weaponInstanceId"));
+        // Runs only when the server reported no error, so the local weapon is removed after a
+        // successful sale.
+        if (response.ErrorCode == ServerErrorCode.NO_ERROR)
+            DataHandler<WeaponDataHandler>.Instance.SellWeapon(DictionaryConvert.intValue(request.Params, "weaponInstanceId"));
 
         GameLib.NotificationCenter.NotificationCenter.Default.Post("SellWeaponResult", request, response, false);
     }
@@ -517,9 +518,10 @@ public sealed class ObjectDataHandler : ConfigHandler<ObjectDataHandler>
             ConfigHandler<ModuleManager>.Instance.SetObjects(changeData);
         }
 
-        // Runs on failure as well, so the armor entry is removed locally even when the server
-        // rejected the sale.
-        DataHandler<ArmorDataHandler>.Instance.SellWeapon(DictionaryConvert.intValue(request.Params, "armorInstanceId"));
+        // Runs only on success, so the armor entry is removed locally after the server accepted
+        // the sale.
+        if (response.ErrorCode == ServerErrorCode.NO_ERROR)
+            DataHandler<ArmorDataHandler>.Instance.SellWeapon(DictionaryConvert.intValue(request.Params, "armorInstanceId"));
 
         GameLib.NotificationCenter.NotificationCenter.Default.Post("SellArmorResult", request, response, false);
     }
