@@ -134,7 +134,7 @@ public class OpenPackageAdWindow : PopupWindow<OpenPackageAdNode>
             // Reports the target grade if the player watched, skipped or paid; otherwise saves the
             // rejection time for this grade and reports -1. The callback is cleared so it runs
             // once.
-            if( _isViewAd || _isVip )
+            if( _isViewAd )
             {
                 _openPackageOnShowEvent(_upgradeGrade);
             }
