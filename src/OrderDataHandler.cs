@@ -127,8 +127,12 @@ public class OrderDataHandler : DataHandler<OrderDataHandler>
             {
                 int id = ObjectConvert.toInt(kvp.Key);
                 // Reuses the default entry created above; an id present in saved data but not in
-                // the config gives null here and ReloadData on it fails.
+                // the config gives null here and is skipped.
                 OrderData oreTradeData = DictionaryConvert.objectValue<int, OrderData>(_oreTradeDatas, id);
+                if ( oreTradeData == null )
+                {
+                    continue;
+                }
                 _oreTradeDatas[ObjectConvert.toInt(kvp.Key)] = oreTradeData;
                 oreTradeData.ReloadData(ObjectConvert.toDictionary(kvp.Value));
             }
