@@ -92,8 +92,10 @@ public class OrdersChestRewardWindow : PopupWindow<OrdersChestRewardNode>
 
   protected override void CloseAndDispose()
   {
-    // educationNode is used without the null check ShowAnimation makes, so it must exist at close
+    // educationNode gets the same null check ShowAnimation makes, since it may be absent at close
     // time.
+    if (EducationNode.educationNode != null)
+    {
     EducationNode.educationNode.tradeNode.isShowOrderSectionRewardWindow = false;
     EducationNode.educationNode.tradeNode.Reload();
     var progressNode = EducationNode.educationNode.tradeNode.GetProgressNode();
@@ -101,6 +103,7 @@ public class OrdersChestRewardWindow : PopupWindow<OrdersChestRewardNode>
     {
       progressNode.Reload();
       progressNode.chestBtn.visible = true;
+    }
     }
     base.CloseAndDispose();
   }
