@@ -69,8 +69,8 @@ public class BattleOperationNPCDialogueStep : NPCGuideStep {
     private bool _canTouchEvent;
 
     public override void StepPrepare() {
-        // Reset before base preparation so touches stay blocked for the whole dialogue; nothing
-        // shown sets it to true.
+        // Reset before base preparation so touches stay blocked until the dialogue text finishes
+        // showing.
         _canTouchEvent = false;
         base.StepPrepare();
 
@@ -91,6 +91,7 @@ public class BattleOperationNPCDialogueStep : NPCGuideStep {
     }
 
     public override void ShowTextEndEvent() {
+        _canTouchEvent = true;
         base.ShowTextEndEvent();
     }
 }
