@@ -116,14 +116,24 @@ namespace PVEUI
             }
             // Each fighter waits a random delay of 0 to 0.9 s in steps of 0.1 before attacking.
             float time = (10.toCCRandomIndex()) / 10f;
-            Timers.inst.Add(time, 1, PlayAtkAni, true);
+            Timers.inst.Add(time, 1, PlayPlayerAtkAni);
         }
 
         private void EnemyHoldAni(TrackEntry trackEntry = null)
         {
             _enemyCowboy.setAnimationForTrack(0, getAniName("normalAttackHold"), true, 0f);
             float time = (10.toCCRandomIndex()) / 10f;
-            Timers.inst.Add(time, 1, PlayAtkAni, false);
+            Timers.inst.Add(time, 1, PlayEnemyAtkAni);
+        }
+
+        private void PlayPlayerAtkAni(System.Object param)
+        {
+            PlayAtkAni(true);
+        }
+
+        private void PlayEnemyAtkAni(System.Object param)
+        {
+            PlayAtkAni(false);
         }
 
         private void PlayAtkAni(System.Object param = null)
@@ -305,6 +315,8 @@ namespace PVEUI
             // The animation timers, and the repeating reward refresh, are removed so none of them
             // fire after the panel is disposed.
             Timers.inst.Remove(PlayAtkAni);
+            Timers.inst.Remove(PlayPlayerAtkAni);
+            Timers.inst.Remove(PlayEnemyAtkAni);
             Timers.inst.Remove(PlayShowDownAni);
             Timers.inst.Remove(reloadReward);
 
