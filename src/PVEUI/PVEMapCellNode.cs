@@ -51,6 +51,8 @@ namespace PVEUI
 				rewardGroup.visible = false;
 				commingSoonLabel.visible = true;
 			} else {
+				commingSoonLabel.visible = false;
+				rewardGroup.visible = true;
 				string mapUrl = PVEUI.AdventureCommon.MapLockUrl;
 				string select = "lock";
 				// Lock or unlock picks both the background URL pattern and the controller page.
