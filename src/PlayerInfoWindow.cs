@@ -109,11 +109,11 @@ public class PlayerInfoWindow : PopupWindow<PlayerNode>
   /// </summary>
   private void btnEvent()
   {
+    if (_playerData == null) return;
     var selectedPage = _controller.selectedPage;
     if ("add".Equals(selectedPage))
     {
-      // The buttons act only before reload has set _playerData; a tap before that would
-      // dereference null.
+      // The buttons act only after reload has set _playerData; a tap before that returns early.
       var userIds = new List<int> { _playerData.userId };
       var errorCode = DataHandler<FriendDataHandler>.Instance.WebAddFriend(userIds);
       if (errorCode != ServerErrorCode.NoError)
@@ -236,6 +236,7 @@ public class PlayerInfoWindow : PopupWindow<PlayerNode>
 
   private void VisitBtnEvent()
   {
+    if (_playerData == null) return;
     DataHandler<UserDataHandler>.Instance.WebVisit(_playerData.userId);
     // Re-enabled by PlayerVisitResult.
     touchable = false;
@@ -243,7 +244,7 @@ public class PlayerInfoWindow : PopupWindow<PlayerNode>
 
   private void allianceBtnEvent()
   {
-    if(!_playerData.hadAlliance) return;
+    if(_playerData == null || !_playerData.hadAlliance) return;
     
     var window = new AllianceWindow(_playerData.allianceId);
     SingletonData<PopupManager>.Instance.ShowWindow(window);
