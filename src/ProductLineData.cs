@@ -303,8 +303,8 @@ public class ProductLineData : IReloadData
 		}
 		Type = (ProductLineType)DictionaryConvert.intValue(_data, "type", 0);
 		ForeignId = DictionaryConvert.intValue(_data, "foreignId", 0);
-		UnitTime = DictionaryConvert.intValue(_data, "unitTime", Config.Time);
-		if (UnitTime == 0)
+		UnitTime = DictionaryConvert.intValue(_data, "unitTime", Config != null ? Config.Time : 0);
+		if (UnitTime == 0 && Config != null)
 		{
 			UnitTime = Config.Time;
 		}
@@ -328,11 +328,11 @@ public class ProductLineData : IReloadData
 
 	/// <summary>
 	/// Settle must come before reading Current. ProductCount returns zero while a collect is
-	/// pending, so Collect settles first.
+	/// pending, so Settle adds the new output directly.
 	/// </summary>
 	public void Settle()
 	{
-		Current = ProductCount;
+		Current = Activated ? Current + NewProductCount : Current;
 		SettleTime = CurrentSettleTime;
 	}
 
