@@ -418,7 +418,7 @@ public sealed class PveDataHandler : DataHandler<PveDataHandler>
         
         _getBattleStageInfo["userName"] = stageName;
         
-        _getBattleStageInfoEnemy["user"] = _getBattleStageInfo;
+        _getBattleStageInfoEnemy["user"] = new Dictionary<string, object> { { "userName", stageName } };
         long allPower = 0;
         var hadBoss = false;
         var foreMans = DataHandler<BattleDataHandler>.Instance.battleInput.getEnemyForemanList(dict, ref allPower, ref hadBoss);
@@ -514,11 +514,12 @@ public sealed class PveDataHandler : DataHandler<PveDataHandler>
 
     private ServerErrorCode WebPveCollect()
     {
-        // When there is nothing to collect, the Collect flag stays set because no response arrives
-        // to clear it.
+        // When there is nothing to collect, no response arrives, so the Collect flag is cleared
+        // here.
         var canCollect = this.canCollect();
         if (!canCollect)
         {
+            removeWebStatus(PveWebStatus.Collect);
             return ServerErrorCode.PVE_NOT_COLLECT;
         }
 
