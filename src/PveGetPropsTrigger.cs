@@ -48,8 +48,8 @@ public class PveGetPropsTrigger : GuideTrigger
 
         // 本地数据判断
         List<SpeedUpPropsData> propsDataList = DataHandler<SpeedUpPropsDataHandler>.Instance.GetRecoverDataListWithCount();
-        // Only a null list stops the check here; an empty list still goes on to the checks below.
-        if(propsDataList == null)
+        // A null or empty list stops the check here, since there are no props to guide.
+        if(propsDataList == null || propsDataList.Count == 0)
         {
             return;
         }
