@@ -22,6 +22,7 @@ namespace RaidUI
         public RaidStageConfig stageData;
 
         private List<ObjectKeyCount> _reward;
+        private string _duelTitle;
 
         public static RaidStageCellNode CreateInstance()
         {
@@ -48,6 +49,7 @@ namespace RaidUI
         private void Awake()
         {
             duelBtn.onClick.Add(this.DuelBtnEvent);
+            _duelTitle = duelBtn.title;
             rewardList.itemRenderer = ListItemRenderer;
         }
 
@@ -79,6 +81,8 @@ namespace RaidUI
                 // Otherwise it is grayed when no attempts remain but still touchable, so a tap can
                 // show the run-out message.
                 RaidData raidData = DataHandler<RaidDataHandler>.Instance.GetCacheData(stageData.RaidId);
+                this.duelBtn.touchable = true;
+                duelBtn.title = _duelTitle;
                 duelBtn.grayed = (raidData.Count <= 0);
             }
         }
