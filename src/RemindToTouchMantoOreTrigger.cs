@@ -54,7 +54,7 @@ public class RemindToTouchMantoOreTrigger : GuideTrigger
         {
             return;
         }
-		if (ObjectConvert.isNull(mantoData.displayProductLineDatas)) {
+		if (!ObjectConvert.isNull(mantoData.displayProductLineDatas)) {
 			long totalCount = 0;
 			foreach (ProductLineData oreLineData in mantoData.displayProductLineDatas) {
 				totalCount += oreLineData.ProductCount;
