@@ -149,6 +149,10 @@ namespace SetDecorationUI
                     this.mantoList.scrollPane.SetPosY(posY, true);
                 }
             }
+            else
+            {
+                this.touchable = true;
+            }
         }
 
         void ScrollEndEvent()
