@@ -81,6 +81,7 @@ namespace ShopUI {
                     } else {
                         // The error handler is given BuyProductEvent, so it can start the purchase
                         // again.
+                        touchable = true;
                         PopupManager.ProcessErrorCode(errorCode, _giftPackData.Config.ProductData.CostId, BuyProductEvent);
                     }
                 } else {
