@@ -180,6 +180,7 @@ public class ShortResourceAlertWindow : PopupWindow<ShortResourceAlertNode>
 						{
 							// The error handler gets ConfirmEvent as a retry action, so the whole
 							// flow restarts from the check step.
+							touchable = true;
 							PopupManager.ProcessErrorCode(errorCode, productData.CostId, ConfirmEvent);
 						}
 					}
