@@ -799,7 +799,9 @@ public float GetMissRate(int level)
     }
     // Map entries from other replace existing entries with the same level key, and levels that
     // exist only here are kept.
-    levels_.Add(other.levels_);
+    foreach (var entry in other.levels_) {
+      levels_[entry.Key] = entry.Value;
+    }
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
