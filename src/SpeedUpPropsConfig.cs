@@ -106,15 +106,15 @@ public sealed class SpeedUpPropsConfig : pb::IMessage<SpeedUpPropsConfig> {
   /// </summary>
   public int LastRate {
     get {
-      // Walks shaft ids downward from the current one and returns the first lower rate. This
-      // assumes a PropsGrowth entry exists for every id walked; the current rate itself is never
+      // Walks shaft ids downward from the current one and returns the first lower rate. Ids with
+      // no PropsGrowth entry are skipped; the current rate itself is never
       // returned since rate < Rate must hold.
       MantoData currentMantoData = DataHandler<MantoDataHandler>.Instance.LastActivateMantoData;
       int mantoId = currentMantoData.id;
       // Ids at or below 0 end the walk, giving 0 when no lower rate exists.
       while (mantoId > 0) {
         var rateConfig = PropsGrowth.objectValue(mantoId, null);
-        int rate = rateConfig.RateGrowth;
+        int rate = rateConfig == null ? Rate : rateConfig.RateGrowth;
         if (rate < Rate)
           return rate;
         --mantoId;
@@ -221,7 +221,7 @@ public sealed class SpeedUpPropsConfig : pb::IMessage<SpeedUpPropsConfig> {
   public int LastRateChangeMantoId {
     get {
       MantoData currentMantoData = DataHandler<MantoDataHandler>.Instance.LastActivateMantoData;
-      // Unlike LastRate, shaft ids with no growth entry are skipped rather than dereferenced.
+      // As in LastRate, shaft ids with no growth entry are skipped rather than dereferenced.
       for (int mantoId = currentMantoData.id; mantoId > 0; --mantoId) {
         var rateConfig = PropsGrowth.objectValue(mantoId, null);
         if (rateConfig == null)
@@ -579,8 +579,8 @@ public sealed class SpeedUpPropsConfig : pb::IMessage<SpeedUpPropsConfig> {
       RecoverIntervalTime = other.RecoverIntervalTime;
     }
     recoverIntervalTimeSequence_.Add(other.recoverIntervalTimeSequence_);
-    propsGrowth_.Add(other.propsGrowth_);
-    cowboyGrowth_.Add(other.cowboyGrowth_);
+    propsGrowth_.MergeFrom(other.propsGrowth_);
+    cowboyGrowth_.MergeFrom(other.cowboyGrowth_);
     if (other.DefaultEffectTime != 0) {
       DefaultEffectTime = other.DefaultEffectTime;
     }
