@@ -236,10 +236,11 @@ public class SpeedUpMantoRateData {
 
     public void ReloadData() {
         ForemanData = DataHandler<ForemanDataHandler>.Instance.GetForemanByMantoId(mantoId);
-        // With no foreman, Rate is reset but ShowRate keeps its last value and no change is
-        // posted.
+        // With no foreman, Rate and ShowRate are reset and the change is posted.
         if (ForemanData == null) {
             Rate = 0;
+            ShowRate = 0;
+            GameLib.NotificationCenter.NotificationCenter.Default.Post("MantoSpeedUpRateChangedNotification", null, mantoId, false);
         } else {
             // CowboyPropData must be set, with its Config loaded, before ReloadData is called.
             Rate = CowboyPropData.Config.GetRate(ForemanData.Grade);
