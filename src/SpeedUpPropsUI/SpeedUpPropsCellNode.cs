@@ -186,7 +186,7 @@ namespace SpeedUpPropsUI
 				// second until RecoverTime is reached.
 				this.status.selectedIndex = propsData.TotalCount > 0 ? usable : cooldown;
 				if(this.status.selectedIndex == cooldown){
-					this.RefreshCooldown();
+					this.cooldownLable.text = _dateTimeFormatter.GetFormatString(this.propsData.RecoverTime - NTPManger.Instance.time);
 					Timers.inst.Add(1, 0, this.RefreshCooldown);
 				}
 			}
