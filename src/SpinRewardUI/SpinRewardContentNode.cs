@@ -173,8 +173,13 @@ namespace SpinRewardUI
 			NotificationCenter.Default.Register("PlayAdResult", this, (NotificationMessage msg) => {
 				bool isCompleted = ObjectConvert.toBool(msg.UserInfo, false);
 				if(isCompleted){
-					DataHandler<AdModuleDataHandler>.Instance.WebGetSpinMantoReward();
-					this.window.touchable = false;
+					ServerErrorCode error = DataHandler<AdModuleDataHandler>.Instance.WebGetSpinMantoReward();
+					if(error != ServerErrorCode.ERROR_NONE){
+						PopupManager.ProcessErrorCode(error);
+						this.window.touchable = true;
+					}else{
+						this.window.touchable = false;
+					}
 				}else{
 					this.window.touchable = true;
 				}
