@@ -14,6 +14,10 @@ public class TouchContinuousCompletionStep : NPCGuideStep
         });
         NotificationCenter.Default.Register("CompleteOrderResult", this, (NotificationMessage msg) =>
         {
+            if (!IsGuidingStep())
+            {
+                return;
+            }
             // After each completed order the step runs again and points at the next order, until
             // NewbieCompleteTradeCount is reached.
             _index++;
