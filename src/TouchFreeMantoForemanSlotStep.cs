@@ -21,7 +21,13 @@ public class TouchFreeMantoForemanSlotStep : NPCGuideStep
 	{
 		base.StepProcess();
 		
-		int mantoId = DataHandler<MantoDataHandler>.Instance.getFreeManto().id;
+		var freeManto = DataHandler<MantoDataHandler>.Instance.getFreeManto();
+		if (freeManto == null)
+		{
+			StepEnd();
+			return;
+		}
+		int mantoId = freeManto.id;
 		MantoNode mantoNode  = EducationNode.educationNode.GetChildByTabPage("manto") as MantoNode;
 
         _mainList = mantoNode.list;
