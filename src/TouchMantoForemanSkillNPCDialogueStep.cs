@@ -39,6 +39,8 @@ public class TouchMantoForemanSkillNPCDialogueStep : NPCGuideStep
 			if (_isDestroyed)
 				return;
 
+			_canTouchEvent = true;
+
 			MantoCellNode cellNode = mantoNode.GetMantoCellNode(mantoId);
 			ButtonUI.ForemanActivateButton btn = cellNode.activateNode.foremanNode.skillButton as ButtonUI.ForemanActivateButton;
 
