@@ -42,11 +42,12 @@ public class TouchMantoUnlockStep : NPCGuideStep
         cellNode.lockNode.visible = true;
         cellNode.unlockedNode.visible = true;
 
-        // An already activated cell completes at once, yet the scroll and delayed gesture below
-        // still run.
+        // An already activated cell completes at once and skips the scroll and delayed gesture
+        // below.
         if (cellNode.MantoData.Status == MantoStatus.Activate)
         {
             StepComplete();
+            return;
         }
 
         _mainList = mantoNode.list;
