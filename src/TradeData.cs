@@ -157,9 +157,8 @@ public class TradeData : IReloadData
 		SuperTradeMultiple = DictionaryConvert.intValue (_data,"superTradeMultiple", 0);
 
 
-		// Read from the incoming data, not the merged data, so an update without this key resets
-		// the end time to 0.
-		SuperTradeEndTime = DictionaryConvert.intValue(data, "superTradeEndTime", 0);
+		// Read from the merged data, so an update without this key keeps the previous end time.
+		SuperTradeEndTime = DictionaryConvert.intValue(_data, "superTradeEndTime", 0);
 		// A multiple of 1 or less, or no trade at all, means no bonus: its message is viewed at
 		// once. Otherwise a message is queued only while the bonus is still running.
 		if (SuperTradeMultiple <= 1 || ConfigId == 0)
