@@ -86,16 +86,19 @@ public class TradeDeleteWindow : PopupWindow<TradeDeleteNode>
 		var node = obj as TradeCellNode;
 		node.OrderSectionData = _tradeDatas.objectValue(index - 1);
 		var isFlashing = node.status.selectedPage == "none";
+		node.deletedBtn.selected = false;
 		if (isFlashing)
 		{
 			node.deletedBtn.visible = false;
 		}
 		else
 		{
+			node.deletedBtn.visible = true;
 			node.deletedBtn.selected = false;
 			node.btnType.selectedPage = "deleted";
 		}
 
+		node.visible = true;
 		if ((node.OrderSectionData != null) && node.OrderSectionData.IsCooldowning)
 		{
 			// Orders that are cooling down are hidden, but they are still kept in _nodes.
