@@ -20,6 +20,8 @@ public class TrialWindow : PopupWindow<TrialUI.TrialNode>
 
     int _closeChestCount;//已关闭宝箱数量
 
+	HashSet<int> _closeChestIndexes = new HashSet<int>();
+
 	/// <summary>
 	/// Initializes a new instance of the <see cref="TrialWindow"/> class.
 	/// </summary>
@@ -123,7 +125,10 @@ public class TrialWindow : PopupWindow<TrialUI.TrialNode>
 		//宝箱没打开
 		if (trialNode.treasureBtn.type.selectedIndex == 0)
 		{
-			_closeChestCount += 1;
+			if (_closeChestIndexes.Add(index))
+			{
+				_closeChestCount += 1;
+			}
 
 			// Fog shows only once more than three closed chests have been counted and the row is
 			// one of the last two, e.g. with 10 entries, indices 8 and 9.
@@ -136,9 +141,10 @@ public class TrialWindow : PopupWindow<TrialUI.TrialNode>
 
 	void Reload()
 	{
-		// The counter is reset on every reload, but the renderer also runs during scrolling, so
-		// the count depends on which rows have been drawn.
+		// The counter is reset on every reload; each row is counted once even when the renderer
+		// runs again during scrolling.
 		_closeChestCount = 0;
+		_closeChestIndexes.Clear();
 		_list = TrialDataHandler.Instance.GetShowList();
 		_mainNode.trialList.numItems = _list.Count + 1;//First line is empty
 		_mainNode.trialList.EnsureBoundsCorrect();
