@@ -306,7 +306,7 @@ public class UnlockSystemDataHandler : DataHandler<UnlockSystemDataHandler> {
                 }
 
                 bool oldUnlocked = data.IsUnlocked;
-                data.ReloadUnlocked(item.Value.toBool());
+                data.ReloadUnlocked(isChanged || item.Value.toBool());
 
                 // Only a locked-to-unlocked change counts as new; the Contains check keeps a
                 // repeated update from queuing a system twice.
