@@ -347,8 +347,8 @@ internal sealed class WeaponDataHandler : DataHandler<WeaponDataHandler>
 			}
 		}
 
-		// defaultGrade is passed as the weapon id argument, so the rate lookup is keyed by it.
-		Dictionary<string, object> data = GetBattleAttributes (defaultGrade, defaultGrade, grade, level, weaponData.Config.Damage, weaponData.Config.Health);
+		// The config id is passed as the weapon id argument, so the rate lookup is keyed by it.
+		Dictionary<string, object> data = GetBattleAttributes (weaponData.ConfigId, defaultGrade, grade, level, weaponData.Config.Damage, weaponData.Config.Health);
 		data["grade"] = grade;
         data["level"] = level;
         data["curExp"] = curExp;
@@ -529,13 +529,15 @@ internal sealed class WeaponDataHandler : DataHandler<WeaponDataHandler>
 		{
 			Dictionary<string, object> data = ObjectConvert.toDictionary(response.Data);
 			Dictionary<string, object> changeObject = DictionaryConvert.dictionaryValue<string, object>(data, "changeObject");
-			// Server changes are applied first; consumed weapons are then removed from the cache
-			// only, and the list is rebuilt.
+			// Server changes are applied first; consumed weapons are then removed from the stored
+			// user data and the cache, and the list is rebuilt.
 			ConfigHandler<ModuleManager>.Instance.SetObjects(changeObject);
 
 			List<int> consumeWeapons = ObjectConvert.toList<int>(request.userData);
 			foreach(var item in consumeWeapons)
 			{
+				DictionaryConvert.dictionaryValue<string, object>(_userData, "main")
+					.Remove(ObjectConvert.toString(item));
 				RemoveCacheData(item);
 			}
 
