@@ -30,14 +30,14 @@ namespace com.google.protobuf.datum
         }
 
         /// <summary>
-        /// Current time minus RecordTime, capped at 0 by Mathf.Min, so this returns 0 or a negative
-        /// value.
+        /// Current time minus RecordTime, floored at 0 by Mathf.Max, so this returns 0 or the positive
+        /// time since the record, as in LeagueDefenseData.
         /// </summary>
         public int RemainingTime
         {
             get
             {
-               return Mathf.Min(0, NTPManger.Instance.time - RecordTime);
+               return Mathf.Max(0, NTPManger.Instance.time - RecordTime);
             }
         }
         
