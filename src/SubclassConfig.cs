@@ -173,7 +173,7 @@ public sealed partial class SubclassConfig : pb::IMessage<SubclassConfig> {
     }
     // Entries from other are added to this map; keys that are already present are replaced by
     // other's values, not combined.
-    list_.Add(other.list_);
+    list_.MergeFrom(other.list_);
     if (other.Image.Length != 0) {
       Image = other.Image;
     }
