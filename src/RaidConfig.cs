@@ -237,10 +237,10 @@ public sealed class RaidConfig : pb::IMessage<RaidConfig> {
         if (other.Title.Length != 0) {
             Title = other.Title;
         }
-        // Entries from other are added to the maps. On a duplicate key, MapField.Add throws
-        // instead of overwriting.
-        refresh_.Add(other.refresh_);
-        stage_.Add(other.stage_);
+        // Entries from other are added to the maps. On a duplicate key, other's entry replaces
+        // the old one.
+        refresh_.MergeFrom(other.refresh_);
+        stage_.MergeFrom(other.stage_);
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 
