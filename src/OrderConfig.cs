@@ -254,7 +254,7 @@ public sealed class OrderConfig : pb::IMessage<OrderConfig> {
     if (other.LoopEnd != 0) {
       LoopEnd = other.LoopEnd;
     }
-    sequence_.Add(other.sequence_);
+    sequence_.MergeFrom(other.sequence_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
@@ -553,7 +553,7 @@ public sealed class RewardBoxSequenceConfig : pb::IMessage<RewardBoxSequenceConf
     if (other.LoopEnd != 0) {
       LoopEnd = other.LoopEnd;
     }
-    list_.Add(other.list_);
+    list_.MergeFrom(other.list_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
