@@ -449,7 +449,7 @@ namespace LeaderBoard {
       sequence_.Add(other.sequence_);
       // Map merge lets the incoming entry replace an existing one with the same key, and the value
       // messages are not merged field by field.
-      weight_.Add(other.weight_);
+      weight_.MergeFrom(other.weight_);
       if (other.Cooldown != 0) {
         Cooldown = other.Cooldown;
       }
