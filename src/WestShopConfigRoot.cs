@@ -233,9 +233,9 @@ public sealed class WestShopConfigRoot : pb::IMessage<WestShopConfigRoot> {
     }
     // Each map merge replaces entries that have the same key with the value from other, so a whole
     // shop or set replaces the old one.
-    config_.Add(other.config_);
-    siftPool_.Add(other.siftPool_);
-    objectPool_.Add(other.objectPool_);
+    config_.MergeFrom(other.config_);
+    siftPool_.MergeFrom(other.siftPool_);
+    objectPool_.MergeFrom(other.objectPool_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
@@ -491,7 +491,7 @@ public sealed class WestShopConfigRoot : pb::IMessage<WestShopConfigRoot> {
         if (other.SetId != 0) {
           SetId = other.SetId;
         }
-        main_.Add(other.main_);
+        main_.MergeFrom(other.main_);
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
       }
 
