@@ -164,7 +164,7 @@ public sealed class PveConfig : pb::IMessage<PveConfig> {
     if (other.ChapterName.Length != 0) {
       ChapterName = other.ChapterName;
     }
-    stage_.Add(other.stage_);
+    stage_.MergeFrom(other.stage_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
