@@ -449,7 +449,7 @@ public sealed partial class ForemanInitData : pb::IMessage<ForemanInitData> {
       ArmorInstanceId = other.ArmorInstanceId;
     }
     // Entries from the other map are added into this one instead of replacing the whole map.
-    skillIds_.Add(other.skillIds_);
+    skillIds_.MergeFrom(other.skillIds_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
