@@ -363,8 +363,8 @@ range_.WriteTo(output, _map_range_codec);
     if (other.LoopLimit != 0) {
       LoopLimit = other.LoopLimit;
     }
-    range_.Add(other.range_);
-    count_.Add(other.count_);
+    range_.MergeFrom(other.range_);
+    count_.MergeFrom(other.count_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
@@ -929,7 +929,7 @@ rewardPools_.WriteTo(output, _map_rewardPools_codec);
       }
       Config.MergeFrom(other.Config);
     }
-    rewardPools_.Add(other.rewardPools_);
+    rewardPools_.MergeFrom(other.rewardPools_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
