@@ -287,7 +287,7 @@ public sealed class OreRewardModulusConfig : pb::IMessage<OreRewardModulusConfig
     }
     // Entries from the other map are added by key; a key already present here is replaced by the
     // other side's value rather than merged field by field.
-    oreModulus_.Add(other.oreModulus_);
+    oreModulus_.MergeFrom(other.oreModulus_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
@@ -570,7 +570,7 @@ public sealed class ComplexRewardModulusConfig : pb::IMessage<ComplexRewardModul
       UserLevel = other.UserLevel;
     }
     // Same keys are replaced by the other side's entry, not merged.
-    complexModulus_.Add(other.complexModulus_);
+    complexModulus_.MergeFrom(other.complexModulus_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
