@@ -204,7 +204,7 @@ public sealed class ForemanConfigRoot : pb::IMessage<ForemanConfigRoot> {
     }
     // For duplicate keys the source entry replaces the existing one. Map entries are not merged
     // field by field.
-    config_.Add(other.config_);
+    config_.MergeFrom(other.config_);
     if (other.skillRefreshConfig_ != null) {
       if (skillRefreshConfig_ == null) {
         SkillRefreshConfig = new global::ForemanSkillRefreshConfig();
@@ -425,7 +425,7 @@ public sealed class ForemanConfigRoot : pb::IMessage<ForemanConfigRoot> {
         if (other.SkillRefreshCount != 0) {
           SkillRefreshCount = other.SkillRefreshCount;
         }
-        main_.Add(other.main_);
+        main_.MergeFrom(other.main_);
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
       }
 
