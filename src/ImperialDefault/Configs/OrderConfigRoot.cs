@@ -241,20 +241,19 @@ namespace ImperialDefault.Configs {
         }
         InitData.MergeFrom(other.InitData);
       }
-      // Map Add copies every entry of the other map into this one. For the MapField of the
-      // protobuf library, a key that already exists raises an exception, unlike the reader, where
-      // later keys overwrite earlier ones. The entries are not deep-cloned here, so both roots may
-      // share the same value messages afterwards.
-      config_.Add(other.config_);
-      unitTradeRewardId_.Add(other.unitTradeRewardId_);
-      userLevelModulus_.Add(other.userLevelModulus_);
+      // Map merge copies every entry of the other map into this one; a key that already exists
+      // takes the other's value, as in the reader, where later keys overwrite earlier ones. The
+      // entries are not deep-cloned here, so both roots may share the same value messages afterwards.
+      config_.MergeFrom(other.config_);
+      unitTradeRewardId_.MergeFrom(other.unitTradeRewardId_);
+      userLevelModulus_.MergeFrom(other.userLevelModulus_);
       if (other.rewardBox_ != null) {
         if (rewardBox_ == null) {
           rewardBox_ = new global::ImperialDefault.Configs.RewardBoxConfig();
         }
         RewardBox.MergeFrom(other.RewardBox);
       }
-      multigroupOrder_.Add(other.multigroupOrder_);
+      multigroupOrder_.MergeFrom(other.multigroupOrder_);
       // Unknown fields from the other message are appended rather than replaced, so they survive a
       // merge and are written again by WriteTo.
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -782,9 +781,9 @@ namespace ImperialDefault.Configs {
           if (other == null) {
             return;
           }
-          // An Any value under a duplicate key raises an exception here. Values are shared with
+          // An Any value under a duplicate key replaces the old one. Values are shared with
           // the source, not copied.
-          main_.Add(other.main_);
+          main_.MergeFrom(other.main_);
           if (other.rewardBox_ != null) {
             if (rewardBox_ == null) {
               rewardBox_ = new global::ImperialDefault.Configs.OrderConfigRoot.Types.RewardBoxInitData();
