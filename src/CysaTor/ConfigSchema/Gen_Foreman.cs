@@ -178,9 +178,8 @@ using Object = System.Object;
             {
                 Grade = other.Grade;
             }
-            // MapField.Add throws ArgumentException if a key in other already exists here, so
-            // merging two records that share a level key fails partway through the map.
-            levels_.Add(other.levels_);
+            // A level key in other that already exists here takes other's value.
+            levels_.MergeFrom(other.levels_);
             _unknownFields = UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
         }
 
@@ -524,8 +523,8 @@ using Object = System.Object;
             {
                 Grade = other.Grade;
             }
-            // A key present in both maps makes Add throw, not overwrite.
-            consumeCowboys_.Add(other.consumeCowboys_);
+            // A key present in both maps takes other's value.
+            consumeCowboys_.MergeFrom(other.consumeCowboys_);
             _unknownFields = UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
         }
 
@@ -833,9 +832,8 @@ using Object = System.Object;
             {
                 Grade = other.Grade;
             }
-            // Throws on a key that already exists here. Entries added before that key stay in the
-            // map.
-            foods_.Add(other.foods_);
+            // A key that already exists here takes other's value.
+            foods_.MergeFrom(other.foods_);
             _unknownFields = UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
         }
 
