@@ -308,6 +308,8 @@ internal sealed class ProductLineDataHandler : DataHandler<ProductLineDataHandle
                     _displayLineDatas.Add(instanceId, displayData);
                 }
                 displayData.ReloadData(rawData, true);
+                if (displayData.Config == null)
+                    continue;
                 var mantoData = DataHandler<MantoDataHandler>.Instance.GetCacheData(displayData.MantoId);
                 if (mantoData != null)
                 {
