@@ -183,6 +183,23 @@ public class MinesJobsTests : IDisposable
     }
 
     [Fact]
+    public void ALineWhoseConfigTheClientLacksLeavesTheRestOfTheUpdateApplied()
+    {
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        int gold = Mines.GetCacheData(1).goldLineDatas[0].Id;
+
+        // One update brings a line on mine 1 whose configId the productLine config has no row for,
+        // then mine 1's gold line: the unknown line is held and the gold line still takes its count.
+        ConfigHandler<ModuleManager>.Instance.SetObjects(new Dictionary<string, object> { ["productLine"] = new Dictionary<string, object> { ["main"] = new Dictionary<string, object>
+        {
+            ["99"] = new Dictionary<string, object> { ["id"] = 99, ["configId"] = 999, ["mantoId"] = 1, ["activated"] = true },
+            [gold.ToString()] = new Dictionary<string, object> { ["current"] = 40 },
+        } } });
+        Assert.Null(DataHandler<ProductLineDataHandler>.Instance.GetCacheData(99).Config);
+        Assert.Equal(40, DataHandler<ProductLineDataHandler>.Instance.GetCacheData(gold).Current);
+    }
+
+    [Fact]
     public void ALockedMinesRewardButtonShowsAtTheMileageUnlockAndOpensTheMileageRewardsWhoseClaimPays()
     {
         // The reward button of a locked mine is hidden until the unlock system opens the mileage
