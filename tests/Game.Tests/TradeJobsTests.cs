@@ -62,6 +62,27 @@ public class TradeJobsTests : IDisposable
     }
 
     [Fact]
+    public void ATrainWhoseWagonsNobodyHasClaimedComesWithoutAClaimList()
+    {
+        _game.Send("Alliance", "create", () =>
+            Assert.Equal(ServerErrorCode.NO_ERROR, Alliances.CreateAlliance("Wagoneers", string.Empty, 1, AllianceJoinType.Join, 1)));
+
+        // The alliance's train as its info brings it: the coal wagon with the player's 100 coal, and
+        // no claim list, as nobody has claimed from it yet.
+        int end = NTPManger.Instance.time + 3600;
+        Alliances.MyAllianceData.ReloadData(new Dictionary<string, object> { ["activity"] = new Dictionary<string, object> { ["trade"] = new Dictionary<string, object> { ["current"] = new Dictionary<string, object>
+        {
+            ["deadline"] = end, ["cooldown"] = end,
+            ["order"] = new Dictionary<string, object> { ["1"] = new Dictionary<string, object> { ["configId"] = 1, ["donate"] = new Dictionary<string, object> { [_game.UserId.ToString()] = 100 } } },
+        } } } });
+        AllianceTradeOrderData coal = Alliances.MyAllianceData.ActivityData.TradeData.CurrentInfoData.getOrderData(1);
+        Assert.Equal(100, coal.getUserDonateCount(_game.UserId));
+        Assert.False(coal.checkIsClaim(_game.UserId));
+
+        _game.Send("Alliance", "quit", () => Alliances.QuitAlliance());
+    }
+
+    [Fact]
     public void AnOrderSectionsGroupIsDealtAndATradeHandedInPaysWhatItShowsADeletedOnesCooldownIsSkipped()
     {
         OrderSectionDataHandler sections = DataHandler<OrderSectionDataHandler>.Instance;
