@@ -261,6 +261,40 @@ public class BattlesJobsTests
     }
 
     [Fact]
+    public void BattleEndsCountsAndBeatenRivalsAreKeptWhateverWasStoredBefore()
+    {
+        using GuestLogin game = new GuestLogin(home: true);
+        BattleDataHandler battles = DataHandler<BattleDataHandler>.Instance;
+
+        // As a battle end's changeObject brings the battle module (LeagueDataHandler.WebBattleEndHandler):
+        // the first league rival beaten, with no first-win list stored yet, is no longer offered its reward.
+        Dictionary<string, object> Enemy(int userId)
+        {
+            return new Dictionary<string, object> { ["league"] = new Dictionary<string, object> { ["firstWinRewardFromUserId"] = new List<object> { userId } } };
+        }
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { ["battle"] = new Dictionary<string, object> { ["battleEnemy"] = Enemy(100101) } });
+        Assert.True(battles.checkLeagueFirstWinRewardFromUserId(100101));
+
+        // The first count, with no counts stored yet, and a second rival in the same update.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { ["battle"] = new Dictionary<string, object>
+        {
+            ["battleCount"] = new Dictionary<string, object> { ["cupRank"] = new Dictionary<string, object> { ["count"] = 1 } },
+            ["battleEnemy"] = Enemy(100102),
+        } });
+        Assert.True(battles.checkLeagueFirstWinRewardFromUserId(100102));
+
+        // A mode counted for the first time before one counted already: both counts are taken.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { ["battle"] = new Dictionary<string, object> { ["battleCount"] = new Dictionary<string, object>
+        {
+            ["league"] = new Dictionary<string, object> { ["count"] = 1 },
+            ["cupRank"] = new Dictionary<string, object> { ["count"] = 2 },
+        } } });
+        battles.ReloadBattleCount();
+        Assert.Equal(1, battles.battleLeagueCount);
+        Assert.Equal(2, battles.battleCanRankCount);
+    }
+
+    [Fact]
     public void ShortTeamsAreRefusedInSoloModesAndAskedAboutInStageModes()
     {
         using GuestLogin game = new GuestLogin(home: true);
