@@ -316,9 +316,7 @@ public sealed class RaidDataHandler : DataHandler<RaidDataHandler>
         string raidName = Common.LocalizedStringForKey(raidStageConfig.Title);
         _getBattleStageInfo["userName"] = raidName;
 
-        // Two-way nesting: the enemy data holds the stage info under "user", and the stage info
-        // holds the enemy data under "enemyData".
-        _getBattleStageInfoEnemy["user"] = _getBattleStageInfo;
+        _getBattleStageInfoEnemy["user"] = new Dictionary<string, object> { { "userName", raidName } };
         long power = 0L;
         bool hadBoss = false;
         List<Dictionary<string, object>> foremanList =
