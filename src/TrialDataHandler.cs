@@ -189,7 +189,7 @@ public sealed class TrialDataHandler : DataHandler<TrialDataHandler>
     // Deep-copied so building the enemy team cannot change the cached stage config.
     var stageConfigData = DictionaryConvert.deepCopy(ConfigHandler<TrialStageDataHandler>.Instance.getLayerConfig(configData.StageId));
     _getBattleStageInfo["userName"] = string.Empty;
-    _getBattleStageInfoEnemy["user"] = _getBattleStageInfo;
+    _getBattleStageInfoEnemy["user"] = new Dictionary<string, object> { { "userName", string.Empty } };
     long out_all_power = 0;
     bool out_hadBoss = false;
     var battleTeam = DataHandler<BattleDataHandler>.Instance.battleInput.getEnemyForemanList(stageConfigData, ref out_all_power, ref out_hadBoss);
