@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using FairyGUI;
+using GameLib.NotificationCenter;
 using Xunit;
 using static GuestLogin;
 
@@ -287,6 +289,29 @@ public class CowboysJobsTests : IDisposable
         Assert.Equal(50, ((ResourceData)Handler("ResourceDataHandler", "GetCacheData", (int)ResourceType.Exp)).ShowCount);
         Assert.Equal(15, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 1)).Count);
         Assert.Equal(1, Answered("Challenge", "getReward"));
+    }
+
+    [Fact]
+    public void AChallengeFinishedAfterAnotherIsAnnouncedToo()
+    {
+        object owner = new object();
+        int announced = 0;
+        NotificationCenter.Default.Register(ChallengeNotification.HasNewRewardResult, owner, msg => announced++);
+        try
+        {
+            // The level challenge (the first in the list) reaches its goal, as the server's change says.
+            Dictionary<string, object> level3 = new Dictionary<string, object> { { "1", new Dictionary<string, object> { { "count", 3 } } } };
+            Dictionary<string, object> challenge = new Dictionary<string, object> { { "1", new Dictionary<string, object> { { "id", 1 }, { "condition", level3 } } } };
+            ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "challenge", new Dictionary<string, object> { { "main", challenge } } } });
+            Assert.Equal(1, announced);
+            // Then the first cowboy finishes the hiring challenge, after it in the list: new as well.
+            Hire();
+            Assert.Equal(2, announced);
+        }
+        finally
+        {
+            NotificationCenter.Default.RemoveRegister(owner);
+        }
     }
 
     [Fact]
