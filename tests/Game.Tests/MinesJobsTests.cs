@@ -229,6 +229,27 @@ public class MinesJobsTests : IDisposable
     }
 
     [Fact]
+    public void ALockedMinesUnlockButtonShowsItsCostWhenThePlayersLevelOpensTheMine()
+    {
+        // Mine 3 waits for level 4: at level 3 its button shows the level it needs.
+        TwoMines();
+        EducationUI.MantoUnlockBtn node = EducationUI.MantoUnlockBtn.CreateInstance();
+        GRoot.inst.AddChild(node);
+        try
+        {
+            node.MantoData = Mines.GetCacheData(3);
+            Assert.Equal("locked", node.status.selectedPage);
+            // Level 4's answer opens mine 3 (unlockSystem.json): the button shows its cost to unlock.
+            ConfigHandler<ModuleManager>.Instance.SetObjects(new Dictionary<string, object> { { "unlockSystem", new Dictionary<string, object> { { "manto", new Dictionary<string, object> { { "3", true } } } } } });
+            Assert.Equal("normal", node.status.selectedPage);
+        }
+        finally
+        {
+            node.Dispose();
+        }
+    }
+
+    [Fact]
     public void AForemanOnAMineWorksHisSkillThenItsCooldownIsSkippedAndHeLeaves()
     {
         ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
