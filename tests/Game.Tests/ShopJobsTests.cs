@@ -100,6 +100,23 @@ public class ShopJobsTests : IDisposable
     }
 
     [Fact]
+    public void GoldPackAShortPlayerCannotPayCanBeTappedAgainOnceTheBucksAlertIsClosed()
+    {
+        DataHandler<MantoDataHandler>.Instance.WebActivate(1);
+        RunUntil(() => DataHandler<UserDataHandler>.Instance.GameUserData.userLevel == 2);
+        ShopWindow shop = Show(new ShopWindow());
+        ShopUI.BuyGiftBtn pack = (ShopUI.BuyGiftBtn)shop.mainNode.shopListNode.shopList.goldList.GetChildAt(0);
+        Tap(pack);
+        Assert.Equal(1, Answered("GiftPack", "checkCanBuyPack", 1));
+
+        // The bucks alert closed, the pack takes a tap again and checks again.
+        Tap(Shown<ShortResourceAlertWindow>().contentPane.GetChild("closeButton"), 30);
+        Tap(pack);
+        Assert.Equal(2, Answered("GiftPack", "checkCanBuyPack", 2));
+        Assert.Equal(0, _game.Server.Received("GiftPack", "buyPack"));
+    }
+
+    [Fact]
     public void CdKeyWindowRefusesAnEmptyKeyAndSendsAGivenOne()
     {
         CdKeyEnterWindow window = Show(new CdKeyEnterWindow());
