@@ -237,6 +237,24 @@ public class SocialJobsTests
     }
 
     [Fact]
+    public void PlacingWindowStillTakesAMineAfterATapOnItsHeader()
+    {
+        using GuestLogin game = new GuestLogin(home: true);
+        DecorationDataHandler decorations = DataHandler<DecorationDataHandler>.Instance;
+        game.Send("Manto", "activateManto", () => DataHandler<MantoDataHandler>.Instance.WebActivate(1));
+        game.Send("Decoration", "buyDecoration", () => decorations.WebBuyDecoration(1));
+        SetDecorationWindow window = new SetDecorationWindow(Assert.Single(decorations.GetInstanceDatasSort()));
+        SingletonData<PopupManager>.Instance.ShowWindow(window);
+        Run(30);
+
+        // The header row holds no mine: a tap on it leaves the list to take mine 1's tap.
+        GList layers = window.mainNode.mantoList;
+        Tap(layers.GetChildAt(0), 30);
+        Tap(layers.GetChildAt(1), 30);
+        Assert.NotNull(Shown<CommonUI.AlertConfirmWindow>());
+    }
+
+    [Fact]
     public void MailBoxListsTheLocalAndTheServersMailsWhichAreReadClaimedAndDeleted()
     {
         using GuestLogin game = new GuestLogin();
