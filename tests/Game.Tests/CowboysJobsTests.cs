@@ -177,6 +177,40 @@ public class CowboysJobsTests : IDisposable
     }
 
     [Fact]
+    public void AStarFoodDroppedForACowboyIsNotFedWithHim()
+    {
+        // Two grade 1 cowboys, the pieces' and the senior pack's.
+        Handler("CowboyPieceDataHandler", "WebCompose", 1);
+        RunUntil(() => Cowboys().Length == 1);
+        new CowboyWindow().Show();
+        Tap(Shown<CowboyWindow>(), "#0/cowboyPackageList/#0");
+        Tap(Shown<BuyPackageConfirmWindow>(), "#0/buyBtn");
+        RunUntil(() => Cowboys().Length == 2);
+        CloseWindows();
+        // As a server's changeObject gives them: the first at grade 1's top level and tier, and
+        // gold for his promotion, which takes one grade 1 cowboy or star bean (two held).
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object>
+        {
+            { "foreman", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "1", new Dictionary<string, object> { { "id", 1 }, { "configId", 1 }, { "grade", 1 }, { "level", 10 }, { "tier", 2 } } } } } } },
+            { "resource", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "1", new Dictionary<string, object> { { "id", 1 }, { "count", 9000 } } } } } } },
+        });
+        ForemanData cowboy = DataHandler<ForemanDataHandler>.Instance.GetCacheData(1);
+        new CowboyPromoteWindow(cowboy, null, false).Show();
+        CowboyPromoteWindow promote = Shown<CowboyPromoteWindow>();
+        CowboyPackUI.CowboyUpgradeStarListNode star = promote.mainNode.upgradeStarNode;
+        RunUntil(() => star.hiredList.numChildren == 3);
+        Assert.Equal(1, star.selectedFoodDic["101"]);
+
+        // The other cowboy chosen in the bean's place: he is fed, the beans stay.
+        Tap(promote, "#0/upgradeStarNode/hiredList/#2");
+        Tap(promote, "#0/promoteBtn");
+        RunUntil(() => cowboy.Grade == 2);
+        Assert.Equal(2, cowboy.Grade);
+        Assert.Single(Cowboys());
+        Assert.Equal(2, ((FoodData)Handler("FoodDataHandler", "GetCacheData", 101)).Count);
+    }
+
+    [Fact]
     public void EquipWindowPutsAWeaponAndArmorOnTheCowboyAndTakesThemOff()
     {
         ForemanData cowboy = Hire();
