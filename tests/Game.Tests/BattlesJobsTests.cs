@@ -392,6 +392,27 @@ public class BattlesJobsTests
         Assert.NotNull(Top<EducationUI.BattleTeamChooseWindow>());
     }
 
+    [Fact]
+    public void RaidStageAboveThePlayersLevelOpensOnceTheLevelIsReachedWhileTheStagesShow()
+    {
+        using GuestLogin game = new GuestLogin(home: true);
+        GiveCowboys(1, 2, 3);
+        var stages = new RaidStageWindow(DataHandler<RaidDataHandler>.Instance.GetCacheConfig(1));
+        stages.Show();
+        Run(5);
+        GComponent list = stages.contentPane.GetChild("stageList").asCom;
+        var normal = (RaidUI.RaidStageCellNode)list.GetChildAt(1);
+        Assert.False(normal.duelBtn.touchable);
+        Assert.Equal("LV.3", normal.duelBtn.title);
+
+        // Level 3 reached (as an answer's changeObject brings it); the easy stage's fight then draws the list again.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "user", new Dictionary<string, object> { { "level", 3 } } } });
+        Tap(((RaidUI.RaidStageCellNode)list.GetChildAt(0)).duelBtn);
+        Fight<BattleOverUI.BattleRaidResultWindow>(Top<EducationUI.BattleTeamChooseWindow>()).Dispose();
+        Assert.True(normal.duelBtn.touchable);
+        Assert.NotEqual("LV.3", normal.duelBtn.title);
+    }
+
     private static LeagueUI.LeagueBattleCellNode FindRival(GComponent root)
     {
         foreach (GObject child in root.GetChildren())
