@@ -302,12 +302,12 @@ public class AllianceData
         }
         else if (isCoLeader(userId))
         {
-            roleInstanceData = DictionaryConvert.objectValue(RoleData.CoLeaderList, userId, (AllianceRoleInstanceData)null);
+            roleInstanceData = DictionaryConvert.objectValue(RoleData.CoLeaderList, userId, null);
 
         }
         else if (isMayor(userId))
         {
-            roleInstanceData = DictionaryConvert.objectValue(RoleData.MayorList, userId, (AllianceRoleInstanceData)null);
+            roleInstanceData = DictionaryConvert.objectValue(RoleData.MayorList, userId, null);
         }
         else
         {

@@ -55,7 +55,7 @@ public class AllianceTradeInfoData {
     }
 
     public AllianceTradeOrderData getOrderData(int configId) {
-        return DictionaryConvert.objectValue(this.OrderList, ObjectConvert.toString(configId), (AllianceTradeOrderData)null);
+        return DictionaryConvert.objectValue(this.OrderList, ObjectConvert.toString(configId), null);
     }
 
     public int getMaxTradeCount() {

@@ -163,7 +163,7 @@ sealed class ArmorDataHandler : DataHandler<ArmorDataHandler>
 
     public ArmorConfig GetConfigData(int armorId)
     {
-        return _armorDatas.objectValue(armorId, (ArmorConfig)null);
+        return _armorDatas.objectValue(armorId, null);
     }
 
     public List<ArmorData> GetInstanceDatas()
@@ -240,7 +240,7 @@ sealed class ArmorDataHandler : DataHandler<ArmorDataHandler>
 
     public ArmorData GetCacheData(int instanceId)
     {
-        return _armorInstanceDatas.objectValue(instanceId, (ArmorData)null);
+        return _armorInstanceDatas.objectValue(instanceId, null);
     }
     public int getCurrentArmorCount()
     {

@@ -121,7 +121,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     {
         // Returns the live list, not a copy, so callers that edit it change the team in place.
         // Returns null for a key that was never loaded.
-        return _battleForemanIds.objectValue(key, (List<int>)null);
+        return _battleForemanIds.objectValue(key, null);
     }
 
     public string GetBattleKeyByModeType(BattleModeType type)

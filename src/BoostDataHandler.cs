@@ -142,7 +142,7 @@ public class BoostDataHandler : DataHandler<BoostDataHandler> {
         
         if (Common.IntegerFromUserDefaults(BoostNewDay) != currentDay)
         {
-            Common.SetIntegerToUserDefaults((int)currentDay, BoostNewDay);
+            Common.SetIntegerToUserDefaults(currentDay, BoostNewDay);
             Common.SetIntegerToUserDefaults(0, BoostUseDollar);
             Common.SetIntegerToUserDefaults(0, BoostAds);
             Common.SetIntegerToUserDefaults(0, BoostPopUpCount);

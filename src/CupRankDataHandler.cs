@@ -44,7 +44,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
 
     public int remainingTime
     {
-        get { return Mathf.Max(0, finalTime - ((int) NTPManger.Instance.time)); }
+        get { return Mathf.Max(0, finalTime - NTPManger.Instance.time); }
     }
 
     #endregion
@@ -125,7 +125,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         var config = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(rewardId);
         // The pool lookup passes null as its default, so an unknown rewardPoolId leaves poolConfig
         // null and the loop below fails on it.
-        var poolConfig = MapFieldConvert.objectValue(_configRoot.RewardPools, rewardPoolId, (CupRankPoolConfig) null);
+        var poolConfig = MapFieldConvert.objectValue(_configRoot.RewardPools, rewardPoolId, null);
         foreach (var poolId in poolConfig.Rewards)
         {
             var cupRankConfig = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(poolId);
@@ -577,7 +577,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
     {
         if (userData.ContainsKey("cupRank"))
         {
-            var cupRankData = DictionaryConvert.dictionaryValue(userData, "cupRank", (Dictionary<string, object>) null);
+            var cupRankData = DictionaryConvert.dictionaryValue(userData, "cupRank", null);
             finalTime = DictionaryConvert.intValue(cupRankData, "endTime");
             int currentRank=DictionaryConvert.intValue(cupRankData, "currentRank");
             finalRank = DictionaryConvert.intValue(cupRankData, "lastCycleRank");
@@ -616,8 +616,8 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         {
             var responseData = ObjectConvert.toDictionary(response.Data);
             finalTime = DictionaryConvert.intValue(responseData, "endTime", 0);
-            var rankInfo = DictionaryConvert.listValue(responseData, "rankInfo", (List<object>)null);
-            var userInfo = DictionaryConvert.dictionaryValue(responseData, "userInfo", (Dictionary<string, object>)null);
+            var rankInfo = DictionaryConvert.listValue(responseData, "rankInfo", null);
+            var userInfo = DictionaryConvert.dictionaryValue(responseData, "userInfo", null);
             rank = DictionaryConvert.intValue(userInfo, "rank", 0);
             cup = DictionaryConvert.intValue(userInfo, "cup", 0);
             HandlerRankList(rankInfo);
@@ -692,7 +692,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         if (response.ErrorCode == ServerErrorCode.NO_ERROR)
         {
             var responseData = ObjectConvert.toDictionary(response.Data);
-            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", (Dictionary<string, object>)null);
+            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", null);
             ConfigHandler<ModuleManager>.Instance.SetObjects(responseChangeObject);
             // The ids are read back from the request's own params, so only logs sent in this
             // request are marked read, not any that came in since.
@@ -736,12 +736,12 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         if (response.ErrorCode == ServerErrorCode.NO_ERROR)
         {
             var responseData = ObjectConvert.toDictionary(response.Data);
-            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", (Dictionary<string, object>)null);
+            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", null);
             ConfigHandler<ModuleManager>.Instance.SetObjects(responseChangeObject);
             var reloadTime = DictionaryConvert.intValue(responseData, "reloadTime", 0);
-            var matchUserInfo = DictionaryConvert.listValue(responseData, "matchUserInfo", (List<object>)null);
-            var higherFriendInfo = DictionaryConvert.listValue(responseData, "higherFriendInfo", (List<object>)null);
-            var lowerFriendInfo = DictionaryConvert.listValue(responseData, "lowerFriendInfo", (List<object>)null);
+            var matchUserInfo = DictionaryConvert.listValue(responseData, "matchUserInfo", null);
+            var higherFriendInfo = DictionaryConvert.listValue(responseData, "higherFriendInfo", null);
+            var lowerFriendInfo = DictionaryConvert.listValue(responseData, "lowerFriendInfo", null);
             // Random matches and higher friends share one list. Only the first lower friend fills
             // the friend slot and gets the reload time stored with it; with no lower friend the
             // slot is emptied but the reload time is kept so the refresh timer still works.
@@ -858,7 +858,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         if (response.ErrorCode == ServerErrorCode.NO_ERROR)
         {
             var responseData = ObjectConvert.toDictionary(response.Data);
-            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", (Dictionary<string, object>)null);
+            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", null);
             ConfigHandler<ModuleManager>.Instance.SetObjects(responseChangeObject);
 
             // Plain battles carry no logId, so this reads zero for them; revenge battles pass the
@@ -916,14 +916,14 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         {
             
             var responseData = ObjectConvert.toDictionary(response.Data);
-            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", (Dictionary<string, object>)null);
+            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", null);
             ConfigHandler<ModuleManager>.Instance.SetObjects(responseChangeObject);
 
-            var replayData = DictionaryConvert.dictionaryValue(responseData, "replayData", (Dictionary<string, object>)null);
+            var replayData = DictionaryConvert.dictionaryValue(responseData, "replayData", null);
             Dictionary<string, object> battleTeam = null;
             if (!DictionaryConvert.isEmpty(replayData))
             {
-                battleTeam = DictionaryConvert.dictionaryValue(replayData, "battleTeam", (Dictionary<string, object>)null);
+                battleTeam = DictionaryConvert.dictionaryValue(replayData, "battleTeam", null);
             }
 
             var userData = ObjectConvert.toDictionary(request.userData);
@@ -975,7 +975,7 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         {
             var responseData = ObjectConvert.toDictionary(response.Data);
 
-            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", (Dictionary<string, object>)null);
+            var responseChangeObject = DictionaryConvert.dictionaryValue(responseData, "changeObject", null);
             ConfigHandler<ModuleManager>.Instance.SetObjects(responseChangeObject);
 
             DataHandler<BattleDataHandler>.Instance.ReloadBattleCount();
