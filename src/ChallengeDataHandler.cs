@@ -240,13 +240,13 @@ public class ChallengeDataHandler : DataHandler<ChallengeDataHandler>
         var vipConfig = configList.Find(x => x.Type == "upgradeVIPLevel");
         if (vipConfig != null)
         {
-            foreach(ChallengeConditionConfig item in vipConfig.ConditionList)
+            foreach(ChallengeConditionConfig condition in vipConfig.ConditionList)
             {
-                foreach (ObjectKeyCount item2 in item.GetRewardList)
+                foreach (ObjectKeyCount reward in condition.GetRewardList)
                 {
-                    if (ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(item2.Key).Type == "cowboyPiece" || ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(item2.Key).Type == "foreman")
+                    if (ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(reward.Key).Type == "cowboyPiece" || ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(reward.Key).Type == "foreman")
                     {
-                        ForemanConfig foremanConfig = DataHandler<ForemanDataHandler>.Instance.GetConfigData(ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(item2.Key).Fid);
+                        ForemanConfig foremanConfig = DataHandler<ForemanDataHandler>.Instance.GetConfigData(ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(reward.Key).Fid);
                         if (foremanConfig.Id == ConfigId)
                         {
                             return true;

@@ -52,8 +52,8 @@ public class CheckCanUnlockMantoTrigger : GuideTrigger {
 		var costItem = ConfigHandler<CostDataHandler>.Instance.GetFirstCost(costId);
 		// The player must hold enough for the first cost of the unlock. Any other code than OK
 		// stops the guide.
-		var res1 = ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(costItem);
-		if (res1 != ServerErrorCode.OK) {
+		var error = ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(costItem);
+		if (error != ServerErrorCode.OK) {
 			return;
 		}
 		// Only a manto that is still Undiscovered qualifies.

@@ -124,8 +124,8 @@ public class CheckInfoWindow : PopupWindow<CheckInfoPopupNode>
 		else if (objConfig.Type == "foreman")
 		{
 			ForemanConfig configData = DataHandler<ForemanDataHandler>.Instance.GetConfigData(objConfig.Fid);
-			CowboyPreviewWindow popupInstance2 = new CowboyPreviewWindow(configData);
-			SingletonData<PopupManager>.Instance.ShowWindow(popupInstance2);
+			CowboyPreviewWindow popupInstance = new CowboyPreviewWindow(configData);
+			SingletonData<PopupManager>.Instance.ShowWindow(popupInstance);
 			CloseBtnEvent();
 		}
 	}

@@ -59,13 +59,13 @@ public class ConfirmDeleteFriendWindow : PopupWindow<ConfirmDeleteNode>
 
 	private void Reload()
 	{
-		PlayerData playerData2 = _friendData.PlayerData;
-		if (playerData2 != null)
+		PlayerData playerData = _friendData.PlayerData;
+		if (playerData != null)
 		{
 			AvatarNode avatarNode = _mainNode.avatarNode as AvatarNode;
-			avatarNode.Reload(playerData2, playerData2.vipLevel > 0);
-			_mainNode.levelLabel.text = string.Format(Common.LocalizedStringForKey("LV.{0}"), playerData2.userLevel);
-			string text = playerData2.userName;
+			avatarNode.Reload(playerData, playerData.vipLevel > 0);
+			_mainNode.levelLabel.text = string.Format(Common.LocalizedStringForKey("LV.{0}"), playerData.userLevel);
+			string text = playerData.userName;
 			_mainNode.nameLabel.text = text;
 			// Shrink factor with a tenth of margin; for a 200 wide slot and a 250 wide label it
 			// gives 200 * 0.9 / 250 = 0.72.

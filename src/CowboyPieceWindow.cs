@@ -82,11 +82,11 @@ public class CowboyPieceWindow : PopupWindow<CowboyPiecePopupNode>
                     }
                     else
                     {
-                        ForemanData maxIdForemanData2 = DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData();
-                        if (maxIdForemanData2 != null)
+                        ForemanData maxIdForemanData = DataHandler<ForemanDataHandler>.Instance.GetMaxIdForemanData();
+                        if (maxIdForemanData != null)
                         {
-                            GetForemanWindow popupInstance2 = new GetForemanWindow(maxIdForemanData2, true);
-                            SingletonData<PopupManager>.Instance.ShowWindow(popupInstance2);
+                            GetForemanWindow popupInstance = new GetForemanWindow(maxIdForemanData, true);
+                            SingletonData<PopupManager>.Instance.ShowWindow(popupInstance);
                         }
                     }
                     // Closes when no more can be combined, otherwise re-enables the button
