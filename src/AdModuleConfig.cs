@@ -486,9 +486,9 @@ public class UpgradeCowboyAdData {
     var config = DataHandler<AdModuleDataHandler>.Instance.AdModuleConfig.GetUpgradeCowboyAdConfig(defaultGrade);
     // The first sequence entry is read before the count check, so it is overwritten on both
     // branches. It is never the result unless count is in range.
-    var rp = RepeatedFieldConvert.objectValue(config.Sequence, 0);
+    var weightKey = RepeatedFieldConvert.objectValue(config.Sequence, 0);
     if (this.count < config.Sequence.Count) {
-      rp = RepeatedFieldConvert.objectValue(config.Sequence, this.count);
+      weightKey = RepeatedFieldConvert.objectValue(config.Sequence, this.count);
     }
     else {
       var weightMap = config.Weight;
@@ -499,12 +499,12 @@ public class UpgradeCowboyAdData {
       foreach (var val in weightMap) {
         this.Weights[val.Value.WeightId] = val.Value.Weight;
       }
-      rp = Common.CountWeight(this.Weights);
+      weightKey = Common.CountWeight(this.Weights);
     }
 
     // The result is looked up in the Weight map by the picked id. The sequence must therefore hold
     // keys of config.Weight, not WeightId values, unless the two coincide.
-    return MapFieldConvert.objectValue(config.Weight, rp);
+    return MapFieldConvert.objectValue(config.Weight, weightKey);
   }
 }
 

@@ -557,16 +557,16 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     }
     
     /// <summary>
-    /// bc of 0 means use the configured team count. The check compares filled slots against it.
+    /// teamCount of 0 means use the configured team count. The check compares filled slots against it.
     /// </summary>
-    public bool CheckTeamCount(string key, int bc = 0)
+    public bool CheckTeamCount(string key, int teamCount = 0)
     {
         var ids = GetBattleForemanIds(key);
         
         int count = 0;
-        if (bc == 0)
+        if (teamCount == 0)
         {
-            bc = GetTeamCount(key);
+            teamCount = GetTeamCount(key);
         }
 
         foreach (var id in ids)
@@ -577,7 +577,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
             }
         }
 
-        return count >= bc;
+        return count >= teamCount;
     }
     
     /// <summary>

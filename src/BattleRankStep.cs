@@ -15,8 +15,8 @@ public class TouchBattleBarButtonNPCDialogueStep : NPCGuideStep {
     /// another step stays put.
     /// </summary>
     public override void ShowOutPrepareEvent() {
-        bool bo = IsGuidingStep();
-        if (!bo) {
+        bool isGuiding = IsGuidingStep();
+        if (!isGuiding) {
             return;
         }
 
@@ -40,8 +40,8 @@ public class TouchBattleBarButtonStep : NPCGuideStep {
     }
 
     private void HideGesture() {
-        bool bo = IsGuidingStep();
-        if (!bo) {
+        bool isGuiding = IsGuidingStep();
+        if (!isGuiding) {
             return;
         }
         GlobalController.Instance.HideGesture();

@@ -34,9 +34,9 @@ public class BoostDataHandler : DataHandler<BoostDataHandler> {
     protected override void OnLoadConfig(TextAsset textAsset)
     {
         base.OnLoadConfig(textAsset);
-        Dictionary<string, object> d = _config.dictionaryValue("config");
+        Dictionary<string, object> config = _config.dictionaryValue("config");
         BoostConfig = new BoostConfig();
-        BoostConfig.ReloadConfig(d);
+        BoostConfig.ReloadConfig(config);
         
         initCount();
     }

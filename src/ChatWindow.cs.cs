@@ -161,10 +161,10 @@ public class ChatWindow : PopupWindow<ChatUI.ChatNode>
         {
             var title = Common.LocalizedStringForKey("clanUnlockTitle", true);
             var des = string.Empty;
-            var at = "alliance";
-            var exp = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp(at);
-            var level = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel(at);
-            var mantoId = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockMantoId(at);
+            var unlockSystemId = "alliance";
+            var exp = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp(unlockSystemId);
+            var level = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel(unlockSystemId);
+            var mantoId = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockMantoId(unlockSystemId);
             // The unlock hint prefers exp plus level, then level alone, and otherwise falls back
             // to the unlock id.
             if (exp != 0 && level != 0)
