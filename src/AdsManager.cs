@@ -60,7 +60,7 @@ public class AdsManager : SingletonData<AdsManager>
 	protected override void OnInit()
 	{
 		// Stays 0, so every provider gets Delay 0 and requests at once.
-		float index = 0f;
+		float delay = 0f;
 		_ads = new Dictionary<string, AdModelData>();
 		foreach (var adsKey in AdsKeys)
 		{
@@ -77,12 +77,12 @@ public class AdsManager : SingletonData<AdsManager>
 			{
 				// 一个加载失败换一个
 				item.OnPlayAdResult = ReloadAds;
-				item.Delay = index;
+				item.Delay = delay;
 				_ads[adsKey] = item;
 			}
 		}
 		WeightCount();
-		this.ScheduleRequestVideoAd(index);
+		this.ScheduleRequestVideoAd(delay);
 	}
 
 	public void WeightCount()
@@ -99,11 +99,11 @@ public class AdsManager : SingletonData<AdsManager>
 
 	public void ScheduleRequestVideoAd(float delay = 0)
 	{
-		foreach (var key in _ads)
+		foreach (var pair in _ads)
 		{
 			// Vungle schedules itself after its SDK initializes.
-			if (key.Key != AdvertisersName.Vungle)// 这个广告 比较特殊，得先 停一段时间等他加载完成 , 在Vungle里面自己调用的 
-				key.Value.ScheduleRequestVideoAd(delay);
+			if (pair.Key != AdvertisersName.Vungle)// 这个广告 比较特殊，得先 停一段时间等他加载完成 , 在Vungle里面自己调用的 
+				pair.Value.ScheduleRequestVideoAd(delay);
 		}
 	}
 

@@ -157,9 +157,9 @@ public class CowboyPackageConfig
 		SequenceConfigs.Clear();
 		if (BuyCountCostIdConfig != null) {
 			foreach (KeyValuePair<string, object> item in BuyCountCostIdConfig) {
-				Dictionary<string, object> count = ObjectConvert.toDictionary(item.Value);
-				BuyPackSequenceConfig config2 = new BuyPackSequenceConfig(count);
-				SequenceConfigs.Add(config2);
+				Dictionary<string, object> sequenceData = ObjectConvert.toDictionary(item.Value);
+				BuyPackSequenceConfig sequenceConfig = new BuyPackSequenceConfig(sequenceData);
+				SequenceConfigs.Add(sequenceConfig);
 			}
 		}
 		SiphonCountCowboyIdConfig = DictionaryConvert.dictionaryValue(Config, "siphonCountCowboyIdConfig");

@@ -122,34 +122,34 @@ internal sealed class CupRankDataHandler : ConfigHandler<CupRankDataHandler>
         _battleEndRetList.Clear();
         _battleEndSameList.Clear();
         _battleEndNotSameList.Clear();
-        var config = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(rewardId);
+        var baseReward = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(rewardId);
         // The pool lookup passes null as its default, so an unknown rewardPoolId leaves poolConfig
         // null and the loop below fails on it.
         var poolConfig = MapFieldConvert.objectValue(_configRoot.RewardPools, rewardPoolId, null);
-        foreach (var poolId in poolConfig.Rewards)
+        foreach (var poolRewardId in poolConfig.Rewards)
         {
-            var cupRankConfig = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(poolId);
-            if (cupRankConfig.Key == config.Key)
+            var poolReward = ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(poolRewardId);
+            if (poolReward.Key == baseReward.Key)
             {
-                _battleEndSameList.Add(cupRankConfig);
+                _battleEndSameList.Add(poolReward);
             }
-            else _battleEndNotSameList.Add(cupRankConfig);
+            else _battleEndNotSameList.Add(poolReward);
         }
         
         // At least one pooled reward must share the base reward's key; an empty same-key list
         // makes this index fail. The pick is random, so two calls with the same ids can return
         // different rewards.
-        var samerandomIndex = _battleEndSameList[IntConvert.toCCRandomIndex(_battleEndSameList.Count)];
-        _battleEndRetList.Add(samerandomIndex);
+        var sameKeyReward = _battleEndSameList[IntConvert.toCCRandomIndex(_battleEndSameList.Count)];
+        _battleEndRetList.Add(sameKeyReward);
         if (_battleEndNotSameList.Count!=0)
         {
-            var notSamerandomIndex = _battleEndNotSameList[IntConvert.toCCRandomIndex(_battleEndNotSameList.Count)];
-            _battleEndRetList.Add(notSamerandomIndex);
+            var secondReward = _battleEndNotSameList[IntConvert.toCCRandomIndex(_battleEndNotSameList.Count)];
+            _battleEndRetList.Add(secondReward);
         }
         else
         {
-            var notSamerandomIndex = _battleEndSameList[IntConvert.toCCRandomIndex(_battleEndSameList.Count)];
-            _battleEndRetList.Add(notSamerandomIndex);
+            var secondReward = _battleEndSameList[IntConvert.toCCRandomIndex(_battleEndSameList.Count)];
+            _battleEndRetList.Add(secondReward);
         }
 
         return _battleEndRetList;
