@@ -267,8 +267,7 @@ internal sealed class AllianceDataHandler : DataHandler<AllianceDataHandler>
     {
         // An outdated entry counts as missing, so callers treat stale data as absent and fetch
         // again.
-        AllianceCacheData cacheData = GetOutDatedAlliance(allianceId);
-        return cacheData;
+        return GetOutDatedAlliance(allianceId);
     }
 
     #endregion

@@ -176,8 +176,7 @@ public class BattlePrepareDataHandler : DataHandler<BattlePrepareDataHandler>
     public int GetConfigTeamCount(string key)
     {
         // Reads config.<key>.count, for example config.pve.count.
-        int c = _config.dictionaryValue("config").dictionaryValue(key).intValue("count");
-        return c;
+        return _config.dictionaryValue("config").dictionaryValue(key).intValue("count");
     }
 
     //获得自身数据

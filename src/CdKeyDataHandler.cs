@@ -55,8 +55,7 @@ public class CdKeyDataHandler : ConfigHandler<CdKeyDataHandler>
 
     public bool checkOptionStatus(CdKeyWebStatus option)
     {
-        var res = (_option & option) == 0 ? false : true;
-        return res;
+        return (_option & option) == 0 ? false : true;
     }
 
     /** 兑换CD Key */

@@ -317,8 +317,7 @@ public sealed class Common
 	public static double DateTimeToGreenwichTimestampToDouble(DateTime dateTime, DateTime unixDateTime)
 	{
 		double ts = (dateTime - unixDateTime).TotalSeconds;
-		double timestampWithDouble = System.Math.Round(ts, 3);
-		return timestampWithDouble;
+		return System.Math.Round(ts, 3);
 	}
 
 	public static string ReadAllTextStreamingAssets(string relativeURL)

@@ -251,8 +251,7 @@ internal sealed class CowboyPackageDataHandler: DataHandler<CowboyPackageDataHan
     {
         CowboyPackageConfig configData = GetConfigData(cowboyPackageId);
         // Checks the player holds every item in the cost list of RealCostId.
-        ServerErrorCode error = ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(ConfigHandler<CostDataHandler>.Instance.GetCostList(configData.RealCostId));
-        return error;
+        return ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(ConfigHandler<CostDataHandler>.Instance.GetCostList(configData.RealCostId));
     }
 
     public ServerErrorCode WebBuy(int cowboyPackageId, bool isOpenNow, int count = 1)
