@@ -40,11 +40,11 @@ public class SpeedUpPropsUseWindow : PopupWindow<UseSpeedUpPropMainNode>
 		SpeedStarNode speedStarNode = obj as SpeedStarNode;
 		// Keys come from StarKeyList by index, so the dictionary must not have more entries than
 		// that list, or the lookup goes out of range.
-		string text = SpeedUpPropsDataHandler.StarKeyList[index];
-		int count = DictionaryConvert.intValue(_listDic, text);
-		int showRate = _speedConfig.GetShowRate(ObjectConvert.toInt(text));
+		string starKey = SpeedUpPropsDataHandler.StarKeyList[index];
+		int count = DictionaryConvert.intValue(_listDic, starKey);
+		int showRate = _speedConfig.GetShowRate(ObjectConvert.toInt(starKey));
 		// The last argument marks the final row.
-		speedStarNode.Reload(count, showRate, text, index == _listDic.Count - 1);
+		speedStarNode.Reload(count, showRate, starKey, index == _listDic.Count - 1);
 	}
 
 	private void GotoMoreEvent()
@@ -54,8 +54,8 @@ public class SpeedUpPropsUseWindow : PopupWindow<UseSpeedUpPropMainNode>
 		SingletonData<PopupManager>.Instance.ShowWindow(window);
 		List<SuperclassConfig> superclassList = ConfigHandler<FAQDataHandler>.Instance.SuperclassList;
 		SuperclassConfig config = superclassList.Find((SuperclassConfig x) => x.Id == 5);
-		FAQHowToWindow window2 = new FAQHowToWindow(config);
-		SingletonData<PopupManager>.Instance.ShowWindow(window2);
+		FAQHowToWindow howToWindow = new FAQHowToWindow(config);
+		SingletonData<PopupManager>.Instance.ShowWindow(howToWindow);
 		CloseBtnEvent();
 	}
 

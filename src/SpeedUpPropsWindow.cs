@@ -66,17 +66,17 @@ public class SpeedUpPropsWindow : PopupWindow<SpeedUpPropsNode>
 	public SpeedUpPropsCellNode GetCellNode(int targetId)
 	{
 		GObject[] children = _mainNode.list.GetChildren();
-		int num = 0;
+		int index = 0;
 		GObject[] array = children;
 		foreach (GObject gObject in array)
 		{
 			SpeedUpPropsCellNode speedUpPropsCellNode = gObject as SpeedUpPropsCellNode;
 			if (speedUpPropsCellNode.propsData.Count > 0L)
 			{
-				_mainNode.list.ScrollToView(num);
+				_mainNode.list.ScrollToView(index);
 				return speedUpPropsCellNode;
 			}
-			num++;
+			index++;
 		}
 		return null;
 	}
@@ -84,17 +84,17 @@ public class SpeedUpPropsWindow : PopupWindow<SpeedUpPropsNode>
 	public SpeedUpPropsCellNode GetCellNode()
 	{
 		GObject[] children = _mainNode.list.GetChildren();
-		int num = 0;
+		int index = 0;
 		GObject[] array = children;
 		foreach (GObject gObject in array)
 		{
 			SpeedUpPropsCellNode speedUpPropsCellNode = gObject as SpeedUpPropsCellNode;
 			if (speedUpPropsCellNode.propsData.Count > 0L)
 			{
-				_mainNode.list.ScrollToView(num);
+				_mainNode.list.ScrollToView(index);
 				return speedUpPropsCellNode;
 			}
-			num++;
+			index++;
 		}
 		return null;
 	}

@@ -86,12 +86,12 @@ public class SpeedupFuseWindow : PopupWindow<SpeedupFusePopupNode>
 	{
 		int speedUpCostTicketCount = _fuseSlotData.SpeedUpCostTicketCount;
 		_mainNode.speedupFuseTicketPaceNode.firIconBtn.title = ObjectConvert.toMPString(speedUpCostTicketCount);
-		bool flag = DataHandler<ResourceDataHandler>.Instance.CheckEnough(7, speedUpCostTicketCount);
-		_mainNode.speedupFuseTicketPaceNode.firIconBtn.resourceEnough.selectedPage = ((!flag) ? "notEnough" : "enough");
+		bool isTicketEnough = DataHandler<ResourceDataHandler>.Instance.CheckEnough(7, speedUpCostTicketCount);
+		_mainNode.speedupFuseTicketPaceNode.firIconBtn.resourceEnough.selectedPage = ((!isTicketEnough) ? "notEnough" : "enough");
 		long count = _fuseSlotData.SpeedUpCostData.Count;
 		_mainNode.speedupFuseTicketPaceNode.secIconBtn.title = ObjectConvert.toMPString(count);
-		bool flag2 = DataHandler<ResourceDataHandler>.Instance.CheckEnough(2, count);
-		_mainNode.speedupFuseTicketPaceNode.secIconBtn.resourceEnough.selectedPage = ((!flag2) ? "notEnough" : "enough");
+		bool isDollarEnough = DataHandler<ResourceDataHandler>.Instance.CheckEnough(2, count);
+		_mainNode.speedupFuseTicketPaceNode.secIconBtn.resourceEnough.selectedPage = ((!isDollarEnough) ? "notEnough" : "enough");
 	}
 
 	/// <summary>

@@ -631,9 +631,9 @@ namespace Battle
 				// Round 1 time is 0.5 + 1.9666667 = 2.4666667 s, the delay plus the opening
 				// animation, since the animation starts later than the return.
 				playShootRoundInTime = delayTime + /*开始动画时间*/1.9666667f;
-				Sequence duration = FairyGUIAction.CreateSequence(this);
-				duration.AppendInterval(delayTime);
-				duration.AppendCallback(() =>
+				Sequence sequence = FairyGUIAction.CreateSequence(this);
+				sequence.AppendInterval(delayTime);
+				sequence.AppendCallback(() =>
 					{
 						topRoundNode.roundSaGraph.visible = true;
 						RoundSa.setAnimation(aniName, false, 0, 0);
@@ -673,9 +673,9 @@ namespace Battle
 			float playShootRoundInTime = RoundSa.setAnimation(animationName, false, 0, 0f);
 
 			float delayTime = round == 1 ? 0 : 0.5f;
-			Sequence duration = FairyGUIAction.CreateSequence(this);
-			duration.AppendInterval(delayTime);
-			duration.AppendCallback(() =>
+			Sequence sequence = FairyGUIAction.CreateSequence(this);
+			sequence.AppendInterval(delayTime);
+			sequence.AppendCallback(() =>
 				{
 					roundLabel.text = string.Format(Common.LocalizedStringForKey("round {0}"), round);
 					unitMgr.prepareRound(round, selfHeroIndex, enemyHeroIndex);
@@ -683,8 +683,8 @@ namespace Battle
 
 			// The second interval is 2.8 minus the delay, so the gun is drawn 2.8 s from the start
 			// in every round.
-			duration.AppendInterval(/*总开场动画时长*/2.8f - delayTime);
-			duration.OnComplete(() =>
+			sequence.AppendInterval(/*总开场动画时长*/2.8f - delayTime);
+			sequence.OnComplete(() =>
 				{
 					unitMgr.prepareDrawGun();
 				});

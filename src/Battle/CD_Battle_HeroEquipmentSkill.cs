@@ -418,7 +418,7 @@ namespace Battle
                     totalWeight += item.weight;
 				}
 				float v = FloatConvert.toWDRandom01(1);
-				float rrr = v * totalWeight;
+				float randomWeight = v * totalWeight;
 				float t = 0;
 				float f = 0;
 				int index = 0;
@@ -426,7 +426,7 @@ namespace Battle
 				foreach (var item in list)
 				{
 					f += item.weight;
-					if (t <= rrr && rrr< f)
+					if (t <= randomWeight && randomWeight< f)
 					{
 						break;
 					}

@@ -286,8 +286,8 @@ namespace BattleOverUI {
 			// The chest list stays locked until the intro animation is done. This is 3.2 s when
 			// winCount is 2 or more, otherwise 3.6 s.
 			float time = _winCount >= 2 ? 3.2f : 3.6f;
-			Sequence id = FairyGUIAction.CreateSequence(this, UpdateType.Normal, false);
-			id.AppendInterval((float)time).AppendCallback(() => {
+			Sequence sequence = FairyGUIAction.CreateSequence(this, UpdateType.Normal, false);
+			sequence.AppendInterval((float)time).AppendCallback(() => {
 				_mainNode.grabList.touchable = true;
 			});
 		}

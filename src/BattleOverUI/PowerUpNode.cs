@@ -123,7 +123,7 @@ namespace BattleOverUI
                 touchable = false;
                 SingletonData<PopupManager>.Instance.ReloadTransitionScene(SceneName.MenuScene, (int)MenuViewType.BackpackView);
             }
-            bool isTrue = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("weaponTab");
+            bool isWeaponTabUnlocked = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("weaponTab");
             if (powerUpType == PowerUpType.Food)
             {//喂食
                 DataHandler<BattleDataHandler>.Instance.HandlerNeedUpgradeForeman(foremanIdList);
@@ -137,7 +137,7 @@ namespace BattleOverUI
             {//购买
                 // The store option is queued only when "weaponTab" is unlocked; otherwise the
                 // scene still reloads but no popup follows.
-                if (!isTrue)
+                if (!isWeaponTabUnlocked)
                 {
                     return;
                 }
