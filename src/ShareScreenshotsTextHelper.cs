@@ -18,8 +18,7 @@ public class ShareScreenshotsTextHelper {
 
     private static ShareScreenshotsBehaviour GetOrCreateItem() {
         GameObject rootObj = GlobalController.Instance.gameObject;
-        ShareScreenshotsBehaviour cellBehaviour = rootObj.AddComponent<ShareScreenshotsBehaviour>();
-        return cellBehaviour;
+        return rootObj.AddComponent<ShareScreenshotsBehaviour>();
     }
 }
 

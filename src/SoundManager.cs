@@ -183,8 +183,7 @@ sealed internal class SoundManager : SingletonData<SoundManager>
 	
 	public static AudioObject playSFX(string audioId, float volume = 1f)
 	{
-        var audioObject = AudioController.Play(audioId, volume);
-        return audioObject;
+        return AudioController.Play(audioId, volume);
 	}
 	
 	public static void stopSFX(string audioId)

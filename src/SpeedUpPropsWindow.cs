@@ -67,8 +67,7 @@ public class SpeedUpPropsWindow : PopupWindow<SpeedUpPropsNode>
 	{
 		GObject[] children = _mainNode.list.GetChildren();
 		int index = 0;
-		GObject[] array = children;
-		foreach (GObject gObject in array)
+		foreach (GObject gObject in children)
 		{
 			SpeedUpPropsCellNode speedUpPropsCellNode = gObject as SpeedUpPropsCellNode;
 			if (speedUpPropsCellNode.propsData.Count > 0L)
@@ -85,8 +84,7 @@ public class SpeedUpPropsWindow : PopupWindow<SpeedUpPropsNode>
 	{
 		GObject[] children = _mainNode.list.GetChildren();
 		int index = 0;
-		GObject[] array = children;
-		foreach (GObject gObject in array)
+		foreach (GObject gObject in children)
 		{
 			SpeedUpPropsCellNode speedUpPropsCellNode = gObject as SpeedUpPropsCellNode;
 			if (speedUpPropsCellNode.propsData.Count > 0L)

@@ -782,8 +782,7 @@ public sealed class UserDataHandler: DataHandler<UserDataHandler> {
 	}
 
 	public PlayerData GetPlayerData(int playerId) {
-		PlayerData playerData = _players.objectValue (playerId.ToString (), null);
-		return playerData;
+		return _players.objectValue (playerId.ToString (), null);
 	}
 
 	/// <summary>

@@ -392,8 +392,7 @@ internal sealed class WeaponDataHandler : DataHandler<WeaponDataHandler>
 	public WeaponConfig GetConfigDataByInstanceId(int instanceId)
 	{
 		WeaponData data = GetCacheData(instanceId);
-		WeaponConfig weaponConfig = GetConfigData(data.ConfigId);
-		return weaponConfig;
+		return GetConfigData(data.ConfigId);
 	}
 
 	/// <summary>

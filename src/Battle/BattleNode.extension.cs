@@ -716,8 +716,7 @@ namespace Battle
 		/// <returns>动画时长 eg:1S.</returns>
 		public float StopRoundKOAnimation()
 		{
-			float playShootRoundOutTime = RoundSa.setAnimation(RoundAnimationNameKo, false, 0, 0f);
-			return playShootRoundOutTime;
+			return RoundSa.setAnimation(RoundAnimationNameKo, false, 0, 0f);
 		}
 
 		/// <summary>
@@ -726,8 +725,7 @@ namespace Battle
 		/// <returns>动画时长 eg:1S.</returns>
 		public float StopRoundDrawAnimation()
 		{
-			float playShootRoundOutTime = RoundSa.setAnimation(RoundAnimationNameDraw, false, 0, 0f);
-			return playShootRoundOutTime;
+			return RoundSa.setAnimation(RoundAnimationNameDraw, false, 0, 0f);
 		}
 
 		public void StopRoundShootAnimation()
