@@ -51,9 +51,9 @@ namespace Battle
             _tipsLabel.alpha = 0;
 
             _seq = FairyGUIAction.CreateSequence(_tipsLabel);
-            _seq.Append(GObjectConvert.DoTweenFade(_tipsLabel, 1, (float)1.0 / (float)3.0));
-            _seq.Join(GObjectConvert.DoTweenMoveY(_tipsLabel, _tipsLabel.y - 150, (float)1.0 / (float)3.0 * 4.0f));
-            _seq.Append(GObjectConvert.DoTweenFade(_tipsLabel, 0, (float)1.0 / (float)3.0));
+            _seq.Append(GObjectConvert.DoTweenFade(_tipsLabel, 1, 1.0f / 3.0f));
+            _seq.Join(GObjectConvert.DoTweenMoveY(_tipsLabel, _tipsLabel.y - 150, 1.0f / 3.0f * 4.0f));
+            _seq.Append(GObjectConvert.DoTweenFade(_tipsLabel, 0, 1.0f / 3.0f));
             _seq.OnComplete(AnimationEnd);
 
             // A backup timer with the same duration as the sequence. If the tween is killed

@@ -190,7 +190,7 @@ namespace Battle
             });
 
 
-            GObjectConvert.DoTweenFade(skillMask, 1, (float)1.0 / (float)3.0 / 2.0f);
+            GObjectConvert.DoTweenFade(skillMask, 1, 1.0f / 3.0f / 2.0f);
 
             FairyGUIAction.stopAllActions(effectTopSaGraph);
             GObjectConvert.DoTweenScale(effectTopSaGraph, Vector2.one, 0.5f);
@@ -206,7 +206,7 @@ namespace Battle
             effectBottomSaGraph.visible = false;
 
             skillMask.visible = false;
-            GObjectConvert.DoTweenFade(skillMask, 0, (float)1.0 / (float)3.0 / 2.0f);
+            GObjectConvert.DoTweenFade(skillMask, 0, 1.0f / 3.0f / 2.0f);
         }
 
         private void updateStatus(object param = null)

@@ -287,7 +287,7 @@ namespace BattleOverUI {
 			// winCount is 2 or more, otherwise 3.6 s.
 			float time = _winCount >= 2 ? 3.2f : 3.6f;
 			Sequence sequence = FairyGUIAction.CreateSequence(this, UpdateType.Normal, false);
-			sequence.AppendInterval((float)time).AppendCallback(() => {
+			sequence.AppendInterval(time).AppendCallback(() => {
 				_mainNode.grabList.touchable = true;
 			});
 		}

@@ -77,7 +77,7 @@ namespace BattleOverUI
         public void reload(int index)
         {
             PveConfig _currentChapterData = DataHandler<PveDataHandler>.Instance.getCurrentChapterData();
-            int _tmpChapterId = (int)_currentChapterData.ChapterId;
+            int _tmpChapterId = _currentChapterData.ChapterId;
             // In chapter 1 the food button loops its scale animation (-1 repeats, no delay) to
             // draw attention to it.
             if (index == 0)
