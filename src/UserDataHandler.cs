@@ -707,8 +707,8 @@ public sealed class UserDataHandler: DataHandler<UserDataHandler> {
 			Dictionary<string, object> back = response.Data.toDictionary();
 			Dictionary<string, object> changeObjects = back.dictionaryValue (ServerKey.ChangeObject);
 			ConfigHandler<ModuleManager>.Instance.SetObjects (changeObjects);
-			long changeturn = ObjectConvert.toLong (request.userData, 0L);
-			DataHandler<StatisticDataHandler>.Instance.LogSpendVirtualCurrencyEvent (UserDataHandler.WebSocketActionRename, CommonKey.ResourceDollar, changeturn);
+			long cost = ObjectConvert.toLong (request.userData, 0L);
+			DataHandler<StatisticDataHandler>.Instance.LogSpendVirtualCurrencyEvent (UserDataHandler.WebSocketActionRename, CommonKey.ResourceDollar, cost);
 		}
 	}
 
