@@ -151,9 +151,9 @@ namespace Battle
 		private void unitUnderAttack (SkeletonAnimation sa, UnitHurtType type, string blockName = null, bool loop = false, string animation = null)
 		{
 			if (blockName == HurtAnimationDisplay.HurtAnimationBlockName) {
-				bool a = checkMixAnimation (type);
+				bool canMix = checkMixAnimation (type);
 				
-				if (!a) {
+				if (!canMix) {
 					return;
 				}
 			}
