@@ -171,8 +171,7 @@ namespace EducationUI {
         /// </summary>
         private void BuyWeaponWindowCallBack()
         {
-            bool flag = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("weaponTab", null);
-            if (flag)
+            if (DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("weaponTab", null))
             {
                 EducationNode.educationNode.WestShopSelectedEvent();
                 IPopupWindow window = PopupManager.Instance.GetWindow("BattlePrepareEquipNode");

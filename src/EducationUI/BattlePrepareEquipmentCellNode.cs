@@ -119,27 +119,26 @@ namespace EducationUI {
         /// instanceData must not be null. Without a foreman, the card is just deselected.
         /// </summary>
         public void ReloadData(IEquipmentData instanceData, ForemanData foremanData = null , bool isBattle = false) {
-            BattlePrepareEquipmentCellNode _this = this;
-            _this._equipmentInstanceData = instanceData;
-            _this.skillNode.reload(_this._equipmentInstanceData);
+            this._equipmentInstanceData = instanceData;
+            this.skillNode.reload(this._equipmentInstanceData);
 
             if (foremanData != null) {
-                _this._foremanData = foremanData;
+                this._foremanData = foremanData;
                 // Selected means this instance is equipped on the given foreman.
-                _this.IsSelected = _this._equipmentInstanceData.ForemanInstanceId == _this._foremanData.Id;
+                this.IsSelected = this._equipmentInstanceData.ForemanInstanceId == this._foremanData.Id;
                 if (!this.IsSelected) {
                     setNodeMask();
                 }
             } else {
-                _this.IsSelected = false;
+                this.IsSelected = false;
             }
-            var config = _this._equipmentInstanceData.Config;
+            var config = this._equipmentInstanceData.Config;
 
             this._iconNode.type.selectedPage = instanceData.Type == EquipmentType.Weapon ? "weapon" : "armor";
             this._iconNode.resourceNode.iconSprite.url = config.GetObjectData.FullUrl;
             this.weaponName.text = Common.LocalizedStringForKey(config.GetObjectData.Title);
-            this._iconNode.levelNode.reload(_this._equipmentInstanceData.Level);
-            _iconNode.resourceNode.starNode.reload(_this._equipmentInstanceData.Grade);
+            this._iconNode.levelNode.reload(this._equipmentInstanceData.Level);
+            _iconNode.resourceNode.starNode.reload(this._equipmentInstanceData.Grade);
 
 
             CommonUI.AttributeNode damage = this.damageNode as CommonUI.AttributeNode;

@@ -105,8 +105,7 @@ namespace EducationUI
             }
             // The unlock check and the unlock level and experience all use the same system key for
             // each mode.
-            bool res = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("league", null);
-            return res;
+            return DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("league", null);
         }
 
         private bool getCupRankIsUnlock()
@@ -118,8 +117,7 @@ namespace EducationUI
             {
                 return false;
             }
-            bool res = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("cupRank", null);
-            return res;
+            return DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("cupRank", null);
         }
 
         private bool getPveIsUnlock()
@@ -131,8 +129,7 @@ namespace EducationUI
             {
                 return false;
             }
-            bool res = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("pveBattle", null);
-            return res;
+            return DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("pveBattle", null);
         }
 
         private bool getTrialsUnlock()
@@ -142,8 +139,7 @@ namespace EducationUI
             {
                 return false;
             }
-            bool res = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("caveOfTrials", null);
-            return res;
+            return DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("caveOfTrials", null);
         }
 
         /// <summary>

@@ -173,8 +173,7 @@ namespace EducationUI{
             GObject[] items = list.GetChildren();
             if (index < items.Length)
             {
-                IEntryButton btn = items[index] as IEntryButton;
-                return btn;
+                return items[index] as IEntryButton;
             }
             return null;
         }

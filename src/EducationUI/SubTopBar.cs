@@ -50,8 +50,7 @@ namespace EducationUI
 		{
 			// A stored value of 0, also the value when no key is set, means the confirmation
 			// window is shown first.
-			var flag = PlayerPrefs.GetInt ("batchUpgradeForemanTipsKey") == 0;
-			if (flag)
+			if (PlayerPrefs.GetInt ("batchUpgradeForemanTipsKey") == 0)
 			{
 				SingletonData<PopupManager>.Instance.ShowWindow<UpgradeAllWindow> ();
 			}

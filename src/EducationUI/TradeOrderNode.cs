@@ -193,8 +193,7 @@ namespace EducationUI
             {
                 if (_tradeType == "exchange")
                 {
-                    bool b = DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked();
-                    if (!b)
+                    if (!DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked())
                     {
                         // While exchange is locked every slot shows "noTrade" and no trade data is
                         // loaded; this loop has no null check, so all eight slots must exist.

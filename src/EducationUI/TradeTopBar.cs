@@ -171,8 +171,7 @@ namespace EducationUI
 
         private void ReloadExchangeLockGroup()
         {
-            bool b = DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked();
-            if (!b)
+            if (!DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked())
             {
                 int unlockLevel = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel("exchangeTrade");
                 int unlockExp = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp("exchangeTrade");

@@ -34,8 +34,7 @@ namespace EducationUI
 			}
 			set
 			{
-				bool flag = this._tab != value;
-				if (flag)
+				if (this._tab != value)
 				{
 					this._tab = value;
 					this.Reload();
@@ -82,11 +81,9 @@ namespace EducationUI
 			this.lockGroup.visible = false;
 			// Controller page index equals the tab value: WestShop 0, DecorationShop 1.
 			this.status.selectedIndex = this._tab;
-			bool flag = this._tab == 0;
-			if (flag)
+			if (this._tab == 0)
 			{
-				bool flag2 = !DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("westShop", null);
-				if (flag2)
+				if (!DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("westShop", null))
 				{
 					int unlockLevel = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel("westShop");
 					int unlockExp = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp("westShop");
@@ -98,8 +95,7 @@ namespace EducationUI
 			}
 			else
 			{
-				bool flag3 = !DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("decoration", null);
-				if (flag3)
+				if (!DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("decoration", null))
 				{
 					int unlockLevel2 = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel("decoration");
 					int unlockExp2 = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp("decoration");

@@ -17,8 +17,7 @@ namespace EducationUI
 		{
 			this.scrollPane.posY = 0f;
 			this.skillDescLabel.text = desc;
-			bool flag = this.skillDescLabel.actualHeight > this.actualHeight;
-			if (flag)
+			if (this.skillDescLabel.actualHeight > this.actualHeight)
 			{
 				this.scrollPane.touchEffect = true;
 			}
