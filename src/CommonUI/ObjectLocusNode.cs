@@ -68,11 +68,11 @@ namespace CommonUI {
 			this._locusBone = this._locusSa.Skeleton.FindBone("locus1");
 			this._currentDelay = 0;
 			this.isDone = false;
-			Vector2 t = (endPos - startPos);
-			// Vector2.Angle has no sign, so the sign comes from t.x. Example: a target straight
-			// down gives angle 180 and rotation 0.
-			float angle = Vector2.Angle(t, Vector2.up);
-			if ((t.x > 0)) {
+			Vector2 direction = (endPos - startPos);
+			// Vector2.Angle has no sign, so the sign comes from direction.x. Example: a target
+			// straight down gives angle 180 and rotation 0.
+			float angle = Vector2.Angle(direction, Vector2.up);
+			if ((direction.x > 0)) {
 				this.rotation = (180 - angle);
 			}
 			else {

@@ -187,8 +187,8 @@ namespace EducationUI {
             }
             else
             {
-                TabLockedWindow win2 = new TabLockedWindow("weaponTab");
-                PopupManager.Instance.ShowWindow(win2);
+                TabLockedWindow lockedWindow = new TabLockedWindow("weaponTab");
+                PopupManager.Instance.ShowWindow(lockedWindow);
             }
         }
 

@@ -18,22 +18,22 @@ namespace EducationUI {
 		/// animating over one second.
 		/// </summary>
 		public void ScrollToHeroCellNode(BattlePrepareHeroCellNode node, TweenCallback callback = null) {
-			Vector2 t = new Vector2(0, (FairyGUI.GRoot.inst.height * 0.6f));
-			Vector2 vector2 = FairyGUI.GRoot.inst.TransformPoint(t, this.cowboyList);
-			Vector2 vector3 = node.TransformPoint(new Vector2(0, node.height), this.cowboyList);
+			Vector2 worldPoint = new Vector2(0, (FairyGUI.GRoot.inst.height * 0.6f));
+			Vector2 targetPoint = FairyGUI.GRoot.inst.TransformPoint(worldPoint, this.cowboyList);
+			Vector2 nodeBottom = node.TransformPoint(new Vector2(0, node.height), this.cowboyList);
 			// This is how far the node's bottom edge must move, in list space. A positive y means
 			// the node sits above the target line, so the scroll position goes down.
-			Vector2 vector4 = (vector2 - vector3);
+			Vector2 offset = (targetPoint - nodeBottom);
 			float posY = this.cowboyList.scrollPane.posY;
-			float end = (posY - (vector4.y));
-			DG.Tweening.Tweener t1 = DOTween.To(new DOGetter<float>(() => {
+			float end = (posY - (offset.y));
+			DG.Tweening.Tweener tween = DOTween.To(new DOGetter<float>(() => {
 				return this.cowboyList.scrollPane.posY;
 			}), new DOSetter<float>((float x) => {
 				this.cowboyList.scrollPane.SetPosY(x, false);
 			}), end, 1).SetTarget<DG.Tweening.Core.TweenerCore<float, float, DG.Tweening.Plugins.Options.FloatOptions>>(this);
 			// The callback runs only if the tween completes.
 			if ((callback != null)) {
-				t1.OnComplete<DG.Tweening.Tween>(callback);
+				tween.OnComplete<DG.Tweening.Tween>(callback);
 			}
 		}
 		

@@ -301,8 +301,8 @@ namespace EducationUI
         {
             string title = Common.LocalizedStringForKey("confirm");
             string confirmDesc = Common.LocalizedStringForKey("to spend up?");
-            string fan = _slotData.SpeedUpCostData.Count.toString();
-            SpendConfirmWindow confirmWindow = new SpendConfirmWindow(title, confirmDesc, fan, "sure", SpeedupEvent);
+            string cost = _slotData.SpeedUpCostData.Count.toString();
+            SpendConfirmWindow confirmWindow = new SpendConfirmWindow(title, confirmDesc, cost, "sure", SpeedupEvent);
             PopupManager.Instance.ShowWindow(confirmWindow);
         }
 
@@ -344,8 +344,8 @@ namespace EducationUI
         {
             string title = Common.LocalizedStringForKey("unlock slot");
             string confirmDesc = Common.LocalizedStringForKey("to unlock slot?");
-            string fan = ConfigHandler<CostDataHandler>.Instance.GetFirstCost(_slotConfig.UnlockCostId).Count.toString();
-            SpendConfirmWindow confirmWindow = new SpendConfirmWindow(title, confirmDesc, fan, "sure", confirmUnlockEvent);
+            string cost = ConfigHandler<CostDataHandler>.Instance.GetFirstCost(_slotConfig.UnlockCostId).Count.toString();
+            SpendConfirmWindow confirmWindow = new SpendConfirmWindow(title, confirmDesc, cost, "sure", confirmUnlockEvent);
             PopupManager.Instance.ShowWindow(confirmWindow);
         }
 

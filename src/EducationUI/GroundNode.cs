@@ -473,17 +473,17 @@ namespace EducationUI
             }
             humanData = ConfigHandler<HumanDataHandler>.Instance.GetCacheData((int)HumanUIType.NPC);
             int level = DataHandler<UserDataHandler>.Instance.GameUserData.userLevel;
-            int level1 = DataHandler<UserDataHandler>.Instance.GameUserData.npcLevel;
+            int npcLevel = DataHandler<UserDataHandler>.Instance.GameUserData.npcLevel;
             // The skeleton asset is chosen by npcLevel. For example, npcLevel 3 loads "Npc3".
             // userLevel is read but not used.
-            string path = "Npc" + level1;
+            string path = "Npc" + npcLevel;
             _npcsa = SkeletonAnimation_Init.getSkeletonAnimationGGraph(path, 2f, npcButton.npcGraph);
             npcButton.humanData = humanData;
-            var s = humanData.GetInitState<EducationAnimation.AnimateState>();
-            s.sa = _npcsa;
-            s.com = this;
+            var initState = humanData.GetInitState<EducationAnimation.AnimateState>();
+            initState.sa = _npcsa;
+            initState.com = this;
             // The state needs the skeleton and this component set before Begin is called.
-            humanData.Begin(s);
+            humanData.Begin(initState);
         }
 
         public void SetPopupWords(string animation, string words, float delay, string effectName = null)

@@ -852,8 +852,8 @@ namespace EducationUI
                 UpdateDisappearAdEntryTime (null);
                 Timers.inst.Add (1, 0, UpdateDisappearAdEntryTime);
             } else if (mantoId == _mantoData.id) {
-                int time1 = DataHandler<AdModuleDataHandler>.Instance.AdModuleConfig.AppearIntervalTime + NTPManger.Instance.time;
-                Common.SetIntegerToUserDefaults (time1, "SpinEntryAppearTime");
+                int appearTime = DataHandler<AdModuleDataHandler>.Instance.AdModuleConfig.AppearIntervalTime + NTPManger.Instance.time;
+                Common.SetIntegerToUserDefaults (appearTime, "SpinEntryAppearTime");
                 Common.SetIntegerToUserDefaults (0, "ShowSpinEntryMantoId");
             }
         }

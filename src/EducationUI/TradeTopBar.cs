@@ -188,10 +188,10 @@ namespace EducationUI
         private void ReloadTradeLockGroup()
         {
             eft258Graph.visible = false;
-            bool ele = DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked();
+            bool exchangeUnlocked = DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked();
             // The lock overlay shows only while the exchange tab is selected and exchange is still
             // locked.
-            tradeLockGroup.visible = exchangeTab.selected && !ele;
+            tradeLockGroup.visible = exchangeTab.selected && !exchangeUnlocked;
    
             //判断订单系统是否解锁
             bool TradeMenuIsOpen = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("orderSection");
@@ -245,11 +245,11 @@ namespace EducationUI
 
         public void PlayExchangeUnlockAni()
         {
-            bool ele = DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked();
+            bool exchangeUnlocked = DataHandler<TradeDataHandler>.Instance.isExchangeUnlocked();
             // The user-defaults flag makes this play once per device, and only after exchange is
             // unlocked.
             bool playedAni = Common.BoolFromUserDefaults(exchangeUnlockAniPlayed);
-            if (ele && playedAni == false)
+            if (exchangeUnlocked && playedAni == false)
             {
                 EducationNode.educationNode.currentList.scrollPane.ScrollTop();
                 GameLib.NotificationCenter.NotificationCenter.Default.Post("GuideUnlockExchangeAniBeginNotification");

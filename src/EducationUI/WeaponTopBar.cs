@@ -97,10 +97,10 @@ namespace EducationUI
 			{
 				if (!DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("decoration", null))
 				{
-					int unlockLevel2 = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel("decoration");
-					int unlockExp2 = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp("decoration");
+					int unlockLevel = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockLevel("decoration");
+					int unlockExp = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockExp("decoration");
 					this.lockGroup.visible = true;
-					this.levelLabel.text = string.Format(Common.LocalizedStringForKey("unlock at exp {0} in Lv.{1}", true), ObjectConvert.toMPString(unlockExp2), unlockLevel2);
+					this.levelLabel.text = string.Format(Common.LocalizedStringForKey("unlock at exp {0} in Lv.{1}", true), ObjectConvert.toMPString(unlockExp), unlockLevel);
 				}
 			}
 		}
