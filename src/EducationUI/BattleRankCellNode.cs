@@ -112,8 +112,8 @@ namespace EducationUI
         {
             // Each mode needs its guide finished as well as the system unlocked. Either check
             // alone leaves the card locked.
-            bool guideLeagueAccomplish = DataHandler<GuideDataHandler>.Instance.GetGuideComplete(16);
-            if (!guideLeagueAccomplish)
+            bool guideAccomplish = DataHandler<GuideDataHandler>.Instance.GetGuideComplete(16);
+            if (!guideAccomplish)
             {
                 return false;
             }
@@ -124,8 +124,8 @@ namespace EducationUI
         {
            
 
-            bool guideLeagueAccomplish = DataHandler<GuideDataHandler>.Instance.GetGuideComplete(23);
-            if (!guideLeagueAccomplish)
+            bool guideAccomplish = DataHandler<GuideDataHandler>.Instance.GetGuideComplete(23);
+            if (!guideAccomplish)
             {
                 return false;
             }
@@ -134,8 +134,8 @@ namespace EducationUI
 
         private bool getTrialsUnlock()
         {
-            bool guideLeagueAccomplish = DataHandler<GuideDataHandler>.Instance.GetGuideComplete(40);
-            if (!guideLeagueAccomplish)
+            bool guideAccomplish = DataHandler<GuideDataHandler>.Instance.GetGuideComplete(40);
+            if (!guideAccomplish)
             {
                 return false;
             }

@@ -242,9 +242,9 @@ namespace EducationUI{
             {
                 if(callback != null)
                 {
-                    var webRequestSequence = FairyGUIAction.CreateSequence(this);
-                    webRequestSequence.AppendInterval(0.33333333f);
-                    webRequestSequence.AppendCallback(callback);
+                    var sequence = FairyGUIAction.CreateSequence(this);
+                    sequence.AppendInterval(0.33333333f);
+                    sequence.AppendCallback(callback);
                 } 
             }
             else
@@ -307,10 +307,10 @@ namespace EducationUI{
             // the whole animation.
             status.selectedIndex = 1;
             state = BoxState.playShow;
-            var webRequestSequence = FairyGUIAction.CreateSequence(entryListNode);
+            var sequence = FairyGUIAction.CreateSequence(entryListNode);
             // Overshoots by 10 px and settles back, each half 0.1667 s, e.g. nodeHeight 200 goes
             // to 210 then 200.
-            webRequestSequence.Append(entryListNode.DoTweenResize(new Vector2(entryListNode.width, entryListNode.nodeHeight + 10), 0.33333333f / 2.0f)).Append(entryListNode.DoTweenResize(new Vector2(entryListNode.width, entryListNode.nodeHeight), 0.33333333f / 2.0f)).OnComplete(callback);
+            sequence.Append(entryListNode.DoTweenResize(new Vector2(entryListNode.width, entryListNode.nodeHeight + 10), 0.33333333f / 2.0f)).Append(entryListNode.DoTweenResize(new Vector2(entryListNode.width, entryListNode.nodeHeight), 0.33333333f / 2.0f)).OnComplete(callback);
         }
 
         private void boxHide(TweenCallback callback)

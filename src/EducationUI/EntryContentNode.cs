@@ -228,18 +228,18 @@ namespace EducationUI{
 
         private void BtnAni(GButton obj)
         {
-            Sequence webRequestSequence = FairyGUIAction.CreateSequence(obj);
+            Sequence sequence = FairyGUIAction.CreateSequence(obj);
             // Snaps to zero, grows to 1.1 in 0.1667 s, adds the spine effect at the peak, then
             // settles to 1 in 0.1667 s.
-            webRequestSequence.Append(obj.DoTweenScale(new Vector2(0.0f, 0.0f), 0f)).Append(obj.DoTweenScale(new Vector2(1.1f, 1.1f), 0.33333333f / 2.0f)).AppendCallback(delegate() {
+            sequence.Append(obj.DoTweenScale(new Vector2(0.0f, 0.0f), 0f)).Append(obj.DoTweenScale(new Vector2(1.1f, 1.1f), 0.33333333f / 2.0f)).AppendCallback(delegate() {
                 addSaAni(obj);
             }).Append(obj.DoTweenScale(new Vector2(1f, 1f), 0.33333333f / 2.0f));
         }
         
         private void ResourceAni(GObject obj)
         {
-            Sequence webRequestSequence = FairyGUIAction.CreateSequence(obj);
-            webRequestSequence.Append(obj.DoTweenScale((new Vector2(1f, 1f)), 0.0f)).Append(obj.DoTweenScale(new Vector2(1.2f, 1.2f), 0.1f))
+            Sequence sequence = FairyGUIAction.CreateSequence(obj);
+            sequence.Append(obj.DoTweenScale((new Vector2(1f, 1f)), 0.0f)).Append(obj.DoTweenScale(new Vector2(1.2f, 1.2f), 0.1f))
                             .Append(obj.DoTweenScale(new Vector2(1f, 1f), 0.1f));
         }
         #endregion

@@ -1016,8 +1016,8 @@ namespace EducationUI
                 return;
             }
 
-            int viewAdMinimumTime = _mantoData.config.MinusGoldPercentage;
-            float val = viewAdMinimumTime / 100.0f;
+            int minusGoldPercentage = _mantoData.config.MinusGoldPercentage;
+            float val = minusGoldPercentage / 100.0f;
             int oldSaveTime = _mantoData.unlockCostTime;
 
             int viewAdLimit =  _mantoData.config.ViewAdLimit;
