@@ -215,7 +215,7 @@ namespace EducationUI
             if (_foodKeyCount != null)
             {
                 // Food starts 0.5 s after gold, so the two collect animations do not overlap.
-                var seq = FairyGUIAction.CreateSequence(this as GObject, UpdateType.Normal, false);
+                var seq = FairyGUIAction.CreateSequence(this, UpdateType.Normal, false);
                 seq.AppendInterval(0.5f).OnComplete(
                     delegate()
                     {

@@ -54,7 +54,7 @@ namespace EducationUI
 			{
 				var productAniData = goldProducts[i];
 				// Matched by reference because data objects are reused across reloads.
-				var node = _productNodes.Find(x => (object) x.productAniData == (object)productAniData);
+				var node = _productNodes.Find(x => x.productAniData == productAniData);
 				if (productAniData.visible && node == null)
 				{
 					AddProductNode(productAniData);
@@ -68,7 +68,7 @@ namespace EducationUI
 			if(lastAddProductAniData != null && lastAddProductAniData.visible && animated)
 			{
 				//把最新的那个食物播放上坠的动画
-				ProductNode node = _productNodes.Find(x => (object)x.productAniData == (object)lastAddProductAniData);
+				ProductNode node = _productNodes.Find(x => x.productAniData == lastAddProductAniData);
 				// An activated product drops as a temporary node inserted below impact. Otherwise
 				// the resting node itself drops. That node is assumed to exist because the loop
 				// above added it when visible.
@@ -106,7 +106,7 @@ namespace EducationUI
 			for (int i = 0; i < oreProducts.Length; i++)
 			{
 				var productAniData = oreProducts[i];
-				var node = _productNodes.Find(x => (object) x.productAniData == (object) productAniData);
+				var node = _productNodes.Find(x => x.productAniData == productAniData);
 				if (productAniData.visible && node == null)
 				{
 					node = AddProductNode(productAniData);

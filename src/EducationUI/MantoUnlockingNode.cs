@@ -668,7 +668,7 @@ namespace EducationUI
 
         private void runLoadingAction()
         {
-            _delay = (float)0.3;
+            _delay = 0.3f;
             this.touchable = false;
 
             if (_reduceTimekey == MantoUnlockingNode.Dollar) return;
@@ -824,7 +824,7 @@ namespace EducationUI
         {
             removeAdsLoadingWindow();
             ReduceTimeAnimation.Play();
-            _delay = (float)2.5;
+            _delay = 2.5f;
 
             int remainingTime = _mantoData.unlockRemainingTime;
 

@@ -22,7 +22,7 @@ namespace EducationUI
 			get { return _humanData; }
 			set
 			{
-				if ((object)this._humanData == (object)value) {
+				if (this._humanData == value) {
 					return;
 				}
 				this._humanData = value;
