@@ -293,7 +293,7 @@ public partial class EducationNode : IObjectPool
         {
             return;
         }
-        subTopBar.weaponBar.Tab = 0;
+        subTopBar.weaponBar.Tab = WeaponTopBar.WestShop;
         weaponNode.Tab = WeaponNodeTab.WesternShop;
         OnListMove();
         groundNode.weaponGroundNode.playWestShopAnimation();
@@ -309,7 +309,7 @@ public partial class EducationNode : IObjectPool
         {
             return;
         }
-        subTopBar.weaponBar.Tab = 1;
+        subTopBar.weaponBar.Tab = WeaponTopBar.DecorationShop;
         weaponNode.Tab = WeaponNodeTab.Decoration;
         OnListMove();
         groundNode.weaponGroundNode.playDecorationAnimation();
@@ -505,7 +505,7 @@ public partial class EducationNode : IObjectPool
         _gesture.onAction.Add(OnGestureAction);
         Common.PropertyTestLog("Profile EducationNode _gesture ");
 
-        subTopBar.weaponBar.Tab = 0;
+        subTopBar.weaponBar.Tab = WeaponTopBar.WestShop;
         weaponNode.Tab = WeaponNodeTab.WesternShop;
         groundNode.weaponGroundNode.playWestShopAnimation();
         ReloadDepotProgressBar();

@@ -307,14 +307,14 @@ namespace EducationUI
 		/// </summary>
 		private void ShowExpProgress()
 		{
-			status.selectedIndex = 1;
+			status.selectedIndex = StatusIndexShow;
 
 			Timers.inst.Add (3, 1, CloseExpProgress);
 		}
 
 		private void CloseExpProgress(object param)
 		{
-			status.selectedIndex = 0;
+			status.selectedIndex = StatusIndexHide;
 			Timers.inst.Remove (CloseExpProgress);
 		}
 

@@ -81,7 +81,7 @@ namespace EducationUI
 			this.lockGroup.visible = false;
 			// Controller page index equals the tab value: WestShop 0, DecorationShop 1.
 			this.status.selectedIndex = this._tab;
-			if (this._tab == 0)
+			if (this._tab == WestShop)
 			{
 				if (!DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("westShop", null))
 				{
