@@ -614,13 +614,13 @@ public partial class EducationNode : IObjectPool
         long materialCount = DataHandler<MaterialDataHandler>.Instance.GetTotalCount();
         long productCount = complexCount + materialCount;
         // Storage id 3 holds the product limit and id 2 the ore limit.
-        long limit = DataHandler<StorageDataHandler>.Instance.GetCacheData(3).Limit;
+        long limit = DataHandler<StorageDataHandler>.Instance.GetCacheData(StorageId.product).Limit;
         productBar.max = limit;
         productBar.value = productCount;
         productBar.countLabel.text = ObjectConvert.toMPString(productCount);
 
         long oreCount = DataHandler<OreDataHandler>.Instance.GetDisplayTotalCount();
-        limit = DataHandler<StorageDataHandler>.Instance.GetCacheData(2).Limit;
+        limit = DataHandler<StorageDataHandler>.Instance.GetCacheData(StorageId.ore).Limit;
         oreBar.max = limit;
         oreBar.value = oreCount;
         oreBar.countLabel.text = ObjectConvert.toMPString(oreCount);
@@ -778,7 +778,7 @@ public partial class EducationNode : IObjectPool
     public void StorageBtnEvent()
     {
         groundNode.mantoGroundNode.playDetopAnimation();
-        StorageWindow window = new StorageWindow(2);
+        StorageWindow window = new StorageWindow(StorageId.ore);
         SingletonData<PopupManager>.Instance.ShowWindow(window);
     }
 

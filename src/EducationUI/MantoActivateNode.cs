@@ -813,7 +813,7 @@ namespace EducationUI
         }
 
         void goToDepotWindow(string page) {
-            StorageWindow window = new StorageWindow(2);
+            StorageWindow window = new StorageWindow(StorageId.ore);
             SingletonData<PopupManager>.Instance.ShowWindow(window);
             window.setPage(page);            
         }
