@@ -54,14 +54,14 @@ namespace EducationUI
 			this._requestTab = this.matesTab.requestButton as ButtonUI.SkillTab;
 			// Both the request-list reload and the friendship-point reload can change a badge, so
 			// each one recomputes both tabs.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("RequestDataReload", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("RequestDataReload", this, msg =>
 			{
 				this.refresTabNode();
-			}));
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("FriendshipPointLogReload", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			});
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("FriendshipPointLogReload", this, msg =>
 			{
 				this.refresTabNode();
-			}));
+			});
 			// The unlock effect is bound to unlockGraph once and reused on each play.
 			this._unlockSystemSa = Spine.Unity.SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_233", 2.0f, this.unlockGraph);
 			this._unlockSystemSa.state.Event += UnlockSystemEvent;

@@ -71,17 +71,17 @@ namespace EducationUI
 			this.receiveButton.onClick.Add(this.receiveButtonEvent);
 			// The summary result carries a list of user ids, and only cells whose friend is in
 			// that list redraw.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayerSummaryResult", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayerSummaryResult", this, msg =>
 			{
 				var request = msg.UserInfo as System.Collections.Generic.List<int>;
 				if (this._friendData != null && request.Contains(this._friendData.userId))
 				{
 					this.Reload();
 				}
-			}));
+			});
 			// A visit result unlocks only the visible cell in the "friends" state whose playerId
 			// matches, which undoes the touch lock set by VisitBtnEvent.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayerVisitResult", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayerVisitResult", this, msg =>
 			{
 				if (this.parent == null || !this.parent.IsChildInView(this))
 				{
@@ -96,10 +96,10 @@ namespace EducationUI
 				{
 					this.touchable = true;
 				}
-			}));
+			});
 			// Bulk receive and donate post the affected user ids, and each cell redraws only if
 			// its own friend is among them.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("ReceiveAll", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("ReceiveAll", this, msg =>
 			{
 				if (this._friendData == null || this._friendData.PlayerData == null) {
 					return;
@@ -111,9 +111,9 @@ namespace EducationUI
 					return;
 				}
 				this.Reload();
-			}));
+			});
 
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("DonateAll", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("DonateAll", this, msg =>
 			{
 				if (this._friendData == null || this._friendData.PlayerData == null) {
 					return;
@@ -125,19 +125,19 @@ namespace EducationUI
 					return;
 				}
 				this.Reload();
-			}));
+			});
 
 			// Joining an alliance or sending an alliance invite changes whether the
 			// invite-to-alliance button shows, so every cell redraws.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("AllianceJoinNotification", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("AllianceJoinNotification", this, msg =>
 			{
 				this.Reload();
-			}));
+			});
 
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("InviteFriendJoinAlliance", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("InviteFriendJoinAlliance", this, msg =>
 			{
 				this.Reload();
-			}));
+			});
 		}
 		/// <summary>
 		/// The repeating login timer is removed here, because otherwise it would keep calling into

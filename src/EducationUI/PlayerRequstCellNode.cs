@@ -55,17 +55,17 @@ namespace EducationUI
 			this.acceptButton.onClick.Add(this.AcceptBtnEvent);
 			this.rejectButton.onClick.Add(this.RejectBtnEvent);
 			// Only cells whose friend is in the posted id list redraw.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayerSummaryResult", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("PlayerSummaryResult", this, msg =>
 			{
 				var request = msg.UserInfo as System.Collections.Generic.List<int>;
 				if (this._friendData != null && request.Contains(this._friendData.userId))
 				{
 					this.Reload();
 				}
-			}));
+			});
 
 			// A bulk receive redraws only the cells whose friend is in the posted id list.
-			GameLib.NotificationCenter.NotificationCenter.Default.Register("ReceiveAll", this, (GameLib.NotificationCenter.NotificationDelegate)(msg =>
+			GameLib.NotificationCenter.NotificationCenter.Default.Register("ReceiveAll", this, msg =>
 			{
 				if (this._friendData == null || this._friendData.PlayerData == null)
 				{
@@ -78,7 +78,7 @@ namespace EducationUI
 					return;
 				}
 				this.Reload();
-			}));
+			});
 		}
 		/// <summary>
 		/// The repeating login timer is removed here, because otherwise it would keep calling into
