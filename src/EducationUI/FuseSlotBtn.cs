@@ -316,7 +316,7 @@ namespace EducationUI
             {
                 if (result == ServerErrorCode.DOLLAR_NOT_ENOUGH)
                 {
-                    long lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount((int)CurrencyType.DOLLAR, usedCount);
+                    long lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount(CurrencyType.DOLLAR, usedCount);
                     PopupManager.ProcessErrorCodeForLackCount(result, lackCount
                     , SpeedupEvent);
                 }
@@ -357,7 +357,7 @@ namespace EducationUI
             {
                 if (result == ServerErrorCode.DOLLAR_NOT_ENOUGH)
                 {
-                    long lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount((int)CurrencyType.DOLLAR, usedCount);
+                    long lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount(CurrencyType.DOLLAR, usedCount);
                     // Retry goes back to the confirm dialog, which reads the cost again.
                     PopupManager.ProcessErrorCodeForLackCount(result, lackCount
                     , BuySlotEvent);
@@ -384,7 +384,7 @@ namespace EducationUI
             {
                 if (result == ServerErrorCode.DOLLAR_NOT_ENOUGH)
                 {
-                    long lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount((int)CurrencyType.DOLLAR, usedCount);
+                    long lackCount = DataHandler<ResourceDataHandler>.Instance.GetLackCount(CurrencyType.DOLLAR, usedCount);
                     PopupManager.ProcessErrorCodeForLackCount(result, lackCount
                     , confirmSpeedUpEvent);
                 }

@@ -102,7 +102,7 @@ namespace EducationUI
 			// the bar itself is updated later through PlayExpAnimation.
 			NotificationCenter.Default.Register("ResourceDataReload", this, (msg) => {
 				var data = msg.UserInfo as ResourceData;
-				if (!ObjectConvert.isNotNull(data) || data.Id != (int)ResourceType.Exp) {
+				if (!ObjectConvert.isNotNull(data) || data.Id != ResourceType.Exp) {
 					return;
 				}
 
@@ -164,7 +164,7 @@ namespace EducationUI
 			var config = DictionaryConvert.dictionaryValue<string, object> (userLevelConfig, ObjectConvert.toString(_userLevel));
 			_needExp = DictionaryConvert.longValue(config, "needExp");
 			_npcLevel = DictionaryConvert.intValue (config, "npcLevel");
-			_curExp = isOffline ? DataHandler<UserDataHandler>.Instance.originUserExp : DataHandler<ResourceDataHandler>.Instance.GetCacheData ((int)ResourceType.Exp).ShowCount;
+			_curExp = isOffline ? DataHandler<UserDataHandler>.Instance.originUserExp : DataHandler<ResourceDataHandler>.Instance.GetCacheData (ResourceType.Exp).ShowCount;
 		}
 		
 		private void ReloadExpUI()
@@ -207,7 +207,7 @@ namespace EducationUI
             // level-up sequence is measured against the new level.
             _needExp = DictionaryConvert.longValue(config, "needExp");
 
-			_curExp = DataHandler<ResourceDataHandler>.Instance.GetCacheData ((int)ResourceType.Exp).ShowCount;
+			_curExp = DataHandler<ResourceDataHandler>.Instance.GetCacheData (ResourceType.Exp).ShowCount;
 
 			if (_userLevelChanged)
 			{
