@@ -432,8 +432,7 @@ public class BattlesJobsTests
 
 /// <summary>
 /// A lost fight's advice: the first cell of the result's power-up list, food for the team, takes
-/// the player home through the transition window, where the cowboys' upgrade opens (a cell of the
-/// enum's default type ignored its tap).
+/// the player home through the transition window, where the cowboys' upgrade opens.
 /// </summary>
 [Collection("EngineHost")]
 public class BattlesPowerUpTests

@@ -2,8 +2,8 @@ using Xunit;
 using static GuestLogin;
 
 /// <summary>
-/// Rules of the friends and invites job (J28) that playing it from the host found broken, through
-/// the game's own data handlers against the game server's stand-in; and the notifications' links (J35).
+/// Rules of the friends and invites (an invite code left empty, a friend's code taken after it),
+/// through the game's own data handlers against the game server's stand-in; and the notifications' links.
 /// </summary>
 [Collection("EngineHost")]
 public class PeopleJobsTests

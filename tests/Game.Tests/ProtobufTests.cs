@@ -82,7 +82,7 @@ public class ProtobufTests
     }
 
     /// <summary>
-    /// The first commit's cost handler reads its table from such bytes: a cost id finds its list,
+    /// The cost handler reads its table from such bytes: a cost id finds its list,
     /// and an id not in the table throws.
     /// </summary>
     [Fact]

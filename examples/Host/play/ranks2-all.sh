@@ -1,5 +1,5 @@
 #!/bin/bash
-# J24, J16, J17 for a new player as it reaches them, in host runs against one server stand-in that stays up:
+# The daily quests, the champion board and the league for a new player as it reaches them, in host runs against one server stand-in that stays up:
 # to-level7-1..3 and battles-6-pve-stage1 (level 4), ranks2-dailyquests.txt, battles-7-pve-stage2 (level 7), ranks2-shortteam.txt (the guides
 # of the battle modes, a cup fight refused with three cowboys), ranks2-team.txt (the "HIRE 3 COWBOYS"
 # challenge's 10 pieces, two cowboys hired: five), ranks2-champion.txt, ranks2-league.txt.
