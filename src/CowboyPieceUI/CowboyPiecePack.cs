@@ -73,7 +73,7 @@ namespace CowboyPieceUI
 
         void reloadNode(CowboyPieceData data)
         {
-            var iconCell = iconNode as CowboyPieceCellNode;
+            var iconCell = iconNode;
             var starNode = iconCell.starNode as StarGradeNode;
             // Grade pieces take their icon from the config's object and switch the card's type
             // page.

@@ -135,7 +135,7 @@ namespace DailyQuestsUI
             {
                 // Cases that navigate inside the main screen close the quest window; cases that
                 // open a popup leave it open.
-                var eduNode = EducationUI.EducationNode.educationNode as EducationUI.EducationNode;
+                var eduNode = EducationUI.EducationNode.educationNode;
                 switch (questsId)
                 {
                     case (int)DailyQuestsType.Champion:

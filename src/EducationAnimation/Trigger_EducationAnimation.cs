@@ -426,7 +426,7 @@ namespace EducationAnimation
 
 				if(_npcButton.displayObject != null 
 					&& !_npcButton.displayObject.isDisposed){
-					(_npcButton.sayPopupsNode as FairyGUI.GObject).visible = false;
+					_npcButton.sayPopupsNode.visible = false;
 				}
 
 

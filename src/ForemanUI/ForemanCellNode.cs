@@ -122,8 +122,7 @@ namespace ForemanUI
             }
             activeSkillInfo.text = activeSkillInfoTxt;
 
-            CommonUI.ForemanAvatarNode foremanNode = foremanAvatarNode as CommonUI.ForemanAvatarNode;
-            foremanNode.levelNode.text = ObjectConvert.toString(_foremanData.Level);
+            foremanAvatarNode.levelNode.text = ObjectConvert.toString(_foremanData.Level);
 
             bool shortcutUpgradeCowboyUnlock = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("shortcutUpgradeCowboy");
             // The shortcut-upgrade unlock hides both buttons ("none"); until it is unlocked only
