@@ -76,14 +76,12 @@ namespace EducationAnimation
 
         public TriggerConfig GetTriggerConfig(string type)
         {
-            var triggerConfig = _triggerConfigs.Find(x => x.type == type);
-            return triggerConfig;
+            return _triggerConfigs.Find(x => x.type == type);
         }
 
         public StateConfig GetStateConfig(string type)
         {
-            var stateConfig = _stateConfigs.Find(x => x.type == type);
-            return stateConfig;
+            return _stateConfigs.Find(x => x.type == type);
         }
     }
 

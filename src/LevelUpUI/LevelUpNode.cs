@@ -276,8 +276,8 @@ namespace LevelUpUI
 		}
 
 		void ParticleAnimat(){
-			var system = ParticleSystem_Init.getParticleSystem ("Particle103", this.dollar1.particleGraph);
-			var system1 = ParticleSystem_Init.getParticleSystem ("Particle104", this.particleGraph);
+			ParticleSystem_Init.getParticleSystem ("Particle103", this.dollar1.particleGraph);
+			ParticleSystem_Init.getParticleSystem ("Particle104", this.particleGraph);
 		}
 
 		void AnimatEvent(TrackEntry trackEntry, Spine.Event e){

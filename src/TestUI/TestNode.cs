@@ -345,8 +345,7 @@ namespace TestUI {
 		/// </summary>
 		public ServerErrorCode TestWebGetVip()
 		{
-			ServerErrorCode error = ServerErrorCode.NO_ERROR;
-			return error;
+			return ServerErrorCode.NO_ERROR;
 		}
 
 		// 测试完全重载游戏
