@@ -109,14 +109,14 @@ namespace AllianceUI
 			// share sheet opens only when a link string is present.
 			NotificationCenter.Default.Register("getInviteShareLinkNotification", this, delegate(NotificationMessage msg)
 			{
-				string text = msg.UserInfo.toString(null);
-				if (text == null)
+				string link = msg.UserInfo.toString(null);
+				if (link == null)
 				{
 					return;
 				}
-				string text2 = Common.LocalizedStringForKey("Invite Alliance", true);
-				string text3 = Common.LocalizedStringForKey("Click this link to join my Clan", true);
-				GameLib.ShareUtil.ShareText(text2, text3, text);
+				string shareTitle = Common.LocalizedStringForKey("Invite Alliance", true);
+				string shareMessage = Common.LocalizedStringForKey("Click this link to join my Clan", true);
+				GameLib.ShareUtil.ShareText(shareTitle, shareMessage, link);
 			});
 			// Every direct child except the member list and the popup closes the permissions popup
 			// on click, so tapping outside a row dismisses it.
@@ -251,8 +251,8 @@ namespace AllianceUI
 				SingletonData<PopupManager>.Instance.ShowWindow(window);
 				return;
 			}
-			AllianceEmailWindow window2 = new AllianceEmailWindow();
-			SingletonData<PopupManager>.Instance.ShowWindow(window2);
+			AllianceEmailWindow emailWindow = new AllianceEmailWindow();
+			SingletonData<PopupManager>.Instance.ShowWindow(emailWindow);
 		}
 
 
@@ -302,9 +302,9 @@ namespace AllianceUI
 			// Compared with ==, so only exactly-full clans are refused.
 			if (this.allianceData.AllUserIds.Count == memberLimit)
 			{
-				string content2 = string.Format(Common.LocalizedStringForKey("Alliance is full", true), this.allianceData.MinLevel);
-				AllianceAlertWindow window2 = new AllianceAlertWindow(content2, null, true);
-				SingletonData<PopupManager>.Instance.ShowWindow(window2);
+				string fullContent = string.Format(Common.LocalizedStringForKey("Alliance is full", true), this.allianceData.MinLevel);
+				AllianceAlertWindow fullWindow = new AllianceAlertWindow(fullContent, null, true);
+				SingletonData<PopupManager>.Instance.ShowWindow(fullWindow);
 				return;
 			}
 			if (this.allianceData.JoinType == AllianceJoinType.FreedomJoin)
@@ -314,8 +314,8 @@ namespace AllianceUI
 			}
 			if (this.allianceData.JoinType == AllianceJoinType.AuditJoin)
 			{
-				AllianceApplyWindow window3 = new AllianceApplyWindow(this.allianceData.AllianceId);
-				SingletonData<PopupManager>.Instance.ShowWindow(window3);
+				AllianceApplyWindow applyWindow = new AllianceApplyWindow(this.allianceData.AllianceId);
+				SingletonData<PopupManager>.Instance.ShowWindow(applyWindow);
 			}
 		}
 

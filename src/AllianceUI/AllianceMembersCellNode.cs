@@ -104,8 +104,8 @@ namespace AllianceUI
 				this.onClick.Remove(new EventCallback0(this.showPermissionsNode));
 				this.onClick.Add(new EventCallback0(this.showPermissionsNode));
 				// Seconds since last login, taken from the NTP clock rather than the device clock.
-				int num = NTPManger.Instance.time - this._playerData.lastLoginTime;
-				this.timeLabel.text = string.Format(Common.LocalizedStringForKey("{0} AGO", true), this._dateTimeFormatter.GetFormatString(num));
+				int secondsSinceLogin = NTPManger.Instance.time - this._playerData.lastLoginTime;
+				this.timeLabel.text = string.Format(Common.LocalizedStringForKey("{0} AGO", true), this._dateTimeFormatter.GetFormatString(secondsSinceLogin));
 			}
 			else
 			{
@@ -121,10 +121,10 @@ namespace AllianceUI
 			cowboyCombatNode.valueLabel.text = playerData.Power.toPowerString();
 			this.jobLabel.text = Common.LocalizedStringForKey(playerData.role, true);
 			// Ranks shown to players start at 1, so index 0 becomes rank 1.
-			int num2 = rank + 1;
-			this.rankLabel.text = num2.toString(null);
-			this.rankStatus.selectedPage = RankingCommon.judgmentRankingIcon(num2);
-			this.bgStatus.selectedPage = RankingCommon.judgmentCellNodeBg(num2, this.length, false);
+			int shownRank = rank + 1;
+			this.rankLabel.text = shownRank.toString(null);
+			this.rankStatus.selectedPage = RankingCommon.judgmentRankingIcon(shownRank);
+			this.bgStatus.selectedPage = RankingCommon.judgmentCellNodeBg(shownRank, this.length, false);
 			this.timeLabel.visible = !this._playerData.isMySelf;
 			this.lastLoginLabel.visible = !this._playerData.isMySelf;
 		}

@@ -110,17 +110,17 @@ namespace AllianceUI
 			string selectedPage = "none";
 			if (instance.MyAllianceData.AllianceId == data.allianceId && instance.HadAlliance)
 			{
-				bool flag = instance.hadPromoteAuthority(data.userId);
-				bool flag2 = instance.hadDemoteAuthority(data.userId);
-				if (flag && flag2)
+				bool canPromote = instance.hadPromoteAuthority(data.userId);
+				bool canDemote = instance.hadDemoteAuthority(data.userId);
+				if (canPromote && canDemote)
 				{
 					selectedPage = "proAndDem";
 				}
-				else if (flag && !flag2)
+				else if (canPromote && !canDemote)
 				{
 					selectedPage = "pro";
 				}
-				else if (!flag && flag2)
+				else if (!canPromote && canDemote)
 				{
 					selectedPage = "dem";
 				}

@@ -276,13 +276,13 @@ namespace CowboyPackUI
                     // The skill cap is reached when the skill is maxed or the preview already
                     // equals MaxLevel. With MaxLevel 5 and skillAddLevel 5 there is no increment,
                     // but the duplicate is still added unless the foreman is also at max level.
-                    bool flag = this._foremanData.IsMaxSkillLevel || hsc.MaxLevel - this.skillAddLevel == 0;
-                    if (!flag)
+                    bool skillCapReached = this._foremanData.IsMaxSkillLevel || hsc.MaxLevel - this.skillAddLevel == 0;
+                    if (!skillCapReached)
                     {
                         this.skillAddLevel++;
                         this.parentNode.attributeNode.skillDescNode.playAniEvent(this.skillAddLevel);
                     }
-                    else if (flag && this._foremanData.IsMaxLevel)
+                    else if (skillCapReached && this._foremanData.IsMaxLevel)
                     {
                         showPromptWindow(Common.LocalizedStringForKey("max level!"), Common.LocalizedStringForKey("cantUpgradeMore"));
                         return;

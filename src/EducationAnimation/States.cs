@@ -196,18 +196,18 @@ namespace EducationAnimation
 		{
 			_popupsNode.visible = true;
 			int mantoSize = _foremanNode.foremanData.MantoId;
-			string index = string.Format (GuideLayerWordsIndex, mantoSize);
-			int index1 =  Common.IntegerFromUserDefaults (index);
+			string indexKey = string.Format (GuideLayerWordsIndex, mantoSize);
+			int lineIndex =  Common.IntegerFromUserDefaults (indexKey);
 			string words = string.Empty;
 			// Guide lines are stored per shaft as "layerN" and advance once per greeting through a
 			// saved index; after the last line, timed emoji lines take over.
 			if (mantoSize <= _guideDic.Count) {
 				List<object> wordslist = ObjectConvert.toList (_guideDic ["layer" + mantoSize],null);
-				if (index1 >= wordslist.Count) {
+				if (lineIndex >= wordslist.Count) {
 					words = getWords ();
 				} else {
-					words = Common.LocalizedStringForKey (ObjectConvert.toString (wordslist [index1]));
-					Common.SetIntegerToUserDefaults (index1 + 1, index);
+					words = Common.LocalizedStringForKey (ObjectConvert.toString (wordslist [lineIndex]));
+					Common.SetIntegerToUserDefaults (lineIndex + 1, indexKey);
 				}
 			} else {
 				words = getWords ();

@@ -148,7 +148,7 @@ namespace EmailUI
 			if(emailData.mailType == -1)
 			{
 				long total = 0;
-				ObjectKeyCount obj1 = emailData.rewardList[0];
+				ObjectKeyCount fbReward = emailData.rewardList[0];
 				GameUserData userData = DataHandler<UserDataHandler>.Instance.GameUserData;
 				bool fb = userData.fbAttentionReward;
 				bool ins = userData.insAttentionReward;
@@ -157,12 +157,12 @@ namespace EmailUI
 				// hidden but the label is still written as X0.
 				if(!fb)
 				{
-					total += obj1.Count;
+					total += fbReward.Count;
 				}
 				if(!ins)
 				{
-					ObjectKeyCount obj2 = emailData.rewardList[1];
-					total += obj2.Count;
+					ObjectKeyCount insReward = emailData.rewardList[1];
+					total += insReward.Count;
 				}
 				
 				if(fb && ins )

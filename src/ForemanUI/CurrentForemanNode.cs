@@ -136,9 +136,9 @@ namespace ForemanUI
 			avatarNode.reload(_foremanData);
 
 			cooldownNode.foremanData = foremanData;
-			bool flag = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("shortcutUpgradeCowboy");
+			bool shortcutUpgradeCowboyUnlock = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("shortcutUpgradeCowboy");
 			// "onlyAssign" is used while the shortcut-upgrade system is still locked.
-			this.currentButtons.status.selectedPage =  flag ? "none" : "onlyAssign";
+			this.currentButtons.status.selectedPage =  shortcutUpgradeCowboyUnlock ? "none" : "onlyAssign";
 		}
 
 		private void RemoveBtnEvent()

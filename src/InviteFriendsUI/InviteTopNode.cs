@@ -67,10 +67,10 @@ namespace InviteFriendsUI
                 GameHTTP.HTTPMessage userInfo = msg.UserInfo as GameHTTP.HTTPMessage;
                 if (userInfo.ErrorCode == 0)
                 {
-                    int num = DictionaryConvert.intValue<string, object>(source.Params, "itemId", 0);
+                    int itemId = DictionaryConvert.intValue<string, object>(source.Params, "itemId", 0);
                     // Other invite items send the same notification, so only the reply whose
                     // itemId matches this row plays the animation and reloads.
-                    if (this._itemData.Id == num)
+                    if (this._itemData.Id == itemId)
                     {
                         // The animation runs before reload, so it still uses the reward list that
                         // was on screen when the claim was made.

@@ -140,9 +140,9 @@ namespace LeagueUI
                 // else branch leaves _enemyId unchanged.
                 this._enemyId = playerData.userId;
                 ((AvatarNode) this.avatarNode).Reload(playerData, playerData.vipLevel > 0);
-                CommonNameNode node2 = this.rankNameNode as CommonNameNode;
+                CommonNameNode commonNameNode = this.rankNameNode as CommonNameNode;
                 string strTextState = !playerData.isFriend ? "none" : "friend";
-                node2.reloadView(playerData.userName, strTextState);
+                commonNameNode.reloadView(playerData.userName, strTextState);
                 string fullPath = SingletonData<FileUtils>.Instance.GetFullPath(string.Format("AllianceIcon{0}.png", playerData.symbol));
                 this.allianceIcon.icon = fullPath;
                 this.allianceName.text = playerData.allianceName;
@@ -150,9 +150,9 @@ namespace LeagueUI
                 this.lvLabel.text = Common.LocalizedStringForKey("LV.", true) + playerData.userLevel;
                 this.rankLabel.text = ObjectConvert.toString(leagueUserData.Rank, null);
                 this.rankStatus.selectedPage = RankingCommon.judgmentRankingIcon(leagueUserData.Rank);
-                bool flag = ConfigHandler<LeagueDataHandler>.Instance.getCanAttackStatus(this._enemyId);
-                this.status.selectedPage = !flag ? "hideBattle" : "showBattle";
-                if (flag)
+                bool canAttack = ConfigHandler<LeagueDataHandler>.Instance.getCanAttackStatus(this._enemyId);
+                this.status.selectedPage = !canAttack ? "hideBattle" : "showBattle";
+                if (canAttack)
                 {
                     string transKey = Common.LocalizedStringForKey("X{0}", true);
                     // An attack always shows a medal gain of one.

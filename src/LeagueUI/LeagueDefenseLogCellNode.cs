@@ -110,58 +110,58 @@ namespace LeagueUI
             this._enemyId = playerData.userId;
             this._logId = this._leagueUserData.Id;
             ((AvatarNode) this.avatarNode).Reload(playerData, false);
-            CommonNameNode node2 = this.rankNameNode as CommonNameNode;
+            CommonNameNode commonNameNode = this.rankNameNode as CommonNameNode;
             string strTextState = !playerData.isFriend ? "none" : "friend";
-            node2.reloadView(playerData.userName, strTextState);
+            commonNameNode.reloadView(playerData.userName, strTextState);
             this.lvLabel.text = Common.LocalizedStringForKey("LV.", true) + playerData.userLevel;
             // Elapsed seconds, for example 1000 - 400 = 600 between the server time and the record
             // time, which the formatter shows as a duration.
-            int num = NTPManger.Instance.time - this._leagueUserData.RecordTime;
-            this.timeLabel.text = this._dateTimeFormatter.GetFormatString(num);
+            int elapsed = NTPManger.Instance.time - this._leagueUserData.RecordTime;
+            this.timeLabel.text = this._dateTimeFormatter.GetFormatString(elapsed);
             // Only positive cup changes get a plus sign. Zero and negative values are shown as
             // they are.
-            string str = (this._leagueUserData.ChangeCup <= 0) ? string.Empty : "+";
-            this.obtainNode.medalLabel.text = str + ObjectConvert.toString(this._leagueUserData.ChangeCup, null);
+            string cupSign = (this._leagueUserData.ChangeCup <= 0) ? string.Empty : "+";
+            this.obtainNode.medalLabel.text = cupSign + ObjectConvert.toString(this._leagueUserData.ChangeCup, null);
             // A minus sign is always added before the gold, since in a defence log the gold is
             // lost.
             this.obtainNode.goldLabel.text = "-" + ObjectConvert.toMPString(this._leagueUserData.PlunderGold);
             this.bgStatus.selectedPage = RankingCommon.judgmentCellNodeBg(this.index + 1, length, false);
             this.starList.numItems = this._leagueUserData.VictoryCount;
             this.status.selectedPage = !this._leagueUserData.CanRevenge ? "hideBattle" : "showBattle";
-            string str2 = string.Empty;
+            string fightingPage = string.Empty;
             if (this._leagueUserData.IsVictory)
             {
                 // The checks are ordered: a normal win needs fewer than 3 stars. Three stars is
                 // fullWin. Zero cups is revengeWin. Any other win leaves the page empty.
                 if (((this._leagueUserData.PlunderGold >= 0L) && (this._leagueUserData.ChangeCup > 0)) && (this._leagueUserData.VictoryCount != 3))
                 {
-                    str2 = "win";
+                    fightingPage = "win";
                 }
                 else if (this._leagueUserData.VictoryCount == 3)
                 {
-                    str2 = "fullWin";
+                    fightingPage = "fullWin";
                 }
                 else if (this._leagueUserData.ChangeCup == 0)
                 {
-                    str2 = "revengeWin";
+                    fightingPage = "revengeWin";
                 }
             }
             else
             {
                 if (this._leagueUserData.NotInLeague)
                 {
-                    str2 = "losePromoted";
+                    fightingPage = "losePromoted";
                 }
                 else
                 {
-                    str2 = "lose";
+                    fightingPage = "lose";
                 }
                 RankFightingButton button = this.fightingBtn as RankFightingButton;
                 // The revenge cost count is only refreshed on a loss. It reads resource cache id
                 // 4.
                 button.countLabel.text = string.Format(Common.LocalizedStringForKey("X{0}", true), DataHandler<ResourceDataHandler>.Instance.GetCacheData(4).ShowCount);
             }
-            this.fightingStatus.selectedPage = str2;
+            this.fightingStatus.selectedPage = fightingPage;
         }
     }
 }

@@ -70,13 +70,13 @@ namespace LeagueUI
             // is left unchanged.
             if (leaguedata == null)
             {
-                string str = "<img src='ui://CommonUI/SelectedIcon' width='63' height='70'/> ";
-                string str2 = "<img src='ui://CommonUI/BadgeIcon' width='65' height='65'/>";
-                this.rule1Label.text = string.Format(Common.LocalizedStringForKey("{0} DEFEAT ANY RIVALS TO WIN THEIR. {1}", true), str, str2);
-                this.rule2Label.text = string.Format(Common.LocalizedStringForKey("{0} STAY AT THE UP AREA TO BE PROMOTED WHILE THE SEASON ENDS.", true), str);
-                this.rule3Label.text = string.Format(Common.LocalizedStringForKey("{0} EACH LEAGUE HAS 3 STAGES. PASS STAGES TO THE NEXT LEAGUE.", true), str);
-                this.rule4Label.text = string.Format(Common.LocalizedStringForKey("{0} ALSO COULD WIN ENOUGH {1} TO BE INSTANTLY PROMOTED.", true), str, str2);
-                this.rule5Label.text = string.Format(Common.LocalizedStringForKey("{0} EACH FIGHT COULD GRAB RIVALS GOLD, MORE STARS MORE GOLD!", true), str);
+                string selectedIcon = "<img src='ui://CommonUI/SelectedIcon' width='63' height='70'/> ";
+                string badgeIcon = "<img src='ui://CommonUI/BadgeIcon' width='65' height='65'/>";
+                this.rule1Label.text = string.Format(Common.LocalizedStringForKey("{0} DEFEAT ANY RIVALS TO WIN THEIR. {1}", true), selectedIcon, badgeIcon);
+                this.rule2Label.text = string.Format(Common.LocalizedStringForKey("{0} STAY AT THE UP AREA TO BE PROMOTED WHILE THE SEASON ENDS.", true), selectedIcon);
+                this.rule3Label.text = string.Format(Common.LocalizedStringForKey("{0} EACH LEAGUE HAS 3 STAGES. PASS STAGES TO THE NEXT LEAGUE.", true), selectedIcon);
+                this.rule4Label.text = string.Format(Common.LocalizedStringForKey("{0} ALSO COULD WIN ENOUGH {1} TO BE INSTANTLY PROMOTED.", true), selectedIcon, badgeIcon);
+                this.rule5Label.text = string.Format(Common.LocalizedStringForKey("{0} EACH FIGHT COULD GRAB RIVALS GOLD, MORE STARS MORE GOLD!", true), selectedIcon);
             }
             else
             {

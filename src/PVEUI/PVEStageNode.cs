@@ -179,8 +179,8 @@ namespace PVEUI
 					stageId = stageDataList [stageDataList.Count - 1].StageId;
 				}
 
-				int index2 = handler.getStageIndex (stageId, chapterId);
-				list.scrollPane.SetPosX (index2 * 295, true);
+				int stageIndex = handler.getStageIndex (stageId, chapterId);
+				list.scrollPane.SetPosX (stageIndex * 295, true);
 				return;
 			}
 

@@ -48,8 +48,8 @@ namespace VIPUI
 
 		public void reload(PrivilegeLevelConfig data)
 		{
-			bool flag = data.GetRewardList.Count != 0;
-			status.selectedPage = flag ? "reward" : "none";
+			bool hasReward = data.GetRewardList.Count != 0;
+			status.selectedPage = hasReward ? "reward" : "none";
 
 			string format = Common.LocalizedStringForKey(data.Title);
 			// A non-zero Modulus shows as a percent and takes priority over Count.
@@ -69,7 +69,7 @@ namespace VIPUI
 			{
 				DescLabel.text = string.Format(format, "+" + data.Count);
 			}
-			if (flag)
+			if (hasReward)
 			{
 				// The list is kept because the item renderer reads it by index after numItems is
 				// set.

@@ -20,13 +20,13 @@ namespace VIPUI
 		{
 			// Clamped at zero so a score at or over the next threshold never shows a negative
 			// amount.
-			int num = Mathf.Max(0, data.NextScore - data.CurrentScore);
-			descLabel.text = string.Format(Common.LocalizedStringForKey("Buy {0} {1} or {2} vip points to"), num, bucksIcon, num);
+			int pointsNeeded = Mathf.Max(0, data.NextScore - data.CurrentScore);
+			descLabel.text = string.Format(Common.LocalizedStringForKey("Buy {0} {1} or {2} vip points to"), pointsNeeded, bucksIcon, pointsNeeded);
 			int level = data.Level;
 			// At max level the icon shows the current level, since there is no next one.
-			int level2 = (level == data.ConfigData.MaxLevel) ? level : (level + 1);
+			int iconLevel = (level == data.ConfigData.MaxLevel) ? level : (level + 1);
 			var vipIconNode = vipNode as CommonUI.VipIconNode;
-			vipIconNode.reload(level2);
+			vipIconNode.reload(iconLevel);
 		}
 
 		public static VIPDescLabelNode CreateInstance()
