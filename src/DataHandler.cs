@@ -121,7 +121,7 @@ public abstract class DataHandler<T> : IDataHandler where T : new()
         configLoaded = true;
         if (!isProtobuf && textAsset != null) //是否为protobuf
         {
-            _config = (Dictionary<string, object>)JsonParse.DeserializeObject<Dictionary<string, object>>(textAsset.text);
+            _config = JsonParse.DeserializeObject<Dictionary<string, object>>(textAsset.text);
         }
     }
 
@@ -354,7 +354,7 @@ public abstract class DataHandler<T> : IDataHandler where T : new()
             Dictionary<string, object> dict = null;
             try
             {
-                dict = (Dictionary<string, object>)JsonParse.DeserializeObject<Dictionary<string, object>>(json);
+                dict = JsonParse.DeserializeObject<Dictionary<string, object>>(json);
             }
             catch
             {

@@ -48,7 +48,7 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 			DecorationConfig data = new DecorationConfig();
 			// JSON keys are strings; they are converted to int ids here.
 			_decorationDatas[ObjectConvert.toInt(kvp.Key)] = data;
-			data.ReloadConfig((Dictionary<string, object>)ObjectConvert.toDictionary(kvp.Value));
+			data.ReloadConfig(ObjectConvert.toDictionary(kvp.Value));
 		}
 		_decorationDataList = DictionaryConvert.getValuesList<int, DecorationConfig>(_decorationDatas);
 	}
@@ -61,7 +61,7 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 		{
 			DecorationData data = new DecorationData();
 			_decorationInstants[ObjectConvert.toInt(kvp.Key)] = data;
-			data.ReloadData((Dictionary<string, object>)ObjectConvert.toDictionary(kvp.Value));
+			data.ReloadData(ObjectConvert.toDictionary(kvp.Value));
 		}
 		_decorationInstantList = DictionaryConvert.getValuesList<int, DecorationData>(_decorationInstants);
 
@@ -71,7 +71,7 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 		{
 			DecorationShopData data = new DecorationShopData();
 			_decorationConfigUserDatas[ObjectConvert.toInt(kvp.Key)] = data;
-			data.ReloadData((Dictionary<string, object>)ObjectConvert.toDictionary(kvp.Value));
+			data.ReloadData(ObjectConvert.toDictionary(kvp.Value));
 		}
 
 		// 控制显示播放大厅新出现装饰的动画
@@ -245,7 +245,7 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 		foreach (KeyValuePair<string, object> kvp in main)
 		{
 			DecorationData data = GetNewCacheData(kvp);
-			data.ReloadData((Dictionary<string, object>)ObjectConvert.toDictionary(kvp.Value));
+			data.ReloadData(ObjectConvert.toDictionary(kvp.Value));
 			// Stores the merged object so the saved data matches the cache.
 			userDataMain[kvp.Key] = data.Data;
 
@@ -297,7 +297,7 @@ sealed class DecorationDataHandler : DataHandler<DecorationDataHandler>
 			_decorationConfigUserDatas[configId] = userdata;
 		}
 
-		userdata.ReloadData((Dictionary<string, object>)ObjectConvert.toDictionary(kvp.Value));
+		userdata.ReloadData(ObjectConvert.toDictionary(kvp.Value));
 
 		return userdata;
 	}

@@ -18,7 +18,7 @@ public sealed class GameSoundManager
 		// File ids are looked up in lower case, so "ButtonClick" is loaded as "buttonclick".
 		fileId = fileId.ToLower();
 		
-		AudioClip fileData = (AudioClip)SingletonData<FileUtils>.Instance.LoadFromFile<AudioClip>(SingletonData<SoundManager>.Instance.getFileName(fileId));
+		AudioClip fileData = SingletonData<FileUtils>.Instance.LoadFromFile<AudioClip>(SingletonData<SoundManager>.Instance.getFileName(fileId));
 		
 		return fileData;
 	}

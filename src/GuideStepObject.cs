@@ -1116,7 +1116,7 @@ public class TouchUpgradeForemanStep : NPCGuideStep
             return;
         }
 
-        ((GComponent)_mainList).scrollPane.CancelDragging();
+        _mainList.scrollPane.CancelDragging();
         SetGestures(upBtn, upBtn);
 
     }    

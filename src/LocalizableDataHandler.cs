@@ -48,7 +48,7 @@ public class LocalizableDataHandler : ConfigHandler<LocalizableDataHandler>
             return null;
         }
 
-        return (A)JsonParse.DeserializeObject<A>(textAsset.text);
+        return JsonParse.DeserializeObject<A>(textAsset.text);
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ public class PopupWindow<T> : Window,IPopupWindow where T : GComponent
     }
     public GComponent MainNode{
         get{
-            return _mainNode as GComponent;
+            return _mainNode;
         }
     }
 

@@ -41,7 +41,7 @@ public class PostmanWindow : PopupWindow<EducationUI.PostmanNode>
 
         EducationUI.EducationNode educationNode = EducationUI.EducationNode.educationNode;
       
-        _playAnimationList = (GList)educationNode.mantoNode.list;
+        _playAnimationList = educationNode.mantoNode.list;
         // If the list is already at the top, play at once. Otherwise scroll to the top and let
         // onScrollEnd start the animation.
         _playAnimationList.scrollPane.onScrollEnd.Add(showPostmanAnimation);
