@@ -267,8 +267,8 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	public override void DropDB()
 	{
 		Dictionary<string, object> value = new Dictionary<string, object>();
-		string value2 = JsonParse.SerializeObject(value);
-		Common.SetStringToUserDefaults(value2, LocalDataTableName);
+		string json = JsonParse.SerializeObject(value);
+		Common.SetStringToUserDefaults(json, LocalDataTableName);
 	}
 
 	/// <summary>
@@ -328,16 +328,16 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	/// </summary>
 	private void CheckReloadLocalAndServerData()
 	{
-		bool flag = false;
+		bool changed = false;
 		MapField<int, GuideConfig> config = _guideConfigRoot.Config;
 		foreach (KeyValuePair<int, GuideConfig> item in config) {
 			GuideConfig value = item.Value;
 			if (!value.Discard) {
 				int id = value.Id;
-				Dictionary<string, object> dictionary = DictionaryConvert.dictionaryValue(_localGuideUserData, id.ToString());
-				bool flag2 = false;
-				if (dictionary == null) {
-					dictionary = new Dictionary<string, object> {
+				Dictionary<string, object> localRecord = DictionaryConvert.dictionaryValue(_localGuideUserData, id.ToString());
+				bool isNew = false;
+				if (localRecord == null) {
+					localRecord = new Dictionary<string, object> {
 						{
 							"id",
 							id
@@ -363,48 +363,48 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 							false
 						}
 					};
-					flag2 = true;
+					isNew = true;
 				}
 				// Only incomplete guides are checked for auto-completion. Any one of the three
 				// checks is enough to set "complete".
-				if (!DictionaryConvert.boolValue(dictionary, "complete", false)) {
+				if (!DictionaryConvert.boolValue(localRecord, "complete", false)) {
 					if (CheckRelevanceCanComplete(value)) {
-						dictionary["complete"] = true;
-						flag = true;
+						localRecord["complete"] = true;
+						changed = true;
 					}
 					if (CheckNotSaveCanComplete(value)) {
-						dictionary["complete"] = true;
-						flag = true;
+						localRecord["complete"] = true;
+						changed = true;
 					}
 					if (CheckOldUserUnlockTabGuide(id)) {
-						dictionary["complete"] = true;
-						flag = true;
+						localRecord["complete"] = true;
+						changed = true;
 					}
 				}
 				// New records are added after the checks, so a brand-new guide can be stored as
 				// already complete.
-				if (flag2) {
-					_localGuideUserData.Add(id.ToString(), dictionary);
-					flag = true;
+				if (isNew) {
+					_localGuideUserData.Add(id.ToString(), localRecord);
+					changed = true;
 				}
 			}
 		}
 		// Server fields replace local ones wholesale, including a "complete" of false over a
 		// locally auto-completed true.
 		foreach (KeyValuePair<string, object> userDatum in _userData) {
-			Dictionary<string, object> dictionary2 = userDatum.Value.toDictionary();
-			int num = DictionaryConvert.intValue(dictionary2, "id");
-			Dictionary<string, object> dictionary3 = DictionaryConvert.dictionaryValue(_localGuideUserData, num.ToString());
-			if (dictionary3 != null) {
-				dictionary3["triggerCount"] = DictionaryConvert.intValue(dictionary2, "triggerCount");
-				dictionary3["completeCount"] = DictionaryConvert.intValue(dictionary2, "completeCount");
-				dictionary3["isUpload"] = DictionaryConvert.boolValue(dictionary2, "isUpload");
-				dictionary3["complete"] = DictionaryConvert.boolValue(dictionary2, "complete");
-				dictionary3["stepId"] = DictionaryConvert.intValue(dictionary2, "stepId");
-				flag = true;
+			Dictionary<string, object> serverRecord = userDatum.Value.toDictionary();
+			int guideId = DictionaryConvert.intValue(serverRecord, "id");
+			Dictionary<string, object> localRecord = DictionaryConvert.dictionaryValue(_localGuideUserData, guideId.ToString());
+			if (localRecord != null) {
+				localRecord["triggerCount"] = DictionaryConvert.intValue(serverRecord, "triggerCount");
+				localRecord["completeCount"] = DictionaryConvert.intValue(serverRecord, "completeCount");
+				localRecord["isUpload"] = DictionaryConvert.boolValue(serverRecord, "isUpload");
+				localRecord["complete"] = DictionaryConvert.boolValue(serverRecord, "complete");
+				localRecord["stepId"] = DictionaryConvert.intValue(serverRecord, "stepId");
+				changed = true;
 			}
 		}
-		if (flag) {
+		if (changed) {
 			SaveLocalData();
 		}
 	}
@@ -439,12 +439,12 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 			if (!value.Discard) {
 				int id = value.Id;
 				Dictionary<string, object> guideData = GetGuideData(id);
-				GuideData guideData2 = new GuideData();
-				guideData2.ReloadData(guideData);
-				guideData2.UpdateGuideConfig(value);
+				GuideData instanceData = new GuideData();
+				instanceData.ReloadData(guideData);
+				instanceData.UpdateGuideConfig(value);
 				value.Init();
-				if (!guideData2.Complete) {
-					GuideDataList.Add(guideData2);
+				if (!instanceData.Complete) {
+					GuideDataList.Add(instanceData);
 				}
 			}
 		}
@@ -452,8 +452,8 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 		
 			return x.GuideConfig.Order.CompareTo(y.GuideConfig.Order);
 		});
-		foreach (GuideData item2 in GuideDataList.ToArray) {
-			item2.GuideConfig.CreateCondition();
+		foreach (GuideData item in GuideDataList.ToArray) {
+			item.GuideConfig.CreateCondition();
 		}
 	}
 
@@ -466,8 +466,8 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	{
 		if (config.RelevanceIds != null) {
 			foreach (int relevanceId in config.RelevanceIds) {
-				Dictionary<string, object> dictionary = DictionaryConvert.dictionaryValue(_userData, relevanceId.ToString());
-				if (dictionary != null && DictionaryConvert.boolValue(dictionary, "complete", false)) {
+				Dictionary<string, object> serverRecord = DictionaryConvert.dictionaryValue(_userData, relevanceId.ToString());
+				if (serverRecord != null && DictionaryConvert.boolValue(serverRecord, "complete", false)) {
 					return true;
 				}
 			}
@@ -482,14 +482,14 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 		}
 		// Guides 51 and 55 follow the server completion of guides 1 and 2 respectively.
 		if (config.Id == 51) {
-			Dictionary<string, object> dictionary2 = DictionaryConvert.dictionaryValue(_userData, 1.ToString());
-			if (dictionary2 != null && DictionaryConvert.boolValue(dictionary2, "complete", false)) {
+			Dictionary<string, object> serverRecord = DictionaryConvert.dictionaryValue(_userData, 1.ToString());
+			if (serverRecord != null && DictionaryConvert.boolValue(serverRecord, "complete", false)) {
 				return true;
 			}
 		}
 		if (config.Id == 55) {
-			Dictionary<string, object> dictionary3 = DictionaryConvert.dictionaryValue(_userData, 2.ToString());
-			if (dictionary3 != null && DictionaryConvert.boolValue(dictionary3, "complete", false)) {
+			Dictionary<string, object> serverRecord = DictionaryConvert.dictionaryValue(_userData, 2.ToString());
+			if (serverRecord != null && DictionaryConvert.boolValue(serverRecord, "complete", false)) {
 				return true;
 			}
 		}
@@ -579,15 +579,15 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	/// </summary>
 	public bool CheckAllGuideComplete()
 	{
-		bool flag = true;
+		bool allComplete = true;
 		GuideData[] toArray = GuideDataList.ToArray;
 		foreach (GuideData guideData in toArray) {
 			if (!guideData.Complete) {
-				flag = false;
+				allComplete = false;
 				break;
 			}
 		}
-		return flag;
+		return allComplete;
 	}
 
 	/// <summary>
@@ -598,21 +598,21 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	public void CheckUploadGuideData()
 	{
 		if (!_isUploading) {
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
+			Dictionary<string, object> toUpload = new Dictionary<string, object>();
 			foreach (KeyValuePair<string, object> localGuideUserDatum in _localGuideUserData) {
-				Dictionary<string, object> dictionary2 = localGuideUserDatum.Value.toDictionary();
-				int num = DictionaryConvert.intValue(dictionary2, "id");
-				bool flag = DictionaryConvert.boolValue(dictionary2, "complete", false);
-				bool flag2 = DictionaryConvert.boolValue(dictionary2, "isUpload", false);
+				Dictionary<string, object> record = localGuideUserDatum.Value.toDictionary();
+				int guideId = DictionaryConvert.intValue(record, "id");
+				bool complete = DictionaryConvert.boolValue(record, "complete", false);
+				bool uploaded = DictionaryConvert.boolValue(record, "isUpload", false);
 				// Steps uploaded by StepCompleteGuideData reset isUpload, but they are resent only
 				// once the guide is also complete.
-				if (!flag2 && flag) {
-					dictionary2["isUpload"] = true;
-					dictionary.Add(num.ToString(), dictionary2);
+				if (!uploaded && complete) {
+					record["isUpload"] = true;
+					toUpload.Add(guideId.ToString(), record);
 				}
 			}
-			if (dictionary.Count > 0) {
-				string dataJson = JsonParse.SerializeObject(dictionary);
+			if (toUpload.Count > 0) {
+				string dataJson = JsonParse.SerializeObject(toUpload);
 				WebUploadGuide(dataJson);
 			}
 		}
@@ -755,10 +755,10 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	public void StepCompleteGuideData(GuideData guideData, int stepId)
 	{
 		if (guideData != null) {
-			Dictionary<string, object> guideData2 = GetGuideData(guideData.GuideConfig.Id);
-			guideData2["stepId"] = stepId;
-			guideData2["isUpload"] = false;
-			SetUserData(guideData.GuideConfig.Id.ToString(), guideData2, true);
+			Dictionary<string, object> record = GetGuideData(guideData.GuideConfig.Id);
+			record["stepId"] = stepId;
+			record["isUpload"] = false;
+			SetUserData(guideData.GuideConfig.Id.ToString(), record, true);
 			CheckUploadGuideData();
 			DataHandler<StatisticDataHandler>.Instance.LogTutorialCompleteEvent(guideData.GuideConfig.Id, stepId);
 		}
@@ -824,18 +824,18 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 			_isUploading = false;
 		} else {
 			string value = DictionaryConvert.stringValue(request.Params, "data");
-			Dictionary<string, object> dictionary = JsonParse.DeserializeObject<Dictionary<string, object>>(value);
-			foreach (KeyValuePair<string, object> item in dictionary) {
-				Dictionary<string, object> dictionary2 = item.Value.toDictionary();
-				int num = DictionaryConvert.intValue(dictionary2, "id");
-				Dictionary<string, object> dictionary3 = DictionaryConvert.dictionaryValue(_localGuideUserData, num.ToString());
-				dictionary3["isUpload"] = true;
-				Dictionary<string, object> dictionary4 = DictionaryConvert.dictionaryValue(_userData, num.ToString());
-				if (dictionary4 == null) {
-					SetUserData(num.ToString(), dictionary3, false);
+			Dictionary<string, object> uploaded = JsonParse.DeserializeObject<Dictionary<string, object>>(value);
+			foreach (KeyValuePair<string, object> item in uploaded) {
+				Dictionary<string, object> record = item.Value.toDictionary();
+				int guideId = DictionaryConvert.intValue(record, "id");
+				Dictionary<string, object> localRecord = DictionaryConvert.dictionaryValue(_localGuideUserData, guideId.ToString());
+				localRecord["isUpload"] = true;
+				Dictionary<string, object> serverRecord = DictionaryConvert.dictionaryValue(_userData, guideId.ToString());
+				if (serverRecord == null) {
+					SetUserData(guideId.ToString(), localRecord, false);
 				} else {
-					dictionary4["isUpload"] = true;
-					SetUserData(num.ToString(), dictionary4, false);
+					serverRecord["isUpload"] = true;
+					SetUserData(guideId.ToString(), serverRecord, false);
 				}
 			}
 			SaveLocalData();
