@@ -204,40 +204,40 @@ public sealed class RaidStageConfig : IMessage<RaidStageConfig>, IMessage, IEqua
 
 	public override int GetHashCode()
 	{
-		int num = 1;
+		int hash = 1;
 		if (StageId != 0)
 		{
-			num ^= StageId.GetHashCode();
+			hash ^= StageId.GetHashCode();
 		}
 		if (Order != 0)
 		{
-			num ^= Order.GetHashCode();
+			hash ^= Order.GetHashCode();
 		}
 		if (StageTag.Length != 0)
 		{
-			num ^= StageTag.GetHashCode();
+			hash ^= StageTag.GetHashCode();
 		}
 		if (Title.Length != 0)
 		{
-			num ^= Title.GetHashCode();
+			hash ^= Title.GetHashCode();
 		}
 		if (RewardId != 0)
 		{
-			num ^= RewardId.GetHashCode();
+			hash ^= RewardId.GetHashCode();
 		}
 		if (TeamLimit != 0)
 		{
-			num ^= TeamLimit.GetHashCode();
+			hash ^= TeamLimit.GetHashCode();
 		}
 		if (UserLevel != 0)
 		{
-			num ^= UserLevel.GetHashCode();
+			hash ^= UserLevel.GetHashCode();
 		}
 		if (_unknownFields != null)
 		{
-			num ^= _unknownFields.GetHashCode();
+			hash ^= _unknownFields.GetHashCode();
 		}
-		return num;
+		return hash;
 	}
 
 	public override string ToString()
@@ -294,40 +294,40 @@ public sealed class RaidStageConfig : IMessage<RaidStageConfig>, IMessage, IEqua
 
 	public int CalculateSize()
 	{
-		int num = 0;
+		int size = 0;
 		if (StageId != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(StageId);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(StageId);
 		}
 		if (Order != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(Order);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(Order);
 		}
 		if (StageTag.Length != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeStringSize(StageTag);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeStringSize(StageTag);
 		}
 		if (Title.Length != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeStringSize(Title);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeStringSize(Title);
 		}
 		if (RewardId != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(RewardId);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(RewardId);
 		}
 		if (TeamLimit != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(TeamLimit);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(TeamLimit);
 		}
 		if (UserLevel != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(UserLevel);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(UserLevel);
 		}
 		if (_unknownFields != null)
 		{
-			num += _unknownFields.CalculateSize();
+			size += _unknownFields.CalculateSize();
 		}
-		return num;
+		return size;
 	}
 
 	/// <summary>
@@ -377,10 +377,10 @@ public sealed class RaidStageConfig : IMessage<RaidStageConfig>, IMessage, IEqua
 	/// </summary>
 	public void MergeFrom(Google.Protobuf.CodedInputStream input)
 	{
-		uint num;
-		while ((num = input.ReadTag()) != 0)
+		uint tag;
+		while ((tag = input.ReadTag()) != 0)
 		{
-			switch (num)
+			switch (tag)
 			{
 			default:
 				_unknownFields = Google.Protobuf.UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
@@ -611,8 +611,8 @@ public class ResourceData : IObjectCount, IReloadData, IObject
 	/// </summary>
 	public int RecoverTimes(long count)
 	{
-		int b = Mathf.CeilToInt((float)(Limit - count) / (float)Config.CooldownCount);
-		return Mathf.Max(0, b);
+		int times = Mathf.CeilToInt((float)(Limit - count) / (float)Config.CooldownCount);
+		return Mathf.Max(0, times);
 	}
 
 	/// <summary>
@@ -622,14 +622,14 @@ public class ResourceData : IObjectCount, IReloadData, IObject
 	/// </summary>
 	public int NextTime()
 	{
-		int num = FullTime - Mathf.Max(0, RecoverTimes(Count) - 1) * Config.Cooldown;
-		return Mathf.Max(0, num);
+		int nextTime = FullTime - Mathf.Max(0, RecoverTimes(Count) - 1) * Config.Cooldown;
+		return Mathf.Max(0, nextTime);
 	}
 
 	public int NextRemainingTime()
 	{
-		int num = NextTime();
-		return Mathf.Max(0, num - NTPManger.Instance.time);
+		int nextTime = NextTime();
+		return Mathf.Max(0, nextTime - NTPManger.Instance.time);
 	}
 
 	/// <summary>
@@ -652,18 +652,18 @@ public class ResourceData : IObjectCount, IReloadData, IObject
 		}
 		// Each whole cooldown still left before FullTime is a batch not yet recovered. Example: 50
 		// s left with a 30 s cooldown gives ceil(50/30) = 2 batches still pending.
-		long b = Mathf.CeilToInt((float)(FullTime - NTPManger.Instance.time) / (float)Config.Cooldown);
-		b = Mathl.Max(0L, b);
+		long pendingTimes = Mathf.CeilToInt((float)(FullTime - NTPManger.Instance.time) / (float)Config.Cooldown);
+		pendingTimes = Mathl.Max(0L, pendingTimes);
 		// Batches already recovered = batches needed to fill from Count minus batches still
 		// pending, times the amount per batch. Example: Limit 10, Count 4, CooldownCount 2 gives 3
 		// needed; with 2 pending, 1 batch of 2 is added, so 6 is shown.
-		long num = (RecoverTimes(Count) - b) * Config.CooldownCount;
-		num = Mathl.Min(Limit, num);
-		long num2 = Count + num;
+		long recovered = (RecoverTimes(Count) - pendingTimes) * Config.CooldownCount;
+		recovered = Mathl.Min(Limit, recovered);
+		long showCount = Count + recovered;
 		// The shown count never goes above Limit, even when more batches have passed than are
 		// needed.
-		num2 = Mathl.Min(Limit, num2);
-		return num2;
+		showCount = Mathl.Min(Limit, showCount);
+		return showCount;
 	}
 }
 public sealed class RewardConfig : IMessage<RewardConfig>, IMessage, IEquatable<RewardConfig>, IDeepCloneable<RewardConfig>
@@ -757,17 +757,17 @@ public sealed class RewardConfig : IMessage<RewardConfig>, IMessage, IEquatable<
 
 	public override int GetHashCode()
 	{
-		int num = 1;
+		int hash = 1;
 		if (Id != 0)
 		{
-			num ^= Id.GetHashCode();
+			hash ^= Id.GetHashCode();
 		}
-		num ^= list_.GetHashCode();
+		hash ^= list_.GetHashCode();
 		if (_unknownFields != null)
 		{
-			num ^= _unknownFields.GetHashCode();
+			hash ^= _unknownFields.GetHashCode();
 		}
-		return num;
+		return hash;
 	}
 
 	public override string ToString()
@@ -791,17 +791,17 @@ public sealed class RewardConfig : IMessage<RewardConfig>, IMessage, IEquatable<
 
 	public int CalculateSize()
 	{
-		int num = 0;
+		int size = 0;
 		if (Id != 0)
 		{
-			num += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(Id);
+			size += 1 + Google.Protobuf.CodedOutputStream.ComputeInt32Size(Id);
 		}
-		num += list_.CalculateSize(_repeated_list_codec);
+		size += list_.CalculateSize(_repeated_list_codec);
 		if (_unknownFields != null)
 		{
-			num += _unknownFields.CalculateSize();
+			size += _unknownFields.CalculateSize();
 		}
-		return num;
+		return size;
 	}
 
 	public void MergeFrom(RewardConfig other)
@@ -821,10 +821,10 @@ public sealed class RewardConfig : IMessage<RewardConfig>, IMessage, IEquatable<
 
 	public void MergeFrom(Google.Protobuf.CodedInputStream input)
 	{
-		uint num;
-		while ((num = input.ReadTag()) != 0)
+		uint tag;
+		while ((tag = input.ReadTag()) != 0)
 		{
-			switch (num)
+			switch (tag)
 			{
 			default:
 				_unknownFields = Google.Protobuf.UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
@@ -856,19 +856,19 @@ public class ShareConfig
 		_config = config;
 		rewardId = DictionaryConvert.intValue(config, "shareRewardId");
 		getRewardLimit = DictionaryConvert.intValue(config, "getRewardLimitCount");
-		Dictionary<string, object> dictionary = DictionaryConvert.dictionaryValue(config, "appearCondition");
-		List<object> list = DictionaryConvert.listValue(dictionary, "completeOrderCount");
-		List<object> list2 = DictionaryConvert.listValue(dictionary, "pveStageIds");
+		Dictionary<string, object> appearCondition = DictionaryConvert.dictionaryValue(config, "appearCondition");
+		List<object> completeOrderCounts = DictionaryConvert.listValue(appearCondition, "completeOrderCount");
+		List<object> pveStageIds = DictionaryConvert.listValue(appearCondition, "pveStageIds");
 		// Both lists are cleared before refill, so a reload replaces them rather than appending.
 		completeOrderCountList.Clear();
-		foreach (object item in list)
+		foreach (object item in completeOrderCounts)
 		{
 			completeOrderCountList.Add(ObjectConvert.toInt(item));
 		}
 		pveStageIdList.Clear();
-		foreach (object item2 in list2)
+		foreach (object item in pveStageIds)
 		{
-			pveStageIdList.Add(ObjectConvert.toInt(item2));
+			pveStageIdList.Add(ObjectConvert.toInt(item));
 		}
 	}
 }
