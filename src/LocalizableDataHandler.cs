@@ -124,9 +124,9 @@ public class LocalizableDataHandler : ConfigHandler<LocalizableDataHandler>
 	public void ReloadFairyLocalizable()
 	{
         string uploadLanguage = Common.GetCurrentLanguage();
-        string configRelativeURL2 = Common.GetLocalizedFileNameWithXML(uploadLanguage);
-        string text2 = SingletonData<FileUtils>.Instance.LoadFromFile<TextAsset>(configRelativeURL2).text;
-        XML xml = new XML(text2);
+        string configRelativeURL = Common.GetLocalizedFileNameWithXML(uploadLanguage);
+        string xmlText = SingletonData<FileUtils>.Instance.LoadFromFile<TextAsset>(configRelativeURL).text;
+        XML xml = new XML(xmlText);
         UIPackage.SetStringsSource(xml);
 
         TimeUnitWeek = Common.LocalizedStringForKey("WEEK", true);

@@ -311,9 +311,9 @@ public sealed class ModuleManager:ConfigHandler<ModuleManager>
 	{
 		// IsNullData is read before Drop, because the drop may change it. When it is true,
 		// PlayerPrefs are kept.
-		var b = UserDataHandler.Instance.IsNullData;
+		var isNullData = UserDataHandler.Instance.IsNullData;
 		DatabaseManager.Instance.Drop();
-		if(b)
+		if(isNullData)
 		{
 			Debug.Log("Save Original PlayerPrefs Data");
 		}

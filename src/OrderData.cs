@@ -209,8 +209,8 @@ public class OrderData : IReloadData
             _rewards.Add(new ObjectKeyCount(component.Key, component.Count * Count));
         }
         //  计算订单奖励点
-        long v2 = unitTradeRewardIdConfig.RewardPoints * Count;
-        ObjectKeyCount orderPoint = new ObjectKeyCount("orderPoint", v2);
+        long points = unitTradeRewardIdConfig.RewardPoints * Count;
+        ObjectKeyCount orderPoint = new ObjectKeyCount("orderPoint", points);
         // Order points are appended after the configured rewards, so they are always the last
         // entry of both lists.
         _rewards.Add(orderPoint);

@@ -203,15 +203,15 @@ public class ProductLineData : IReloadData
 	/// </summary>
 	private int GetIntersectTime(int startTime, int endTime)
 	{
-		var a1 = SettleTime;
-		var a2 = CurrentSettleTime;
-		if (a2 <= startTime || endTime <= a1)
+		var settleTime = SettleTime;
+		var currentSettleTime = CurrentSettleTime;
+		if (currentSettleTime <= startTime || endTime <= settleTime)
 		{
 			return 0;
 		}
 
-		var left = Mathf.Max(a1, startTime);
-		var right = Mathf.Min(a2, endTime);
+		var left = Mathf.Max(settleTime, startTime);
+		var right = Mathf.Min(currentSettleTime, endTime);
 		if (right < left)
 		{
 			return 0;
