@@ -620,8 +620,7 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 
 	public Dictionary<string, object> GetGuideData(int guideId)
 	{
-		Dictionary<string, object> result = DictionaryConvert.dictionaryValue(_localGuideUserData, guideId.ToString());
-		return result;
+		return DictionaryConvert.dictionaryValue(_localGuideUserData, guideId.ToString());
 	}
 
 	public GuideData GetGuideInstanceData(int guideId)
@@ -655,10 +654,8 @@ internal sealed class GuideDataHandler : DataHandler<GuideDataHandler>
 	/// </summary>
 	public void CheckGuideTrigger(GuideData guideData)
 	{
-		bool flag = guideData.GuideConfig.CheckGuideTriggere();
-		if (flag) {
-			GuideData currentGuideData = CurrentGuideData;
-			if (currentGuideData.GuideConfig.TriggerToSaveData) {
+		if (guideData.GuideConfig.CheckGuideTriggere()) {
+			if (CurrentGuideData.GuideConfig.TriggerToSaveData) {
 				SaveGuideToDataBase();
 			}
 		}

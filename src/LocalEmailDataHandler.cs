@@ -129,8 +129,7 @@ public class LocalEmailDataHandler : DataHandler<LocalEmailDataHandler>
     public EmailData getEmailData(int emailId)
     {
         // Returns null when the id is unknown.
-        EmailData emailData_List = emailDic.objectValue(emailId.toString(), null);
-        return emailData_List;
+        return emailDic.objectValue(emailId.toString(), null);
     }
     /// <summary>
     /// 删除email

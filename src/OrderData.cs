@@ -146,8 +146,7 @@ public class OrderData : IReloadData
         get
         {
             // Returns the manto id only while the ore is still locked, and 0 once it is unlocked.
-            bool flag = DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("ore", Id.ToString());
-            if (!flag)
+            if (!DataHandler<UnlockSystemDataHandler>.Instance.isSystemUnlocked("ore", Id.ToString()))
             {
                 UnlockConditionConfig unlockSystemConfig = DataHandler<UnlockSystemDataHandler>.Instance.GetUnlockConditionConfig("ore", OreId);
                 return unlockSystemConfig.MantoId;
