@@ -79,7 +79,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
             var mailId = ObjectConvert.toInt(msg.Source, 0);
             // Rewards are only animated for this window's own mail, and never for type 300003, the
             // thanks list, which always shows the delete page.
-            if (mailId != this._emailData.mailId || _emailData.mailType == 300003)
+            if (mailId != this._emailData.mailId || _emailData.mailType == MailType.ThanksList)
                 return;
 
             getMailRewardResults();
@@ -97,7 +97,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
                     return;
                 }
                 var mailType = _emailData.mailType;
-                if (mailType == 300009 || mailType == 300008)
+                if (mailType == MailType.InviteAlliance || mailType == MailType.InviteFriend)
                 {
                     int playerId = _emailData.extraData.intValue("userId", 0);
                     if (playerIds.Contains(playerId))
@@ -160,7 +160,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
         if (hasPage)
         {
             emNode.emailType.selectedPage = page;
-            if (mailType == 300003)
+            if (mailType == MailType.ThanksList)
             {
                 _nameList = _emailData.extraData.listValue("nameList");
                 emNode.thanksListNode.contentLabel.text = _emailData.content;
@@ -177,7 +177,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
             emNode.mailTitle.text = _emailData.title;
             emNode.mailContent.mailContent.text = _emailData.content;
 
-            if (mailType == 300004)
+            if (mailType == MailType.Regular)
             {
                 var allianceInfo = _emailData.extraData.dictionaryValue("allianceInfo");
                 var name = _emailData.extraData.stringValue("allianceName");
@@ -198,7 +198,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
                 }
             }
 
-            if (mailType == 300009)
+            if (mailType == MailType.InviteAlliance)
             {
                 var playerId = _emailData.extraData.intValue("userId", 0);
                 emNode.emailInviteNode.reload(this, _emailData.extraData, _emailData.mailId);
@@ -217,7 +217,7 @@ public class EmailWindow : PopupWindow<EmailUI.EmailWindowNode>
                 emNode.deleteButton.visible = false;
                 emNode.grabButton.visible = false;
             }
-            else if (mailType == 300008)
+            else if (mailType == MailType.InviteFriend)
             {
                 var playerId = _emailData.extraData.intValue("userId", 0);
                 var avatarNode = emNode.avatarNode as CommonUI.AvatarNode;

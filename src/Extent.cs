@@ -558,7 +558,7 @@ public class ResourceData : IObjectCount, IReloadData, IObject
 		{
 			// Only tickets (id 4) recover over time, so only they use the computed count. Every
 			// other resource shows its stored Count.
-			if (Id == 4)
+			if (Id == ResourceTicket)
 			{
 				return CheckRecover();
 			}
@@ -583,7 +583,7 @@ public class ResourceData : IObjectCount, IReloadData, IObject
 			Config = DataHandler<ResourceDataHandler>.Instance.GetCacheConfig(Id);
 			// Each reload of the ticket resource schedules the recovery notification again, so
 			// that it follows the new FullTime.
-			if (Id == 4)
+			if (Id == ResourceTicket)
 			{
 				SingletonData<NotificationManager>.Instance.ScheduleTicketRecover();
 			}

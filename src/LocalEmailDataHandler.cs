@@ -68,7 +68,7 @@ public class LocalEmailDataHandler : DataHandler<LocalEmailDataHandler>
         foreach (var item in emailDic)
         {
             // 检查问卷
-            if (item.Value.mailType == -2)
+            if (item.Value.mailType == MailType.Questionnaire)
             {
                 bool m_isFillQuestionnaire = CheckQuestionnaire();
 
