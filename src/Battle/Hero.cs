@@ -5,7 +5,6 @@ using FairyGUI;
 using Spine;
 using Spine.Unity;
 using DG.Tweening;
-using Lowercase = global::Lowercase;
 
 public class Hero : Unit {
     public const string HeroSpliceAnimationKey = "heroAnimationStatus";

@@ -1,7 +1,6 @@
 /// <summary>
 /// Lower-case keys of the battle: the sides ("left", "right"), the skill target ("self"), the
 /// equipment skill type names, the user info pages and "none" for an animation that is not set.
-/// Battle/Hero.cs names this type CPlayerPrefs.RecordKeyLowercase.
 /// </summary>
 public class Lowercase
 {
