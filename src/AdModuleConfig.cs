@@ -221,9 +221,7 @@ public sealed partial class AdModuleConfig : pb::IMessage<AdModuleConfig> {
     }
     // Map entries from other overwrite entries with the same grade key. Singular sub-messages are
     // merged field by field instead.
-    foreach (var entry in other.upgradeCowboyAd_) {
-      upgradeCowboyAd_[entry.Key] = entry.Value;
-    }
+    upgradeCowboyAd_.MergeFrom(other.upgradeCowboyAd_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 

@@ -156,10 +156,7 @@ public sealed class ArmorAttributeConfig : pb::IMessage<ArmorAttributeConfig>
             Id = other.Id;
         }
         // Keys already present are replaced with the source's config.
-        foreach (var entry in other.grades_)
-        {
-            grades_[entry.Key] = entry.Value;
-        }
+        grades_.MergeFrom(other.grades_);
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
     public void MergeFrom(pb::CodedInputStream input)

@@ -157,10 +157,7 @@ public sealed class ArmorBaseAttributeConfig : pb::IMessage<ArmorBaseAttributeCo
             Id = other.Id;
         }
         // Grades with a matching key are replaced whole; their level maps are not combined.
-        foreach (var entry in other.grades_)
-        {
-            grades_[entry.Key] = entry.Value;
-        }
+        grades_.MergeFrom(other.grades_);
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
     public void MergeFrom(pb::CodedInputStream input)

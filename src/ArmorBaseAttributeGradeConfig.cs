@@ -159,10 +159,7 @@ public sealed class ArmorBaseAttributeGradeConfig : pb::IMessage<ArmorBaseAttrib
             Grade = other.Grade;
         }
         // Entries with a key already present are replaced by the source's entry, not merged.
-        foreach (var entry in other.levels_)
-        {
-            levels_[entry.Key] = entry.Value;
-        }
+        levels_.MergeFrom(other.levels_);
         _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
     public void MergeFrom(pb::CodedInputStream input)

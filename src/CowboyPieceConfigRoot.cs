@@ -120,14 +120,10 @@ public void WriteTo(pb::CodedOutputStream output) {
     if (other == null) {
       return;
     }
-    // Map Add merges per key: entries from other replace same-key entries here rather than
+    // Map merge goes per key: entries from other replace same-key entries here rather than
     // deep-merging the values.
-    foreach (var entry in other.initData_) {
-      initData_[entry.Key] = entry.Value;
-    }
-    foreach (var entry in other.config_) {
-      config_[entry.Key] = entry.Value;
-    }
+    initData_.MergeFrom(other.initData_);
+    config_.MergeFrom(other.config_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 

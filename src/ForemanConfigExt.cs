@@ -317,7 +317,7 @@ public sealed partial class ForemanConfig : IMessage<ForemanConfig>
         }
 
         // Map merge adds entries; a key already present is replaced by the other message's value.
-        foreach (var entry in other.skills_) skills_[entry.Key] = entry.Value;
+        skills_.MergeFrom(other.skills_);
         _unknownFields = UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 

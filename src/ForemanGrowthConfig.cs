@@ -423,27 +423,21 @@ public sealed class ForemanGrowthConfig : pb::IMessage<ForemanGrowthConfig> {
     // Map merge adds every entry from the other message, and an entry whose key is already present
     // replaces the existing value instead of combining the two. For example, if both messages hold
     // key 3 in GradeConfig, the other message's entry wins.
-    MergeMap(gradeConfig_, other.gradeConfig_);
-    MergeMap(upgradeGradeConfig_, other.upgradeGradeConfig_);
-    MergeMap(upgradeTierConfig_, other.upgradeTierConfig_);
-    MergeMap(upgradeLevelConfig_, other.upgradeLevelConfig_);
-    MergeMap(consumeCowboyConfig_, other.consumeCowboyConfig_);
-    MergeMap(consumeFoodConfig_, other.consumeFoodConfig_);
-    MergeMap(upgradeExpConfig_, other.upgradeExpConfig_);
-    MergeMap(provideExpConfig_, other.provideExpConfig_);
-    MergeMap(speedRateConfig_, other.speedRateConfig_);
-    MergeMap(bornGradeProductionConfig_, other.bornGradeProductionConfig_);
-    MergeMap(foremanProductionConfig_, other.foremanProductionConfig_);
-    MergeMap(attributeConfig_, other.attributeConfig_);
-    MergeMap(bornGradeAttributeConfig_, other.bornGradeAttributeConfig_);
-    MergeMap(foremanAttributeConfig_, other.foremanAttributeConfig_);
+    gradeConfig_.MergeFrom(other.gradeConfig_);
+    upgradeGradeConfig_.MergeFrom(other.upgradeGradeConfig_);
+    upgradeTierConfig_.MergeFrom(other.upgradeTierConfig_);
+    upgradeLevelConfig_.MergeFrom(other.upgradeLevelConfig_);
+    consumeCowboyConfig_.MergeFrom(other.consumeCowboyConfig_);
+    consumeFoodConfig_.MergeFrom(other.consumeFoodConfig_);
+    upgradeExpConfig_.MergeFrom(other.upgradeExpConfig_);
+    provideExpConfig_.MergeFrom(other.provideExpConfig_);
+    speedRateConfig_.MergeFrom(other.speedRateConfig_);
+    bornGradeProductionConfig_.MergeFrom(other.bornGradeProductionConfig_);
+    foremanProductionConfig_.MergeFrom(other.foremanProductionConfig_);
+    attributeConfig_.MergeFrom(other.attributeConfig_);
+    bornGradeAttributeConfig_.MergeFrom(other.bornGradeAttributeConfig_);
+    foremanAttributeConfig_.MergeFrom(other.foremanAttributeConfig_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
-  }
-
-  private static void MergeMap<TValue>(pbc::MapField<int, TValue> target, pbc::MapField<int, TValue> source) {
-    foreach (var pair in source) {
-      target[pair.Key] = pair.Value;
-    }
   }
 
   [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

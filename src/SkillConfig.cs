@@ -799,9 +799,7 @@ public float GetMissRate(int level)
     }
     // Map entries from other replace existing entries with the same level key, and levels that
     // exist only here are kept.
-    foreach (var entry in other.levels_) {
-      levels_[entry.Key] = entry.Value;
-    }
+    levels_.MergeFrom(other.levels_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 

@@ -197,8 +197,8 @@ public sealed class WestShopSetConfig : pb::IMessage<WestShopSetConfig> {
     }
     // For a duplicate key, the entry from other replaces the existing one; it is not merged field
     // by field.
-    foreach (var entry in other.groups_) groups_[entry.Key] = entry.Value;
-    foreach (var entry in other.backupPool_) backupPool_[entry.Key] = entry.Value;
+    groups_.MergeFrom(other.groups_);
+    backupPool_.MergeFrom(other.backupPool_);
     _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
   }
 
