@@ -42,8 +42,11 @@ namespace GameServerStandIn
         private int _pushCount;
         private bool _stopped;
 
-        /// <summary>For tests: requests are taken (and counted) but none is answered.</summary>
-        public volatile bool Hold;
+        /// <summary>
+        /// For tests: requests of this mod.act (e.g. User.rename) are taken (and counted) but not
+        /// answered; the game's own timed requests still are.
+        /// </summary>
+        public volatile string Hold;
 
         /// <summary>The web socket's address, e.g. ws://127.0.0.1:5180/ws.</summary>
         public string SocketUrl { get; private set; }
@@ -284,7 +287,7 @@ namespace GameServerStandIn
                 int count;
                 _received.TryGetValue(name, out count);
                 _received[name] = count + 1;
-                if (Hold)
+                if (Hold == name)
                 {
                     return null;
                 }

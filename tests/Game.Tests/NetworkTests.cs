@@ -149,7 +149,7 @@ public class NetworkTests : IDisposable
     public void NoReplyInTimeIsSentOnceMoreWithTheSameKeyAndCarriedOutOnce()
     {
         Register("Dee");
-        _server.Hold = true;
+        _server.Hold = "User.rename";
         int calls = 0;
         HTTPMessage reply = null;
         WebSocketRequest request = WebSocketRequest.CreateRequest("User", "rename", (r, m) => { calls++; reply = m; });
@@ -157,7 +157,7 @@ public class NetworkTests : IDisposable
         request.TimeOut = 5f;
         request.RequestStart();
         RunUntil(() => _server.Received("User", "rename") == 1);
-        _server.Hold = false;
+        _server.Hold = null;
         RunUntil(() => reply != null);
 
         Assert.Equal(ServerErrorCode.NO_ERROR, reply.ErrorCode);
@@ -189,11 +189,11 @@ public class NetworkTests : IDisposable
     public void LostConnectionEndsInOvertimeAfterTheRetryAndOffersRestart()
     {
         Register("Fay");
-        _server.Hold = true;
+        _server.Hold = "User.rename";
         HTTPMessage reply = null;
-        WebSocketRequest request = WebSocketRequest.CreateRequest("Trade", "refreshTrade", (r, m) => { reply = m; });
+        WebSocketRequest request = WebSocketRequest.CreateRequest("User", "rename", (r, m) => { reply = m; });
         request.RequestStart();
-        RunUntil(() => _server.Received("Trade", "refreshTrade") == 1);
+        RunUntil(() => _server.Received("User", "rename") == 1);
         _server.Dispose();
         RunUntil(() => reply != null);
 
@@ -224,11 +224,11 @@ public class NetworkTests : IDisposable
     public void CleanEndsWaitingRequestsWithCleanOnReload()
     {
         Register("Hal");
-        _server.Hold = true;
+        _server.Hold = "User.rename";
         HTTPMessage reply = null;
-        WebSocketRequest request = WebSocketRequest.CreateRequest("Trade", "refreshTrade", (r, m) => { reply = m; });
+        WebSocketRequest request = WebSocketRequest.CreateRequest("User", "rename", (r, m) => { reply = m; });
         request.RequestStart();
-        RunUntil(() => _server.Received("Trade", "refreshTrade") == 1);
+        RunUntil(() => _server.Received("User", "rename") == 1);
         _manager.Clean();
 
         Assert.NotNull(reply);
