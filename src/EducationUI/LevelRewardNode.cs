@@ -114,16 +114,7 @@ namespace EducationUI
             if (isShowEffect)
             {
                 // Skeletons from an earlier call are removed before new ones are created.
-                if (_downSa != null)
-                {
-                    FairyGUI.FairyGUIChild.removeFromParent(_downSa.graph, true);
-                    _downSa = null;
-                }
-                if (_upSa != null)
-                {
-                    FairyGUI.FairyGUIChild.removeFromParent(_upSa.graph, true);
-                    _upSa = null;
-                }
+                RemoveSkeletons();
                 _downSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_236", 1, downGraph);
                 downGraph.SetScale(0.5f, 0.5f);
                 _upSa = SkeletonAnimation_Init.getSkeletonAnimationGGraph("eft_ui_236", 1, upGraph);
@@ -138,6 +129,12 @@ namespace EducationUI
         /// </summary>
         public override void Dispose()
         {
+            RemoveSkeletons();
+            base.Dispose();
+        }
+
+        private void RemoveSkeletons()
+        {
             if (_downSa != null)
             {
                 FairyGUI.FairyGUIChild.removeFromParent(_downSa.graph, true);
@@ -148,7 +145,6 @@ namespace EducationUI
                 FairyGUI.FairyGUIChild.removeFromParent(_upSa.graph, true);
                 _upSa = null;
             }
-            base.Dispose();
         }
 
         public static LevelRewardNode CreateInstance()
