@@ -294,7 +294,11 @@ sealed class BattleDataHandler : DataHandler<BattleDataHandler>
                 }
             }
         }
-
+        // The promote window opens on the found id; none found keeps the battle's lowest-power one.
+        if (id != 0)
+        {
+            getBattleLoseFirstForemanId(id);
+        }
     }
 
     /// <summary>

@@ -295,6 +295,25 @@ public class BattlesJobsTests
     }
 
     [Fact]
+    public void LostGuidedFightsLookupHandsTheWeakestCowboyToThePromoteWindow()
+    {
+        using GuestLogin game = new GuestLogin();
+        // Cowboy 1 of grade 2 at level 3, cowboy 2 of grade 1 at level 1.
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object> { { "foreman", new Dictionary<string, object> { { "main", new Dictionary<string, object>
+        {
+            { "1", new Dictionary<string, object> { { "id", 1 }, { "configId", 1 }, { "grade", 2 }, { "level", 3 }, { "tier", 0 } } },
+            { "2", new Dictionary<string, object> { { "id", 2 }, { "configId", 2 }, { "grade", 1 }, { "level", 1 }, { "tier", 0 } } },
+        } } } } });
+        BattleDataHandler battles = DataHandler<BattleDataHandler>.Instance;
+
+        // The id that PopupManager's UpgradeCowboys opens the promote window on.
+        battles.HandlerNeedUpgradeForeman(new List<int> { 1, 2 });
+        Assert.Equal(2, battles.battleLowestPowerForemanId);
+        battles.HandlerNeedUpgradeForeman(new List<int> { 1 });
+        Assert.Equal(1, battles.battleLowestPowerForemanId);
+    }
+
+    [Fact]
     public void ShortTeamsAreRefusedInSoloModesAndAskedAboutInStageModes()
     {
         using GuestLogin game = new GuestLogin(home: true);
