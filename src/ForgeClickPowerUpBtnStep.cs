@@ -22,6 +22,11 @@ public class ForgeClickPowerUpBtnStep : NPCGuideStep
 		base.StepProcess();
 		
 		ForgeWindow forgeWindow = GetTopWindow() as ForgeWindow;
+		if (forgeWindow == null)
+		{
+			StepEnd();
+			return;
+		}
         GGraph guideTouchBtn = forgeWindow.mainNode.guideTouchNode;
 		SetGestures(guideTouchBtn, guideTouchBtn);
 	}

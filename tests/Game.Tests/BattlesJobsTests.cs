@@ -314,6 +314,24 @@ public class BattlesJobsTests
     }
 
     [Fact]
+    public void ForgeGuidesPowerUpStepEndsWhenTheForgeIsNotOnTop()
+    {
+        using GuestLogin game = new GuestLogin(home: true);
+        GiveCowboys(1);
+        // The forge's opener on top in its place.
+        new EducationUI.BattlePrepareEquipWindow(DataHandler<ForemanDataHandler>.Instance.GetCacheData(1), null).Show();
+        Shown<EducationUI.BattlePrepareEquipWindow>();
+        // The step as its guide runs it, on the guide layer that the guide's start makes.
+        GlobalController.Instance.CreateGuideLayerNode();
+        GuideStep step = GuideObjectFactory.NewGuideStep(new GuideStepConfig { Id = 1, InstanceName = "ForgeClickPowerUpBtnStep" }, new GuideConfig { Id = 1 });
+        step.Start();
+        step.UpdateStatus();
+        step.UpdateStatus();
+        Assert.Equal(GuideStepStatus.None, step.Status);
+        GlobalController.Instance.RemoveGuideLayerNode();
+    }
+
+    [Fact]
     public void ShortTeamsAreRefusedInSoloModesAndAskedAboutInStageModes()
     {
         using GuestLogin game = new GuestLogin(home: true);
