@@ -23,11 +23,10 @@ public class TouchConfirmSpeedupFuseBtnStep : NPCGuideStep
         {
             var mSureBtn = mWindow.mainNode.sureBtn;
             this.SetGestures(mSureBtn, mSureBtn);
-            // Checks once right away, so an already finished slot completes without waiting a
-            // second.
-            timeOver();
-
             Timers.inst.Add(1f, 0, this.timeOver);
+            // Checks once right away, so an already finished slot completes without waiting a
+            // second (and StepComplete takes the timer off again).
+            timeOver();
         }
     }
 

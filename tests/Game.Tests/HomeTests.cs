@@ -187,6 +187,36 @@ public class HomeTests : IDisposable
         Assert.Equal(31, DataHandler<GuideDataHandler>.Instance.CurrentGuideData?.GuideConfig.Id);
     }
 
+    /// <summary>
+    /// The fuse guide's speed-up confirm step with the first slot's fuse already done: the step completes at
+    /// once, and a spend confirm that the player opens after it stays open.
+    /// </summary>
+    [Fact]
+    public void FuseGuidesConfirmStepOnADoneSlotLeavesTheNextConfirmOpen()
+    {
+        StartWithFirstGuideDone();
+        ModuleManager.Instance.SetObjects(new Dictionary<string, object>
+        {
+            { "unlockSystem", new Dictionary<string, object> { { "fuseSlot", new Dictionary<string, object> { { "1", true } } } } },
+            { "fuseSlot", new Dictionary<string, object> { { "main", new Dictionary<string, object> { { "1", new Dictionary<string, object> { { "id", 1 }, { "complexId", 1 }, { "completeTime", 1 } } } } } } },
+        });
+        SingletonData<PopupManager>.Instance.ShowWindow(new SpendConfirmWindow("Speed up", "", "0"));
+        Shown<SpendConfirmWindow>();
+        // The step as its guide runs it, on the guide layer that the guide's start makes.
+        GlobalController.Instance.CreateGuideLayerNode();
+        GuideStep step = GuideObjectFactory.NewGuideStep(new GuideStepConfig { Id = 1, InstanceName = "TouchConfirmSpeedupFuseBtnStep" }, new GuideConfig { Id = 1 });
+        step.Start();
+        step.UpdateStatus();
+        step.UpdateStatus();
+        Run(5);
+        Assert.DoesNotContain(GRoot.inst.GetChildren(), c => c is SpendConfirmWindow);
+
+        SingletonData<PopupManager>.Instance.ShowWindow(new SpendConfirmWindow("Speed up", "", "5"));
+        Run(120);
+        Assert.Contains(GRoot.inst.GetChildren(), c => c is SpendConfirmWindow);
+        GlobalController.Instance.RemoveGuideLayerNode();
+    }
+
     [Fact]
     public void NewPlayerReachesTheHomeAndTheTabsTakeTaps()
     {
