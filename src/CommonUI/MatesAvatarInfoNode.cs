@@ -25,10 +25,9 @@ namespace CommonUI
 
             this.avatarNode.Reload(playerData, playerData.vipLevel > 0);
 
-            // The VIP badge follows the local VIP score data, not playerData.vipLevel, which only
-            // drives the avatar frame.
-            VipScoreData vipScoreData = DataHandler<VipDataHandler>.Instance.GetVipScoreData();
-            this.vipIcon.visible = vipScoreData.Level != 0;
+            // The VIP badge follows the shown player's VIP level (the local score data for the
+            // player himself, as PlayerData.vipLevel gives it).
+            this.vipIcon.visible = playerData.vipLevel != 0;
 
             this.levelLabel.text = string.Format(Common.LocalizedStringForKey("LV.{0}"), playerData.userLevel);
             this.nameLabel.text = playerData.userName;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 using static GuestLogin;
 
@@ -18,6 +19,18 @@ public class PeopleJobsTests
         Assert.Equal(ServerErrorCode.INVITE_CODE_NULL, invites.InputCode(" "));
         game.Send("InviteFriends", "inputCode", () => Assert.Equal(ServerErrorCode.NO_ERROR, invites.InputCode(annCode)));
         Assert.True(invites.GetCodeReward);
+    }
+
+    [Fact]
+    public void MatesCardShowsTheShownPlayersVipBadge()
+    {
+        using GuestLogin game = new GuestLogin();
+        PlayerData other = new PlayerData();
+        other.ReloadData(new Dictionary<string, object> { { "userId", game.UserId + 1 }, { "vipLevel", 3 } });
+        CommonUI.MatesAvatarInfoNode card = CommonUI.MatesAvatarInfoNode.CreateInstance();
+        card.Reload(other);
+        Assert.True(card.vipIcon.visible);
+        card.Dispose();
     }
 
     [Fact]
