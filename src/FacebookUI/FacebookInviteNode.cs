@@ -204,6 +204,7 @@ namespace FacebookUI
 		void renderListItem(int index, GObject obj)
 		{
 			FacebookInviteCellNode InviteCellNode = obj as FacebookInviteCellNode;
+			InviteCellNode.index = index;
 			// _isSearchFriend picks the source list, and it must match the list used to set
 			// numItems, otherwise the index goes out of range.
 			if(_isSearchFriend) {
@@ -211,7 +212,6 @@ namespace FacebookUI
 			} else {
 				InviteCellNode.reload(_friendDataList[index], _friendDataList.Count);
 			}
-			InviteCellNode.index = index;
 			// The same cell object can be added more than once if it is rendered again without a
 			// reset.
 			_friendNodeList.Add(InviteCellNode);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using static GuestLogin;
 
@@ -31,6 +32,25 @@ public class PeopleJobsTests
         card.Reload(other);
         Assert.True(card.vipIcon.visible);
         card.Dispose();
+    }
+
+    [Fact]
+    public void FacebookInviteRowsTakeTheFirstMiddleAndLastBackgrounds()
+    {
+        using GuestLogin game = new GuestLogin();
+        FacebookManager facebook = DataHandler<FacebookManager>.Instance;
+        facebook.SetInvitableFriends(new List<object> { "Ann", "Bob", "Cid" }.ConvertAll(n => (object)new Dictionary<string, object> { { "id", n }, { "name", n } }));
+        try
+        {
+            FairyGUI.UIPackage.AddPackage("FacebookUI");
+            FacebookUI.FacebookInviteNode panel = FacebookUI.FacebookInviteNode.CreateInstance();
+            Assert.Equal(new[] { "up", "none", "down" }, panel.list.GetChildren().Select(row => ((FacebookUI.FacebookInviteCellNode)row).bgStatus.selectedPage));
+            panel.Dispose();
+        }
+        finally
+        {
+            facebook._invitableFriends.Clear();
+        }
     }
 
     [Fact]
