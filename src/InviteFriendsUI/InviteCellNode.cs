@@ -95,7 +95,7 @@ namespace InviteFriendsUI
             {
                 staticStatus.selectedPage = "claim";
             }
-            else if (status == InviteFriendsItemRewardStatus.None)
+            else if (status == InviteFriendsItemRewardStatus.CanNotGet)
             {
                 staticStatus.selectedPage = "none";
             }

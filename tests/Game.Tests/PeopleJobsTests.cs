@@ -54,6 +54,17 @@ public class PeopleJobsTests
     }
 
     [Fact]
+    public void InviteRowNotYetReachedShowsNoClaimNorCompleted()
+    {
+        using GuestLogin game = new GuestLogin();
+        FairyGUI.UIPackage.AddPackage("InviteFriendsUI");
+        InviteFriendsUI.InviteCellNode row = InviteFriendsUI.InviteCellNode.CreateInstance();
+        row.reload(DataHandler<InviteFriendsDataHandler>.Instance.getInviteFriendsItemData().Find(i => i.CanGetReward == InviteFriendsItemRewardStatus.CanNotGet));
+        Assert.Equal("none", row.staticStatus.selectedPage);
+        row.Dispose();
+    }
+
+    [Fact]
     public void TappedNotificationsLinkOpensItsPageOnTheHome()
     {
         HomeTests.WithNewPlayer(() =>
