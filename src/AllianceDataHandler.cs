@@ -769,10 +769,16 @@ internal sealed class AllianceDataHandler : DataHandler<AllianceDataHandler>
         {
             return;
         }
-        // This reloads into the player's own alliance entry. If it was never cached, the data goes
-        // into the shared placeholder. The push payload is merged by ReloadData, so partial
-        // dictionaries update only their keys.
-        MyAllianceData.ReloadData(data);
+        // This reloads into the player's own alliance entry, made here if it was never cached (left
+        // outdated, so a later view still fetches it). The push payload is merged by ReloadData,
+        // so partial dictionaries update only their keys.
+        AllianceCacheData cacheData = getAllianceCacheData(_allianceUserData.AllianceId);
+        if (cacheData == null)
+        {
+            cacheData = new AllianceCacheData();
+            _allianceDataList[_allianceUserData.AllianceId] = cacheData;
+        }
+        cacheData.Data.ReloadData(data);
         if (postNotification)
         {
             // postNotification is false for the kick push, which posts once itself after its own

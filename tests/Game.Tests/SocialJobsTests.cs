@@ -176,6 +176,21 @@ public class SocialJobsTests
     }
 
     [Fact]
+    public void AlliancePushedBeforeItsInfoIsFetchedIsNotShownToAPlayerWithoutOne()
+    {
+        using GuestLogin game = new GuestLogin();
+        game.Send("Alliance", "create", () => Alliances.CreateAlliance("Red Mesa", string.Empty, 1, AllianceJoinType.Join, 1));
+        int allianceId = Alliances.MyAllianceData.AllianceId;
+        // A new login knows the alliance by id only; a member's quit is pushed before a fetch.
+        game.LogIn(game.UserId);
+        Alliances.MessageActionAllianceQuit(new Dictionary<string, object> { { "userId", game.UserId + 1 }, { "allianceData", new Dictionary<string, object>
+            { { "allianceId", allianceId }, { "name", "Red Mesa" }, { "allUserId", new List<object> { game.UserId } }, { "effective", 1 } } } });
+        game.Register();
+        Assert.False(Alliances.HadAlliance);
+        Assert.NotEqual("Red Mesa", Alliances.MyAllianceData.Name);
+    }
+
+    [Fact]
     public void WestShopSellsItsSlotsForTheirCostAndARefreshBringsTheNextGroup()
     {
         using GuestLogin game = new GuestLogin();
