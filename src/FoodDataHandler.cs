@@ -133,15 +133,13 @@ internal sealed class FoodDataHandler : DataHandler<FoodDataHandler>
 
 		int exp = 0;
 		int foodId = 0;
-		// Only the last key is used, so a dictionary with several foods counts just one of them.
-		// An empty dictionary looks up id 0.
 		foreach (var key in foodDic.Keys)
 		{
 			foodId = ObjectConvert.toInt (key);
+			FoodData foodData = GetCacheData (foodId);
+			int count = DictionaryConvert.intValue (foodDic, ObjectConvert.toString (foodId));
+			exp += foodData.Config.Exp * count;
 		}
-		FoodData foodData = GetCacheData (foodId);
-		int count = DictionaryConvert.intValue (foodDic, ObjectConvert.toString (foodId));
-		exp += foodData.Config.Exp * count;
 
 		return exp;
 	}

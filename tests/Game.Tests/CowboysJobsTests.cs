@@ -177,6 +177,14 @@ public class CowboysJobsTests : IDisposable
     }
 
     [Fact]
+    public void FoodsChosenTogetherAddUpTheirExpAndNoFoodGivesNone()
+    {
+        // 3 beans of 100 exp and 1 bacon of 500.
+        Assert.Equal(800, Handler("FoodDataHandler", "GetUseFoodExp", new Dictionary<string, int> { { "1", 3 }, { "2", 1 } }));
+        Assert.Equal(0, Handler("FoodDataHandler", "GetUseFoodExp", new Dictionary<string, int>()));
+    }
+
+    [Fact]
     public void AStarFoodDroppedForACowboyIsNotFedWithHim()
     {
         // Two grade 1 cowboys, the pieces' and the senior pack's.
