@@ -66,16 +66,20 @@ namespace ForemanUI
 
         /// <summary>
         /// Always passes through setStatusReady first, so any running timer is stopped before the
-        /// page is chosen; a null worker leaves the node on "ready".
+        /// page is chosen; a null worker, or one whose skill is not working, leaves the node on
+        /// "ready". A working one counts down to the skill's end time each second.
         /// </summary>
         private void reload()
         {
             setStatusReady();
-            if(_foremanData == null)
+            if(_foremanData == null || _foremanData.EffectTime <= NTPManger.Instance.time)
             {
                 return;
             }
             status.selectedPage = "working";
+            _remainingTime = _foremanData.EffectTime;
+            UpdateTimeView();
+            Timers.inst.Add(1, -1, UpdateTimeView);
         }
 
         private void setStatusReady()

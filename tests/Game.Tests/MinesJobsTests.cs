@@ -291,6 +291,26 @@ public class MinesJobsTests : IDisposable
     }
 
     [Fact]
+    public void TheForemanWindowCountsDownTheSkillHisForemanWorksAndShowsAnIdleOneReady()
+    {
+        ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CowboyPackageUseResult", () => DataHandler<CowboyPackageDataHandler>.Instance.WebUse(2)));
+        ForemanData cowboy = foremen.GetHighStarSortForemans()[0];
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("AssignForemanResult", () => foremen.WebAssignForeman(1, cowboy.Id)));
+
+        new ForemanWindow(Mines.GetCacheData(1)).Show();
+        Assert.Equal("ready", Shown<ForemanWindow>().mainNode.currentNode.cooldownNode.status.selectedPage);
+        CloseWindows();
+
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("ForemanTriggerSkillResult", () => foremen.WebTriggerSkill(new List<int> { cowboy.Id })));
+        new ForemanWindow(Mines.GetCacheData(1)).Show();
+        ForemanUI.ForemanCdNode cooldown = Shown<ForemanWindow>().mainNode.currentNode.cooldownNode;
+        Assert.Equal("working", cooldown.status.selectedPage);
+        Assert.NotEqual("", cooldown.timeLabel.text);
+    }
+
+    [Fact]
     public void AnOrderTakesItsOreAndPaysItsRewardAndPointsAndAShortOrderIsRefused()
     {
         OrderDataHandler orders = DataHandler<OrderDataHandler>.Instance;
