@@ -767,11 +767,11 @@ internal sealed class PopupManager: SingletonData<PopupManager> {
             }
             else
             {
-                hasBgAlphaChannel = hasBgAlphaChannel ? window.HasBackgroundAlphaChannel : hasBgAlphaChannel;
                 if (window.MainNode != null && window.MainNode.displayObject != null && !window.MainNode.displayObject.isDisposed)
                 {
                     window.MainNode.visible = hasBgAlphaChannel;
                 }
+                hasBgAlphaChannel = hasBgAlphaChannel ? window.HasBackgroundAlphaChannel : hasBgAlphaChannel;
             }
         }
         if (EducationController.eduPanel != null)

@@ -217,6 +217,24 @@ public class HomeTests : IDisposable
         GlobalController.Instance.RemoveGuideLayerNode();
     }
 
+    /// <summary>
+    /// A popup opened over a window whose background is opaque (as the transition window's): that window still
+    /// shows through the popup, and the home beneath it stays hidden.
+    /// </summary>
+    [Fact]
+    public void OpaqueWindowShowsThroughAPopupOpenedOverIt()
+    {
+        StartWithFirstGuideDone();
+        CommonUI.SimpleAlertWindow cover = new CommonUI.SimpleAlertWindow(string.Empty, "cover");
+        SingletonData<PopupManager>.Instance.ShowWindow(cover);
+        Run(30);
+        cover.HasBackgroundAlphaChannel = false;
+        SingletonData<PopupManager>.Instance.ShowWindow(new CommonUI.SimpleAlertWindow(string.Empty, "over"));
+        Run(30);
+        Assert.True(cover.MainNode.visible);
+        Assert.False(EducationController.eduPanel.ui.visible);
+    }
+
     [Fact]
     public void NewPlayerReachesTheHomeAndTheTabsTakeTaps()
     {
