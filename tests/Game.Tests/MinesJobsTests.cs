@@ -110,6 +110,17 @@ public class MinesJobsTests : IDisposable
         Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(2)));
     }
 
+    /// <summary>Mine 1 activated, and the cowboy that pack 2 gives put on it as its foreman.</summary>
+    private ForemanData CowboyOnMineOne()
+    {
+        ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CowboyPackageUseResult", () => DataHandler<CowboyPackageDataHandler>.Instance.WebUse(2)));
+        ForemanData cowboy = foremen.GetHighStarSortForemans()[0];
+        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("AssignForemanResult", () => foremen.WebAssignForeman(1, cowboy.Id)));
+        return cowboy;
+    }
+
     /// <summary>
     /// What a mine's line has made (its ore, or its gold), brought in as the game's collect sends
     /// it (a count the client counted) and its answer applied, without waiting for the line.
@@ -253,10 +264,7 @@ public class MinesJobsTests : IDisposable
     public void AForemanOnAMineWorksHisSkillThenItsCooldownIsSkippedAndHeLeaves()
     {
         ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CowboyPackageUseResult", () => DataHandler<CowboyPackageDataHandler>.Instance.WebUse(2)));
-        ForemanData cowboy = foremen.GetHighStarSortForemans()[0];
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("AssignForemanResult", () => foremen.WebAssignForeman(1, cowboy.Id)));
+        ForemanData cowboy = CowboyOnMineOne();
         Assert.Same(cowboy, foremen.GetForemanByMantoId(1));
 
         // The mine's foreman node: the skill button is available, then works for the ability's time.
@@ -294,10 +302,7 @@ public class MinesJobsTests : IDisposable
     public void TheForemanWindowCountsDownTheSkillHisForemanWorksAndShowsAnIdleOneReady()
     {
         ForemanDataHandler foremen = DataHandler<ForemanDataHandler>.Instance;
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("MantoActivateResult", () => Mines.WebActivate(1)));
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("CowboyPackageUseResult", () => DataHandler<CowboyPackageDataHandler>.Instance.WebUse(2)));
-        ForemanData cowboy = foremen.GetHighStarSortForemans()[0];
-        Assert.Equal(ServerErrorCode.NO_ERROR, Answer("AssignForemanResult", () => foremen.WebAssignForeman(1, cowboy.Id)));
+        ForemanData cowboy = CowboyOnMineOne();
 
         new ForemanWindow(Mines.GetCacheData(1)).Show();
         Assert.Equal("ready", Shown<ForemanWindow>().mainNode.currentNode.cooldownNode.status.selectedPage);
